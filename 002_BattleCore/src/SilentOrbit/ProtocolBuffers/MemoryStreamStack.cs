@@ -5,6 +5,16 @@ using System.IO;
 namespace SilentOrbit.ProtocolBuffers
 {
 	/// <summary>
+	/// A pool of memory streams, used while serializing nested messages.
+	/// </summary>
+	public interface MemoryStreamStack
+	{
+		MemoryStream Pop();
+
+		void Push(MemoryStream stream);
+	}
+
+	/// <summary>
 	/// Stack containing reusable memory streams.
 	/// Useful to archieve 0 heap allocation during normal use.
 	/// </summary>
