@@ -33,6 +33,7 @@ namespace BattleCore.BuffEffect
 	        
 	        BuffStrategyFactory.RegisterStrategy(SkillSmallTypeEnum.SKILL_CHUFAJINENG, new ChufajinnegStrategy());
 	        BuffStrategyFactory.RegisterStrategy(SkillSmallTypeEnum.SKILL_DINGREN, new DingrenbiaojiStrategy());
+	        BuffStrategyFactory.RegisterStrategy(SkillSmallTypeEnum.SKILL_DINGSHEN, new DingshenStrategy());
 	        BuffStrategyFactory.RegisterStrategy(SkillSmallTypeEnum.SKILL_DINGWEI, new DingweibiaojiStrategy());
 	        BuffStrategyFactory.RegisterStrategy(SkillSmallTypeEnum.SKILL_FANTAN, new FantanStrategy());
 	        BuffStrategyFactory.RegisterStrategy(SkillSmallTypeEnum.SKILL_DOTSHANGHAIJIASHEN, new DotshanghaijiashenStrategy());

@@ -27,7 +27,7 @@ namespace BattleCore.BuffEffect
 
             // The carrier's lose-effect time and the clone's action end both use AuraHandler, so
             // both expire together.
-            buff.AttachEntity.IntPropertyMap[(int)PropertyEnum.BuffLoseEffectTime] = currTime + buff.SkillEffProto.AuraHandler;
+            buff.AttachEntity.IntPropertyMap[(int)RecordPropertyEnum.AliveTime] = currTime + buff.SkillEffProto.AuraHandler;
 
             //生成子弹
             Entity bulletEntity = buff.AttachEntity.Clone();

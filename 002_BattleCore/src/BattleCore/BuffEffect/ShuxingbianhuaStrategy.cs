@@ -30,13 +30,13 @@ namespace BattleCore.BuffEffect
             // maximum.
             PropertyChangeHandler.OnIntPropertyChange(buff.AttachEntity, property);
             //增益改变最大生命值时，当前生命值补满
-            if (buff.SkillProto.SkillType == (int)BuffTypeEnum.Benefit)
+            if (buff.SkillProto.SkillType == (int)SkillBigTypeEnum.ActiveSkill)
             {
                 // Only a beneficial buff on WholeHpMax refills current HP; other properties and
                 // harmful buffs leave it alone.
-                if (property == (int)PropertyEnum.WholeHpMax)
+                if (property == (int)RecordPropertyEnum.ARR_HPLIMIT)
                 {
-                    buff.AttachEntity.ChangeIntProperty((int)PropertyEnum.CurrHp, buff.AttachEntity.GetIntProperty((int)PropertyEnum.WholeHpMax));
+                    buff.AttachEntity.ChangeIntProperty((int)RecordPropertyEnum.Hp, buff.AttachEntity.GetIntProperty((int)RecordPropertyEnum.ARR_HPLIMIT));
                 }
             }
         }
@@ -48,12 +48,12 @@ namespace BattleCore.BuffEffect
             // example, with 900 current HP and a new maximum of 800, current HP becomes 800.
             PropertyChangeHandler.OnIntPropertyChange(buff.AttachEntity, property);
             //当最大生命值减少时，当前生命值不能大于最大生命值
-            if (property == (int)PropertyEnum.WholeHpMax)
+            if (property == (int)RecordPropertyEnum.ARR_HPLIMIT)
             {
-                int currHp = buff.AttachEntity.GetIntProperty((int)PropertyEnum.CurrHp);
-                int maxHp = buff.AttachEntity.GetIntProperty((int)PropertyEnum.WholeHpMax);
+                int currHp = buff.AttachEntity.GetIntProperty((int)RecordPropertyEnum.Hp);
+                int maxHp = buff.AttachEntity.GetIntProperty((int)RecordPropertyEnum.ARR_HPLIMIT);
                 if (currHp > maxHp)
-                    buff.AttachEntity.ChangeIntProperty((int)PropertyEnum.CurrHp, maxHp);
+                    buff.AttachEntity.ChangeIntProperty((int)RecordPropertyEnum.Hp, maxHp);
             }
         }
     }

@@ -49,8 +49,8 @@ namespace BattleCore.BuffEffect
                 var data = new System.Collections.Generic.Dictionary<int, int>();
                 data[(int)RecordPropertyEnum.SkillId] = buff.SkillProto.Id;
                 data[(int)RecordPropertyEnum.SkillEffId] = buff.SkillEffProto.Id;
-                data[(int)RecordPropertyEnum.PositionX] = logicTargetX;
-                data[(int)RecordPropertyEnum.PositionY] = logicTargetY;
+                data[(int)RecordPropertyEnum.ToPosX] = logicTargetX;
+                data[(int)RecordPropertyEnum.ToPosY] = logicTargetY;
                 buff.AttachEntity.Manager.ReceiveLogRequest(buff.ComeFromEntity.Id, buff.AttachEntity.Id, RecordIdEnum.LogSkillEffect, data);
             }
         }

@@ -48,6 +48,7 @@ namespace BattleCore.Constg
 
     public enum SkillBigTypeEnum
     {
+        NormalAttack = 0,   // 普攻（技能无类型）
         UniqueSkill = 1,
         ActiveSkill,
         PassiveSkill,
@@ -125,7 +126,7 @@ namespace BattleCore.Constg
         //战斗相关
         ProtoId = 20,
         /// <summary>
-        /// Codes are explicit with gaps (21, 39 to 49, 54 and 55); new entries need unused numbers.
+        /// Codes are explicit with gaps (21, 40, 45 to 49, 54 and 55); new entries need unused numbers.
         /// </summary>
         UnitType = 22,
         AtkType = 23,
@@ -144,6 +145,11 @@ namespace BattleCore.Constg
         Awake = 36,
         BulletSpeed = 37,  // 弹道飞行速度
         AtkVolume = 38,  //物体体积
+        UnitCnt = 39,    //数量
+        CureLimit = 41,  //治疗上限
+        PhysicsFlag = 42,  //场景实体标记
+        BattlePower = 43,  //战力
+        State = 44,      //状态
 
         Hp = 50,
         Morale = 51,
@@ -223,6 +229,7 @@ namespace BattleCore.Constg
 
     public enum CampFilterEnum
     {
+        None = 0,               //无需目标
         FriendlyForce = 1,      //友军
         EnemyForce,             //敌军
         NoDistinguish,          //不区分敌我
@@ -271,5 +278,80 @@ namespace BattleCore.Constg
         Hero = 1,
         Skill = 2,
         Summoned = 3,   // 召唤物
+    }
+
+    public enum StateEnum
+    {
+        NullState = 0,
+        MoveState,
+        AttackState,
+        SkillState,
+        FlyState,
+        DieState,
+        ReviveState,
+    }
+
+    /// <summary>
+    /// 技能效果类型（技能效果表的 skillType），1 to 34 and 100 as the effect kinds of the skill effect
+    /// table (EnumSkEff); 35 up have no number in the code and are set here.
+    /// </summary>
+    public enum SkillSmallTypeEnum
+    {
+        SKILL_SHUNJIANSHANGHAI = 1,         //瞬间伤害 Dmg
+        SKILL_CHIXUSHANGHAI = 2,            //持续伤害 LastDmg
+        SKILL_SHUNJIANZHILIAO = 3,          //瞬间治疗 Cure
+        SKILL_CHIXUZHILIAO = 4,             //持续治疗 LastCure
+        SKILL_SHUXINGBIANHUAN = 5,          //属性变化 Prop
+        SKILL_XUANYUN = 6,                  //眩晕 Dizzy
+        SKILL_CHENMO = 7,                   //沉默 Silence
+        SKILL_TIAOFEI = 8,                  //挑飞 Diaup
+        SKILL_DAPA = 9,                     //打趴 Beat
+        SKILL_JITUI = 10,                   //击退 Repel
+        SKILL_MEIHUO = 11,                  //魅惑 Charm
+        SKILL_ZUZHIHUIFU = 12,              //阻止恢复 StopRecover
+        SKILL_BATI = 13,                    //霸体 SuperArmor
+        SKILL_WUDI = 14,                    //无敌 God
+        SKILL_WUGONGJIASHANG = 15,          //物攻加伤 AtkAdd
+        SKILL_FAGONGJIASHANG = 16,          //法攻加伤 MagicAdd
+        SKILL_WUFANGJIANSHANG = 17,         //物防减伤 AtkSub
+        SKILL_FAFANGJIANSHANG = 18,         //法防减伤 MagicSub
+        SKILL_YICHUYOUYI = 19,              //移除有益 RemoveGoodEff
+        SKILL_YICHUYOUHAI = 20,             //移除有害 RemoveBadEff
+        SKILL_GONGKU = 21,                  //共苦 Linked
+        SKILL_XUELIANGSHANGXIANJIAJIANXUE = 22, //血量上限加减血 PerMax
+        SKILL_XUELIANGJIAJIANXUE = 23,      //血量加减血 PerCur
+        SKILL_TIAOYUE = 24,                 //跳跃 Jump
+        SKILL_SHANXIAN = 25,                //闪现 Flash
+        SKILL_TUJIN = 26,                   //突进 Dash
+        SKILL_GOUREN = 27,                  //勾人 Hook
+        SKILL_DINGREN = 28,                 //定人标记 LockPeople
+        SKILL_DINGWEI = 29,                 //定位标记 LockPos
+        SKILL_ZHAOHUAN = 30,                //召唤 Summon
+        SKILL_FANTAN = 32,                  //反弹 Thorns
+        SKILL_SHUNJIANHUIQI = 33,           //瞬间回气 AddMp
+        SKILL_SHUNJIANJIANQI = 34,          //瞬间减气 SubMp
+        SKILL_FUHUO = 35,                   //复活
+        SKILL_XISHOUSHANGHAI = 36,          //吸收伤害（护盾）
+        SKILL_CHUFAJINENG = 37,             //触发技能
+        SKILL_YIDONGSHIFANGJINENG = 38,     //移动释放技能
+        SKILL_ZHIKONG = 39,                 //滞空
+        SKILL_BEIHOUSHOUSHANGJIASHEN = 40,  //背后受伤加深
+        SKILL_BEIHOUZAOCHENGSHANGHAIJIASHEN = 41, //背后造成伤害加深
+        SKILL_DOTSHANGHAIJIASHEN = 42,      //持续伤害加深
+        SKILL_FIX_CHIXUHUIXUE = 43,         //固定持续回血
+        SKILL_FIX_CHIXUHUIQI = 44,          //固定持续回气
+        SKILL_DINGSHEN = 45,                //定身
+        SKILL_GUANLIANJINNENG = 100,        //关联技能 LinkSkill
+    }
+
+    // 闪现的目标筛选：单位类型与特殊筛选
+    public enum StardardModuleTypeEnum
+    {
+        Enemy = 0,      //不限单位类型
+    }
+
+    public enum StardardSectionTypeEnum
+    {
+        Count = 0,      //不做特殊筛选，按数量随机
     }
 }

@@ -53,8 +53,8 @@ namespace BattleCore.DirectEffect
         public void DoEffect(SkillEffect skillEffect, Entity targetEntity)
         {
             // Knockdown keeps the unit in place: its fly target is its current position.
-            var x = targetEntity.GetIntProperty(EntityPropertyEnum.X);
-            var y = targetEntity.GetIntProperty(EntityPropertyEnum.Y);
+            var x = targetEntity.GetIntProperty((int)RecordPropertyEnum.PosX);
+            var y = targetEntity.GetIntProperty((int)RecordPropertyEnum.PosY);
             targetEntity.Interrupt(
                 StateEnum.MoveState,StateEnum.AttackState,StateEnum.SkillState);
             targetEntity.FlyTargetX = x;
@@ -70,8 +70,8 @@ namespace BattleCore.DirectEffect
             
             // Only skill and effect ids are logged, since position does not change.
             var dic = new Dictionary<int, int>();
-            dic[RecordDataHelper.SkillID] = skillEffect.SkillProto.Id;
-            dic[RecordDataHelper.SkillEffectID] = skillEffect.SkillEffectProto.Id;
+            dic[(int)RecordPropertyEnum.SkillId] = skillEffect.SkillProto.Id;
+            dic[(int)RecordPropertyEnum.SkillEffId] = skillEffect.SkillEffectProto.Id;
             skillEffect.LaunchEntity.Manager.ReceiveLogRequest(skillEffect.LaunchEntity.Id
                 , targetEntity.Id,
                 RecordIdEnum.LogSkillEffect, dic, null, null);

@@ -70,12 +70,12 @@ namespace BattleCore.DirectEffect
             targetEntity.ChangeState(StateEnum.FlyState);
             
             var dic = new Dictionary<int, int>();
-            dic[RecordDataHelper.SkillID] = skillEffect.SkillProto.Id;
-            dic[RecordDataHelper.SkillEffectID] = skillEffect.SkillEffectProto.Id;
+            dic[(int)RecordPropertyEnum.SkillId] = skillEffect.SkillProto.Id;
+            dic[(int)RecordPropertyEnum.SkillEffId] = skillEffect.SkillEffectProto.Id;
             // Destination and speed are logged so the replay can draw the same slide.
-            dic[RecordDataHelper.FlyTargetX] = x;
-            dic[RecordDataHelper.FlyTargetY] = y;
-            dic[RecordDataHelper.FlySpeed] = targetEntity.FlySpeed;
+            dic[(int)RecordPropertyEnum.ToPosX] = x;
+            dic[(int)RecordPropertyEnum.ToPosY] = y;
+            dic[(int)RecordPropertyEnum.MoveSpeed] = targetEntity.FlySpeed;
             skillEffect.LaunchEntity.Manager.ReceiveLogRequest(skillEffect.LaunchEntity.Id
                 , targetEntity.Id,
                 RecordIdEnum.LogSkillEffect, dic, null, null);

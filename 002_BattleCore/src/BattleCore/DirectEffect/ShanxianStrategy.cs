@@ -23,7 +23,7 @@ namespace BattleCore.DirectEffect
         {
             // 目标集合
             var findRst = Finder.FindFullScreenAoe(skillEffect.LaunchEntity,
-                (byte) StardardSelectRuleEnum.SelectRandom, (byte) StardardModuleTypeEnum.Enemy,
+                (byte) CampFilterEnum.EnemyForce, (byte) StardardModuleTypeEnum.Enemy,
                 (byte) StardardSectionTypeEnum.Count, 0,0,0,false,1);
                 
             
@@ -64,11 +64,11 @@ namespace BattleCore.DirectEffect
             skillEffect.LaunchEntity.ChangeState(StateEnum.FlyState);
             
             var dic = new Dictionary<int, int>();
-            dic[RecordDataHelper.SkillID] = skillEffect.SkillProto.Id;
-            dic[RecordDataHelper.SkillEffectID] = skillEffect.SkillEffectProto.Id;
-            dic[RecordDataHelper.FlyTargetX] = x;
-            dic[RecordDataHelper.FlyTargetY] = y;
-            dic[RecordDataHelper.FlySpeed] = targetEntity.FlySpeed;
+            dic[(int)RecordPropertyEnum.SkillId] = skillEffect.SkillProto.Id;
+            dic[(int)RecordPropertyEnum.SkillEffId] = skillEffect.SkillEffectProto.Id;
+            dic[(int)RecordPropertyEnum.ToPosX] = x;
+            dic[(int)RecordPropertyEnum.ToPosY] = y;
+            dic[(int)RecordPropertyEnum.MoveSpeed] = targetEntity.FlySpeed;
             // Source and target in the log are both the caster, since the caster is the one moved.
             skillEffect.LaunchEntity.Manager.ReceiveLogRequest(skillEffect.LaunchEntity.Id
                 , skillEffect.LaunchEntity.Id,

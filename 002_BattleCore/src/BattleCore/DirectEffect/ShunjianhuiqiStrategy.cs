@@ -28,7 +28,7 @@ namespace BattleCore.DirectEffect
             var hurt = tuple.Hurt;
             int point = hurt;
             
-            var battleX = targetEntity.GetIntProperty(EntityPropertyEnum.Battle);
+            var battleX = targetEntity.GetIntProperty((int)RecordPropertyEnum.Morale);
 
             // 恢复气力，不超过气力上限
             var maxMorale = ProtoInst.Cache.GetBasicProto().HeroMoraleLimit;
@@ -38,13 +38,13 @@ namespace BattleCore.DirectEffect
                 point = maxMorale - battleX;
             }
             
-            targetEntity.ChangeIntProperty(EntityPropertyEnum.Battle, battleX + point);
+            targetEntity.ChangeIntProperty((int)RecordPropertyEnum.Morale, battleX + point);
             
             // 记录日志
             var dic = new Dictionary<int, int>();
-            dic[RecordDataHelper.SkillID] = skillEffect.SkillProto.Id;
-            dic[RecordDataHelper.SkillEffectID] = skillEffect.SkillEffectProto.Id;
-            dic[RecordDataHelper.IsCrit] = BattleGlobal.BoolToInt(tuple.IsCrit);
+            dic[(int)RecordPropertyEnum.SkillId] = skillEffect.SkillProto.Id;
+            dic[(int)RecordPropertyEnum.SkillEffId] = skillEffect.SkillEffectProto.Id;
+            dic[(int)RecordPropertyEnum.IsCrit] = BattleGlobal.BoolToInt(tuple.IsCrit);
             // The log records the rolled amount before clamping, not the morale actually added.
             dic[203] = hurt;
             skillEffect.LaunchEntity.Manager.ReceiveLogRequest(skillEffect.LaunchEntity.Id

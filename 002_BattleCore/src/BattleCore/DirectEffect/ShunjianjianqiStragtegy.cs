@@ -27,7 +27,7 @@ namespace BattleCore.DirectEffect
             int point = hurt;
 
             // 目标当前气力
-            var battleTmp = targetEntity.GetIntProperty(EntityPropertyEnum.Battle);
+            var battleTmp = targetEntity.GetIntProperty((int)RecordPropertyEnum.Morale);
                 
             // Never drain below zero: morale 20 and drain 50 removes only 20.
             if (battleTmp < point)               
@@ -35,16 +35,16 @@ namespace BattleCore.DirectEffect
                 point = battleTmp;        // 扣除量为目标剩余量
             }
                 
-            targetEntity.ChangeIntProperty(EntityPropertyEnum.Battle, battleTmp - point);
+            targetEntity.ChangeIntProperty((int)RecordPropertyEnum.Morale, battleTmp - point);
             
             
             // 记录日志
             var dic = new Dictionary<int, int>();
-            dic[RecordDataHelper.SkillID] =skillEffect.SkillProto.Id;
-            dic[RecordDataHelper.SkillEffectID] = skillEffect.SkillEffectProto.Id;
-            dic[RecordDataHelper.IsCrit] = BattleGlobal.BoolToInt(tuple.IsCrit);
+            dic[(int)RecordPropertyEnum.SkillId] =skillEffect.SkillProto.Id;
+            dic[(int)RecordPropertyEnum.SkillEffId] = skillEffect.SkillEffectProto.Id;
+            dic[(int)RecordPropertyEnum.IsCrit] = BattleGlobal.BoolToInt(tuple.IsCrit);
             // The logged change is the rolled drain, which can exceed what was actually removed.
-            dic[RecordDataHelper.TargetBattleChange] = hurt;
+            dic[(int)RecordPropertyEnum.CostMorale] = hurt;
             skillEffect.LaunchEntity.Manager.ReceiveLogRequest(skillEffect.LaunchEntity.Id
                 , targetEntity.Id,
                 RecordIdEnum.LogSkillEffect, dic, null, null);

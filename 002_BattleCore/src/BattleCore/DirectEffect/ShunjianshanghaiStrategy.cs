@@ -66,9 +66,9 @@ namespace BattleCore.DirectEffect
 
             #region 计算最终伤害
             // 计算闪避：非普通攻击的技能才计算闪避
-            if (skillEffect.SkillProto.SkillType != (int) SkillTypeEnum.Normal &&
+            if (skillEffect.SkillProto.SkillType != (int) SkillBigTypeEnum.NormalAttack &&
                 targetEntity.Manager.GetRandInt(10000) <
-                targetEntity.GetIntProperty(EntityPropertyEnum.Duck) / ProtoInst.Cache.GetBasicProto().DodgePara * 1000)
+                targetEntity.GetIntProperty((int)RecordPropertyEnum.ARR_DODGE) * 1000 / ProtoInst.Cache.GetBasicProto().DodgePara)
             {
                 isDodge = true;
             }
@@ -130,8 +130,8 @@ namespace BattleCore.DirectEffect
                 //目标所剩hp影响伤害
                 if (skillEffect.SkillEffectProto.HpHarmRate != 0)
                 {
-                    var hpTmp = targetEntity.GetIntProperty(EntityPropertyEnum.Hp);
-                    var maxHpTmp = targetEntity.GetIntProperty(EntityPropertyEnum.MaxHp);
+                    var hpTmp = targetEntity.GetIntProperty((int)RecordPropertyEnum.Hp);
+                    var maxHpTmp = targetEntity.GetIntProperty((int)RecordPropertyEnum.ARR_HPLIMIT);
                     // Percent of HP missing, 0 to 100; a MaxHp of zero would throw here.
                     var prop = (maxHpTmp - hpTmp) * 100 / maxHpTmp;
                     // HpHarmRate 50 on a target at 40% missing adds 2000 ten-thousandths, 20% more
@@ -154,10 +154,10 @@ namespace BattleCore.DirectEffect
                 #endregion
                 
                 // 扣除生命值
-                var hpTemp = targetEntity.GetIntProperty(EntityPropertyEnum.Hp);
+                var hpTemp = targetEntity.GetIntProperty((int)RecordPropertyEnum.Hp);
                 // HP never goes below zero; the logged hurt may still exceed HP lost.
                 var hpCost = hpTemp < hurt ? hpTemp : hurt;
-                targetEntity.ChangeIntProperty(EntityPropertyEnum.Hp,
+                targetEntity.ChangeIntProperty((int)RecordPropertyEnum.Hp,
                     hpTemp - hpCost);
             }
             
@@ -166,9 +166,9 @@ namespace BattleCore.DirectEffect
             
             #region 防御者符合伤害
             var dic = new Dictionary<int, int>();
-            dic[RecordDataHelper.SkillID] = skillEffect.SkillProto.Id;
-            dic[RecordDataHelper.SkillEffectID] = skillEffect.SkillEffectProto.Id;
-            dic[RecordDataHelper.IsCrit] = BattleGlobal.BoolToInt(isCrit);
+            dic[(int)RecordPropertyEnum.SkillId] = skillEffect.SkillProto.Id;
+            dic[(int)RecordPropertyEnum.SkillEffId] = skillEffect.SkillEffectProto.Id;
+            dic[(int)RecordPropertyEnum.IsCrit] = BattleGlobal.BoolToInt(isCrit);
             dic[204] = BattleGlobal.BoolToInt(isDodge);
             dic[200] = hurt;
             attacker.Manager.ReceiveLogRequest(attacker.Id

@@ -50,21 +50,21 @@ namespace BattleCore.DirectEffect
             var baseHurt = hurt;
             
             // 恢复hp，范围(0~maxHp)
-            var hp = targetEntity.GetIntProperty(EntityPropertyEnum.Hp);
-            var maxHp = targetEntity.GetIntProperty(EntityPropertyEnum.MaxHp);
+            var hp = targetEntity.GetIntProperty((int)RecordPropertyEnum.Hp);
+            var maxHp = targetEntity.GetIntProperty((int)RecordPropertyEnum.ARR_HPLIMIT);
             // Clamp to MaxHp: HP 90 of 100 healed by 30 gains only 10.
             if (hp + baseHurt > maxHp)
             {
                 baseHurt = maxHp - hp;
             }
             
-            targetEntity.ChangeIntProperty(EntityPropertyEnum.Hp, hp + baseHurt);
+            targetEntity.ChangeIntProperty((int)RecordPropertyEnum.Hp, hp + baseHurt);
             
             // 记录日志
             var dic = new Dictionary<int, int>();
-            dic[RecordDataHelper.SkillID] = skillEffect.SkillProto.Id;
-            dic[RecordDataHelper.SkillEffectID] = skillEffect.SkillEffectProto.Id;
-            dic[RecordDataHelper.IsCrit] = BattleGlobal.BoolToInt(tuple.IsCrit);
+            dic[(int)RecordPropertyEnum.SkillId] = skillEffect.SkillProto.Id;
+            dic[(int)RecordPropertyEnum.SkillEffId] = skillEffect.SkillEffectProto.Id;
+            dic[(int)RecordPropertyEnum.IsCrit] = BattleGlobal.BoolToInt(tuple.IsCrit);
             // The log records the rolled heal, not the clamped gain.
             dic[201] = hurt;
             skillEffect.LaunchEntity.Manager.ReceiveLogRequest(skillEffect.LaunchEntity.Id

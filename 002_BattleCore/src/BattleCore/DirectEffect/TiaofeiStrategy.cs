@@ -52,8 +52,8 @@ namespace BattleCore.DirectEffect
         public void DoEffect(SkillEffect skillEffect, Entity targetEntity)
         {
             // The launch lands where it starts: fly target is the current position.
-            var x = targetEntity.GetIntProperty(EntityPropertyEnum.X);
-            var y = targetEntity.GetIntProperty(EntityPropertyEnum.Y);
+            var x = targetEntity.GetIntProperty((int)RecordPropertyEnum.PosX);
+            var y = targetEntity.GetIntProperty((int)RecordPropertyEnum.PosY);
             targetEntity.Interrupt(
                 StateEnum.MoveState,StateEnum.AttackState,StateEnum.SkillState);
             targetEntity.FlyTargetX = x;
@@ -68,10 +68,10 @@ namespace BattleCore.DirectEffect
             targetEntity.ChangeState(StateEnum.FlyState);
             
             var dic = new Dictionary<int, int>();
-            dic[RecordDataHelper.SkillID] = skillEffect.SkillProto.Id;
-            dic[RecordDataHelper.SkillEffectID] = skillEffect.SkillEffectProto.Id;
+            dic[(int)RecordPropertyEnum.SkillId] = skillEffect.SkillProto.Id;
+            dic[(int)RecordPropertyEnum.SkillEffId] = skillEffect.SkillEffectProto.Id;
             // Only speed is logged, since the end position equals the start.
-            dic[RecordDataHelper.FlySpeed] = targetEntity.FlySpeed;
+            dic[(int)RecordPropertyEnum.MoveSpeed] = targetEntity.FlySpeed;
             skillEffect.LaunchEntity.Manager.ReceiveLogRequest(skillEffect.LaunchEntity.Id
                 , targetEntity.Id,
                 RecordIdEnum.LogSkillEffect, dic, null, null);

@@ -52,8 +52,8 @@ namespace BattleCore.DirectEffect
         // 不排除后续还需要修改，所以不封装
         public void DoEffect(SkillEffect skillEffect, Entity targetEntity)
         {
-            var preHp = targetEntity.GetIntProperty(EntityPropertyEnum.Hp);
-            var maxHp = targetEntity.GetIntProperty(EntityPropertyEnum.MaxHp);
+            var preHp = targetEntity.GetIntProperty((int)RecordPropertyEnum.Hp);
+            var maxHp = targetEntity.GetIntProperty((int)RecordPropertyEnum.ARR_HPLIMIT);
             
             // 计算改变量
             var pointChanged = preHp * skillEffect.SkillEffectProto.SkillEffBasePoint / 10000;
@@ -80,12 +80,12 @@ namespace BattleCore.DirectEffect
             }
             
             //最后更新到entity属性
-            targetEntity.ChangeIntProperty(EntityPropertyEnum.Hp, hp);
+            targetEntity.ChangeIntProperty((int)RecordPropertyEnum.Hp, hp);
             
             // 记录日志
             var dic = new Dictionary<int, int>();
-            dic[RecordDataHelper.SkillID] = skillEffect.SkillProto.Id;
-            dic[RecordDataHelper.SkillEffectID] = skillEffect.SkillEffectProto.Id;
+            dic[(int)RecordPropertyEnum.SkillId] = skillEffect.SkillProto.Id;
+            dic[(int)RecordPropertyEnum.SkillEffId] = skillEffect.SkillEffectProto.Id;
             // Damage is logged under 200, healing under 201, both the unclamped amount.
             if (skillEffect.SkillEffectProto.IsConduce == 1)
             {

@@ -55,8 +55,8 @@ namespace BattleCore.DirectEffect
 
         public void DoEffect(SkillEffect skillEffect, Entity targetEntity)
         {
-            int currValue = targetEntity.GetIntProperty(PropertyType.HPCurr);
-            int maxValue = targetEntity.GetIntProperty(PropertyType.HPMax);
+            int currValue = targetEntity.GetIntProperty((int)Constg.RecordPropertyEnum.Hp);
+            int maxValue = targetEntity.GetIntProperty((int)Constg.RecordPropertyEnum.ARR_HPLIMIT);
             // A share of maximum health in ten-thousandths; for example, max 5000 and base point
             // 1500 give 5000*1500/10000 = 750. Integer division rounds down.
             int addValue = (maxValue * skillEffect.SkillEffectProto.SkillEffBasePoint) / 10000;
@@ -77,7 +77,7 @@ namespace BattleCore.DirectEffect
             // amount, not the clamped change.
             if (finalCurrValue < 0) finalCurrValue = 0;
             else if (finalCurrValue > maxValue) finalCurrValue = maxValue;
-            targetEntity.ChangeIntProperty(PropertyType.HPCurr, finalCurrValue);
+            targetEntity.ChangeIntProperty((int)Constg.RecordPropertyEnum.Hp, finalCurrValue);
 
             /// 写入战报
             Dictionary<int, int> infos = new();

@@ -38,7 +38,7 @@ namespace BattleCore.DirectEffect
                 {
                     var buff = buffList[i];
                     // Buffs from passive skills are never removed.
-                    if (buff.SkillProto.SkillType == SkillType.Passive)
+                    if (buff.SkillProto.SkillType == (int)Constg.SkillBigTypeEnum.PassiveSkill)
                     {
                         continue;
                     }

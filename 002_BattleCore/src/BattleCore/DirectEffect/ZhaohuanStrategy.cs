@@ -40,7 +40,7 @@ namespace BattleCore.DirectEffect
                 {
                     continue;
                 }
-                if (entity.GetIntProperty(PropertyType.Caller) != skillEffect.LaunchEntity.Id)
+                if (entity.GetIntProperty((int)Constg.RecordPropertyEnum.AttachHeroId) != skillEffect.LaunchEntity.Id)
                 {
                     continue;
                 }
@@ -50,7 +50,7 @@ namespace BattleCore.DirectEffect
             {
                 // Sorted by RemoveTime, earliest first, so the units closest to expiring are the
                 // first to be removed.
-                summonedEntities = summonedEntities.OrderBy(it => it.GetIntProperty(PropertyType.RemoveTime)).ToList();
+                summonedEntities = summonedEntities.OrderBy(it => it.GetIntProperty((int)Constg.RecordPropertyEnum.AliveTime)).ToList();
             }
 
             /// 本批次召唤数量
@@ -71,9 +71,9 @@ namespace BattleCore.DirectEffect
                 var removeCnt = callUnitNum + summonedEntities.Count - callUnitMaxExistNum;
                 for (int i = 0; i < removeCnt; i++)
                 {
-                    // Setting RemoveTime to 0 puts the unit past its removal time; it is not
-                    // destroyed here.
-                    summonedEntities[i].ChangeIntProperty(PropertyType.RemoveTime,0);
+                    // Setting RemoveTime to now puts the unit at its removal time (0 would mean
+                    // never); it is not destroyed here.
+                    summonedEntities[i].ChangeIntProperty((int)Constg.RecordPropertyEnum.AliveTime,skillEffect.LaunchEntity.Manager.CurrentTime);
                 }
             }
 
@@ -82,11 +82,11 @@ namespace BattleCore.DirectEffect
             /// 召唤目标的等级
             var callUnitLv = skillEffect.SkillEffectProto.CallUnitLv;
             /// 创建实体所需数据
-            HeroData heroData = new(callUnitId, callUnitLv);
+            HeroData heroData = new(callUnitId, callUnitLv, 0, 0);
             /// 实体所属方
             var side = Constg.FightSideEnum.ATK_SIDE;
             // The summons take the caster's side; any side other than ATK_SIDE maps to DEF_SIDE.
-            if ((int)side != skillEffect.LaunchEntity.GetIntProperty(PropertyType.Side))
+            if ((int)side != skillEffect.LaunchEntity.GetIntProperty((int)Constg.RecordPropertyEnum.FightSide))
             {
                 side = Constg.FightSideEnum.DEF_SIDE;
             }
@@ -102,17 +102,18 @@ namespace BattleCore.DirectEffect
                 {
                     continue;
                 }
-                summonedEntity.IntPropertyMap[PropertyType.State] = (int)Constg.StateEnum.NullState;
+                summonedEntity.IntPropertyMap[(int)Constg.RecordPropertyEnum.State] = (int)Constg.StateEnum.NullState;
+                summonedEntity.IntPropertyMap[(int)Constg.RecordPropertyEnum.AttachHeroId] = skillEffect.LaunchEntity.Id;
                 // AuraHandler is used as the lifetime, counted from the current time.
-                summonedEntity.IntPropertyMap[PropertyType.RemoveTime] = skillEffect.LaunchEntity.Manager.CurrentTime + skillEffect.SkillEffectProto.AuraHandler;
+                summonedEntity.IntPropertyMap[(int)Constg.RecordPropertyEnum.AliveTime] = skillEffect.LaunchEntity.Manager.CurrentTime + skillEffect.SkillEffectProto.AuraHandler;
 
                 int gridX = skillEffect.LaunchEntity.GridX;
                 int gridY = skillEffect.LaunchEntity.GridY;
 
                 // Units start on the caster's cell, and SetNearestGrid then moves them to a free
                 // cell nearby.
-                summonedEntity.IntPropertyMap[PropertyType.PositionX] = gridX;
-                summonedEntity.IntPropertyMap[PropertyType.PositionY] = gridY;
+                summonedEntity.IntPropertyMap[(int)Constg.RecordPropertyEnum.PosX] = gridX;
+                summonedEntity.IntPropertyMap[(int)Constg.RecordPropertyEnum.PosY] = gridY;
                 summonedEntity.GridX = gridX;
                 summonedEntity.GridY = gridY;
 

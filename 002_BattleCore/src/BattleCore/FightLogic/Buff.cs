@@ -42,7 +42,7 @@ namespace BattleCore.FightLogic
             NextTakeEffectTime = int.MaxValue;
             // Passive skills never expire. Other buffs expire AuraHandler time units after now,
             // for example now 100 plus AuraHandler 30 gives 130.
-            LoseEffectTime = skillProto.SkillType == SkillTypeEnum.SKILL_TYPE_PASSIVITY_SKILL ? int.MaxValue : Manager.CurrentTime + skillEffProto.AuraHandler;
+            LoseEffectTime = skillProto.SkillType == (int)SkillBigTypeEnum.PassiveSkill ? int.MaxValue : Manager.CurrentTime + skillEffProto.AuraHandler;
 
             // Keeps the source's state as it was when the buff was made, so later effects do not
             // depend on the source's current state.
@@ -158,9 +158,9 @@ namespace BattleCore.FightLogic
 
             //日志记录
             Dictionary<int, int> parameters = new Dictionary<int, int>();
-            parameters[(int)RecordIdEnum.SkillId] = SkillProto.Id;
-            parameters[(int)RecordIdEnum.SkillEffectId] = SkillEffProto.Id;
-            parameters[(int)RecordIdEnum.BuffId] = Id;
+            parameters[(int)RecordPropertyEnum.SkillId] = SkillProto.Id;
+            parameters[(int)RecordPropertyEnum.SkillEffId] = SkillEffProto.Id;
+            parameters[(int)RecordPropertyEnum.BuffId] = Id;
             Manager.ReceiveLogRequest(ComeFromEntity.Id, AttachEntity.Id, RecordIdEnum.LogAttachBuff, parameters);
 
             //初始化时是否触发
@@ -206,10 +206,19 @@ namespace BattleCore.FightLogic
 
             //日志记录
             Dictionary<int, int> parameters = new Dictionary<int, int>();
-            parameters[(int)RecordIdEnum.SkillId] = SkillProto.Id;
-            parameters[(int)RecordIdEnum.SkillEffectId] = SkillEffProto.Id;
-            parameters[(int)RecordIdEnum.BuffId] = Id;
+            parameters[(int)RecordPropertyEnum.SkillId] = SkillProto.Id;
+            parameters[(int)RecordPropertyEnum.SkillEffId] = SkillEffProto.Id;
+            parameters[(int)RecordPropertyEnum.BuffId] = Id;
             Manager.ReceiveLogRequest(ComeFromEntity.Id, AttachEntity.Id, RecordIdEnum.LogDetachBuff, parameters);
+
+            //脱离时的处理
+            if (DefaultHandleMap.TryGetValue(BuffTakeEffectTimeEnum.OnBuffDetach, out var detachHandles))
+            {
+                for (int i = 0; i < detachHandles.Count; i++)
+                {
+                    detachHandles[i](this);
+                }
+            }
         }
 
         /// <summary>

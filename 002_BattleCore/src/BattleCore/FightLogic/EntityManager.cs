@@ -105,7 +105,7 @@ namespace BattleCore.FightLogic
 
                 // Camp 0 is the attacking side and any other value counts as defending. These
                 // counts drive the win and loss checks in Update.
-                if (entity.GetIntProperty((int) PropertyTypeEnum.Camp) == 0)
+                if (entity.GetIntProperty((int) RecordPropertyEnum.FightSide) == 0)
                 {
                     AtkHeroNum++;
                 }
@@ -166,10 +166,10 @@ namespace BattleCore.FightLogic
                 {
                     switch (operateRecord.OperateType)
                     {
-                        case OperateTypeEnum.LAUNCH_UNIQUE_SKILL:
+                        case (int)OperateTypeEnum.LaunchUniqueSkill:
                             LaunchUniqueSkill(operateRecord.EntityId);
                             break;
-                        case OperateTypeEnum.SET_AUTO_FIGHT:
+                        case (int)OperateTypeEnum.SetAutoFight:
                             SetAutoFight(BattleGlobal.IntToBool(operateRecord.AutoFight));
                             break;
                     }
@@ -187,7 +187,7 @@ namespace BattleCore.FightLogic
                 Entity entity = item.Value;
                 entity.Execute();
                 SkillDecisionTree.Execute(entity);
-                int skillEndTime = entity.GetIntProperty((int) PropertyTypeEnum.SkillEndTime); //技能结束时间
+                int skillEndTime = entity.GetIntProperty((int) RecordPropertyEnum.AliveTime); //技能结束时间
                 // A SkillEndTime of zero means the scene skill has no expiry. Otherwise it is
                 // removed once its end time is reached, e.g. an end of 3000 goes on the tick where
                 // CurrentTime first reaches 3000 or more.
@@ -226,16 +226,16 @@ namespace BattleCore.FightLogic
                 }
 
                 Entity entity = EntityList[i];
-                int skillEndTime = entity.GetIntProperty((int) PropertyTypeEnum.SkillEndTime);
+                int skillEndTime = entity.GetIntProperty((int) RecordPropertyEnum.AliveTime);
                 // An entity whose own SkillEndTime has passed has its HP set to 0, so below it
                 // enters DieState the same way a killed hero does.
                 if (skillEndTime != 0 && skillEndTime <= CurrentTime)
                 {
-                    entity.ChangeIntProperty((int) PropertyTypeEnum.HP, 0);
+                    entity.ChangeIntProperty((int) RecordPropertyEnum.Hp, 0);
                 }
 
                 entity.Execute();
-                if (entity.GetIntProperty((int) PropertyTypeEnum.HP) <= 0)
+                if (entity.GetIntProperty((int) RecordPropertyEnum.Hp) <= 0)
                 {
                     // Entities already dying or reviving keep their state so the state change
                     // isn't restarted on every tick.
@@ -286,7 +286,7 @@ namespace BattleCore.FightLogic
         public void OnFinish(FightResultEnum fightResult)
         {
             Dictionary<int, int> intParams = new Dictionary<int, int>();
-            intParams[(int) RecordParamTypeEnum.FightResult] = (int) fightResult;
+            intParams[(int) RecordPropertyEnum.FightResult] = (int) fightResult;
             ReceiveLogRequest(0, 0, RecordIdEnum.LogFightFinish, intParams);
         }
 
@@ -313,7 +313,7 @@ namespace BattleCore.FightLogic
             OperateRecord operateRecord = new OperateRecord();
             operateRecord.Frame = CurrentTime / BattleGlobal.UpdateTime;
             operateRecord.EntityId = entityId;
-            operateRecord.OperateType = OperateTypeEnum.LAUNCH_UNIQUE_SKILL;
+            operateRecord.OperateType = (int)OperateTypeEnum.LaunchUniqueSkill;
             OperateRecordList.Add(operateRecord);
         }
 
@@ -324,14 +324,14 @@ namespace BattleCore.FightLogic
             for (int i = 0; i < EntityList.Count; i++)
             {
                 Entity entity = EntityList[i];
-                if (entity.GetIntProperty((int) PropertyTypeEnum.Camp) == 0)
+                if (entity.GetIntProperty((int) RecordPropertyEnum.FightSide) == 0)
                 {
                     entity.LaunchUniqueSkill = autoFight;
                 }
             }
             OperateRecord operateRecord = new OperateRecord();
             operateRecord.Frame = CurrentTime / BattleGlobal.UpdateTime;
-            operateRecord.OperateType = OperateTypeEnum.SET_AUTO_FIGHT;
+            operateRecord.OperateType = (int)OperateTypeEnum.SetAutoFight;
             operateRecord.AutoFight = BattleGlobal.BoolToInt(autoFight);
             OperateRecordList.Add(operateRecord);
         }
@@ -354,6 +354,7 @@ namespace BattleCore.FightLogic
             log.ReceiverId = receiverId;
             log.BehaviorType = (int) behaviorType;
             log.IntParaMap = intParas;
+            log.EntityList = entityList;
             log.ArrayParaList = arrayParas;
             FightRecordList.Add(log);
             OnReciveRecord?.Invoke(log);

@@ -47,77 +47,77 @@ namespace BattleCore.FightLogic
 			
 			// 设置参数
 			// 阵营
-			entity.IntPropertyMap[(int) EntityPropertyEnum.Camp] = (int) side;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.FightSide] = (int) side;
 			// 原型
-			entity.IntPropertyMap[(int) EntityPropertyEnum.ProtoId] = heroData.ProtoId;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.ProtoId] = heroData.ProtoId;
 			// 数量
-			entity.IntPropertyMap[(int) EntityPropertyEnum.UnitCnt] = 1;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.UnitCnt] = 1;
 			// 攻击类型
-			entity.IntPropertyMap[(int) EntityPropertyEnum.AtkType] = heroData.AtkType;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.AtkType] = heroData.AtkType;
 			// 等级
-			entity.IntPropertyMap[(int) EntityPropertyEnum.Lv] = heroData.Lv;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.Lv] = heroData.Lv;
 			// 星级
-			entity.IntPropertyMap[(int) EntityPropertyEnum.Star] = heroData.Star;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.Star] = heroData.Star;
 			// 觉醒
-			entity.IntPropertyMap[(int) EntityPropertyEnum.Awake] = heroData.Awake;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.Awake] = heroData.Awake;
 			// HP
-			entity.IntPropertyMap[(int) EntityPropertyEnum.Hp] = heroData.Hp;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.Hp] = heroData.Hp;
 			// HP上限
-			entity.IntPropertyMap[(int) EntityPropertyEnum.HpLimit] = heroData.HpLimit;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.ARR_HPLIMIT] = heroData.HpLimit;
 			// HP恢复
-			entity.IntPropertyMap[(int) EntityPropertyEnum.HpRecovery] = heroData.HpRecovery;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.ARR_HPRECOVREY] = heroData.HpRecovery;
 			// 普攻附加血量
-			entity.IntPropertyMap[(int) EntityPropertyEnum.AtkAddHp] = heroData.AtkAddHp;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.ARR_ATKADDHP] = heroData.AtkAddHp;
 			// 治疗上限
-			entity.IntPropertyMap[(int) EntityPropertyEnum.CureLimit] = int.MaxValue;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.CureLimit] = int.MaxValue;
 			// 飞行速率
-			entity.IntPropertyMap[(int) EntityPropertyEnum.FlySpeed] = heroProto.BulletSpeed;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.BulletSpeed] = heroProto.BulletSpeed;
 			// 经验
-			entity.IntPropertyMap[(int) EntityPropertyEnum.Exp] = heroData.Exp;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.Exp] = heroData.Exp;
 			// 亲密度
-			entity.IntPropertyMap[(int) EntityPropertyEnum.Intimacy] = heroData.Intimacy;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.Intimacy] = heroData.Intimacy;
 			// 攻击
-			entity.IntPropertyMap[(int) EntityPropertyEnum.Atk] = heroData.Atk;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.ARR_WUGONG] = heroData.Atk;
 			// 防御
-			entity.IntPropertyMap[(int) EntityPropertyEnum.Def] = heroData.Def;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.ARR_WUFANG] = heroData.Def;
 			// 魔攻
-			entity.IntPropertyMap[(int) EntityPropertyEnum.Magic] = heroData.Magic;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.ARR_FAGONG] = heroData.Magic;
 			// 魔防
-			entity.IntPropertyMap[(int) EntityPropertyEnum.MagicDef] = heroData.MagicDef;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.ARR_FAFANG] = heroData.MagicDef;
 			// 速度(移动)
-			entity.IntPropertyMap[(int) EntityPropertyEnum.Speed] = heroData.Speed;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.ARR_SUDU] = heroData.Speed;
 			// 暴击
-			entity.IntPropertyMap[(int) EntityPropertyEnum.Baoji] = heroData.Baoji;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.ARR_BAOJI] = heroData.Baoji;
 			// 暴击bonus
-			entity.IntPropertyMap[(int) EntityPropertyEnum.BaojiLv] = heroData.BaojiLv;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.ARR_BAOJILV] = heroData.BaojiLv;
 			// 攻速
-			entity.IntPropertyMap[(int) EntityPropertyEnum.AtkSpeed] = heroProto.AttackTime;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.ARR_INTERVAL] = heroProto.AttackTime;
 			// 攻击距离
-			entity.IntPropertyMap[(int) EntityPropertyEnum.Range] = heroProto.Range;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.ARR_GONGJIJULI] = heroProto.Range;
 			// 士气恢复
-			entity.IntPropertyMap[(int) EntityPropertyEnum.MoraleRecovery] = heroData.MoraleRecovery;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.ARR_MORALERECOVERY] = heroData.MoraleRecovery;
 			// 普攻附加士气
-			entity.IntPropertyMap[(int) EntityPropertyEnum.AtkAddMorale] = heroData.AtkAddMorale;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.ARR_ATKADDMORALE] = heroData.AtkAddMorale;
 			// 闪避率
-			entity.IntPropertyMap[(int) EntityPropertyEnum.Dodge] = heroData.Dodge;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.ARR_DODGE] = heroData.Dodge;
 			// 士气
-			entity.IntPropertyMap[(int) EntityPropertyEnum.Morale] = side == FightSideEnum.DEF_SIDE ? ProtoInst.Cache.GetBasicProto().HeroBattleDefaultMoraleWithEnemy : heroData.InitMorale;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.Morale] = side == FightSideEnum.DEF_SIDE ? ProtoInst.Cache.GetBasicProto().HeroBattleDefaultMoraleWithEnemy : heroData.InitMorale;
 			// 士气上限
-			entity.IntPropertyMap[(int) EntityPropertyEnum.MoraleLimit] = ProtoInst.Cache.GetBasicProto().HeroMoraleLimit;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.MoraleLimit] = ProtoInst.Cache.GetBasicProto().HeroMoraleLimit;
 			// 击杀英雄士气增加
-			entity.IntPropertyMap[(int) EntityPropertyEnum.KillHeroAddMorale] = ProtoInst.Cache.GetBasicProto().KillHeroAddMorale;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.KillAddMorale] = ProtoInst.Cache.GetBasicProto().KillHeroAddMorale;
 			// 碰撞体积
-			entity.IntPropertyMap[(int) EntityPropertyEnum.TouchVolume] = heroProto.TouchVolume;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.TouchVolume] = heroProto.TouchVolume;
 			// 攻击体积
-			entity.IntPropertyMap[(int) EntityPropertyEnum.AtkVolume] = heroProto.AtkVolume;
+			entity.IntPropertyMap[(int) RecordPropertyEnum.AtkVolume] = heroProto.AtkVolume;
 			// 技能列表
-			entity.ArrayPropertyMap[(int) EntityPropertyEnum.UniqueSkillList] = new List<int>();
-			entity.ArrayPropertyMap[(int) EntityPropertyEnum.ActiveSkillList] = new List<int>();
-			entity.ArrayPropertyMap[(int) EntityPropertyEnum.PassiveSkillList] = new List<int>();
+			entity.ArrayPropertyMap[(int) RecordPropertyEnum.UniqueSkillList] = new List<int>();
+			entity.ArrayPropertyMap[(int) RecordPropertyEnum.ActiveSkillList] = new List<int>();
+			entity.ArrayPropertyMap[(int) RecordPropertyEnum.PassiveSkillList] = new List<int>();
 			// 攻击动态
-			entity.ArrayPropertyMap[(int) EntityPropertyEnum.AtkAnimation] = heroProto.AtkAnimationList;
+			entity.ArrayPropertyMap[(int) RecordPropertyEnum.AtkAnimation] = heroProto.AtkAnimationList;
 			// 行动Id表
-			entity.ArrayPropertyMap[(int) EntityPropertyEnum.ActionIndexList] = new List<int>() {1};
+			entity.ArrayPropertyMap[(int) RecordPropertyEnum.ActionOrder] = new List<int>() {1};
 
 			if (heroData.SkillList != null)
 			{
@@ -136,27 +136,27 @@ namespace BattleCore.FightLogic
 					// 将技能加入到对应列表
 					switch (skillProto.SkillType)
 					{
-						case (int) SkillTypeEnum.Unique:
-							entity.ArrayPropertyMap[(int) EntityPropertyEnum.UniqueSkillList].Add(skillId);
+						case (int) SkillBigTypeEnum.UniqueSkill:
+							entity.ArrayPropertyMap[(int) RecordPropertyEnum.UniqueSkillList].Add(skillId);
 							break;
-						case (int) SkillTypeEnum.Active:
-							entity.ArrayPropertyMap[(int) EntityPropertyEnum.ActiveSkillList].Add(skillId);
+						case (int) SkillBigTypeEnum.ActiveSkill:
+							entity.ArrayPropertyMap[(int) RecordPropertyEnum.ActiveSkillList].Add(skillId);
 							break;
-						case (int) SkillTypeEnum.Passive:
-							entity.ArrayPropertyMap[(int) EntityPropertyEnum.PassiveSkillList].Add(skillId);
+						case (int) SkillBigTypeEnum.PassiveSkill:
+							entity.ArrayPropertyMap[(int) RecordPropertyEnum.PassiveSkillList].Add(skillId);
 							break;
 					}
 				}
 			}
 			
 			// 设置行动信息
-			int skilLCnt = entity.ArrayPropertyMap[(int) EntityPropertyEnum.ActiveSkillList].Count;
+			int skilLCnt = entity.ArrayPropertyMap[(int) RecordPropertyEnum.ActiveSkillList].Count;
 			// The action order is looked up by proto and active-skill count. If none is found, the
 			// default list {1} set above is kept.
 			var order = ProtoInst.Cache.GetAttackOrderProto(heroData.ProtoId, skilLCnt);
 			if (order != null)
 			{
-				entity.ArrayPropertyMap[(int) EntityPropertyEnum.ActionIndexList] = order.OrderList;
+				entity.ArrayPropertyMap[(int) RecordPropertyEnum.ActionOrder] = order.OrderList;
 			}
 
 			return entity;
@@ -307,8 +307,8 @@ namespace BattleCore.FightLogic
 			// the map directly and fires no events.
 			this.GridX = newGridX;
 			this.GridY = newGridY;
-			this.ChangeIntProperty((int) EntityPropertyEnum.GridX, newGridX);
-			this.ChangeIntProperty((int) EntityPropertyEnum.GridY, newGridY);
+			this.ChangeIntProperty((int) RecordPropertyEnum.PosX, newGridX);
+			this.ChangeIntProperty((int) RecordPropertyEnum.PosY, newGridY);
 		}
 
 		/// <summary>
@@ -320,8 +320,8 @@ namespace BattleCore.FightLogic
 		{
 			this.GridX = newPosX;
 			this.GridY = newPosY;
-			this.IntPropertyMap[(int) EntityPropertyEnum.GridX] = newPosX;
-			this.IntPropertyMap[(int) EntityPropertyEnum.GridY] = newPosY;
+			this.IntPropertyMap[(int) RecordPropertyEnum.PosX] = newPosX;
+			this.IntPropertyMap[(int) RecordPropertyEnum.PosY] = newPosY;
 		}
 
 		/// <summary>
@@ -445,7 +445,7 @@ namespace BattleCore.FightLogic
 			}
 			
 			// 计算满足条件的属性
-			if (!BuffMap.TryGetValue((int) BuffTypeEnum.Fix, out var fixBuffList))
+			if (!BuffMap.TryGetValue((int) SkillSmallTypeEnum.SKILL_SHUXINGBIANHUAN, out var fixBuffList))
 			{
 				return final;
 			}
@@ -463,7 +463,7 @@ namespace BattleCore.FightLogic
 				}
 
 				// 百分比修饰(ex：加百分之10的攻击属性)
-				if (buffInst.SkillEffProto.IsPer == (int) SkillEffValueTypeEnum.Percentage)
+				if (buffInst.SkillEffProto.IsPer == (int) BoolEnum.TRUE)
 				{
 					// Percentage values are in ten-thousandths. Example: final 200 with an extra
 					// point of 1000 adds 200*1000/10000 = 20. The product is computed in integer

@@ -55,10 +55,10 @@ namespace BattleCore.FightLogic
         /// </summary>
         public static int CalDistanceSquare(Entity entityA, Entity entityB)
         {
-            int ax = entityA.GetIntProperty(EntityProperty.LocationX);
-            int ay = entityA.GetIntProperty(EntityProperty.LocationY);
-            int bx = entityB.GetIntProperty(EntityProperty.LocationX);
-            int by = entityB.GetIntProperty(EntityProperty.LocationY);
+            int ax = entityA.GetIntProperty((int)RecordPropertyEnum.PosX);
+            int ay = entityA.GetIntProperty((int)RecordPropertyEnum.PosY);
+            int bx = entityB.GetIntProperty((int)RecordPropertyEnum.PosX);
+            int by = entityB.GetIntProperty((int)RecordPropertyEnum.PosY);
             return (ax - bx)*(ax - bx) + (ay - by)*(ay - by);
         }
 
@@ -75,15 +75,15 @@ namespace BattleCore.FightLogic
 
         public static int CalXDistance(Entity entityA, Entity entityB)
         {
-            int ax = entityA.GetIntProperty(EntityProperty.LocationX);
-            int bx = entityB.GetIntProperty(EntityProperty.LocationX);
+            int ax = entityA.GetIntProperty((int)RecordPropertyEnum.PosX);
+            int bx = entityB.GetIntProperty((int)RecordPropertyEnum.PosX);
             return Math.Abs(ax - bx);
         }
 
         public static int CalYDistance(Entity entityA, Entity entityB)
         {
-            int ay = entityA.GetIntProperty(EntityProperty.LocationY);
-            int by = entityB.GetIntProperty(EntityProperty.LocationY);
+            int ay = entityA.GetIntProperty((int)RecordPropertyEnum.PosY);
+            int by = entityB.GetIntProperty((int)RecordPropertyEnum.PosY);
             return Math.Abs(ay - by);
         }
 
@@ -111,7 +111,7 @@ namespace BattleCore.FightLogic
             // Dodge threshold in units of 1/10000. Dodge 50 with DodgePara 1000 gives 500,
             // compared against a roll bounded by 10000.
             if (atkEntity.Manager.GetRandInt(10000) <
-                defEntity.GetIntProperty(EntityProperty.Dodge)*10000/ProtoInst.Cache.GetBasicProto().DodgePara)
+                defEntity.GetIntProperty((int)RecordPropertyEnum.ARR_DODGE)*10000/ProtoInst.Cache.GetBasicProto().DodgePara)
             {
                 return new CalAttackHurtResult(true, false, 0);
             }
@@ -139,18 +139,18 @@ namespace BattleCore.FightLogic
             var isMagic = 0;
             // A missing AttackMagic entry leaves isMagic at 0, so the attack is treated as
             // physical.
-            atkEntity.IntPropertyMap.TryGetValue(EntityProperty.AttackMagic, out isMagic);
-            var atk = atkEntity.GetIntProperty(EntityProperty.Attack);
-            var def = defEntity.GetIntProperty(EntityProperty.Defend);
+            atkEntity.IntPropertyMap.TryGetValue((int)RecordPropertyEnum.AtkType, out isMagic);
+            var atk = atkEntity.GetIntProperty((int)RecordPropertyEnum.ARR_WUGONG);
+            var def = defEntity.GetIntProperty((int)RecordPropertyEnum.ARR_WUFANG);
             var hurtPara = paraProto.AttackPara;
             var defPara = paraProto.DefencePara;
             var noBrokenPara = paraProto.NoBrokenAttackPara;
             var maxReducePara = paraProto.MaxAttackReduce;
             var lvPara = paraProto.LvDefencePara;
-            if (isMagic == (int)SkillMagicEnum.Magic)
+            if (isMagic == (int)AtkTypeEnum.FashuXing)
             {
-                atk = atkEntity.GetIntProperty(EntityProperty.SpellPower);
-                def = defEntity.GetIntProperty(EntityProperty.MagicDefend);
+                atk = atkEntity.GetIntProperty((int)RecordPropertyEnum.ARR_FAGONG);
+                def = defEntity.GetIntProperty((int)RecordPropertyEnum.ARR_FAFANG);
                 hurtPara = paraProto.MagicPara;
                 defPara = paraProto.MagicDefencePara;
                 noBrokenPara = paraProto.NoBrokenMagicPara;
@@ -171,7 +171,7 @@ namespace BattleCore.FightLogic
 
             int additionLv = 0;
             // A defender without a Level entry counts as level 0.
-            defEntity.IntPropertyMap.TryGetValue(EntityProperty.Level, out additionLv);
+            defEntity.IntPropertyMap.TryGetValue((int)RecordPropertyEnum.Lv, out additionLv);
 
             // Percent of hurt left after defence. For example, maxReduce 8000, def 100, level 10,
             // lvPara 500 and defPara 10000 give a divisor of 100+50+100=250, then 8000*100/250/100
@@ -192,10 +192,10 @@ namespace BattleCore.FightLogic
         public static long CalBuffAddition(Entity atkEntity, Entity defEntity)
         {
             var isMagic = 0;
-            atkEntity.IntPropertyMap.TryGetValue(EntityProperty.AttackMagic, out isMagic);
+            atkEntity.IntPropertyMap.TryGetValue((int)RecordPropertyEnum.AtkType, out isMagic);
             var atkBuffType = SkillSmallTypeEnum.SKILL_WUGONGJIASHANG;
             var defBuffType = SkillSmallTypeEnum.SKILL_WUFANGJIANSHANG;
-            if (isMagic == (int) SkillMagicEnum.Magic)
+            if (isMagic == (int) AtkTypeEnum.FashuXing)
             {
                 atkBuffType = SkillSmallTypeEnum.SKILL_FAGONGJIASHANG;
                 defBuffType = SkillSmallTypeEnum.SKILL_FAFANGJIANSHANG;
@@ -236,10 +236,10 @@ namespace BattleCore.FightLogic
         {
             // Crit threshold in units of 1/10000, scaled by CritPara in the same way as dodge.
             if (atkEntity.Manager.GetRandInt(10000) <
-                atkEntity.GetIntProperty(EntityProperty.Crit)*10000/ProtoInst.Cache.GetBasicProto().CritPara)
+                atkEntity.GetIntProperty((int)RecordPropertyEnum.ARR_BAOJI)*10000/ProtoInst.Cache.GetBasicProto().CritPara)
             {
                 // SelfCritPara is extra hurt in basis points. 5000 turns a 100-point hit into 150.
-                return new CalHurtCritResult(true, hurt*(atkEntity.GetIntProperty(EntityProperty.SelfCritPara) + 10000)/10000);
+                return new CalHurtCritResult(true, hurt*(atkEntity.GetIntProperty((int)RecordPropertyEnum.ARR_BAOJILV) + 10000)/10000);
             }
 
             return new CalHurtCritResult(false, hurt);
@@ -309,10 +309,10 @@ namespace BattleCore.FightLogic
         {
             // Point moved from A toward B by moveRange. The rate is a percent of the A-to-B
             // vector.
-            var ax = entityA.GetIntProperty(EntityProperty.LocationX);
-            var ay = entityA.GetIntProperty(EntityProperty.LocationY);
-            var bx = entityB.GetIntProperty(EntityProperty.LocationX);
-            var by = entityB.GetIntProperty(EntityProperty.LocationY);
+            var ax = entityA.GetIntProperty((int)RecordPropertyEnum.PosX);
+            var ay = entityA.GetIntProperty((int)RecordPropertyEnum.PosY);
+            var bx = entityB.GetIntProperty((int)RecordPropertyEnum.PosX);
+            var by = entityB.GetIntProperty((int)RecordPropertyEnum.PosY);
 
             var distance100 = CalSqrt100(ax - bx, ay - by);
             var rate = 0;
@@ -359,10 +359,10 @@ namespace BattleCore.FightLogic
         {
             // Knock-back: the result starts at B and continues along the A-to-B direction by
             // moveRange.
-            var ax = entityA.GetIntProperty(EntityProperty.LocationX);
-            var ay = entityA.GetIntProperty(EntityProperty.LocationY);
-            var bx = entityB.GetIntProperty(EntityProperty.LocationX);
-            var by = entityB.GetIntProperty(EntityProperty.LocationY);
+            var ax = entityA.GetIntProperty((int)RecordPropertyEnum.PosX);
+            var ay = entityA.GetIntProperty((int)RecordPropertyEnum.PosY);
+            var bx = entityB.GetIntProperty((int)RecordPropertyEnum.PosX);
+            var by = entityB.GetIntProperty((int)RecordPropertyEnum.PosY);
 
             var distance100 = CalSqrt100(ax - bx, ay - by);
             var rate = 0;

@@ -106,17 +106,17 @@ namespace BattleCore.FightLogic
             switch (camp)
             {
                 case 1:
-                    return targetEntity.GetIntProperty(EntityIntPropertyEnum.Camp) ==
-                           entity.GetIntProperty(EntityIntPropertyEnum.Camp);
+                    return targetEntity.GetIntProperty((int)RecordPropertyEnum.FightSide) ==
+                           entity.GetIntProperty((int)RecordPropertyEnum.FightSide);
                 case 5:
-                    return targetEntity.GetIntProperty(EntityIntPropertyEnum.Camp) ==
-                           entity.GetIntProperty(EntityIntPropertyEnum.Camp) && entity.Id != targetEntity.Id;
+                    return targetEntity.GetIntProperty((int)RecordPropertyEnum.FightSide) ==
+                           entity.GetIntProperty((int)RecordPropertyEnum.FightSide) && entity.Id != targetEntity.Id;
                 case 2:
-                    return targetEntity.GetIntProperty(EntityIntPropertyEnum.Camp) !=
-                           entity.GetIntProperty(EntityIntPropertyEnum.Camp);
+                    return targetEntity.GetIntProperty((int)RecordPropertyEnum.FightSide) !=
+                           entity.GetIntProperty((int)RecordPropertyEnum.FightSide);
                 case 4:
                     return entity.Id == targetEntity.Id ||
-                           targetEntity.GetIntProperty(EntityIntPropertyEnum.Camp) == entity.Id;
+                           targetEntity.GetIntProperty((int)RecordPropertyEnum.FightSide) == entity.Id;
             }
 
             return true;
@@ -154,11 +154,11 @@ namespace BattleCore.FightLogic
             // Starts at int.MinValue, so the first tie on X always loses to the kept candidate.
             // Later candidates win a tie only when their Y distance is at most the stored one.
             var minYDis = int.MinValue;
-            var gongjijuli = entity.GetIntProperty(EntityIntPropertyEnum.GongJiJuLi);
+            var gongjijuli = entity.GetIntProperty((int)RecordPropertyEnum.ARR_GONGJIJULI);
             for (var i = 0; i < entity.Manager.EntityList.Count; i++)
             {
                 var target = entity.Manager.EntityList[i];
-                if (target.GetIntProperty(EntityIntPropertyEnum.HP) <= 0)
+                if (target.GetIntProperty((int)RecordPropertyEnum.Hp) <= 0)
                 {
                     continue;
                 }
@@ -168,7 +168,7 @@ namespace BattleCore.FightLogic
                 }
 
                 var distance = FightHelper.CalXDistance(entity, target);
-                var bodyWidth = target.GetIntProperty(EntityIntPropertyEnum.BodyWidth);
+                var bodyWidth = target.GetIntProperty((int)RecordPropertyEnum.TouchVolume);
                 if (distance > gongjijuli + bodyWidth)
                 {
                     continue;
@@ -221,7 +221,7 @@ namespace BattleCore.FightLogic
             for (var i = 0; i < entity.Manager.EntityList.Count; i++)
             {
                 var target = entity.Manager.EntityList[i];
-                if (target.GetIntProperty(EntityIntPropertyEnum.HP) <= 0)
+                if (target.GetIntProperty((int)RecordPropertyEnum.Hp) <= 0)
                 {
                     continue;
                 }
@@ -241,7 +241,7 @@ namespace BattleCore.FightLogic
                 }
 
                 var distance = FightHelper.CalDistanceSquare(entity, target);
-                var bodyWidth = target.GetIntProperty(EntityIntPropertyEnum.BodyWidth);
+                var bodyWidth = target.GetIntProperty((int)RecordPropertyEnum.TouchVolume);
                 if (distance > (aoeRadius + bodyWidth) * (aoeRadius + bodyWidth))
                 {
                     continue;
@@ -284,7 +284,7 @@ namespace BattleCore.FightLogic
             for (var i = 0; i < entity.Manager.EntityList.Count; i++)
             {
                 var target = entity.Manager.EntityList[i];
-                if (target.GetIntProperty(EntityIntPropertyEnum.HP) <= 0)
+                if (target.GetIntProperty((int)RecordPropertyEnum.Hp) <= 0)
                 {
                     continue;
                 }
@@ -304,7 +304,7 @@ namespace BattleCore.FightLogic
                 }
 
                 var distance = FightHelper.CalDistanceSquare(atkTarget, target);
-                var bodyWidth = target.GetIntProperty(EntityIntPropertyEnum.BodyWidth);
+                var bodyWidth = target.GetIntProperty((int)RecordPropertyEnum.TouchVolume);
                 if (distance > (aoeRadius + bodyWidth) * (aoeRadius + bodyWidth))
                 {
                     continue;
@@ -334,10 +334,10 @@ namespace BattleCore.FightLogic
         {
             var sceneEntity = entity.Clone();
             sceneEntity.EntityType = EntityTypeEnum.Skill;
-            sceneEntity.IntPropertyMap[EntityIntPropertyEnum.PhysicsFlag] = 2;
+            sceneEntity.IntPropertyMap[(int)RecordPropertyEnum.PhysicsFlag] = 2;
             if (entity.LaunchingSkill != null)
             {
-                sceneEntity.IntPropertyMap[EntityIntPropertyEnum.SkillId] = entity.LaunchingSkill.SkillProto.Id;
+                sceneEntity.IntPropertyMap[(int)RecordPropertyEnum.SkillId] = entity.LaunchingSkill.SkillProto.Id;
             }
             entity.Manager.PushEntity(sceneEntity);
             return new FindRst(sceneEntity, new List<Entity> {sceneEntity});
@@ -359,14 +359,14 @@ namespace BattleCore.FightLogic
             var atkTarget = atkTargetFind[0];
             var sceneEntity = entity.Clone();
             sceneEntity.EntityType = EntityTypeEnum.Skill;
-            sceneEntity.IntPropertyMap[EntityIntPropertyEnum.PhysicsFlag] = 2;
-            sceneEntity.IntPropertyMap[EntityIntPropertyEnum.PosX] =
-                atkTarget.GetIntProperty(EntityIntPropertyEnum.PosX);
-            sceneEntity.IntPropertyMap[EntityIntPropertyEnum.PosY] =
-                atkTarget.GetIntProperty(EntityIntPropertyEnum.PosY);
+            sceneEntity.IntPropertyMap[(int)RecordPropertyEnum.PhysicsFlag] = 2;
+            sceneEntity.IntPropertyMap[(int)RecordPropertyEnum.PosX] =
+                atkTarget.GetIntProperty((int)RecordPropertyEnum.PosX);
+            sceneEntity.IntPropertyMap[(int)RecordPropertyEnum.PosY] =
+                atkTarget.GetIntProperty((int)RecordPropertyEnum.PosY);
             if (entity.LaunchingSkill != null)
             {
-                sceneEntity.IntPropertyMap[EntityIntPropertyEnum.SkillId] = entity.LaunchingSkill.SkillProto.Id;
+                sceneEntity.IntPropertyMap[(int)RecordPropertyEnum.SkillId] = entity.LaunchingSkill.SkillProto.Id;
             }
             entity.Manager.PushEntity(sceneEntity);
             return new FindRst(sceneEntity, new List<Entity> {sceneEntity});
@@ -383,17 +383,17 @@ namespace BattleCore.FightLogic
             var camp1 = CheckCamp(entity, camp);
             var atkTarget = atkTargetFind[0];
             var targetEntityList = new List<Entity>();
-            var centerX = entity.GetIntProperty(EntityIntPropertyEnum.PosX);
-            var centerY = entity.GetIntProperty(EntityIntPropertyEnum.PosY);
-            var targetX = atkTarget.GetIntProperty(EntityIntPropertyEnum.PosX);
-            var targetY = atkTarget.GetIntProperty(EntityIntPropertyEnum.PosY);
+            var centerX = entity.GetIntProperty((int)RecordPropertyEnum.PosX);
+            var centerY = entity.GetIntProperty((int)RecordPropertyEnum.PosY);
+            var targetX = atkTarget.GetIntProperty((int)RecordPropertyEnum.PosX);
+            var targetY = atkTarget.GetIntProperty((int)RecordPropertyEnum.PosY);
             // The line points toward the attack target: true when the target lies at a smaller X
             // than the caster. When the X values are equal this is false.
             var isPosX = centerX > targetX;
             for (var i = 0; i < entity.Manager.EntityList.Count; i++)
             {
                 var target = entity.Manager.EntityList[i];
-                if (target.GetIntProperty(EntityIntPropertyEnum.HP) <= 0)
+                if (target.GetIntProperty((int)RecordPropertyEnum.Hp) <= 0)
                 {
                     continue;
                 }
@@ -412,8 +412,8 @@ namespace BattleCore.FightLogic
                     continue;
                 }
 
-                var tempTargetX = target.GetIntProperty(EntityIntPropertyEnum.PosX);
-                var tempTargetY = target.GetIntProperty(EntityIntPropertyEnum.PosY);
+                var tempTargetX = target.GetIntProperty((int)RecordPropertyEnum.PosX);
+                var tempTargetY = target.GetIntProperty((int)RecordPropertyEnum.PosY);
                 if (!FightHelper.CheckInLine(centerX, centerY, aoeRadius, leftLength, rightLength, isPosX, tempTargetX, tempTargetY))
                 {
                     continue;
@@ -445,7 +445,7 @@ namespace BattleCore.FightLogic
             for (var i = 0; i < entity.Manager.EntityList.Count; i++)
             {
                 var target = entity.Manager.EntityList[i];
-                if (target.GetIntProperty(EntityIntPropertyEnum.HP) <= 0)
+                if (target.GetIntProperty((int)RecordPropertyEnum.Hp) <= 0)
                 {
                     continue;
                 }
@@ -495,14 +495,14 @@ namespace BattleCore.FightLogic
             var camp1 = CheckCamp(entity, camp);
             var atkTarget = atkTargetFind[0];
             var targetEntityList = new List<Entity>();
-            var centerX = entity.GetIntProperty(EntityIntPropertyEnum.PosX);
-            var centerY = entity.GetIntProperty(EntityIntPropertyEnum.PosY);
-            var targetX = atkTarget.GetIntProperty(EntityIntPropertyEnum.PosX);
-            var targetY = atkTarget.GetIntProperty(EntityIntPropertyEnum.PosY);
+            var centerX = entity.GetIntProperty((int)RecordPropertyEnum.PosX);
+            var centerY = entity.GetIntProperty((int)RecordPropertyEnum.PosY);
+            var targetX = atkTarget.GetIntProperty((int)RecordPropertyEnum.PosX);
+            var targetY = atkTarget.GetIntProperty((int)RecordPropertyEnum.PosY);
             for (var i = 0; i < entity.Manager.EntityList.Count; i++)
             {
                 var target = entity.Manager.EntityList[i];
-                if (target.GetIntProperty(EntityIntPropertyEnum.HP) <= 0)
+                if (target.GetIntProperty((int)RecordPropertyEnum.Hp) <= 0)
                 {
                     continue;
                 }
@@ -521,8 +521,8 @@ namespace BattleCore.FightLogic
                     continue;
                 }
 
-                var tempTargetX = target.GetIntProperty(EntityIntPropertyEnum.PosX);
-                var tempTargetY = target.GetIntProperty(EntityIntPropertyEnum.PosY);
+                var tempTargetX = target.GetIntProperty((int)RecordPropertyEnum.PosX);
+                var tempTargetY = target.GetIntProperty((int)RecordPropertyEnum.PosY);
                 if (!FightHelper.CheckInFanShaped(centerX, centerY, targetX, aoeRadius, rightLength, tempTargetX, tempTargetY))
                 {
                     continue;
@@ -557,7 +557,7 @@ namespace BattleCore.FightLogic
             for (var i = 0; i < entity.Manager.EntityList.Count; i++)
             {
                 var target = entity.Manager.EntityList[i];
-                if (target.GetIntProperty(EntityIntPropertyEnum.HP) <= 0)
+                if (target.GetIntProperty((int)RecordPropertyEnum.Hp) <= 0)
                 {
                     continue;
                 }
@@ -567,7 +567,7 @@ namespace BattleCore.FightLogic
                 }
 
                 var distance = FightHelper.CalXDistance(entity, target);
-                var bodyWidth = target.GetIntProperty(EntityIntPropertyEnum.BodyWidth);
+                var bodyWidth = target.GetIntProperty((int)RecordPropertyEnum.TouchVolume);
                 if (distance > range + bodyWidth)
                 {
                     continue;
@@ -616,16 +616,16 @@ namespace BattleCore.FightLogic
                         switch (special)
                         {
                             case 1:
-                                if (findTarget.GetIntProperty(EntityIntPropertyEnum.HP) >
-                                    targetEntityList[i].GetIntProperty(EntityIntPropertyEnum.HP))
+                                if (findTarget.GetIntProperty((int)RecordPropertyEnum.Hp) >
+                                    targetEntityList[i].GetIntProperty((int)RecordPropertyEnum.Hp))
                                 {
                                     findTarget = targetEntityList[i];
                                 }
 
                                 break;
                             case 2:
-                                if (findTarget.GetIntProperty(EntityIntPropertyEnum.HP) <
-                                    targetEntityList[i].GetIntProperty(EntityIntPropertyEnum.HP))
+                                if (findTarget.GetIntProperty((int)RecordPropertyEnum.Hp) <
+                                    targetEntityList[i].GetIntProperty((int)RecordPropertyEnum.Hp))
                                 {
                                     findTarget = targetEntityList[i];
                                 }
@@ -636,10 +636,10 @@ namespace BattleCore.FightLogic
                                 // which suggests they are on a scale of 100 per unit; for example
                                 // 25000 against a width of 50 gives 20000.
                                 var findTargetDis = FightHelper.CalSqrt100(FightHelper.CalDistanceSquare(entity, findTarget));
-                                var findUnitRaidus = findTarget.GetIntProperty(EntityIntPropertyEnum.BodyWidth);
+                                var findUnitRaidus = findTarget.GetIntProperty((int)RecordPropertyEnum.TouchVolume);
                                 var targetDis = FightHelper.CalSqrt100(FightHelper.CalDistanceSquare(entity,
                                     targetEntityList[i]));
-                                var targetUnitRaidus = targetEntityList[i].GetIntProperty(EntityIntPropertyEnum.BodyWidth);
+                                var targetUnitRaidus = targetEntityList[i].GetIntProperty((int)RecordPropertyEnum.TouchVolume);
                                 if (findTargetDis - findUnitRaidus * 100 <
                                     targetDis - targetUnitRaidus * 100)
                                 {
@@ -649,10 +649,10 @@ namespace BattleCore.FightLogic
                                 break;
                             case 3:
                                 var findTargetDis1 = FightHelper.CalSqrt100(FightHelper.CalDistanceSquare(entity, findTarget));
-                                var findUnitRaidus1 = findTarget.GetIntProperty(EntityIntPropertyEnum.BodyWidth);
+                                var findUnitRaidus1 = findTarget.GetIntProperty((int)RecordPropertyEnum.TouchVolume);
                                 var targetDis1 = FightHelper.CalSqrt100(FightHelper.CalDistanceSquare(entity,
                                     targetEntityList[i]));
-                                var targetUnitRaidus1 = targetEntityList[i].GetIntProperty(EntityIntPropertyEnum.BodyWidth);
+                                var targetUnitRaidus1 = targetEntityList[i].GetIntProperty((int)RecordPropertyEnum.TouchVolume);
                                 if (findTargetDis1 - findUnitRaidus1 * 100 >
                                     targetDis1 - targetUnitRaidus1 * 100)
                                 {
@@ -661,16 +661,16 @@ namespace BattleCore.FightLogic
 
                                 break;
                             case 5:
-                                if (findTarget.GetIntProperty(EntityIntPropertyEnum.PersistAttrValue) >
-                                    targetEntityList[i].GetIntProperty(EntityIntPropertyEnum.PersistAttrValue))
+                                if (findTarget.GetIntProperty((int)RecordPropertyEnum.Morale) >
+                                    targetEntityList[i].GetIntProperty((int)RecordPropertyEnum.Morale))
                                 {
                                     findTarget = targetEntityList[i];
                                 }
 
                                 break;
                             case 6:
-                                if (findTarget.GetIntProperty(EntityIntPropertyEnum.PersistAttrValue) <
-                                    targetEntityList[i].GetIntProperty(EntityIntPropertyEnum.PersistAttrValue))
+                                if (findTarget.GetIntProperty((int)RecordPropertyEnum.Morale) <
+                                    targetEntityList[i].GetIntProperty((int)RecordPropertyEnum.Morale))
                                 {
                                     findTarget = targetEntityList[i];
                                 }

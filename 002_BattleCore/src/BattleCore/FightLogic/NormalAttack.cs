@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using BattleCore.Constg;
-using BattleCore.Action;
-using BattleCore.Event;
 using BattleCore.Log;
 using BattleCore.Common;
 
@@ -17,7 +15,7 @@ namespace BattleCore.FightLogic
         public static void TakeNormalAtk(Entity entity, int atkIndex,
             Entity targetEntity)
         {
-            var oldHp = targetEntity.GetIntProperty(EntityIntPropertyEnum.HP);
+            var oldHp = targetEntity.GetIntProperty((int)RecordPropertyEnum.Hp);
             if (oldHp <= 0)
             {
                 return;
@@ -132,11 +130,11 @@ namespace BattleCore.FightLogic
                 hust = oldHp;
             }
 
-            targetEntity.ChangeIntProperty(EntityIntPropertyEnum.HP, oldHp - hust);
-            var absorbHp = entity.GetIntProperty(EntityIntPropertyEnum.AbsorbHP);
+            targetEntity.ChangeIntProperty((int)RecordPropertyEnum.Hp, oldHp - hust);
+            var absorbHp = entity.GetIntProperty((int)RecordPropertyEnum.ARR_ATKADDHP);
             var realAtkAbsorbHp = absorbHp;
-            var hp = entity.GetIntProperty(EntityIntPropertyEnum.HP);
-            var maxHp = entity.GetIntProperty(EntityIntPropertyEnum.MaxHp);
+            var hp = entity.GetIntProperty((int)RecordPropertyEnum.Hp);
+            var maxHp = entity.GetIntProperty((int)RecordPropertyEnum.ARR_HPLIMIT);
             // Flat life steal heals the attacker only up to MaxHp. At 950 of 1000 HP with 100
             // steal, it heals 50.
             if (hp >= maxHp)
@@ -151,14 +149,14 @@ namespace BattleCore.FightLogic
                     realAtkAbsorbHp = maxHp - hp;
                 }
 
-                entity.ChangeIntProperty(EntityIntPropertyEnum.HP, hp + realAtkAbsorbHp);
+                entity.ChangeIntProperty((int)RecordPropertyEnum.Hp, hp + realAtkAbsorbHp);
             }
 
             // 真实攻击吸血应该是血量达到上线的时候不能吸血
-            var atkRealAbsorbHp = entity.GetIntProperty(EntityIntPropertyEnum.ABSORBREALATK);
+            var atkRealAbsorbHp = entity.GetIntProperty((int)RecordPropertyEnum.ARR_ATKADDMORALE);
             var realAtkRealAbsorbHp = atkRealAbsorbHp;
-            var persistAttrValue = entity.GetIntProperty(EntityIntPropertyEnum.PersistAttrValue);
-            var persistAttrMaxValue = entity.GetIntProperty(EntityIntPropertyEnum.PersistAttrMaxValue);
+            var persistAttrValue = entity.GetIntProperty((int)RecordPropertyEnum.Morale);
+            var persistAttrMaxValue = entity.GetIntProperty((int)RecordPropertyEnum.MoraleLimit);
             if (persistAttrValue >= persistAttrMaxValue)
             {
                 realAtkRealAbsorbHp = 0;
@@ -171,7 +169,7 @@ namespace BattleCore.FightLogic
                     realAtkRealAbsorbHp = persistAttrMaxValue - persistAttrValue;
                 }
 
-                entity.ChangeIntProperty(EntityIntPropertyEnum.PersistAttrValue,
+                entity.ChangeIntProperty((int)RecordPropertyEnum.Morale,
                     persistAttrValue + realAtkRealAbsorbHp);
                 persistAttrValue += realAtkRealAbsorbHp;
             }
@@ -182,7 +180,7 @@ namespace BattleCore.FightLogic
             // is also capped at the maximum.
             if (oldHp == hust)
             {
-                atkByHurtAbsorbHp = entity.GetIntProperty(EntityIntPropertyEnum.AbsorbRealAtkByHurt);
+                atkByHurtAbsorbHp = entity.GetIntProperty((int)RecordPropertyEnum.KillAddMorale);
                 var realAtkByHurtAbsorbHp = 0;
                 if (persistAttrValue < persistAttrMaxValue)
                 {
@@ -196,7 +194,7 @@ namespace BattleCore.FightLogic
                         realAtkByHurtAbsorbHp = persistAttrMaxValue - persistAttrValue;
                     }
 
-                    entity.ChangeIntProperty(EntityIntPropertyEnum.PersistAttrValue,
+                    entity.ChangeIntProperty((int)RecordPropertyEnum.Morale,
                         persistAttrValue + realAtkByHurtAbsorbHp);
                 }
             }
@@ -216,7 +214,7 @@ namespace BattleCore.FightLogic
 
             // If the attacker has no HP left, the target's OnAfterHurt handlers are skipped. Those
             // handlers receive the capped damage.
-            if (entity.GetIntProperty(EntityIntPropertyEnum.HP) <= 0)
+            if (entity.GetIntProperty((int)RecordPropertyEnum.Hp) <= 0)
             {
                 return;
             }

@@ -162,7 +162,7 @@ namespace BattleCore.FightLogic
                         int speed = entity.GetIntProperty(9);
                         // The result of CalSqrt100 is scaled by speed and divided by 100. A zero
                         // result means no movement, so the entity goes straight to NullState.
-                        int needTime = (FightHelper.CalSqrt100(gridX - gridY, x - y)) * speed / 100;
+                        int needTime = (FightHelper.CalSqrt100(gridX - x, gridY - y)) * speed / 100;
                         if (needTime > 0)
                         {
                             entity.ChangeState(StateEnum.MoveState);

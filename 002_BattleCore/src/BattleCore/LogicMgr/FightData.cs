@@ -1,4 +1,3 @@
-using BattleCore.ClientLogic;
 using BattleCore.Common;
 using BattleCore.Constg;
 using BattleCore.FightLogic;

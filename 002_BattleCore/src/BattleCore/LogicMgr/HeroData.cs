@@ -229,11 +229,11 @@ namespace BattleCore.LogicMgr
                 return attr;
             };
 
-            Atk = CalcAttr(heroProto.Attack, (int)EntityPropertyMapEnum.Atk, atkGrowth);
-            Def = CalcAttr(heroProto.Defence, (int)EntityPropertyMapEnum.Def, defGrowth);
-            Magic = CalcAttr(heroProto.Magic, (int)EntityPropertyMapEnum.Magic, magicGrowth);
-            MagicDef = CalcAttr(heroProto.MagicDef, (int)EntityPropertyMapEnum.MagicDef, magicDefGrowth);
-            HpLimit = CalcAttr(heroProto.Hp, (int)EntityPropertyMapEnum.HpLimit, hpGrowth);
+            Atk = CalcAttr(heroProto.Attack, (int)RecordPropertyEnum.ARR_WUGONG, atkGrowth);
+            Def = CalcAttr(heroProto.Defence, (int)RecordPropertyEnum.ARR_WUFANG, defGrowth);
+            Magic = CalcAttr(heroProto.Magic, (int)RecordPropertyEnum.ARR_FAGONG, magicGrowth);
+            MagicDef = CalcAttr(heroProto.MagicDef, (int)RecordPropertyEnum.ARR_FAFANG, magicDefGrowth);
+            HpLimit = CalcAttr(heroProto.Hp, (int)RecordPropertyEnum.ARR_HPLIMIT, hpGrowth);
             // A positive asignHp is kept only if it does not exceed HpLimit; zero, negative or too
             // large values start the hero at full health.
             if (asignHp > 0 && asignHp <= HpLimit)
@@ -247,14 +247,14 @@ namespace BattleCore.LogicMgr
 
 
             // Stats from here on have no level growth, only flat and percent bonuses.
-            Speed = CalcAttr(heroProto.Speed, (int)EntityPropertyMapEnum.Speed, 0);
-            Baoji = CalcAttr(heroProto.Crit, (int)EntityPropertyMapEnum.Baoji, 0);
-            BaojiLv = CalcAttr(heroProto.CritMult, (int)EntityPropertyMapEnum.BaojiLv, 0);
-            HpRecovery = CalcAttr(heroProto.HpRecovery, (int)EntityPropertyMapEnum.HpRecovery, 0);
-            MoraleRecovery = CalcAttr(heroProto.MoraleRecovery, (int)EntityPropertyMapEnum.MoraleRecovery, 0);
-            AtkAddHp = CalcAttr(heroProto.AttackAddHp, (int)EntityPropertyMapEnum.AtkAddHp, 0);
-            AtkAddMorale = CalcAttr(heroProto.AttackAddMorale, (int)EntityPropertyMapEnum.AtkAddMorale, 0);
-            Dodge = CalcAttr(heroProto.Dodge, (int)EntityPropertyMapEnum.Dodge, 0);
+            Speed = CalcAttr(heroProto.Speed, (int)RecordPropertyEnum.ARR_SUDU, 0);
+            Baoji = CalcAttr(heroProto.Crit, (int)RecordPropertyEnum.ARR_BAOJI, 0);
+            BaojiLv = CalcAttr(heroProto.CritMult, (int)RecordPropertyEnum.ARR_BAOJILV, 0);
+            HpRecovery = CalcAttr(heroProto.HpRecovery, (int)RecordPropertyEnum.ARR_HPRECOVREY, 0);
+            MoraleRecovery = CalcAttr(heroProto.MoraleRecovery, (int)RecordPropertyEnum.ARR_MORALERECOVERY, 0);
+            AtkAddHp = CalcAttr(heroProto.AttackAddHp, (int)RecordPropertyEnum.ARR_ATKADDHP, 0);
+            AtkAddMorale = CalcAttr(heroProto.AttackAddMorale, (int)RecordPropertyEnum.ARR_ATKADDMORALE, 0);
+            Dodge = CalcAttr(heroProto.Dodge, (int)RecordPropertyEnum.ARR_DODGE, 0);
             AtkType = heroProto.AttackType;
         }
     }

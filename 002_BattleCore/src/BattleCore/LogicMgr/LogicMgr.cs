@@ -70,7 +70,7 @@ namespace BattleCore.LogicMgr
                 }
 
                 List<int> mustLaunchSkillList;
-                if (entity.ArrayPropertyMap.TryGetValue((int)EntityPropertyMapEnum.MustLaunchSkillList,
+                if (entity.ArrayPropertyMap.TryGetValue((int)RecordPropertyEnum.PassiveSkillList,
                     out mustLaunchSkillList))
                 {
                     for (int j = 0; j < mustLaunchSkillList.Count; j++)
@@ -107,8 +107,8 @@ namespace BattleCore.LogicMgr
 
                 // Writes into the HeroData objects passed in, so the caller's lists carry the
                 // remaining health and morale into a later fight.
-                pair.Value.Hp = entity.GetIntProperty((int)EntityPropertyMapEnum.Hp);
-                pair.Value.InitMorale = entity.GetIntProperty((int)EntityPropertyMapEnum.Morale);
+                pair.Value.Hp = entity.GetIntProperty((int)RecordPropertyEnum.Hp);
+                pair.Value.InitMorale = entity.GetIntProperty((int)RecordPropertyEnum.Morale);
             }
 
             Manager.Recorder.AfterFightRecord(AtkFightData, DefFightData);
@@ -157,7 +157,7 @@ namespace BattleCore.LogicMgr
                 List<Entity> entityList = pair.Value;
                 // Within a position type, heroes are ordered by ascending battle power; that order
                 // picks which PosTypeYSplit row each one uses.
-                entityList = entityList.OrderBy(it => it.GetIntProperty((int)EntityPropertyMapEnum.BattlePower)).ToList();
+                entityList = entityList.OrderBy(it => it.GetIntProperty((int)RecordPropertyEnum.BattlePower)).ToList();
 
                 //列数 行数 横坐标偏移量
                 int xCount = 0, yCount = 0, xOffset = 0;
@@ -188,13 +188,13 @@ namespace BattleCore.LogicMgr
                 {
                     var entity = entityList[i];
                     var baseProto =
-                        ProtoInst.Cache.GetUnitBaseProto(entity.GetIntProperty((int)EntityPropertyMapEnum.ModelId));
+                        ProtoInst.Cache.GetUnitBaseProto(entity.GetIntProperty((int)RecordPropertyEnum.ProtoId));
                     if (baseProto == null) continue;
 
                     // xCount must be nonzero. Example: BasicPosition 5 with xCount 3 gives x = 1,
                     // y = 1.
                     var x = (baseProto.BasicPosition - 1) % xCount;
-                    var y = baseProto.BasicPosition / xCount;
+                    var y = (baseProto.BasicPosition - 1) / xCount;
                     // y is clamped to the last row of the current band; yIndex advances per hero,
                     // so a type needs at least as many PosTypeYSplit entries as heroes.
                     if (y + 1 > ProtoInst.Cache.GetBasicProto().PosTypeYSplit[yIndex].Value)

@@ -38,8 +38,8 @@ namespace BattleCore.LogicMgr
             for (int i = 0; i < manager.EntityList.Count; i++)
             {
                 var entity = manager.EntityList[i];
-                var side = entity.GetIntProperty(EntityPropertyType.side);
-                var hp = entity.GetIntProperty(EntityPropertyType.hp);
+                var side = entity.GetIntProperty((int)RecordPropertyEnum.FightSide);
+                var hp = entity.GetIntProperty((int)RecordPropertyEnum.Hp);
                 // Side 0 is the attacking side; every other side value is summed into key 20.
                 if (side == 0)
                 {
@@ -83,7 +83,7 @@ namespace BattleCore.LogicMgr
                     Entity sender = null;
                     if (manager.EntityMap.TryGetValue(senderId, out sender))
                     {
-                        var side = sender.GetIntProperty(EntityPropertyType.side);
+                        var side = sender.GetIntProperty((int)RecordPropertyEnum.FightSide);
                         if (side == 0)
                         {
                             int count = 0;

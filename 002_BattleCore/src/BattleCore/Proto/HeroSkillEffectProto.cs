@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using BattleCore.Constg;
 
 namespace BattleCore.Proto
 {
@@ -53,28 +54,26 @@ namespace BattleCore.Proto
 		/// </summary>
 		public bool IsBuff()
 		{
-			// Opt-out list: any SkillType not named below, including values added to EffectType
-			// later, counts as a buff. A new instant effect type must be added here or it will be
-			// treated as a buff.
+			// Opt-out list: any SkillType not named below counts as a buff. The names are the
+			// instant effect types that DirectEffectMgr registers; a new one must be added here
+			// too or it will be treated as a buff.
 			switch (SkillType)
 			{
-				case (int) EffectType.ReviveShield:
-				case (int) EffectType.ReviveBuff:
-				case (int) EffectType.Trigger:
-				case (int) EffectType.RangeTrigger:
-				case (int) EffectType.SetTrigger:
-				case (int) EffectType.RemoveBuff:
-				case (int) EffectType.RemoveSkillCD:
-				case (int) EffectType.Shield:
-				case (int) EffectType.RemoveSkillCDBuf:
-				case (int) EffectType.SuppressBuf:
-				case (int) EffectType.IgnorBuff:
-				case (int) EffectType.ReCallUnit:
-				case (int) EffectType.Harm:
-				case (int) EffectType.Heal:
-				case (int) EffectType.Absorb:
-					// Shields, triggers, removals, summons and direct harm, heal or absorb effects
-					// do not count as buffs.
+				case (int) SkillSmallTypeEnum.SKILL_GOUREN:
+				case (int) SkillSmallTypeEnum.SKILL_DAPA:
+				case (int) SkillSmallTypeEnum.SKILL_JITUI:
+				case (int) SkillSmallTypeEnum.SKILL_SHANXIAN:
+				case (int) SkillSmallTypeEnum.SKILL_SHUNJIANHUIQI:
+				case (int) SkillSmallTypeEnum.SKILL_SHUNJIANJIANQI:
+				case (int) SkillSmallTypeEnum.SKILL_SHUNJIANSHANGHAI:
+				case (int) SkillSmallTypeEnum.SKILL_SHUNJIANZHILIAO:
+				case (int) SkillSmallTypeEnum.SKILL_TIAOFEI:
+				case (int) SkillSmallTypeEnum.SKILL_TIAOYUE:
+				case (int) SkillSmallTypeEnum.SKILL_XUELIANGJIAJIANXUE:
+				case (int) SkillSmallTypeEnum.SKILL_XUELIANGSHANGXIANJIAJIANXUE:
+				case (int) SkillSmallTypeEnum.SKILL_YICHUYOUHAI:
+				case (int) SkillSmallTypeEnum.SKILL_YICHUYOUYI:
+				case (int) SkillSmallTypeEnum.SKILL_ZHAOHUAN:
 					return false;
 				default:
 					return true;

@@ -37,7 +37,7 @@ namespace BattleCore.FightLogic.ActionNode
             var target = targetList[0];
 
             List<int> atkOrderList = null;
-            if (!data.ArrayPropertyMap.TryGetValue(PropertyType.AtkOrder, out atkOrderList) || atkOrderList.Count == 0)
+            if (!data.ArrayPropertyMap.TryGetValue((int)RecordPropertyEnum.AtkAnimation, out atkOrderList) || atkOrderList.Count == 0)
             {
                 SingleInstance<Logger>.Inst.WarnFormat("实体无行为顺序配置:{0}", data.Id);
                 return ActionResult.Failure;
@@ -48,7 +48,7 @@ namespace BattleCore.FightLogic.ActionNode
             data.AtkTargetId = target.Id;
             // LaunchAttackActionNode resets AtkLaunchTime after the attack fires.
             data.AtkLaunchTime = data.Manager.CurrentTime + atkLaunchTime;
-            int aniLength = data.GetIntProperty(PropertyType.AniLength);
+            int aniLength = data.GetIntProperty((int)RecordPropertyEnum.ARR_INTERVAL);
             // The action ends after the animation length, which is separate from the launch delay.
             data.ActionEndTime = data.Manager.CurrentTime + aniLength;
 

@@ -24,7 +24,7 @@ namespace BattleCore.FightLogic.ActionNode
         /// </summary>
         public override ActionResult Execute(Entity data)
         {
-            if (!data.ArrayPropertyMap.TryGetValue(PropertyType.CommonSkillOrderList, out var skillOrderList) || skillOrderList.Count == 0)
+            if (!data.ArrayPropertyMap.TryGetValue((int)RecordPropertyEnum.ActionOrder, out var skillOrderList) || skillOrderList.Count == 0)
             {
                 SingleInstance<Logger>.Inst.WarnFormat("实体无行为顺序配置:{0}", data.Id);
                 return ActionResult.Failure;
@@ -40,7 +40,7 @@ namespace BattleCore.FightLogic.ActionNode
                 case 2:
                 {
                     // Fails when CommonSkillDis is missing or too short for the requested slot.
-                    if (!data.ArrayPropertyMap.TryGetValue(PropertyType.CommonSkillDis, out var skillIdList) || skillIdList.Count < 1)
+                    if (!data.ArrayPropertyMap.TryGetValue((int)RecordPropertyEnum.ActiveSkillList, out var skillIdList) || skillIdList.Count < 1)
                     {
                         return ActionResult.Failure;
                     }
@@ -49,7 +49,7 @@ namespace BattleCore.FightLogic.ActionNode
                 }
                 case 3:
                 {
-                    if (!data.ArrayPropertyMap.TryGetValue(PropertyType.CommonSkillDis, out var skillIdList) || skillIdList.Count < 2)
+                    if (!data.ArrayPropertyMap.TryGetValue((int)RecordPropertyEnum.ActiveSkillList, out var skillIdList) || skillIdList.Count < 2)
                     {
                         return ActionResult.Failure;
                     }
@@ -58,7 +58,7 @@ namespace BattleCore.FightLogic.ActionNode
                 }
                 case 4:
                 {
-                    if (!data.ArrayPropertyMap.TryGetValue(PropertyType.CommonSkillDis, out var skillIdList) || skillIdList.Count < 3)
+                    if (!data.ArrayPropertyMap.TryGetValue((int)RecordPropertyEnum.ActiveSkillList, out var skillIdList) || skillIdList.Count < 3)
                     {
                         return ActionResult.Failure;
                     }

@@ -21,8 +21,8 @@ namespace BattleCore.FightLogic.ActionNode
         public override ActionResult Execute(Entity data)
         {
             /// 记录当前坐标
-            var curX = data.GetIntProperty(PropertyType.PositionX);
-            var curY = data.GetIntProperty(PropertyType.PositionY);
+            var curX = data.GetIntProperty((int)RecordPropertyEnum.PosX);
+            var curY = data.GetIntProperty((int)RecordPropertyEnum.PosY);
 
             var dstX = data.FlyTargetX;
             var dstY = data.FlyTargetY;

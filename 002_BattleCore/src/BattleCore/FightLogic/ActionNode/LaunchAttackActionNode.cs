@@ -34,7 +34,7 @@ namespace BattleCore.FightLogic.ActionNode
             // AttackActionNode schedules the next one.
             data.AtkLaunchTime = int.MaxValue;
             /// 普攻类型:0直发单攻,1单位时间发一次攻击
-            var normalAtkLaunchType = data.GetIntProperty(PropertyType.NormalAtkLaunchType);
+            var normalAtkLaunchType = data.GetIntProperty((int)RecordPropertyEnum.BulletSpeed);
             // Type 0 hits at once; any other value is treated as a projectile speed divisor.
             if (normalAtkLaunchType == 0)
             {

@@ -22,7 +22,7 @@ namespace BattleCore.FightLogic.ActionNode
         public override ActionResult Execute(Entity data)
         {
             /// 绝技id集合
-            if (!data.ArrayPropertyMap.TryGetValue(PropertyType.UniqueList, out var uniqueIdList))
+            if (!data.ArrayPropertyMap.TryGetValue((int)RecordPropertyEnum.UniqueSkillList, out var uniqueIdList))
             {
                 // A unit with no UniqueList never casts one.
                 return ActionResult.Failure;
@@ -36,7 +36,7 @@ namespace BattleCore.FightLogic.ActionNode
                     continue;
                 }
                 /// 当前士气
-                int morale = data.GetIntProperty(PropertyType.Morale);
+                int morale = data.GetIntProperty((int)RecordPropertyEnum.Morale);
                 // Skills that cost more morale than the unit has are skipped, and later entries
                 // are still tried.
                 if (skillProto.CostMorale > morale)
@@ -48,7 +48,7 @@ namespace BattleCore.FightLogic.ActionNode
                 skillInfo.Sing();
                 // Morale is taken only after the skill begins singing; the unit's state has
                 // already changed by then.
-                data.ChangeIntProperty(PropertyType.Morale, morale - skillProto.CostMorale);
+                data.ChangeIntProperty((int)RecordPropertyEnum.Morale, morale - skillProto.CostMorale);
                 return ActionResult.Success;
             }
 

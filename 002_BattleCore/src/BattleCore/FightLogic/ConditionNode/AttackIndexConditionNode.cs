@@ -14,7 +14,7 @@ namespace BattleCore.FightLogic.ConditionNode
         public override ActionResult Execute(Entity data)
         {
             List<int> HeroActionList = null;
-            if (!data.ArrayPropertyMap.TryGetValue(Constg.EntityPropertyEnum.HeroActionList, out HeroActionList) || HeroActionList.Count == 0)
+            if (!data.ArrayPropertyMap.TryGetValue((int)Constg.RecordPropertyEnum.ActionOrder, out HeroActionList) || HeroActionList.Count == 0)
             {
                 Logger.Inst.WarnFormat("实体无行为顺序配置:{0}", data.Id);
                 return ActionResult.Failure;
@@ -22,14 +22,14 @@ namespace BattleCore.FightLogic.ConditionNode
 
             // Action order cycles: with 3 actions, ActionIndex 4 maps to slot 1.
             int length = data.ActionIndex % HeroActionList.Count;
-            if(HeroActionList[length] != (int)Constg.HeroActionEnum.HERO_PuGongActionId)
+            if(HeroActionList[length] != (int)Constg.AtkIndexEnum.NormalAttack)
             {
                 return ActionResult.Failure;
             }
 
             List<int> HeroEffTimeList = null;
             // Also requires a non-empty HeroEffTimeExceptBeated list, otherwise the check fails.
-            if (!data.ArrayPropertyMap.TryGetValue(Constg.EntityPropertyEnum.HeroEffTimeExceptBeated, out HeroEffTimeList) || HeroEffTimeList.Count == 0)
+            if (!data.ArrayPropertyMap.TryGetValue((int)Constg.RecordPropertyEnum.AtkAnimation, out HeroEffTimeList) || HeroEffTimeList.Count == 0)
             {
                 Logger.Inst.WarnFormat("实体无行为顺序配置:{0}", data.Id);
                 return ActionResult.Failure;

@@ -18,7 +18,7 @@ namespace BattleCore.FightLogic.ConditionNode
         public override ActionResult Execute(Entity data)
         {
             List<int> HeroActionList = null;
-            if (!data.ArrayPropertyMap.TryGetValue(EntityPropertyEnum.HeroActionList, out HeroActionList)
+            if (!data.ArrayPropertyMap.TryGetValue((int)RecordPropertyEnum.ActionOrder, out HeroActionList)
                 || HeroActionList.Count == 0)
             {
                 Logger.Inst.WarnFormat("实体无行为顺序配置:{0}", data.Id);
@@ -34,22 +34,22 @@ namespace BattleCore.FightLogic.ConditionNode
             {
                 // Skill slots 1 to 3 map to HeroSkillIDlist indexes 0 to 2. A list that is too
                 // short fails instead of throwing.
-                case (int)HeroActionEnum.HERO_Skill1ActionId:
-                    if (!data.ArrayPropertyMap.TryGetValue(EntityPropertyEnum.HeroSkillIDlist, out heroSkillIdlist) || heroSkillIdlist.Count < 1)
+                case (int)AtkIndexEnum.SkillA:
+                    if (!data.ArrayPropertyMap.TryGetValue((int)RecordPropertyEnum.ActiveSkillList, out heroSkillIdlist) || heroSkillIdlist.Count < 1)
                     {
                         return ActionResult.Failure;
                     }
                     skillId = heroSkillIdlist[0];
                     break;
-                case (int)HeroActionEnum.HERO_Skill2ActionId:
-                    if (!data.ArrayPropertyMap.TryGetValue(EntityPropertyEnum.HeroSkillIDlist, out heroSkillIdlist) || heroSkillIdlist.Count < 2)
+                case (int)AtkIndexEnum.SkillB:
+                    if (!data.ArrayPropertyMap.TryGetValue((int)RecordPropertyEnum.ActiveSkillList, out heroSkillIdlist) || heroSkillIdlist.Count < 2)
                     {
                         return ActionResult.Failure;
                     }
                     skillId = heroSkillIdlist[1];
                     break;
-                case (int)HeroActionEnum.HERO_Skill3ActionId:
-                    if (!data.ArrayPropertyMap.TryGetValue(EntityPropertyEnum.HeroSkillIDlist, out heroSkillIdlist) || heroSkillIdlist.Count < 3)
+                case (int)AtkIndexEnum.SkillC:
+                    if (!data.ArrayPropertyMap.TryGetValue((int)RecordPropertyEnum.ActiveSkillList, out heroSkillIdlist) || heroSkillIdlist.Count < 3)
                     {
                         return ActionResult.Failure;
                     }

@@ -54,8 +54,8 @@ namespace BattleCore.FightLogic.ConditionNode
             Entity target = null;
             // 与目标的最近距离
             double distToOp = double.MaxValue;
-            int camp = Finder.CheckCamp(data, (int) BattleGlobal.TargetLocateEnum.Op);
-            int range = data.GetIntProperty((int) EntityPropertyEnum.Range);
+            int camp = Finder.CheckCamp(data, (int) CampFilterEnum.EnemyForce);
+            int range = data.GetIntProperty((int) RecordPropertyEnum.ARR_GONGJIJULI);
             foreach (var opEntity in data.Manager.EntityList) {
                 // 跳过自己
                 if (opEntity.Id == data.Id)
@@ -64,7 +64,7 @@ namespace BattleCore.FightLogic.ConditionNode
                 }
 							
                 // 过滤阵亡者
-                if (opEntity.GetIntProperty((int)EntityPropertyEnum.Hp) <= 0) {
+                if (opEntity.GetIntProperty((int)RecordPropertyEnum.Hp) <= 0) {
                     continue;
                 }
 							
@@ -79,7 +79,7 @@ namespace BattleCore.FightLogic.ConditionNode
                 }
 							
                 // 获取距离(扣除目标的碰撞体积)
-                int dist = FightHelper.CalXDistance(data, opEntity) - opEntity.GetIntProperty((int) EntityPropertyEnum.TouchVolume);
+                int dist = FightHelper.CalXDistance(data, opEntity) - opEntity.GetIntProperty((int) RecordPropertyEnum.TouchVolume);
 						
                 // Strict comparison, so on equal distance the first entity in list order stays the
                 // target.
@@ -98,7 +98,7 @@ namespace BattleCore.FightLogic.ConditionNode
 				
             // 确认站位
             // 移动方向
-            int opGridx = target.GetIntProperty((int) EntityPropertyEnum.GridX);
+            int opGridx = target.GetIntProperty((int) RecordPropertyEnum.PosX);
             // The row is kept unchanged; only the column moves toward the target.
             int opGridy = gridY;
             // Picks whichever neighbouring column is closer to the target. On a tie it steps to
@@ -107,7 +107,7 @@ namespace BattleCore.FightLogic.ConditionNode
             int newGridX = Math.Abs(gridX + 1 - opGridx) < Math.Abs(gridX - 1 - opGridx) ? (gridX + 1) : (gridX - 1);
             data.SetGrid(newGridX, opGridy);
                     
-            int speed = data.GetIntProperty((int) EntityPropertyEnum.Speed);
+            int speed = data.GetIntProperty((int) RecordPropertyEnum.ARR_SUDU);
 						
             // 移动次数计算
             int cnt = speed;

@@ -20,7 +20,7 @@ namespace BattleCore.FightLogic.ConditionNode
         {
             // 拿取技能列表
             List<int> uniqueSkillList = null;
-            if (!data.ArrayPropertyMap.TryGetValue((int) EntityPropertyEnum.UniqueSkillList, out uniqueSkillList))
+            if (!data.ArrayPropertyMap.TryGetValue((int) RecordPropertyEnum.UniqueSkillList, out uniqueSkillList))
             {
                 return ActionResult.Failure;
             }
@@ -37,7 +37,7 @@ namespace BattleCore.FightLogic.ConditionNode
                 }
                 
                 // 判断士气
-                int morale = data.GetIntProperty((int) EntityPropertyEnum.Morale);
+                int morale = data.GetIntProperty((int) RecordPropertyEnum.Morale);
                 // Morale is only compared here, not spent.
                 if (skillProto.CostMorale > morale)
                 {
@@ -46,7 +46,7 @@ namespace BattleCore.FightLogic.ConditionNode
                 
                 // 判断目标是否存在
                 // 没有目标，则不放
-                if (skillProto.Target != (int) BattleGlobal.TargetLocateEnum.None)
+                if (skillProto.Target != (int) CampFilterEnum.None)
                 {
                     int camp = Finder.CheckCamp(data, skillProto.Target);
                     if (Finder.FindByRange(data, camp, skillProto.Range) == null)
