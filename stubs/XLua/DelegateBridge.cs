@@ -59,6 +59,7 @@ namespace XLua
         {
             if (luaEnv.L == IntPtr.Zero)
                 throw new InvalidOperationException("the LuaEnv of this delegate has been disposed");
+            luaEnv.Tick();
             IntPtr L = luaEnv.L;
             ObjectTranslator translator = luaEnv.translator;
             int oldTop = Lua.lua_gettop(L);

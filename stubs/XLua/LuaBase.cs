@@ -104,6 +104,7 @@ namespace XLua
 
         public object[] Call(object[] args, Type[] returnTypes)
         {
+            luaEnv.Tick();
             IntPtr L = luaEnv.L;
             ObjectTranslator translator = luaEnv.translator;
             int oldTop = Lua.lua_gettop(L);

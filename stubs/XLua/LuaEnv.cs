@@ -177,6 +177,7 @@ table.insert(package.searchers, 2, search)
         /// </summary>
         public object[] DoString(byte[] chunk, string chunkName = "chunk", LuaTable env = null)
         {
+            Tick();
             int oldTop = Lua.lua_gettop(L);
             int errFunc = Lua.load_error_func(L, errorFuncRef);
             if (Lua.luaL_loadbufferx(L, chunk, (UIntPtr)chunk.Length, chunkName, null) != 0)
@@ -227,11 +228,14 @@ table.insert(package.searchers, 2, search)
         }
 
         /// <summary>
-        /// Releases the references of LuaTable, LuaFunction and delegate handles that C# has dropped.
+        /// Releases the references of LuaTable, LuaFunction and delegate handles that C# has
+        /// dropped (also done on each call from C# into Lua).
         /// </summary>
         public void Tick()
         {
             int reference;
+            if (L == IntPtr.Zero)
+                return;
             while (refsToRelease.TryDequeue(out reference))
                 Lua.lua_unref(L, reference);
         }

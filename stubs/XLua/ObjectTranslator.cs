@@ -36,15 +36,17 @@ namespace XLua
             if (L == lastL && lastTranslator != null)
                 return lastTranslator;
             ObjectTranslator translator;
-            if (!translators.TryGetValue(L, out translator))
+            if (translators.TryGetValue(L, out translator))
             {
-                Lua.lua_rawgeti(L, LuaIndexes.LUA_REGISTRYINDEX, Lua.LUA_RIDX_MAINTHREAD);
-                IntPtr main = Lua.lua_tothread(L, -1);
-                Lua.lua_pop(L, 1);
-                translators.TryGetValue(main, out translator);
+                lastL = L;
+                lastTranslator = translator;
+                return translator;
             }
-            lastL = L;
-            lastTranslator = translator;
+            // A coroutine: its state's main thread is in the registry.
+            Lua.lua_rawgeti(L, LuaIndexes.LUA_REGISTRYINDEX, Lua.LUA_RIDX_MAINTHREAD);
+            IntPtr main = Lua.lua_tothread(L, -1);
+            Lua.lua_pop(L, 1);
+            translators.TryGetValue(main, out translator);
             return translator;
         }
     }
@@ -60,6 +62,7 @@ namespace XLua
         // Delegates made from Lua functions, to hand the same function back to Lua.
         readonly ConditionalWeakTable<Delegate, LuaBase> delegateSources = new ConditionalWeakTable<Delegate, LuaBase>();
         readonly Dictionary<IntPtr, List<WeakReference<Delegate>>> delegateCache = new Dictionary<IntPtr, List<WeakReference<Delegate>>>();
+        int delegateCacheLimit = 256;
         int cacheRef;
         lua_CSFunction gcFunction;
 
@@ -567,6 +570,8 @@ namespace XLua
             }
             else
             {
+                if (delegateCache.Count >= delegateCacheLimit)
+                    PruneDelegateCache();
                 list = new List<WeakReference<Delegate>>();
                 delegateCache[key] = list;
             }
@@ -576,6 +581,20 @@ namespace XLua
             list.Add(new WeakReference<Delegate>(d));
             delegateSources.AddOrUpdate(d, bridge);
             return d;
+        }
+
+        void PruneDelegateCache()
+        {
+            List<IntPtr> dead = new List<IntPtr>();
+            foreach (KeyValuePair<IntPtr, List<WeakReference<Delegate>>> e in delegateCache)
+            {
+                e.Value.RemoveAll(w => !w.TryGetTarget(out _));
+                if (e.Value.Count == 0)
+                    dead.Add(e.Key);
+            }
+            foreach (IntPtr key in dead)
+                delegateCache.Remove(key);
+            delegateCacheLimit = Math.Max(256, delegateCache.Count * 2);
         }
     }
 }

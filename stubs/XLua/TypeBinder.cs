@@ -213,6 +213,15 @@ namespace XLua
                 MethodBase[] invoke = { type.GetMethod("Invoke") };
                 SetField(L, meta, "__call", state => CallMethods(state, invoke, SafeGetCSObj(state, 1), 2, type.Name));
             }
+            if (typeof(ICollection).IsAssignableFrom(type))
+            {
+                SetField(L, meta, "__len", state =>
+                {
+                    ICollection c = SafeGetCSObj(state, 1) as ICollection;
+                    Lua.lua_pushinteger(state, c == null ? 0 : c.Count);
+                    return 1;
+                });
+            }
             for (int i = 0; i < operators.GetLength(0); i++)
             {
                 string op = operators[i, 0];
