@@ -99,11 +99,6 @@ namespace XLua
         /// </summary>
         public object[] Call(params object[] args)
         {
-            return Call(args, null);
-        }
-
-        public object[] Call(object[] args, Type[] returnTypes)
-        {
             luaEnv.Tick();
             IntPtr L = luaEnv.L;
             ObjectTranslator translator = luaEnv.translator;
@@ -119,10 +114,7 @@ namespace XLua
             int nRet = Lua.lua_gettop(L) - errFunc;
             object[] ret = new object[nRet];
             for (int i = 0; i < nRet; i++)
-            {
-                Type t = returnTypes != null && i < returnTypes.Length ? returnTypes[i] : typeof(object);
-                ret[i] = translator.GetObject(L, errFunc + 1 + i, t);
-            }
+                ret[i] = translator.GetObject(L, errFunc + 1 + i, typeof(object));
             Lua.lua_settop(L, oldTop);
             return ret;
         }

@@ -87,9 +87,6 @@ namespace XLua
             public static extern int lua_isinteger(IntPtr L, int idx);
 
             [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
-            public static extern int lua_isnumber(IntPtr L, int idx);
-
-            [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
             public static extern double lua_tonumberx(IntPtr L, int idx, IntPtr isnum);
 
             [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
@@ -138,15 +135,6 @@ namespace XLua
             public static extern void lua_pushcclosure(IntPtr L, IntPtr fn, int n);
 
             [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
-            public static extern int lua_getglobal(IntPtr L, string name);
-
-            [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
-            public static extern void lua_setglobal(IntPtr L, string name);
-
-            [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
-            public static extern int lua_gettable(IntPtr L, int idx);
-
-            [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
             public static extern int lua_getfield(IntPtr L, int idx, string k);
 
             [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
@@ -163,9 +151,6 @@ namespace XLua
 
             [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
             public static extern int lua_getmetatable(IntPtr L, int idx);
-
-            [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
-            public static extern void lua_settable(IntPtr L, int idx);
 
             [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
             public static extern void lua_setfield(IntPtr L, int idx, string k);
@@ -205,19 +190,9 @@ namespace XLua
 
             // Macros and xLua's own helpers, on top of the functions above.
 
-            public static int lua_upvalueindex(int i)
-            {
-                return LuaIndexes.LUA_REGISTRYINDEX - i;
-            }
-
             public static void lua_pop(IntPtr L, int n)
             {
                 lua_settop(L, -n - 1);
-            }
-
-            public static void lua_insert(IntPtr L, int idx)
-            {
-                lua_rotate(L, idx, 1);
             }
 
             public static void lua_remove(IntPtr L, int idx)
@@ -274,11 +249,6 @@ namespace XLua
             }
 
             public static void xlua_pushinteger(IntPtr L, int n)
-            {
-                lua_pushinteger(L, n);
-            }
-
-            public static void lua_pushint64(IntPtr L, long n)
             {
                 lua_pushinteger(L, n);
             }

@@ -252,14 +252,6 @@ table.insert(package.searchers, 2, search)
             Lua.lua_gc(L, LuaGCOptions.LUA_GCCOLLECT, 0);
         }
 
-        /// <summary>
-        /// Memory in use by Lua, in KB.
-        /// </summary>
-        public int Memory
-        {
-            get { return Lua.lua_gc(L, LuaGCOptions.LUA_GCCOUNT, 0); }
-        }
-
         public void Dispose()
         {
             if (L == IntPtr.Zero)

@@ -327,7 +327,7 @@ namespace XLua
                         return isInt ? 3 : 1;
                     if (IsFloat(type))
                         return isInt ? 2 : 3;
-                    return type.IsEnum ? 1 : 0;
+                    return type.IsEnum || type == typeof(string) ? 1 : 0;
                 case LuaTypes.LUA_TSTRING:
                     if (type == typeof(string))
                         return 3;
@@ -341,7 +341,7 @@ namespace XLua
                         return 3;
                     if (type.IsArray || typeof(IList).IsAssignableFrom(type) || typeof(IDictionary).IsAssignableFrom(type) || FindBridge(type) != null)
                         return 2;
-                    return !type.IsAbstract && !type.IsPrimitive && type != typeof(string) && !typeof(Delegate).IsAssignableFrom(type)
+                    return !type.IsAbstract && !type.IsPrimitive && !type.IsEnum && type != typeof(string) && !typeof(Delegate).IsAssignableFrom(type)
                         && !typeof(LuaBase).IsAssignableFrom(type) && (type.IsValueType || type.GetConstructor(Type.EmptyTypes) != null) ? 1 : 0;
                 case LuaTypes.LUA_TLIGHTUSERDATA:
                     return type == typeof(IntPtr) ? 3 : 0;
