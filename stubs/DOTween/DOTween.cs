@@ -17,6 +17,9 @@ namespace DG.Tweening
         {
             if (driver == null)
             {
+                // The old driver is gone with the world it ran in (the player ended or was reset): so are its tweens.
+                foreach (Tween old in tweens) old.active = false;
+                tweens.Clear();
                 GameObject go = new GameObject("[DOTween]");
                 UnityEngine.Object.DontDestroyOnLoad(go);
                 driver = go.AddComponent<DOTweenComponent>();

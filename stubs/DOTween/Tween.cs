@@ -76,6 +76,7 @@ namespace DG.Tweening
             ApplyLoop(local, loop);
 
             if (onUpdate != null) onUpdate();
+            if (!active) return; // killed by its own OnUpdate
             if (completedLoops != prevLoops && !done && onStepComplete != null) onStepComplete();
             if (done)
             {

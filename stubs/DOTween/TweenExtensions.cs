@@ -143,5 +143,10 @@ namespace DG.Tweening
         {
             return t.active && t.playing;
         }
+
+        public static bool IsComplete(this Tween t)
+        {
+            return t.active && t.completed;
+        }
     }
 }

@@ -19,7 +19,8 @@ namespace PathologicalGames
 
         public bool ContainsKey(string poolName)
         {
-            return pools.ContainsKey(poolName);
+            SpawnPool pool;
+            return pools.TryGetValue(poolName, out pool) && pool != null;
         }
 
         // A new GameObject "<name>Pool" holding the pool; the pool registers itself under name.
