@@ -65,13 +65,13 @@ namespace DG.Tweening
             return n;
         }
 
-        // One frame for the tweens of one update type; scaled time unless a tween runs independent of Time.timeScale.
-        internal static void Step(UpdateType type)
+        // One frame for every tween: scaled time unless a tween runs independent of Time.timeScale.
+        internal static void Step()
         {
             float scaled = Time.deltaTime, unscaled = Time.unscaledDeltaTime;
             foreach (Tween t in tweens.ToArray())
             {
-                if (!t.active || t.parent != null || !t.playing || t.updateType != type) continue;
+                if (!t.active || t.parent != null || !t.playing) continue;
                 if (t.target is UnityEngine.Object && (UnityEngine.Object)t.target == null)
                 {
                     t.Kill(); // the target was destroyed
@@ -91,10 +91,9 @@ namespace DG.Tweening
         }
     }
 
-    // The hidden driver: the frame loop calls its Update and LateUpdate.
-    public class DOTweenComponent : MonoBehaviour
+    // The hidden driver on "[DOTween]" (kept across scene loads): the frame loop calls its Update.
+    internal class DOTweenComponent : MonoBehaviour
     {
-        void Update() { DOTween.Step(UpdateType.Normal); DOTween.Step(UpdateType.Fixed); }
-        void LateUpdate() { DOTween.Step(UpdateType.Late); }
+        void Update() { DOTween.Step(); }
     }
 }

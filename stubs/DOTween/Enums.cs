@@ -21,8 +21,6 @@ namespace DG.Tweening
     public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
 
     public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
-
-    public enum UpdateType { Normal, Late, Fixed, Manual }
 }
 
 namespace DG.Tweening.Core

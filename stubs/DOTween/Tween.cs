@@ -8,18 +8,16 @@ namespace DG.Tweening
     {
         public float timeScale = 1f;
         public object id;
-        public object target;
-        public bool isBackwards;
-        public TweenCallback onPlay, onPause, onRewind, onUpdate, onStepComplete, onComplete, onKill;
-        internal TweenCallback onStart;
+        internal object target;
+        internal bool isBackwards;
+        internal TweenCallback onUpdate, onComplete;
 
         internal float duration, delay, elapsedDelay, position;
-        internal int loops = 1, completedLoops;
+        internal int loops = 1;
         internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
         internal float overshoot = 1.70158f, period;
         internal bool autoKill = true, isIndependentUpdate;
-        internal UpdateType updateType;
         internal bool active = true, playing = true, started, completed;
         internal Sequence parent;
 
@@ -51,8 +49,6 @@ namespace DG.Tweening
             {
                 started = true;
                 Startup();
-                if (onStart != null) onStart();
-                if (onPlay != null) onPlay();
             }
             float full = FullDuration;
             float from = position;
@@ -62,36 +58,29 @@ namespace DG.Tweening
             if (to <= 0f && isBackwards) { to = 0f; rewound = from > 0f; }
             position = to;
 
-            int prevLoops = completedLoops, loop;
+            int loop;
             float local;
-            if (duration <= 0f) { loop = Math.Max(0, loops - 1); local = 1f; completedLoops = Math.Max(loops, 0); }
-            else if (to >= full) { loop = loops - 1; local = 1f; completedLoops = loops; }
+            if (duration <= 0f) { loop = Math.Max(0, loops - 1); local = 1f; }
+            else if (to >= full) { loop = loops - 1; local = 1f; }
             else
             {
-                completedLoops = (int)(to / duration);
-                loop = completedLoops;
-                local = (to - completedLoops * duration) / duration;
+                loop = (int)(to / duration);
+                local = (to - loop * duration) / duration;
             }
             if (loopType == LoopType.Yoyo && loop % 2 == 1) local = 1f - local;
             ApplyLoop(local, loop);
 
             if (onUpdate != null) onUpdate();
             if (!active) return; // killed by its own OnUpdate
-            if (completedLoops != prevLoops && !done && onStepComplete != null) onStepComplete();
             if (done)
             {
                 completed = true;
                 playing = false;
-                if (onStepComplete != null) onStepComplete();
                 if (onComplete != null) onComplete();
                 if (autoKill && parent == null) Kill();
             }
             else completed = position >= full;
-            if (rewound)
-            {
-                playing = false;
-                if (onRewind != null) onRewind();
-            }
+            if (rewound) playing = false;
         }
 
         // Kill, going to the end first (firing OnComplete) when complete is set.
@@ -108,7 +97,6 @@ namespace DG.Tweening
             playing = false;
             Sequence seq = this as Sequence;
             if (seq != null) seq.KillChildren();
-            if (onKill != null) onKill();
         }
     }
 

@@ -98,21 +98,13 @@ namespace DG.Tweening
 
         public static T Pause<T>(this T t) where T : Tween
         {
-            if (t.active && t.playing)
-            {
-                t.playing = false;
-                if (t.onPause != null) t.onPause();
-            }
+            t.playing = false;
             return t;
         }
 
         public static T Play<T>(this T t) where T : Tween
         {
-            if (t.active && !t.playing && !(t.completed && !t.isBackwards))
-            {
-                t.playing = true;
-                if (t.onPlay != null) t.onPlay();
-            }
+            if (t.active && !(t.completed && !t.isBackwards)) t.playing = true;
             return t;
         }
 
