@@ -54,6 +54,7 @@ namespace UnityEngine
         {
             get { return Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one).inverse; }
         }
+        public Matrix4x4 cullingMatrix { get { return projectionMatrix * worldToCameraMatrix; } }
         public Matrix4x4 cameraToWorldMatrix { get { return worldToCameraMatrix.inverse; } }
 
         public Vector3 WorldToViewportPoint(Vector3 position)
@@ -100,6 +101,7 @@ namespace UnityEngine
         public void Render() { }
     }
 
+    public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
     public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
     [Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
 }

@@ -18,16 +18,24 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, null) { }
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name, params Type[] components) : this(name, false)
+        {
+            if (components != null) foreach (Type t in components) AddComponent(t);
+        }
+
+        // A prefab asset belongs to no scene: Find does not see it and it is never active in a hierarchy.
+        internal GameObject(string name, bool prefabAsset)
         {
             this.name = name;
+            m_IsAsset = prefabAsset;
             m_Scene = SceneManager.TargetSceneForNewObjects;
             m_Transform = new Transform();
             m_Transform.m_GameObject = this;
             m_Components.Add(m_Transform);
-            s_All.Add(this);
-            if (components != null) foreach (Type t in components) AddComponent(t);
+            if (!prefabAsset) s_All.Add(this);
         }
+
+        internal readonly bool m_IsAsset;
 
         public Transform transform { get { return m_Transform; } }
         public GameObject gameObject { get { return this; } }
@@ -38,7 +46,7 @@ namespace UnityEngine
         public bool activeSelf { get { return m_ActiveSelf; } }
         public bool activeInHierarchy
         {
-            get { return m_ActiveSelf && (m_Transform.m_Parent == null || m_Transform.m_Parent.gameObject.activeInHierarchy); }
+            get { return m_ActiveSelf && !m_IsAsset && (m_Transform.m_Parent == null || m_Transform.m_Parent.gameObject.activeInHierarchy); }
         }
         public Scene scene { get { return SceneManager.SceneOf(m_Transform.root.gameObject.m_Scene); } }
 
@@ -156,6 +164,26 @@ namespace UnityEngine
             return l.ToArray();
         }
 
+        // An animation event: the named method of each script on this object, given the parameter its signature takes.
+        internal void SendMessageToScripts(AnimationEvent e)
+        {
+            bool received = false;
+            foreach (Component c in m_Components.ToArray())
+            {
+                if (!(c is MonoBehaviour mb) || !Alive(mb)) continue;
+                MethodInfo m = LifecycleHooks.Find(mb.GetType(), e.functionName, -1);
+                if (m == null) continue;
+                ParameterInfo[] ps = m.GetParameters();
+                Type pt = ps.Length == 0 ? null : ps[0].ParameterType;
+                object arg = pt == typeof(string) ? e.stringParameter : pt == typeof(float) ? e.floatParameter : pt == typeof(int) ? e.intParameter
+                    : pt == typeof(AnimationEvent) ? e : (object)e.objectReferenceParameter;
+                mb.Send(m, pt == null ? new object[0] : new[] { arg });
+                received = true;
+            }
+            if (!received && e.messageOptions == SendMessageOptions.RequireReceiver)
+                Debug.LogError("AnimationEvent '" + e.functionName + "' on '" + name + "' has no receiver!");
+        }
+
         // Active objects by name; a name with '/' is a path from a root object.
         public static GameObject Find(string name)
         {
@@ -194,4 +222,6 @@ namespace UnityEngine
             return s_All.FindAll(go => Alive(go) && go.m_Tag == tag && go.activeInHierarchy).ToArray();
         }
     }
+
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

@@ -13,6 +13,7 @@ namespace UnityEngine
         static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
         static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
         static readonly HashSet<Object> s_Destroying = new HashSet<Object>();
+        static readonly List<Func<bool>> s_Pollers = new List<Func<bool>>();
         static float s_FixedAccumulator;
         static bool s_QuitSent;
 
@@ -39,7 +40,7 @@ namespace UnityEngine
         // True once the game called Application.Quit: the player stops running frames.
         public static bool QuitRequested { get { return Application.s_QuitRequested; } }
 
-        // Runs one frame: scene loads, Start, FixedUpdate, Update, Invoke timers, coroutines, LateUpdate, end-of-frame coroutines, Destroys.
+        // Runs one frame: scene loads, Start, FixedUpdate, trigger messages, Update, Invoke timers, coroutines, LateUpdate, end-of-frame coroutines, Destroys.
         public static void RunFrame(float deltaTime)
         {
             Time.Advance(Math.Max(0f, deltaTime));
@@ -60,7 +61,14 @@ namespace UnityEngine
                 Time.fixedTime += Time.fixedDeltaTime;
                 SendToRunning(h => h.FixedUpdate);
             }
+            Physics.StepTriggers();
             SendToRunning(h => h.Update);
+            foreach (Func<bool> p in s_Pollers.ToArray())
+            {
+                bool done = true;
+                try { done = p(); } catch (Exception e) { Debug.LogException(e); }
+                if (done) s_Pollers.Remove(p);
+            }
             RunInvokes();
             foreach (Coroutine c in s_Coroutines.ToArray()) if (c.Ready(false)) c.Step();
             SendToRunning(h => h.LateUpdate);
@@ -104,6 +112,7 @@ namespace UnityEngine
             s_Behaviours.Clear();
             s_Coroutines.Clear();
             s_Invokes.Clear();
+            s_Pollers.Clear();
             s_Destroys.Clear();
             s_Destroying.Clear();
             s_FixedAccumulator = 0f;
@@ -113,6 +122,9 @@ namespace UnityEngine
             Time.Reset();
             SceneManager.Reset();
             Input.Reset();
+            AssetBundle.Reset();
+            Resources.Reset();
+            Physics.Reset();
             PlayerPrefs.Reload();
         }
 
@@ -134,6 +146,16 @@ namespace UnityEngine
         }
 
         internal static void Register(MonoBehaviour mb) { s_Behaviours.Add(mb); }
+
+        // Engine work (a download finishing) checked after Update each frame until it returns true.
+        internal static void Poll(Func<bool> work) { s_Pollers.Add(work); }
+
+        // Engine work (a video ending, an asynchronous load) that runs after Update on the next frame.
+        internal static void NextFrame(Action action)
+        {
+            int frame = Time.frameCount;
+            Poll(() => { if (Time.frameCount <= frame) return false; action(); return true; });
+        }
 
         internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
         {
