@@ -32,6 +32,11 @@ namespace DG.Tweening
             return Tweener.Make(() => getter(), x => setter(x), endValue, duration, (a, b, t) => a + (b - a) * t, null);
         }
 
+        public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
+        {
+            return Tweener.Make(() => getter(), x => setter(x), endValue, duration, Vector3.LerpUnclamped, null);
+        }
+
         public static Sequence Sequence()
         {
             Sequence s = new Sequence();

@@ -174,6 +174,16 @@ namespace DG.Tweening
             return tw;
         }
 
+        public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
+        {
+            return Tweener.Make(() => target.color.a, a =>
+            {
+                Color c = target.color;
+                c.a = a;
+                target.color = c;
+            }, endValue, duration, LerpF, target);
+        }
+
         // Kills the tweens on this component; returns how many.
         public static int DOKill(this Component target, bool complete = false)
         {

@@ -31,6 +31,13 @@ namespace DG.Tweening
             return t;
         }
 
+        // The target that DOTween.Kill(target) and DOKill find the tween by.
+        public static T SetTarget<T>(this T t, object target) where T : Tween
+        {
+            t.target = target;
+            return t;
+        }
+
         public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion) where T : Tween
         {
             t.autoKill = autoKillOnCompletion;
