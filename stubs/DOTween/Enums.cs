@@ -14,13 +14,13 @@ namespace DG.Tweening
         Flash, InFlash, OutFlash, InOutFlash
     }
 
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum LoopType { Restart, Yoyo }
 
     public enum PathType { Linear, CatmullRom }
 
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
+    public enum PathMode { Ignore, Full3D }
 
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum RotateMode { Fast, LocalAxisAdd = 3 }
 }
 
 namespace DG.Tweening.Core

@@ -68,18 +68,11 @@ namespace DG.Tweening
         {
             Tweener tw = new Tweener();
             Quaternion q0 = Quaternion.identity;
-            Vector3 e0 = Vector3.zero;
-            tw.startup = () => { q0 = target.localRotation; e0 = target.localEulerAngles; };
-            tw.apply = (e, loop) =>
-            {
-                switch (mode)
-                {
-                    case RotateMode.Fast: target.localRotation = Quaternion.SlerpUnclamped(q0, Quaternion.Euler(endValue), e); break;
-                    case RotateMode.FastBeyond360: target.localEulerAngles = Vector3.LerpUnclamped(e0, endValue, e); break;
-                    case RotateMode.LocalAxisAdd: target.localRotation = q0 * Quaternion.Euler(endValue * e); break;
-                    default: target.localRotation = Quaternion.Euler(endValue * e) * q0; break;
-                }
-            };
+            tw.startup = () => q0 = target.localRotation;
+            // Fast: the shortest way to the end rotation; LocalAxisAdd: turns by endValue about the local axes.
+            tw.apply = e => target.localRotation = mode == RotateMode.LocalAxisAdd
+                ? q0 * Quaternion.Euler(endValue * e)
+                : Quaternion.SlerpUnclamped(q0, Quaternion.Euler(endValue), e);
             return Init(tw, duration, target);
         }
 
@@ -89,7 +82,7 @@ namespace DG.Tweening
         {
             PathTweener tw = new PathTweener();
             tw.startup = () => tw.Build(target.position, path, pathType, resolution);
-            tw.apply = (e, loop) =>
+            tw.apply = e =>
             {
                 target.position = tw.PointAt(e);
                 if (tw.lookAhead >= 0f && pathMode != PathMode.Ignore)
@@ -125,7 +118,7 @@ namespace DG.Tweening
                     points[i] = new Vector3(Rand() * strength.x, Rand() * strength.y, Rand() * strength.z) * k;
                 }
             };
-            tw.apply = (e, loop) =>
+            tw.apply = e =>
             {
                 float x = Math.Max(0f, Math.Min(1f, e)) * (points.Length - 1);
                 int i = Math.Min((int)x, points.Length - 2);

@@ -103,7 +103,7 @@ namespace DG.Tweening
     public class Tweener : Tween
     {
         internal Action startup;
-        internal Action<float, int> apply;
+        internal Action<float> apply; // shows the eased progress (0..1, beyond for overshooting eases)
 
         internal override void Startup()
         {
@@ -112,7 +112,7 @@ namespace DG.Tweening
 
         internal override void ApplyLoop(float t, int loop)
         {
-            apply(EaseCurve.Evaluate(ease, t, overshoot, period), loop);
+            apply(EaseCurve.Evaluate(ease, t, overshoot, period));
         }
 
         // A tweener between two values of T, read by getter and written by setter.
@@ -122,14 +122,12 @@ namespace DG.Tweening
             Tweener tw = new Tweener();
             T start = default(T);
             tw.startup = () => start = getter();
-            // Incremental loops go on from where the last loop ended (unclamped lerp beyond 1).
-            tw.apply = (e, loop) => setter(lerp(start, endValue, tw.loopType == LoopType.Incremental ? loop + e : e));
+            tw.apply = e => setter(lerp(start, endValue, e));
             tw.duration = duration;
             tw.target = target;
             DOTween.Add(tw);
             return tw;
         }
-
     }
 
     public sealed class Sequence : Tween
@@ -142,7 +140,7 @@ namespace DG.Tweening
         }
 
         readonly List<Entry> entries = new List<Entry>();
-        float lastTime = -1f, lastEnd;
+        float lastTime = -1f, lastStart;
         int lastLoop = -1;
 
         internal Sequence()
@@ -159,7 +157,7 @@ namespace DG.Tweening
                 t.parent = this;
                 t.playing = true;
                 if (t.loops < 0) t.loops = 1;
-                lastEnd = at;
+                lastStart = at;
             }
             entries.Add(new Entry { start = at, tween = t, callback = cb });
             float end = at + (t != null ? t.FullDuration : 0f);
@@ -167,7 +165,7 @@ namespace DG.Tweening
             return this;
         }
 
-        internal float LastStart { get { return lastEnd; } }
+        internal float LastStart { get { return lastStart; } }
 
         internal override void Startup() { }
 
