@@ -1,0 +1,45 @@
+// Stand-in for FairyGUI.GTweener: the settings Lua puts on a FairyGUI tween (ease, completion callback, user data).
+namespace FairyGUI
+{
+    public delegate void GTweenCallback();
+
+    public enum EaseType
+    {
+        Linear,
+        SineIn,
+        SineOut,
+        SineInOut,
+        QuadIn,
+        QuadOut,
+        QuadInOut,
+        CubicIn,
+        CubicOut,
+        CubicInOut
+    }
+
+    public class GTweener
+    {
+        GTweenCallback _onComplete;
+
+        public EaseType easeType { get; private set; }
+        public object userData { get; private set; }
+
+        public GTweener SetEase(EaseType value)
+        {
+            easeType = value;
+            return this;
+        }
+
+        public GTweener OnComplete(GTweenCallback callback)
+        {
+            _onComplete = callback;
+            return this;
+        }
+
+        public GTweener SetUserData(object value)
+        {
+            userData = value;
+            return this;
+        }
+    }
+}
