@@ -11,8 +11,6 @@ namespace FairyGUI
         public string name;
         public GComponent parent { get; internal set; }
 
-        public int pageCount { get { return _pageNames.Count; } }
-
         /// <summary>The selected page; -1 when there are no pages. Out of range values are ignored.</summary>
         public int selectedIndex
         {
@@ -24,15 +22,6 @@ namespace FairyGUI
             }
         }
 
-        public string selectedPage
-        {
-            get { return _pageNames.Count == 0 ? null : _pageNames[_selectedIndex]; }
-            set
-            {
-                int index = _pageNames.IndexOf(value);
-                if (index >= 0)
-                    _selectedIndex = index;
-            }
-        }
+        public string selectedPage { get { return _pageNames.Count == 0 ? null : _pageNames[_selectedIndex]; } }
     }
 }

@@ -8,7 +8,7 @@ namespace FairyGUI
     {
         GameObject _gameObject;
 
-        public Container parent { get; internal set; }
+        internal Container parent { get; set; }
 
         public GameObject gameObject
         {
@@ -48,7 +48,7 @@ namespace FairyGUI
             return AddChildAt(child, _children.Count);
         }
 
-        public DisplayObject AddChildAt(DisplayObject child, int index)
+        internal DisplayObject AddChildAt(DisplayObject child, int index)
         {
             if (child.parent != null)
                 child.parent.RemoveChild(child);
@@ -59,7 +59,7 @@ namespace FairyGUI
             return child;
         }
 
-        public DisplayObject RemoveChild(DisplayObject child)
+        internal DisplayObject RemoveChild(DisplayObject child)
         {
             if (_children.Remove(child))
                 child.parent = null;

@@ -11,7 +11,6 @@ namespace FairyGUI
     {
         public object sender;
         public string type;
-        public object data;
     }
 
     public class EventListener
@@ -26,25 +25,17 @@ namespace FairyGUI
             _type = type;
         }
 
-        public string type { get { return _type; } }
-        public bool isEmpty { get { return _callbacks.Count == 0; } }
-
         public void Add(EventCallback0 callback) { if (!_callbacks.Contains(callback)) _callbacks.Add(callback); }
-        public void Add(EventCallback1 callback) { if (!_callbacks.Contains(callback)) _callbacks.Add(callback); }
-        public void Remove(EventCallback0 callback) { _callbacks.Remove(callback); }
-        public void Remove(EventCallback1 callback) { _callbacks.Remove(callback); }
         public void Set(EventCallback0 callback) { _callbacks.Clear(); if (callback != null) _callbacks.Add(callback); }
         public void Set(EventCallback1 callback) { _callbacks.Clear(); if (callback != null) _callbacks.Add(callback); }
         public void Clear() { _callbacks.Clear(); }
 
-        public bool Call() { return Call(null); }
-
-        /// <summary>Fires every callback in the order added; a callback may change the list while it runs.</summary>
-        public bool Call(object data)
+        /// <summary>Fires every callback in the order added (a callback may change the list while it runs); false when there is none.</summary>
+        public bool Call()
         {
             if (_callbacks.Count == 0)
                 return false;
-            var context = new EventContext { sender = _owner, type = _type, data = data };
+            var context = new EventContext { sender = _owner, type = _type };
             foreach (var callback in _callbacks.ToArray())
             {
                 if (callback is EventCallback1 cb1)

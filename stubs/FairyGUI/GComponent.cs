@@ -23,7 +23,7 @@ namespace FairyGUI
             return AddChildAt(child, _children.Count);
         }
 
-        public virtual GObject AddChildAt(GObject child, int index)
+        internal GObject AddChildAt(GObject child, int index)
         {
             if (child._parent == this)
                 _children.Remove(child);
@@ -50,7 +50,7 @@ namespace FairyGUI
             return child;
         }
 
-        public virtual GObject RemoveChildAt(int index, bool dispose)
+        internal GObject RemoveChildAt(int index, bool dispose)
         {
             var child = _children[index];
             _children.RemoveAt(index);
@@ -59,12 +59,6 @@ namespace FairyGUI
             if (dispose)
                 child.Dispose();
             return child;
-        }
-
-        public void RemoveChildren()
-        {
-            while (_children.Count > 0)
-                RemoveChildAt(_children.Count - 1, false);
         }
 
         public GObject GetChildAt(int index)
@@ -79,11 +73,6 @@ namespace FairyGUI
                 if (child.name == name)
                     return child;
             return null;
-        }
-
-        public int GetChildIndex(GObject child)
-        {
-            return _children.IndexOf(child);
         }
 
         public Controller GetController(string name)

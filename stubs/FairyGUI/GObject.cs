@@ -6,12 +6,8 @@ namespace FairyGUI
 {
     public class GObject
     {
-        static uint _gInstanceCounter;
-
-        public string id;
         public string name = string.Empty;
-        public object data;
-        public PackageItem packageItem;
+        internal PackageItem packageItem;
 
         float _x, _y, _z;
         float _width, _height;
@@ -27,7 +23,6 @@ namespace FairyGUI
 
         public GObject()
         {
-            id = "_n" + _gInstanceCounter++;
             CreateDisplayObject();
         }
 
@@ -38,15 +33,12 @@ namespace FairyGUI
 
         public DisplayObject displayObject { get; protected set; }
         public GComponent parent { get { return _parent; } }
-        public bool isDisposed { get; private set; }
+        internal bool isDisposed { get; private set; }
 
         public EventListener onClick { get { return _onClick ?? (_onClick = new EventListener(this, "onClick")); } }
 
         public float x { get { return _x; } set { SetPosition(value, _y, _z); } }
         public float y { get { return _y; } set { SetPosition(_x, value, _z); } }
-        public float z { get { return _z; } set { SetPosition(_x, _y, value); } }
-        public Vector2 xy { get { return new Vector2(_x, _y); } set { SetPosition(value.x, value.y, _z); } }
-        public Vector3 position { get { return new Vector3(_x, _y, _z); } set { SetPosition(value.x, value.y, value.z); } }
 
         public void SetXY(float xv, float yv) { SetPosition(xv, yv, _z); }
 
@@ -59,7 +51,6 @@ namespace FairyGUI
 
         public float width { get { return _width; } set { SetSize(value, _height); } }
         public float height { get { return _height; } set { SetSize(_width, value); } }
-        public Vector2 size { get { return new Vector2(_width, _height); } set { SetSize(value.x, value.y); } }
 
         public virtual void SetSize(float wv, float hv)
         {
@@ -67,8 +58,6 @@ namespace FairyGUI
             _height = hv;
         }
 
-        public float scaleX { get { return _scaleX; } set { SetScale(value, _scaleY); } }
-        public float scaleY { get { return _scaleY; } set { SetScale(_scaleX, value); } }
         public Vector2 scale { get { return new Vector2(_scaleX, _scaleY); } set { SetScale(value.x, value.y); } }
 
         public void SetScale(float wv, float hv)
@@ -77,7 +66,6 @@ namespace FairyGUI
             _scaleY = hv;
         }
 
-        public float alpha { get; set; } = 1;
         public float rotation { get; set; }
 
         /// <summary>The visible flag that the code sets; a controller page or a hidden group may still hide the object.</summary>
@@ -174,18 +162,13 @@ namespace FairyGUI
             return GlobalToLocal(new Vector2(screen.x, Screen.height - screen.y));
         }
 
-        public void RemoveFromParent()
-        {
-            if (_parent != null)
-                _parent.RemoveChild(this);
-        }
-
         public virtual void Dispose()
         {
             if (isDisposed)
                 return;
             isDisposed = true;
-            RemoveFromParent();
+            if (_parent != null)
+                _parent.RemoveChild(this);
             displayObject.Dispose();
         }
     }

@@ -21,12 +21,10 @@ namespace FairyGUI
     {
         GTweenCallback _onComplete;
 
-        public EaseType easeType { get; private set; }
         public object userData { get; private set; }
 
         public GTweener SetEase(EaseType value)
         {
-            easeType = value;
             return this;
         }
 

@@ -3,7 +3,6 @@ namespace FairyGUI
 {
     public class LongPressGesture
     {
-        public GObject host { get; private set; }
         public float trigger = 1.5f;
         public float interval = 1;
         public EventListener onAction { get; private set; }
@@ -11,7 +10,6 @@ namespace FairyGUI
 
         public LongPressGesture(GObject host)
         {
-            this.host = host;
             onAction = new EventListener(this, "onLongPressAction");
             onEnd = new EventListener(this, "onLongPressEnd");
         }

@@ -15,7 +15,6 @@ namespace FairyGUI
         public float soundVolume = 1;
 
         public int stageWidth { get { return Screen.width; } }
-        public int stageHeight { get { return Screen.height; } }
 
         public Camera GetRenderCamera()
         {

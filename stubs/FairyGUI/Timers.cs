@@ -14,25 +14,28 @@ namespace FairyGUI
             public float interval;
             public int repeat;
             public TimerCallback callback;
-            public object param;
             public float elapsed;
             public bool deleted;
         }
 
         static Timers _inst;
+        static TimersEngine _engine;
         readonly List<Entry> _items = new List<Entry>();
 
-        /// <summary>The first use creates a GameObject (kept across scene loads) whose Update drives the timers.</summary>
+        /// <summary>
+        /// The first use creates a GameObject (kept across scene loads) whose Update drives the timers. Should the
+        /// engine have wiped every GameObject (a reset), a new one is made and the old world's timers are dropped.
+        /// </summary>
         public static Timers inst
         {
             get
             {
-                if (_inst == null)
+                if (_engine == null)
                 {
                     _inst = new Timers();
                     var go = new GameObject("[FairyGUI.Timers]");
                     UnityEngine.Object.DontDestroyOnLoad(go);
-                    go.AddComponent<TimersEngine>();
+                    _engine = go.AddComponent<TimersEngine>();
                 }
                 return _inst;
             }
@@ -46,16 +49,11 @@ namespace FairyGUI
             return null;
         }
 
-        public void Add(float interval, int repeat, TimerCallback callback)
-        {
-            Add(interval, repeat, callback, null);
-        }
-
         /// <summary>
         /// Calls back every interval seconds, repeat times; repeat 0 or below repeats until removed.
-        /// Adding a callback already present only updates its interval, repeat and param.
+        /// Adding a callback already present only updates its interval and repeat.
         /// </summary>
-        public void Add(float interval, int repeat, TimerCallback callback, object callbackParam)
+        public void Add(float interval, int repeat, TimerCallback callback)
         {
             if (callback == null)
                 return;
@@ -67,22 +65,11 @@ namespace FairyGUI
             }
             item.interval = interval;
             item.repeat = repeat;
-            item.param = callbackParam;
         }
 
         public void CallLater(TimerCallback callback)
         {
             Add(0, 1, callback);
-        }
-
-        public void AddUpdate(TimerCallback callback)
-        {
-            Add(0, 0, callback);
-        }
-
-        public bool Exists(TimerCallback callback)
-        {
-            return Find(callback) != null;
         }
 
         public void Remove(TimerCallback callback)
@@ -93,7 +80,7 @@ namespace FairyGUI
         }
 
         /// <summary>Advances every timer by dt seconds and fires those that are due (called once a frame).</summary>
-        public void Update(float dt)
+        internal void Update(float dt)
         {
             foreach (var item in _items.ToArray())
             {
@@ -109,7 +96,7 @@ namespace FairyGUI
                     item.deleted = true;
                 try
                 {
-                    item.callback(item.param);
+                    item.callback(null);
                 }
                 catch (Exception e)
                 {

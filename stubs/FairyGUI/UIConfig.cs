@@ -14,21 +14,21 @@ namespace FairyGUI
 
     public class NAudioClip
     {
-        public AudioClip nativeClip;
+        readonly AudioClip _clip;
 
         public NAudioClip(AudioClip audioClip)
         {
-            nativeClip = audioClip;
+            _clip = audioClip;
         }
     }
 
     public class NTexture
     {
-        public Texture nativeTexture;
+        readonly Texture _texture;
 
         public NTexture(Texture texture)
         {
-            nativeTexture = texture;
+            _texture = texture;
         }
     }
 
@@ -62,7 +62,7 @@ namespace FairyGUI
     /// <summary>Holds the brightness the game sets; nothing is drawn.</summary>
     public class ColorFilter : IFilter
     {
-        public float brightness;
+        float brightness;
 
         public void Reset()
         {

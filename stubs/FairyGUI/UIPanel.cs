@@ -1,4 +1,4 @@
-// Stand-in for FairyGUI.UIPanel: a behaviour holding a UI tree in the scene (built from packageName/componentName, or empty).
+// Stand-in for FairyGUI.UIPanel: a behaviour holding a UI tree in the scene (an empty root component the game adds to).
 using UnityEngine;
 
 namespace FairyGUI
@@ -7,24 +7,8 @@ namespace FairyGUI
     {
         GComponent _ui;
 
-        public string packageName;
-        public string componentName;
-
-        /// <summary>Made on first use: the component named by packageName/componentName, or an empty component.</summary>
-        public GComponent ui
-        {
-            get
-            {
-                if (_ui == null)
-                {
-                    if (!string.IsNullOrEmpty(packageName) && !string.IsNullOrEmpty(componentName))
-                        _ui = UIPackage.CreateObject(packageName, componentName) as GComponent;
-                    if (_ui == null)
-                        _ui = new GComponent();
-                }
-                return _ui;
-            }
-        }
+        /// <summary>The panel's root component, made empty on first use (no scene gives it a package component here).</summary>
+        public GComponent ui { get { return _ui ?? (_ui = new GComponent()); } }
 
         public Container container { get { return ui.container; } }
 

@@ -1,15 +1,10 @@
 // Stand-in for FairyGUI.Utils.XML: the description of a component handed to ConstructFromXML.
-using System.Text.Json;
-
 namespace FairyGUI.Utils
 {
     public class XML
     {
-        internal readonly JsonElement desc;
-
-        internal XML(JsonElement desc)
+        internal XML()
         {
-            this.desc = desc;
         }
     }
 }
