@@ -22,28 +22,12 @@ namespace UnityEngine
     [Serializable]
     public class AnimationCurve
     {
-        Keyframe[] m_Keys;
+        readonly Keyframe[] m_Keys;
 
-        public AnimationCurve() : this(new Keyframe[0]) { }
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-
-        public Keyframe[] keys
+        public AnimationCurve(params Keyframe[] keys)
         {
-            get { return (Keyframe[])m_Keys.Clone(); }
-            set { m_Keys = (Keyframe[])(value ?? new Keyframe[0]).Clone(); Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time)); }
-        }
-        public int length { get { return m_Keys.Length; } }
-        public Keyframe this[int index] { get { return m_Keys[index]; } }
-        public WrapMode preWrapMode { get; set; }
-        public WrapMode postWrapMode { get; set; }
-
-        public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-        public int AddKey(Keyframe key)
-        {
-            List<Keyframe> l = new List<Keyframe>(m_Keys);
-            l.Add(key);
-            keys = l.ToArray();
-            return Array.IndexOf(m_Keys, key);
+            m_Keys = (Keyframe[])(keys ?? new Keyframe[0]).Clone();
+            Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time));
         }
 
         public float Evaluate(float time)
@@ -59,19 +43,7 @@ namespace UnityEngine
             return (2f * s3 - 3f * s2 + 1f) * k0.value + (s3 - 2f * s2 + s) * dt * k0.outTangent
                 + (-2f * s3 + 3f * s2) * k1.value + (s3 - s2) * dt * k1.inTangent;
         }
-
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            float t = (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, t), new Keyframe(timeEnd, valueEnd, t, 0f));
-        }
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-        }
     }
-
-    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
 
     public class Motion : Object { }
 
@@ -80,11 +52,8 @@ namespace UnityEngine
     {
         readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
         public float length { get; set; } = 1f;
-        public float frameRate { get; set; } = 30f;
-        public WrapMode wrapMode { get; set; }
-        public bool legacy { get; set; }
-        public bool isLooping { get { return wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong; } }
-        public AnimationEvent[] events { get { return m_Events.ToArray(); } set { m_Events.Clear(); m_Events.AddRange(value); } }
+        public bool isLooping { get; set; }
+        public AnimationEvent[] events { get { return m_Events.ToArray(); } }
         public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); }
     }
 
@@ -92,134 +61,60 @@ namespace UnityEngine
     {
         public string functionName { get; set; }
         public string stringParameter { get; set; }
-        public float floatParameter { get; set; }
-        public int intParameter { get; set; }
-        public Object objectReferenceParameter { get; set; }
         public float time { get; set; }
         public SendMessageOptions messageOptions { get; set; }
     }
 
     public sealed class AnimationState
     {
-        internal AnimationState(AnimationClip clip, string name) { this.clip = clip; this.name = name; speed = 1f; weight = 1f; }
+        internal AnimationState(AnimationClip clip, string name) { this.clip = clip; this.name = name; speed = 1f; }
         public AnimationClip clip { get; private set; }
-        public string name { get; set; }
+        public string name { get; private set; }
         public float speed { get; set; }
-        public float weight { get; set; }
-        public bool enabled { get; set; }
-        public float time { get; set; }
-        public float length { get { return clip.length; } }
-        public float normalizedTime { get { return length > 0f ? time / length : 1f; } set { time = value * length; } }
-        public WrapMode wrapMode { get; set; }
     }
 
-    // Legacy animation: a played state advances with game time and stops at its end unless it loops.
+    // Legacy animation: holds its clips' states; a played clip runs for its length on game time.
     public sealed class Animation : Behaviour, IEnumerable
     {
         readonly List<AnimationState> m_States = new List<AnimationState>();
         AnimationState m_Playing;
         float m_StartedAt;
 
-        public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
-        public WrapMode wrapMode { get; set; }
-        public AnimationCullingType cullingType { get; set; }
-        public int GetClipCount() { return m_States.Count; }
-
-        public AnimationState this[string name] { get { return m_States.Find(s => s.name == name); } }
         public IEnumerator GetEnumerator() { return m_States.ToArray().GetEnumerator(); }
+        public AnimationClip GetClip(string name) { AnimationState s = m_States.Find(x => x.name == name); return s?.clip; }
 
-        public void AddClip(AnimationClip clip, string newName)
+        public bool isPlaying { get { return m_Playing != null && (m_Playing.clip.isLooping || (Time.time - m_StartedAt) * m_Playing.speed < m_Playing.clip.length); } }
+
+        public bool Play(string animation)
         {
-            RemoveClip(newName);
-            m_States.Add(new AnimationState(clip, newName));
-        }
-        public void RemoveClip(string clipName) { m_States.RemoveAll(s => s.name == clipName); }
-        public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s != null ? s.clip : null; }
-
-        public bool isPlaying { get { Advance(); return m_Playing != null; } }
-        public bool IsPlaying(string name) { Advance(); return m_Playing != null && m_Playing.name == name; }
-
-        public bool Play() { return clip != null ? PlayState(this[clip.name] ?? AddAndGet(clip)) : false; }
-        public bool Play(string animation) { return PlayState(this[animation]); }
-        public bool Play(PlayMode mode) { return Play(); }
-        public bool Play(string animation, PlayMode mode) { return Play(animation); }
-        public void CrossFade(string animation) { Play(animation); }
-        public void CrossFade(string animation, float fadeLength) { Play(animation); }
-        public void Stop() { m_Playing = null; }
-        public void Stop(string name) { if (m_Playing != null && m_Playing.name == name) m_Playing = null; }
-        public void Rewind() { m_StartedAt = Time.time; }
-        public void Sample() { }
-
-        AnimationState AddAndGet(AnimationClip c) { AddClip(c, c.name); return this[c.name]; }
-
-        bool PlayState(AnimationState state)
-        {
-            if (state == null) return false;
-            m_Playing = state;
+            m_Playing = m_States.Find(x => x.name == animation);
             m_StartedAt = Time.time;
-            state.time = 0f;
-            state.enabled = true;
-            return true;
+            return m_Playing != null;
         }
-
-        void Advance()
-        {
-            if (m_Playing == null) return;
-            m_Playing.time = (Time.time - m_StartedAt) * m_Playing.speed;
-            WrapMode mode = m_Playing.wrapMode != WrapMode.Default ? m_Playing.wrapMode : wrapMode;
-            if (mode != WrapMode.Loop && mode != WrapMode.PingPong && mode != WrapMode.ClampForever && m_Playing.time >= m_Playing.length)
-            {
-                m_Playing.enabled = false;
-                m_Playing = null;
-            }
-        }
+        public void Stop() { m_Playing = null; }
     }
-
-    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-    public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers }
 
     public class RuntimeAnimatorController : Object
     {
         public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
     }
 
-    public struct AnimatorStateInfo
-    {
-        internal string m_Name;
-        public float normalizedTime { get; internal set; }
-        public float length { get; internal set; }
-        public float speed { get; internal set; }
-        public bool loop { get; internal set; }
-        public int shortNameHash { get { return Animator.StringToHash(m_Name ?? ""); } }
-        public int fullPathHash { get { return shortNameHash; } }
-        public bool IsName(string name) { return name == m_Name || name.EndsWith("." + m_Name); }
-    }
-
-    // Holds parameters. A trigger plays the state of that name (the game names its triggers after its clips); a state
-    // runs for its clip's length (one second without a clip) on game time, firing the clip's events as it passes them.
+    // A trigger plays the state of that name (the game names its triggers after its clips); a state runs for its
+    // clip's length (one second without a clip) on game time, firing the clip's events as it passes them.
     public sealed class Animator : Behaviour
     {
-        readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
         string m_State = "";
         float m_Time;
         bool m_Ticking;
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
-        public AnimatorCullingMode cullingMode { get; set; }
-        public int layerCount { get { return 1; } }
 
-        public static int StringToHash(string name) { unchecked { int h = 17; foreach (char c in name) h = h * 31 + c; return h; } }
-
-        public void Play(string stateName) { Play(stateName, -1, 0f); }
-        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
-        public void Play(string stateName, int layer, float normalizedTime)
+        public void SetTrigger(string name) { Play(name); }
+        public void Play(string stateName)
         {
             m_State = stateName;
-            AnimationClip clip = Clip(stateName);
-            m_Time = normalizedTime * (clip != null ? clip.length : 1f);
+            m_Time = 0f;
             if (m_Ticking) return;
             m_Ticking = true;
             PlayerLoop.Poll(() =>
@@ -229,18 +124,6 @@ namespace UnityEngine
                 return false;
             });
         }
-        public void CrossFade(string stateName, float normalizedTransitionDuration) { Play(stateName); }
-
-        public void SetTrigger(string name) { m_Params[name] = true; Play(name); }
-        public void ResetTrigger(string name) { m_Params.Remove(name); }
-        public void SetBool(string name, bool value) { m_Params[name] = value; }
-        public bool GetBool(string name) { object v; return m_Params.TryGetValue(name, out v) && v is bool b && b; }
-        public void SetFloat(string name, float value) { m_Params[name] = value; }
-        public float GetFloat(string name) { object v; return m_Params.TryGetValue(name, out v) && v is float f ? f : 0f; }
-        public void SetInteger(string name, int value) { m_Params[name] = value; }
-        public int GetInteger(string name) { object v; return m_Params.TryGetValue(name, out v) && v is int i ? i : 0; }
-        public void Rebind() { m_Params.Clear(); m_State = ""; m_Time = 0f; }
-        public void Update(float deltaTime) { Advance(deltaTime); }
 
         AnimationClip Clip(string state)
         {
@@ -251,12 +134,11 @@ namespace UnityEngine
 
         void Advance(float dt)
         {
-            if (m_State.Length == 0 || dt <= 0f) return;
             AnimationClip clip = Clip(m_State);
-            float len = clip != null ? clip.length : 1f, t0 = m_Time;
-            if (clip == null || !clip.isLooping) { if (t0 >= len) return; m_Time = Math.Min(len, t0 + dt); }
-            else m_Time = t0 + dt;
-            if (clip == null || len <= 0f) return;
+            if (clip == null || dt <= 0f || clip.length <= 0f) return;
+            float t0 = m_Time, len = clip.length;
+            if (!clip.isLooping && t0 >= len) return;
+            m_Time = clip.isLooping ? t0 + dt : Math.Min(len, t0 + dt);
             string state = m_State;
             for (float cycle = (float)Math.Floor(t0 / len) * len; cycle < m_Time && state == m_State; cycle += len)
                 foreach (AnimationEvent e in clip.events)
@@ -265,14 +147,5 @@ namespace UnityEngine
                     if (at > t0 && at <= m_Time && Alive(this)) gameObject.SendMessageToScripts(e);
                 }
         }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            AnimationClip clip = Clip(m_State);
-            float len = clip != null ? clip.length : 1f;
-            return new AnimatorStateInfo { m_Name = m_State, length = len, speed = speed, loop = clip != null && clip.isLooping, normalizedTime = len > 0f ? m_Time / len : 1f };
-        }
     }
-
-    public enum AnimatorCullingMode { AlwaysAnimate, CullUpdateTransforms, CullCompletely }
 }

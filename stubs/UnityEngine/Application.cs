@@ -35,7 +35,6 @@ namespace UnityEngine
         public static string productName { get { return "Game"; } }
         public static string version { get { return "1.0.0"; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
 
         public static event LowMemoryCallback lowMemory;
 

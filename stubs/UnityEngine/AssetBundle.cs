@@ -1,8 +1,9 @@
 // Stand-in for UnityEngine.AssetBundle. Bundle file format: a zip archive whose entries are the assets, by their path
 // (e.g. "assets/res/ui/start.bytes"); an asset's type follows its extension (.prefab GameObject, .png/.jpg Texture2D
 // or Sprite, .mat Material, .shader Shader, .mp3/.ogg/.wav AudioClip, .anim AnimationClip, .mp4 VideoClip,
-// anything else TextAsset). A TextAsset is the entry's bytes; every other asset is a blank placeholder named after
-// the entry's file name. The manifest bundle holds an entry named "AssetBundleManifest": UTF-8 text, one line per
+// .asset ScriptableObject, anything else TextAsset). A TextAsset is the entry's bytes; a ScriptableObject is JSON of its
+// serialized fields with "m_Script" naming its class; every other asset is a blank placeholder named after the entry's
+// file name. The manifest bundle holds an entry named "AssetBundleManifest": UTF-8 text, one line per
 // bundle, the bundle's name followed by the names of the bundles it depends on directly, separated by spaces or tabs.
 using System;
 using System.Collections.Generic;
@@ -145,10 +146,6 @@ namespace UnityEngine
             m_Destroyed = true;
         }
 
-        public static void UnloadAllAssetBundles(bool unloadAllObjects)
-        {
-            foreach (AssetBundle b in new List<AssetBundle>(s_Loaded.Values)) b.Unload(unloadAllObjects);
-        }
 
         internal static void Reset() { s_Loaded.Clear(); }
     }
@@ -180,8 +177,7 @@ namespace UnityEngine
             }
         }
 
-        public string[] GetAllAssetBundles() { return new List<string>(m_Deps.Keys).ToArray(); }
-        public string[] GetDirectDependencies(string assetBundleName)
+        string[] GetDirectDependencies(string assetBundleName)
         {
             string[] d;
             return m_Deps.TryGetValue(assetBundleName, out d) ? (string[])d.Clone() : new string[0];

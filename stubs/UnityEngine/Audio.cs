@@ -6,7 +6,6 @@ namespace UnityEngine
         public float length { get; set; } = 1f;
         public int samples { get { return (int)(length * frequency); } }
         public int frequency { get { return 44100; } }
-        public int channels { get { return 2; } }
     }
 
     public sealed class AudioSource : Behaviour
@@ -17,11 +16,8 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public float spatialBlend { get; set; }
         public int priority { get; set; } = 128;
-        public bool ignoreListenerPause { get; set; }
 
         public bool isPlaying
         {
@@ -30,10 +26,8 @@ namespace UnityEngine
         public float time { get { return m_StartedAt < 0f ? 0f : (m_PausedTime >= 0f ? m_PausedTime : Time.unscaledTime) - m_StartedAt; } set { m_StartedAt = Time.unscaledTime - value; } }
 
         public void Play() { m_StartedAt = Time.unscaledTime; m_PausedTime = -1f; }
-        public void PlayDelayed(float delay) { m_StartedAt = Time.unscaledTime + delay; m_PausedTime = -1f; }
         public void Stop() { m_StartedAt = -1f; m_PausedTime = -1f; }
         public void Pause() { if (m_StartedAt >= 0f && m_PausedTime < 0f) m_PausedTime = Time.unscaledTime; }
-        public void UnPause() { if (m_PausedTime >= 0f) { m_StartedAt += Time.unscaledTime - m_PausedTime; m_PausedTime = -1f; } }
         public void PlayOneShot(AudioClip clip) { }
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }

@@ -1,31 +1,23 @@
-// Stand-in for UnityEngine.Camera: draws nothing; projections between world, screen and viewport use the camera transform and Screen size.
+// Stand-in for UnityEngine.Camera: draws nothing; projections between world and screen use the camera transform and Screen size.
 using System;
 
 namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
+        const float Near = 0.3f;
         float m_Aspect = -1f;
 
         public float fieldOfView { get; set; } = 60f;
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public RenderTexture targetTexture { get; set; }
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-        public bool allowHDR { get; set; }
-        public bool allowMSAA { get; set; }
-        public bool useOcclusionCulling { get; set; }
-        public DepthTextureMode depthTextureMode { get; set; }
-        public int pixelWidth { get { return Math.Max(1, (int)(Screen.width * rect.width)); } }
-        public int pixelHeight { get { return Math.Max(1, (int)(Screen.height * rect.height)); } }
-        public float aspect { get { return m_Aspect > 0f ? m_Aspect : (float)pixelWidth / pixelHeight; } set { m_Aspect = value; } }
-        public void ResetAspect() { m_Aspect = -1f; }
+        float PixelWidth { get { return Math.Max(1f, Screen.width * rect.width); } }
+        float PixelHeight { get { return Math.Max(1f, Screen.height * rect.height); } }
+        public float aspect { get { return m_Aspect > 0f ? m_Aspect : PixelWidth / PixelHeight; } set { m_Aspect = value; } }
 
         // The first enabled camera on an active object tagged MainCamera.
         public static Camera main
@@ -37,71 +29,50 @@ namespace UnityEngine
                 return null;
             }
         }
-        public static Camera[] allCameras { get { return Array.ConvertAll(FindObjectsOfType(typeof(Camera)), o => (Camera)o); } }
-        public static int allCamerasCount { get { return allCameras.Length; } }
 
-        public Matrix4x4 projectionMatrix
+        Matrix4x4 Projection
         {
             get
             {
-                if (!orthographic) return Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane);
+                if (!orthographic) return Matrix4x4.Perspective(fieldOfView, aspect, Near, 1000f);
                 float h = orthographicSize, w = h * aspect;
-                return Matrix4x4.Ortho(-w, w, -h, h, nearClipPlane, farClipPlane);
+                return Matrix4x4.Ortho(-w, w, -h, h, Near, 1000f);
             }
         }
+
         // View space looks down -z, as the rendering API does.
-        public Matrix4x4 worldToCameraMatrix
+        Matrix4x4 WorldToCamera
         {
             get { return Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one).inverse; }
         }
-        public Matrix4x4 cullingMatrix { get { return projectionMatrix * worldToCameraMatrix; } }
-        public Matrix4x4 cameraToWorldMatrix { get { return worldToCameraMatrix.inverse; } }
+        public Matrix4x4 cullingMatrix { get { return Projection * WorldToCamera; } }
 
-        public Vector3 WorldToViewportPoint(Vector3 position)
-        {
-            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            Vector4 clip = projectionMatrix * new Vector4(local.x, local.y, -local.z, 1f);
-            float w = clip.w == 0f ? 1f : clip.w;
-            return new Vector3((clip.x / w + 1f) * 0.5f, (clip.y / w + 1f) * 0.5f, local.z);
-        }
+        // z of the result is the distance in front of the camera.
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
-            Vector3 v = WorldToViewportPoint(position);
-            return new Vector3(v.x * pixelWidth + rect.x * Screen.width, v.y * pixelHeight + rect.y * Screen.height, v.z);
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            Vector4 clip = Projection * new Vector4(local.x, local.y, -local.z, 1f);
+            float w = clip.w == 0f ? 1f : clip.w;
+            return new Vector3((clip.x / w + 1f) * 0.5f * PixelWidth + rect.x * Screen.width, (clip.y / w + 1f) * 0.5f * PixelHeight + rect.y * Screen.height, local.z);
         }
 
         // position.z is the distance in front of the camera.
-        public Vector3 ViewportToWorldPoint(Vector3 position)
+        public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            float nx = position.x * 2f - 1f, ny = position.y * 2f - 1f, d = position.z;
-            float halfH = orthographic ? orthographicSize : d * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
-            Vector3 local = new Vector3(nx * halfH * aspect, ny * halfH, d);
-            return transform.position + transform.rotation * local;
-        }
-        public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
-        public Vector3 ScreenToViewportPoint(Vector3 position)
-        {
-            return new Vector3((position.x - rect.x * Screen.width) / pixelWidth, (position.y - rect.y * Screen.height) / pixelHeight, position.z);
-        }
-        public Vector3 ViewportToScreenPoint(Vector3 position)
-        {
-            return new Vector3(position.x * pixelWidth + rect.x * Screen.width, position.y * pixelHeight + rect.y * Screen.height, position.z);
+            float nx = (position.x - rect.x * Screen.width) / PixelWidth * 2f - 1f, ny = (position.y - rect.y * Screen.height) / PixelHeight * 2f - 1f;
+            float halfH = orthographic ? orthographicSize : position.z * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
+            return transform.position + transform.rotation * new Vector3(nx * halfH * aspect, ny * halfH, position.z);
         }
 
         // From the near plane through the point; straight ahead for an orthographic camera.
-        public Ray ViewportPointToRay(Vector3 position)
+        public Ray ScreenPointToRay(Vector3 position)
         {
-            Vector3 origin = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
+            Vector3 origin = ScreenToWorldPoint(new Vector3(position.x, position.y, Near));
             if (orthographic) return new Ray(origin, transform.forward);
-            Vector3 far = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane + 1f));
-            return new Ray(origin, far - origin);
+            return new Ray(origin, ScreenToWorldPoint(new Vector3(position.x, position.y, Near + 1f)) - origin);
         }
-        public Ray ScreenPointToRay(Vector3 position) { return ViewportPointToRay(ScreenToViewportPoint(position)); }
-
-        public void Render() { }
     }
 
     public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-    [Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
+    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 }

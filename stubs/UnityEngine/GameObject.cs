@@ -40,9 +40,7 @@ namespace UnityEngine
         public Transform transform { get { return m_Transform; } }
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
-        public bool isStatic { get; set; }
         public string tag { get { return m_Tag; } set { m_Tag = value ?? "Untagged"; } }
-        public bool CompareTag(string tag) { return m_Tag == tag; }
         public bool activeSelf { get { return m_ActiveSelf; } }
         public bool activeInHierarchy
         {
@@ -94,7 +92,6 @@ namespace UnityEngine
             foreach (Component c in m_Components) if (c.GetType().Name == type && Alive(c)) return c;
             return null;
         }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() { List<T> l = new List<T>(); GetComponents(l); return l.ToArray(); }
         public void GetComponents<T>(List<T> results)
         {
@@ -144,25 +141,6 @@ namespace UnityEngine
             return l.FindAll(c => type.IsInstanceOfType(c)).ToArray();
         }
 
-        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                if (!t.gameObject.activeInHierarchy) continue;
-                Component c = t.gameObject.GetComponent(type);
-                if (c != null) return c;
-            }
-            return null;
-        }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            List<T> l = new List<T>();
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-                if (includeInactive || t.gameObject.activeInHierarchy)
-                    foreach (Component c in t.gameObject.m_Components) if (c is T x && Alive(c)) l.Add(x);
-            return l.ToArray();
-        }
 
         // An animation event: the named method of each script on this object, given the parameter its signature takes.
         internal void SendMessageToScripts(AnimationEvent e)
@@ -175,8 +153,7 @@ namespace UnityEngine
                 if (m == null) continue;
                 ParameterInfo[] ps = m.GetParameters();
                 Type pt = ps.Length == 0 ? null : ps[0].ParameterType;
-                object arg = pt == typeof(string) ? e.stringParameter : pt == typeof(float) ? e.floatParameter : pt == typeof(int) ? e.intParameter
-                    : pt == typeof(AnimationEvent) ? e : (object)e.objectReferenceParameter;
+                object arg = pt == typeof(AnimationEvent) ? e : (object)e.stringParameter;
                 mb.Send(m, pt == null ? new object[0] : new[] { arg });
                 received = true;
             }
@@ -211,8 +188,7 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
+        public static GameObject FindWithTag(string tag)
         {
             foreach (GameObject go in s_All) if (Alive(go) && go.m_Tag == tag && go.activeInHierarchy) return go;
             return null;

@@ -13,15 +13,9 @@ namespace UnityEngine
         public static bool multiTouchEnabled { get; set; } = true;
         public static int touchCount { get { return s_Touches.Length; } }
         public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
-        public static bool anyKeyDown { get { return s_PressedThisFrame.Count > 0; } }
 
         public static Touch GetTouch(int index) { return s_Touches[index]; }
         public static bool GetKeyDown(KeyCode key) { return s_PressedThisFrame.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_PressedThisFrame.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && s_PressedThisFrame.Contains(KeyCode.Mouse0); }
-        public static bool GetMouseButton(int button) { return button == 0 && s_PressedThisFrame.Contains(KeyCode.Mouse0); }
-        public static bool GetMouseButtonUp(int button) { return false; }
         public static float GetAxis(string axisName) { return 0f; }
 
         // A key (KeyCode.Mouse0 for a click at mousePosition) counts as pressed during the next frame only.
@@ -46,11 +40,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 

@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         internal bool m_Awoken, m_Started, m_EnableCalled;
 
-        public bool useGUILayout { get; set; }
 
         // The game object became active in the hierarchy, or this behaviour was enabled.
         internal void Activate()
@@ -63,8 +62,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) { PlayerLoop.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { PlayerLoop.CancelInvokes(this, null); }
         public void CancelInvoke(string methodName) { PlayerLoop.CancelInvokes(this, methodName); }
-        public bool IsInvoking() { return PlayerLoop.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return PlayerLoop.IsInvoking(this, methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {

@@ -23,7 +23,6 @@ namespace UnityEngine
         public float time { get { return isPlaying ? Time.time - m_PlayedAt : 0f; } set { } }
         public bool isPlaying { get { return m_PlayedAt >= 0f && (m_Loop || Time.time - m_PlayedAt < m_Duration); } }
         public bool isStopped { get { return !isPlaying; } }
-        public bool isPaused { get { return false; } }
         public int particleCount { get { return m_Particles.Length; } }
         public float startSize { get { return m_StartSize; } set { m_StartSize = value; } }
         public float startDelay { get; set; }
@@ -37,7 +36,6 @@ namespace UnityEngine
         public void Clear() { Clear(true); }
         public void Clear(bool withChildren) { m_Particles = new Particle[0]; if (withChildren) ForChildren(p => p.Clear(false)); }
         public void Simulate(float t) { }
-        public bool IsAlive() { return isPlaying; }
         public void Emit(int count) { }
         public void Emit(Particle particle)
         {
@@ -45,7 +43,6 @@ namespace UnityEngine
             m_Particles[m_Particles.Length - 1] = particle;
         }
         public void SetParticles(Particle[] particles, int size) { m_Particles = new Particle[Math.Min(size, particles.Length)]; Array.Copy(particles, m_Particles, m_Particles.Length); }
-        public int GetParticles(Particle[] particles) { int n = Math.Min(particles.Length, m_Particles.Length); Array.Copy(m_Particles, particles, n); return n; }
 
         void ForChildren(Action<ParticleSystem> a)
         {
@@ -72,7 +69,6 @@ namespace UnityEngine
             internal MainModule(ParticleSystem system) { m_System = system; }
             public float duration { get { return m_System.m_Duration; } set { m_System.m_Duration = value; } }
             public bool loop { get { return m_System.m_Loop; } set { m_System.m_Loop = value; } }
-            public float startSizeMultiplier { get { return m_System.m_StartSize; } set { m_System.m_StartSize = value; } }
         }
 
         public struct TextureSheetAnimationModule

@@ -14,7 +14,6 @@ namespace UnityEngine
         public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
         public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
         public static int NameToLayer(string layerName) { return Array.IndexOf(s_Names, layerName); }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < s_Names.Length ? s_Names[layer] ?? "" : ""; }
         public static int GetMask(params string[] layerNames)
         {
             int mask = 0;
@@ -28,7 +27,10 @@ namespace UnityEngine
         bool m_Enabled = true;
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
+        internal Rigidbody attachedRigidbody
+        {
+            get { for (Transform t = transform; t != null; t = t.m_Parent) { Component r = t.gameObject.GetComponent(typeof(Rigidbody)); if (r != null) return (Rigidbody)r; } return null; }
+        }
         internal bool Active { get { return m_Enabled && Alive(this) && gameObject.activeInHierarchy; } }
 
         // A local-space box for boxes and meshes; spheres override the tests.
@@ -119,7 +121,6 @@ namespace UnityEngine
     public class MeshCollider : Collider
     {
         public Mesh sharedMesh { get; set; }
-        public bool convex { get; set; }
         internal override Bounds LocalBox { get { return sharedMesh != null ? sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.zero); } }
     }
 
@@ -127,9 +128,7 @@ namespace UnityEngine
     {
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
-        public Vector3 velocity { get; set; }
         public float mass { get; set; } = 1f;
-        public bool detectCollisions { get; set; } = true;
     }
 
     public struct RaycastHit
@@ -139,7 +138,6 @@ namespace UnityEngine
         public float distance { get; set; }
         public Collider collider { get; set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
     }
 
     public static class Physics

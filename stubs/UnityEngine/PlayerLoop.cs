@@ -58,7 +58,6 @@ namespace UnityEngine
             for (int steps = 0; s_FixedAccumulator >= Time.fixedDeltaTime && steps < 10; steps++)
             {
                 s_FixedAccumulator -= Time.fixedDeltaTime;
-                Time.fixedTime += Time.fixedDeltaTime;
                 SendToRunning(h => h.FixedUpdate);
             }
             Physics.StepTriggers();

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine renderers and MeshFilter: they draw nothing and hold what is set on them (materials, colours, sprites, sorting).
 using System;
 using System.Collections.Generic;
-using UnityEngine.Rendering;
 
 namespace UnityEngine
 {
@@ -13,12 +12,8 @@ namespace UnityEngine
         MaterialPropertyBlock m_Block;
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
-        public int sortingLayerID { get; set; }
-        public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
-        public bool receiveShadows { get; set; } = true;
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
         public Material sharedMaterial
@@ -46,15 +41,9 @@ namespace UnityEngine
 
         public void SetPropertyBlock(MaterialPropertyBlock properties) { m_Block = properties; }
         public void GetPropertyBlock(MaterialPropertyBlock dest) { }
-        public bool HasPropertyBlock() { return m_Block != null; }
     }
 
     public class MeshRenderer : Renderer { }
-
-    public class SkinnedMeshRenderer : Renderer
-    {
-        public Mesh sharedMesh { get; set; }
-    }
 
     public sealed class SpriteRenderer : Renderer
     {
@@ -63,24 +52,6 @@ namespace UnityEngine
         public bool flipX { get; set; }
         public bool flipY { get; set; }
         public Vector2 size { get; set; } = Vector2.one;
-        public SpriteDrawMode drawMode { get; set; }
-    }
-
-    public sealed class LineRenderer : Renderer
-    {
-        Vector3[] m_Positions = new Vector3[0];
-        public int positionCount { get { return m_Positions.Length; } set { Array.Resize(ref m_Positions, Math.Max(0, value)); } }
-        public float startWidth { get; set; } = 1f;
-        public float endWidth { get; set; } = 1f;
-        public float widthMultiplier { get; set; } = 1f;
-        public Color startColor { get; set; } = Color.white;
-        public Color endColor { get; set; } = Color.white;
-        public bool useWorldSpace { get; set; } = true;
-        public bool loop { get; set; }
-        public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
-        public Vector3 GetPosition(int index) { return m_Positions[index]; }
-        public void SetPositions(Vector3[] positions) { m_Positions = (Vector3[])positions.Clone(); }
-        public int GetPositions(Vector3[] positions) { Array.Copy(m_Positions, positions, Math.Min(positions.Length, m_Positions.Length)); return m_Positions.Length; }
     }
 
     public sealed class TrailRenderer : Renderer
@@ -99,10 +70,4 @@ namespace UnityEngine
         public Mesh mesh { get { return m_Mesh ?? (m_Mesh = new Mesh { name = name }); } set { m_Mesh = value; } }
     }
 
-    public enum SpriteDrawMode { Simple, Sliced, Tiled }
-}
-
-namespace UnityEngine.Rendering
-{
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
 }

@@ -2,7 +2,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Text;
+using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
@@ -90,9 +93,27 @@ namespace UnityEngine
             }
             else if (natural == typeof(Texture2D) && requested == typeof(Sprite))
                 return Sprite.Create(new Texture2D(2, 2) { name = name }, new Rect(0f, 0f, 2f, 2f), new Vector2(0.5f, 0.5f));
-            else if (natural == typeof(ScriptableObject) && !requested.IsAbstract && typeof(Object).IsAssignableFrom(requested) && !typeof(Component).IsAssignableFrom(requested))
-                o = Blank(requested, name, bytes);
+            else if (natural == typeof(ScriptableObject)) return Scriptable(name, bytes(), requested);
             else return null;
+            o.name = name;
+            return o;
+        }
+
+        // A scriptable object asset is JSON: its serialized fields, and "m_Script" naming its class unless the caller asks for one.
+        static Object Scriptable(string name, byte[] data, Type requested)
+        {
+            string json = Encoding.UTF8.GetString(data).Trim();
+            bool isJson = json.StartsWith("{");
+            Type type = typeof(ScriptableObject).IsAssignableFrom(requested) && requested != typeof(ScriptableObject) ? requested : null;
+            string script = isJson && type == null ? (string)JObject.Parse(json)["m_Script"] : null;
+            if (script != null)
+                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                    foreach (Type t in a.GetTypes())
+                        if ((t.FullName == script || t.Name == script) && typeof(ScriptableObject).IsAssignableFrom(t)) type = t;
+            type = type ?? typeof(ScriptableObject);
+            if (!requested.IsAssignableFrom(type) || type.IsAbstract) return null;
+            ScriptableObject o = ScriptableObject.CreateInstance(type);
+            if (isJson) JsonUtility.FromJsonOverwrite(json, o);
             o.name = name;
             return o;
         }
@@ -103,7 +124,6 @@ namespace UnityEngine
             if (type == typeof(GameObject)) return new GameObject(name, true);
             if (type == typeof(Texture2D)) return new Texture2D(2, 2);
             if (type == typeof(Material)) return new Material((Shader)null);
-            if (typeof(ScriptableObject).IsAssignableFrom(type)) return ScriptableObject.CreateInstance(type);
             try { return (Object)Activator.CreateInstance(type, true); }
             catch (MissingMethodException) { return (Object)RuntimeHelpers.GetUninitializedObject(type); }
         }

@@ -6,9 +6,7 @@ namespace UnityEngine
 {
     public static class QualitySettings
     {
-        public static int GetQualityLevel() { return s_Level; }
         public static void SetQualityLevel(int index) { s_Level = index; }
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { s_Level = index; }
         static int s_Level = 2;
 
         public static int pixelLightCount { get; set; }
@@ -45,7 +43,6 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static string deviceModel { get { return "Stand-in PC"; } }
-        public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
         public static int processorCount { get { return Environment.ProcessorCount; } }
         public static string processorType { get { return System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture.ToString(); } }
         public static int processorFrequency { get { return 2000; } }
@@ -57,7 +54,6 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        public static void StartActivityIndicator() { }
         public static void StopActivityIndicator() { }
     }
 }

@@ -6,21 +6,18 @@ namespace UnityEngine
     public static class Time
     {
         static readonly Stopwatch s_Clock = Stopwatch.StartNew();
-        internal static float s_Time, s_DeltaTime, s_UnscaledTime, s_UnscaledDeltaTime, s_LevelLoadTime;
+        internal static float s_Time, s_DeltaTime, s_UnscaledTime, s_UnscaledDeltaTime;
         internal static int s_FrameCount;
         static float s_TimeScale = 1f;
 
         public static float time { get { return s_Time; } }
         public static float deltaTime { get { return s_DeltaTime; } }
-        public static float smoothDeltaTime { get { return s_DeltaTime; } }
         public static float unscaledTime { get { return s_UnscaledTime; } }
         public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
         public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
-        public static float timeSinceLevelLoad { get { return s_Time - s_LevelLoadTime; } }
         public static int frameCount { get { return s_FrameCount; } }
         public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = value < 0f ? 0f : value; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedTime { get; internal set; }
         public static float maximumDeltaTime { get; set; } = 1f / 3f;
 
         internal static void Advance(float unscaledDelta)
@@ -35,7 +32,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            s_Time = s_DeltaTime = s_UnscaledTime = s_UnscaledDeltaTime = s_LevelLoadTime = fixedTime = 0f;
+            s_Time = s_DeltaTime = s_UnscaledTime = s_UnscaledDeltaTime = 0f;
             s_FrameCount = 0;
             s_TimeScale = 1f;
             fixedDeltaTime = 0.02f;

@@ -15,11 +15,7 @@ namespace UnityEngine.SceneManagement
         SceneManager.SceneData Data { get { return SceneManager.Find(m_Handle); } }
         public int handle { get { return m_Handle; } }
         public string name { get { return Data?.name; } }
-        public string path { get { return Data == null ? "" : "Assets/Scenes/" + Data.name + ".unity"; } }
-        public int buildIndex { get { return -1; } }
-        public bool isLoaded { get { return Data != null; } }
         public bool IsValid() { return Data != null; }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
         public GameObject[] GetRootGameObjects()
         {
             int h = m_Handle;
@@ -41,9 +37,7 @@ namespace UnityEngine.SceneManagement
         static readonly List<KeyValuePair<AsyncOperation, Action>> s_Pending = new List<KeyValuePair<AsyncOperation, Action>>();
         static int s_NextHandle, s_Active, s_Loading;
 
-        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static event UnityAction<Scene> sceneUnloaded;
-        public static event UnityAction<Scene, Scene> activeSceneChanged;
 
         static SceneManager() { Reset(); }
 
@@ -62,9 +56,7 @@ namespace UnityEngine.SceneManagement
         public static bool SetActiveScene(Scene scene)
         {
             if (!scene.IsValid()) return false;
-            Scene old = GetActiveScene();
             s_Active = scene.m_Handle;
-            activeSceneChanged?.Invoke(old, scene);
             return true;
         }
 
@@ -109,7 +101,7 @@ namespace UnityEngine.SceneManagement
             }
             SceneData d = new SceneData { handle = ++s_NextHandle, name = name };
             s_Loaded.Add(d);
-            if (mode == LoadSceneMode.Single) { s_Active = d.handle; Time.s_LevelLoadTime = Time.time; }
+            if (mode == LoadSceneMode.Single) s_Active = d.handle;
             Action build;
             if (s_Builders.TryGetValue(name, out build))
             {
@@ -117,7 +109,6 @@ namespace UnityEngine.SceneManagement
                 try { build(); }
                 finally { s_Loading = 0; }
             }
-            sceneLoaded?.Invoke(new Scene(d.handle), mode);
         }
 
         static void Unload(int handle)
