@@ -105,7 +105,7 @@ namespace UnityEngine
     {
         string m_State = "";
         float m_Time;
-        bool m_Ticking;
+        [NonSerialized] bool m_Ticking;
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public float speed { get; set; } = 1f;

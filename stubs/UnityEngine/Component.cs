@@ -32,7 +32,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool m_Enabled = true;
+        internal bool m_Enabled = true;
 
         public bool enabled
         {

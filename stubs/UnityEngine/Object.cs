@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         static int s_NextId;
         internal bool m_Destroyed;
-        readonly int m_InstanceID = ++s_NextId;
+        int m_InstanceID = ++s_NextId;
         string m_Name;
 
         public virtual string name { get { return m_Name ?? string.Empty; } set { m_Name = value; } }
@@ -78,16 +78,21 @@ namespace UnityEngine
             GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
             if (srcGo == null)
             {
-                Object copy = (Object)original.MemberwiseClone();
+                Object copy = original is Material mat ? new Material(mat) : (Object)original.MemberwiseClone();
+                if (!(copy is Material)) CopyFields(original, copy, new Dictionary<Object, Object>());
                 copy.m_Name = original.name + "(Clone)";
-                typeof(Object).GetField("m_InstanceID", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(copy, ++s_NextId);
+                copy.m_InstanceID = ++s_NextId;
                 return copy;
             }
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject clone = CloneTree(srcGo, map);
             clone.name = srcGo.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> pair in map)
-                if (pair.Key is Component src && !(src is Transform)) CopyFields(src, (Component)pair.Value, map);
+                if (pair.Key is Component src && !(src is Transform))
+                {
+                    CopyFields(src, (Component)pair.Value, map);
+                    if (src is Behaviour b) ((Behaviour)pair.Value).m_Enabled = b.m_Enabled;
+                }
             Transform t = clone.transform;
             if (parent != null) t.SetParentRaw(parent);
             if (position.HasValue) { t.position = position.Value; t.rotation = rotation.Value; }
@@ -124,12 +129,12 @@ namespace UnityEngine
             FieldInfo[] fields;
             if (s_Fields.TryGetValue(type, out fields)) return fields;
             List<FieldInfo> list = new List<FieldInfo>();
-            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
             {
                 bool engine = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (engine || (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && IsSerializable(f.FieldType)))
+                    if (!f.IsNotSerialized && (engine || (!f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && IsSerializable(f.FieldType))))
                         list.Add(f);
                 }
             }

@@ -8,17 +8,14 @@ namespace UnityEngine
     {
         Particle[] m_Particles = new Particle[0];
         float m_PlayedAt = -1f;
-        readonly MainModule m_Main;
-        readonly TextureSheetAnimationModule m_Sheet = new TextureSheetAnimationModule(new List<Sprite>());
-
-        public ParticleSystem() { m_Main = new MainModule(this); }
+        readonly List<Sprite> m_Sprites = new List<Sprite>();
 
         internal float m_Duration = 5f;
         internal bool m_Loop = true;
         internal float m_StartSize = 1f;
 
-        public MainModule main { get { return m_Main; } }
-        public TextureSheetAnimationModule textureSheetAnimation { get { return m_Sheet; } }
+        public MainModule main { get { return new MainModule(this); } }
+        public TextureSheetAnimationModule textureSheetAnimation { get { return new TextureSheetAnimationModule(m_Sprites); } }
         public float duration { get { return m_Duration; } }
         public float time { get { return isPlaying ? Time.time - m_PlayedAt : 0f; } set { } }
         public bool isPlaying { get { return m_PlayedAt >= 0f && (m_Loop || Time.time - m_PlayedAt < m_Duration); } }
@@ -35,7 +32,7 @@ namespace UnityEngine
         public void Pause() { }
         public void Clear() { Clear(true); }
         public void Clear(bool withChildren) { m_Particles = new Particle[0]; if (withChildren) ForChildren(p => p.Clear(false)); }
-        public void Simulate(float t) { }
+        public void Simulate(float t, bool withChildren, bool restart) { }
         public void Emit(int count) { }
         public void Emit(Particle particle)
         {

@@ -14,7 +14,7 @@ namespace UnityEngine.Video
 
         public event EventHandler loopPointReached;
 
-        bool m_Playing;
+        [System.NonSerialized] bool m_Playing;
 
         public VideoClip clip { get; set; }
         public bool playOnAwake { get; set; } = true;
