@@ -18,27 +18,33 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, null) { }
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name, params Type[] components) : this(name, false)
+        {
+            if (components != null) foreach (Type t in components) AddComponent(t);
+        }
+
+        // A prefab asset belongs to no scene: Find does not see it and it is never active in a hierarchy.
+        internal GameObject(string name, bool prefabAsset)
         {
             this.name = name;
+            m_IsAsset = prefabAsset;
             m_Scene = SceneManager.TargetSceneForNewObjects;
             m_Transform = new Transform();
             m_Transform.m_GameObject = this;
             m_Components.Add(m_Transform);
-            s_All.Add(this);
-            if (components != null) foreach (Type t in components) AddComponent(t);
+            if (!prefabAsset) s_All.Add(this);
         }
+
+        internal readonly bool m_IsAsset;
 
         public Transform transform { get { return m_Transform; } }
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
-        public bool isStatic { get; set; }
         public string tag { get { return m_Tag; } set { m_Tag = value ?? "Untagged"; } }
-        public bool CompareTag(string tag) { return m_Tag == tag; }
         public bool activeSelf { get { return m_ActiveSelf; } }
         public bool activeInHierarchy
         {
-            get { return m_ActiveSelf && (m_Transform.m_Parent == null || m_Transform.m_Parent.gameObject.activeInHierarchy); }
+            get { return m_ActiveSelf && !m_IsAsset && (m_Transform.m_Parent == null || m_Transform.m_Parent.gameObject.activeInHierarchy); }
         }
         public Scene scene { get { return SceneManager.SceneOf(m_Transform.root.gameObject.m_Scene); } }
 
@@ -86,7 +92,6 @@ namespace UnityEngine
             foreach (Component c in m_Components) if (c.GetType().Name == type && Alive(c)) return c;
             return null;
         }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() { List<T> l = new List<T>(); GetComponents(l); return l.ToArray(); }
         public void GetComponents<T>(List<T> results)
         {
@@ -136,24 +141,24 @@ namespace UnityEngine
             return l.FindAll(c => type.IsInstanceOfType(c)).ToArray();
         }
 
-        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-        public Component GetComponentInParent(Type type)
+
+        // An animation event: the named method of each script on this object, given the parameter its signature takes.
+        internal void SendMessageToScripts(AnimationEvent e)
         {
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
+            bool received = false;
+            foreach (Component c in m_Components.ToArray())
             {
-                if (!t.gameObject.activeInHierarchy) continue;
-                Component c = t.gameObject.GetComponent(type);
-                if (c != null) return c;
+                if (!(c is MonoBehaviour mb) || !Alive(mb)) continue;
+                MethodInfo m = LifecycleHooks.Find(mb.GetType(), e.functionName, -1);
+                if (m == null) continue;
+                ParameterInfo[] ps = m.GetParameters();
+                Type pt = ps.Length == 0 ? null : ps[0].ParameterType;
+                object arg = pt == typeof(AnimationEvent) ? e : (object)e.stringParameter;
+                mb.Send(m, pt == null ? new object[0] : new[] { arg });
+                received = true;
             }
-            return null;
-        }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            List<T> l = new List<T>();
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-                if (includeInactive || t.gameObject.activeInHierarchy)
-                    foreach (Component c in t.gameObject.m_Components) if (c is T x && Alive(c)) l.Add(x);
-            return l.ToArray();
+            if (!received && e.messageOptions == SendMessageOptions.RequireReceiver)
+                Debug.LogError("AnimationEvent '" + e.functionName + "' on '" + name + "' has no receiver!");
         }
 
         // Active objects by name; a name with '/' is a path from a root object.
@@ -183,8 +188,7 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
+        public static GameObject FindWithTag(string tag)
         {
             foreach (GameObject go in s_All) if (Alive(go) && go.m_Tag == tag && go.activeInHierarchy) return go;
             return null;
@@ -194,4 +198,6 @@ namespace UnityEngine
             return s_All.FindAll(go => Alive(go) && go.m_Tag == tag && go.activeInHierarchy).ToArray();
         }
     }
+
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }
