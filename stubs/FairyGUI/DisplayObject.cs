@@ -15,7 +15,11 @@ namespace FairyGUI
             get
             {
                 if (_gameObject == null)
+                {
+                    // The UI lives on the stage, across scene loads, until it is disposed.
                     _gameObject = new GameObject(GetType().Name);
+                    Object.DontDestroyOnLoad(_gameObject);
+                }
                 return _gameObject;
             }
         }
