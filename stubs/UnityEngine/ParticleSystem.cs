@@ -8,22 +8,18 @@ namespace UnityEngine
     {
         Particle[] m_Particles = new Particle[0];
         float m_PlayedAt = -1f;
-        readonly MainModule m_Main;
-        readonly TextureSheetAnimationModule m_Sheet = new TextureSheetAnimationModule(new List<Sprite>());
-
-        public ParticleSystem() { m_Main = new MainModule(this); }
+        readonly List<Sprite> m_Sprites = new List<Sprite>();
 
         internal float m_Duration = 5f;
         internal bool m_Loop = true;
         internal float m_StartSize = 1f;
 
-        public MainModule main { get { return m_Main; } }
-        public TextureSheetAnimationModule textureSheetAnimation { get { return m_Sheet; } }
+        public MainModule main { get { return new MainModule(this); } }
+        public TextureSheetAnimationModule textureSheetAnimation { get { return new TextureSheetAnimationModule(m_Sprites); } }
         public float duration { get { return m_Duration; } }
         public float time { get { return isPlaying ? Time.time - m_PlayedAt : 0f; } set { } }
         public bool isPlaying { get { return m_PlayedAt >= 0f && (m_Loop || Time.time - m_PlayedAt < m_Duration); } }
         public bool isStopped { get { return !isPlaying; } }
-        public bool isPaused { get { return false; } }
         public int particleCount { get { return m_Particles.Length; } }
         public float startSize { get { return m_StartSize; } set { m_StartSize = value; } }
         public float startDelay { get; set; }
@@ -36,8 +32,7 @@ namespace UnityEngine
         public void Pause() { }
         public void Clear() { Clear(true); }
         public void Clear(bool withChildren) { m_Particles = new Particle[0]; if (withChildren) ForChildren(p => p.Clear(false)); }
-        public void Simulate(float t) { }
-        public bool IsAlive() { return isPlaying; }
+        public void Simulate(float t, bool withChildren, bool restart) { }
         public void Emit(int count) { }
         public void Emit(Particle particle)
         {
@@ -45,7 +40,6 @@ namespace UnityEngine
             m_Particles[m_Particles.Length - 1] = particle;
         }
         public void SetParticles(Particle[] particles, int size) { m_Particles = new Particle[Math.Min(size, particles.Length)]; Array.Copy(particles, m_Particles, m_Particles.Length); }
-        public int GetParticles(Particle[] particles) { int n = Math.Min(particles.Length, m_Particles.Length); Array.Copy(m_Particles, particles, n); return n; }
 
         void ForChildren(Action<ParticleSystem> a)
         {
@@ -72,7 +66,6 @@ namespace UnityEngine
             internal MainModule(ParticleSystem system) { m_System = system; }
             public float duration { get { return m_System.m_Duration; } set { m_System.m_Duration = value; } }
             public bool loop { get { return m_System.m_Loop; } set { m_System.m_Loop = value; } }
-            public float startSizeMultiplier { get { return m_System.m_StartSize; } set { m_System.m_StartSize = value; } }
         }
 
         public struct TextureSheetAnimationModule
