@@ -146,7 +146,6 @@ namespace UnityEngine
             m_Destroyed = true;
         }
 
-
         internal static void Reset() { s_Loaded.Clear(); }
     }
 

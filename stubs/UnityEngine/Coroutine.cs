@@ -41,8 +41,6 @@ namespace UnityEngine
         }
     }
 
-
-
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour m_Owner;

@@ -141,7 +141,6 @@ namespace UnityEngine
             return l.FindAll(c => type.IsInstanceOfType(c)).ToArray();
         }
 
-
         // An animation event: the named method of each script on this object, given the parameter its signature takes.
         internal void SendMessageToScripts(AnimationEvent e)
         {

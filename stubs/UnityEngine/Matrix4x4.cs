@@ -53,7 +53,6 @@ namespace UnityEngine
             }
         }
 
-
         public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
         {
             Matrix4x4 r = new Matrix4x4();
@@ -116,7 +115,6 @@ namespace UnityEngine
             return m;
         }
 
-
         public Matrix4x4 inverse { get { return Inverse(this); } }
 
         // General inverse by Gauss-Jordan elimination; a singular matrix gives zero.
@@ -147,6 +145,5 @@ namespace UnityEngine
             for (int i = 0; i < 4; i++) for (int j = 0; j < 4; j++) res[i, j] = (float)a[i, 4 + j];
             return res;
         }
-
     }
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         internal bool m_Awoken, m_Started, m_EnableCalled;
 
-
         // The game object became active in the hierarchy, or this behaviour was enabled.
         internal void Activate()
         {

@@ -183,5 +183,4 @@ namespace UnityEngine
             return c;
         }
     }
-
 }

@@ -25,7 +25,6 @@ namespace UnityEngine
 
         public Quaternion normalized { get { return Normalize(this); } }
 
-
         public static Quaternion Normalize(Quaternion q)
         {
             float m = (float)Math.Sqrt(Dot(q, q));
@@ -41,7 +40,6 @@ namespace UnityEngine
             float s = (float)Math.Sin(h);
             return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(h));
         }
-
 
         public static Quaternion Euler(float x, float y, float z)
         {
@@ -163,7 +161,6 @@ namespace UnityEngine
             return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
         }
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
-
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {

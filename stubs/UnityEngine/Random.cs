@@ -33,6 +33,5 @@ namespace UnityEngine
         }
 
         public static float Range(float minInclusive, float maxInclusive) { return minInclusive + (maxInclusive - minInclusive) * value; }
-
     }
 }

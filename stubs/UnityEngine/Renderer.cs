@@ -69,5 +69,4 @@ namespace UnityEngine
         public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
         public Mesh mesh { get { return m_Mesh ?? (m_Mesh = new Mesh { name = name }); } set { m_Mesh = value; } }
     }
-
 }
