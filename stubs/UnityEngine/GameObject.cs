@@ -17,11 +17,7 @@ namespace UnityEngine
         string m_Tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name) : this(name, null) { }
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            if (components != null) foreach (Type t in components) AddComponent(t);
-        }
+        public GameObject(string name) : this(name, false) { }
 
         // A prefab asset belongs to no scene: Find does not see it and it is never active in a hierarchy.
         internal GameObject(string name, bool prefabAsset)
@@ -46,7 +42,6 @@ namespace UnityEngine
         {
             get { return m_ActiveSelf && !m_IsAsset && (m_Transform.m_Parent == null || m_Transform.m_Parent.gameObject.activeInHierarchy); }
         }
-        public Scene scene { get { return SceneManager.SceneOf(m_Transform.root.gameObject.m_Scene); } }
 
         public void SetActive(bool value)
         {
@@ -59,9 +54,6 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type componentType)
         {
-            foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
             Component c = CreateComponent(componentType);
             if (c is MonoBehaviour mb && activeInHierarchy) mb.Activate();
             return c;
@@ -87,21 +79,10 @@ namespace UnityEngine
             foreach (Component c in m_Components) if (type.IsInstanceOfType(c) && Alive(c)) return c;
             return null;
         }
-        public Component GetComponent(string type)
+        public T[] GetComponents<T>()
         {
-            foreach (Component c in m_Components) if (c.GetType().Name == type && Alive(c)) return c;
-            return null;
-        }
-        public T[] GetComponents<T>() { List<T> l = new List<T>(); GetComponents(l); return l.ToArray(); }
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            foreach (Component c in m_Components) if (c is T t && Alive(c)) results.Add(t);
-        }
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> l = new List<Component>();
-            foreach (Component c in m_Components) if (type.IsInstanceOfType(c) && Alive(c)) l.Add(c);
+            List<T> l = new List<T>();
+            foreach (Component c in m_Components) if (c is T t && Alive(c)) l.Add(t);
             return l.ToArray();
         }
 
@@ -121,13 +102,7 @@ namespace UnityEngine
             return null;
         }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { List<T> l = new List<T>(); GetComponentsInChildren(includeInactive, l); return l.ToArray(); }
-        public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren(false, results); }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            CollectInChildren(includeInactive, results);
-        }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { List<T> l = new List<T>(); CollectInChildren(includeInactive, l); return l.ToArray(); }
         void CollectInChildren<T>(bool includeInactive, List<T> results)
         {
             if (!includeInactive && !activeInHierarchy) return;
