@@ -14,17 +14,16 @@ namespace UnityEngine.Networking
         internal long responseCode;
         internal byte[] data;
         internal string error;
-        internal readonly Dictionary<string, string> responseHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         readonly Task m_Task;
 
         internal bool IsDone { get { return m_Task.IsCompleted; } }
 
-        internal WebFetch(string method, string url, byte[] body, IDictionary<string, string> headers, string contentType, int timeoutSeconds)
+        internal WebFetch(string method, string url, byte[] body, IDictionary<string, string> headers)
         {
-            m_Task = Task.Run(() => Run(method, url, body, headers, contentType, timeoutSeconds));
+            m_Task = Task.Run(() => Run(method, url, body, headers));
         }
 
-        async Task Run(string method, string url, byte[] body, IDictionary<string, string> headers, string contentType, int timeoutSeconds)
+        async Task Run(string method, string url, byte[] body, IDictionary<string, string> headers)
         {
             try
             {
@@ -34,7 +33,6 @@ namespace UnityEngine.Networking
                     string path = uri != null && uri.IsFile ? uri.LocalPath : url;
                     if (!File.Exists(path)) { error = "Cannot connect to destination host"; return; }
                     data = File.ReadAllBytes(path);
-                    responseCode = 0;
                     return;
                 }
                 using (HttpRequestMessage req = new HttpRequestMessage(new HttpMethod(method), uri))
@@ -42,7 +40,7 @@ namespace UnityEngine.Networking
                     if (body != null)
                     {
                         req.Content = new ByteArrayContent(body);
-                        req.Content.Headers.TryAddWithoutValidation("Content-Type", contentType ?? "application/x-www-form-urlencoded");
+                        req.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
                     }
                     if (headers != null)
                         foreach (KeyValuePair<string, string> h in headers)
@@ -51,12 +49,9 @@ namespace UnityEngine.Networking
                                 req.Content.Headers.Remove(h.Key);
                                 req.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
                             }
-                    using (var cts = new System.Threading.CancellationTokenSource(timeoutSeconds > 0 ? TimeSpan.FromSeconds(timeoutSeconds) : TimeSpan.FromMinutes(10)))
-                    using (HttpResponseMessage resp = await s_Client.SendAsync(req, cts.Token))
+                    using (HttpResponseMessage resp = await s_Client.SendAsync(req))
                     {
                         responseCode = (long)resp.StatusCode;
-                        foreach (var h in resp.Headers) responseHeaders[h.Key] = string.Join(",", h.Value);
-                        foreach (var h in resp.Content.Headers) responseHeaders[h.Key] = string.Join(",", h.Value);
                         data = await resp.Content.ReadAsByteArrayAsync();
                         if (!resp.IsSuccessStatusCode) error = "HTTP/1.1 " + (int)resp.StatusCode + " " + resp.ReasonPhrase;
                     }
