@@ -28,7 +28,7 @@ namespace UnityEngine
                 Object cached;
                 if (s_Cache.TryGetValue(key, out cached) && Object.Alive(cached)) return cached;
                 string f = file;
-                Object asset = Assets.Create(stem, Path.GetExtension(file), () => File.ReadAllBytes(f), systemTypeInstance);
+                Object asset = Assets.Create(Path.GetFileNameWithoutExtension(file), Path.GetExtension(file), () => File.ReadAllBytes(f), systemTypeInstance);
                 if (asset == null) continue;
                 s_Cache[key] = asset;
                 return asset;
@@ -37,7 +37,6 @@ namespace UnityEngine
         }
 
         public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
         public static ResourceRequest LoadAsync(string path, Type type)
         {
             ResourceRequest r = new ResourceRequest();
