@@ -55,11 +55,9 @@ namespace UnityEngine
                 }
             }
             s_FixedAccumulator += Time.deltaTime;
-            for (int steps = 0; s_FixedAccumulator >= Time.fixedDeltaTime && steps < 10; steps++)
-            {
-                s_FixedAccumulator -= Time.fixedDeltaTime;
-                SendToRunning(h => h.FixedUpdate);
-            }
+            int fixedSteps = (int)(s_FixedAccumulator / Time.FixedStep);
+            s_FixedAccumulator -= fixedSteps * Time.FixedStep;
+            for (int i = 0; i < Math.Min(fixedSteps, 10); i++) SendToRunning(h => h.FixedUpdate);
             Physics.StepTriggers();
             SendToRunning(h => h.Update);
             foreach (Func<bool> p in s_Pollers.ToArray())

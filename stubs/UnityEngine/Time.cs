@@ -17,12 +17,10 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
         public static int frameCount { get { return s_FrameCount; } }
         public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = value < 0f ? 0f : value; } }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 1f / 3f;
+        internal const float FixedStep = 0.02f;
 
-        internal static void Advance(float unscaledDelta)
+        internal static void Advance(float dt)
         {
-            float dt = unscaledDelta > maximumDeltaTime ? maximumDeltaTime : unscaledDelta;
             s_FrameCount++;
             s_UnscaledDeltaTime = dt;
             s_UnscaledTime += dt;
@@ -35,7 +33,6 @@ namespace UnityEngine
             s_Time = s_DeltaTime = s_UnscaledTime = s_UnscaledDeltaTime = 0f;
             s_FrameCount = 0;
             s_TimeScale = 1f;
-            fixedDeltaTime = 0.02f;
         }
     }
 }
