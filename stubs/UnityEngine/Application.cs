@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Application: folders, a desktop player platform (the one the game names bundles for), a LAN and Quit.
+// Stand-in for UnityEngine.Application: folders, the Linux player platform, a LAN and Quit.
 using System;
 using System.IO;
 
@@ -28,7 +28,7 @@ namespace UnityEngine
         public static bool isPlaying { get { return true; } }
         public static bool isEditor { get { return false; } }
         public static bool isMobilePlatform { get { return false; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.ChineseSimplified; } }
         public static string identifier { get { return "com.standin.game"; } }

@@ -477,6 +477,8 @@ namespace ElsaNo
                     return "Windows";
                 case RuntimePlatform.OSXPlayer:
                     return "OSX";
+                case RuntimePlatform.LinuxPlayer:
+                    return "Linux";
                 default: return null;
             }
         }
