@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using GameFramework.EventSystem;
-using ILRuntimeAdapter;
 using ElsaNo;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using serv2c;
 
 /// <summary>
 /// String to value conversions for config data.

@@ -1,5 +1,4 @@
 using GameFramework.EventSystem;
-using NewResourceSolution;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;

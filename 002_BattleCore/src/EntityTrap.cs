@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using FastCollection;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.Profiling;

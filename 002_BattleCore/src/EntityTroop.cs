@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using FastCollection;
 using UnityEngine;
 using UnityEngine.Profiling;
 using Random = UnityEngine.Random;

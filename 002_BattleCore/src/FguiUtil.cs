@@ -1,6 +1,5 @@
 using FairyGUI;
 using UnityEngine;
-using serv2c;
 
 public class FguiUtil
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using LunarConsolePlugin;
-using SDKMgr;
 public class GameMain : MonoBehaviour
 {
     public GameObject GoManagerRoot;

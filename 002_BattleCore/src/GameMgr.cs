@@ -5,7 +5,6 @@ using ElsaNo;
 using System;
 using UnityEngine;
 using XLua;
-using XLuaCallback;
 using UnityEngine.SceneManagement;
 using UnityEngine.Profiling;
 /// <summary>

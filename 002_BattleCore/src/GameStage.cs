@@ -1,7 +1,6 @@
 using UnityEngine;
 using Assets.Script;
 using ElsaNo;
-using Module.Log;
 using System;
 using Assets.Script.Load;
 using System.Timers;

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using XLua;
-using serv2c;
 
 public class GameUtil
 {

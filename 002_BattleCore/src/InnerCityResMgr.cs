@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Assets.Script;
-using Assets.Script.Common;
 using Assets.Script.Load;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using serv2c;
 
 public class InputUtil
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TsingJyujing.UnitySocketIO.IOModule;
 using UnityEngine;
 
 /// <summary>

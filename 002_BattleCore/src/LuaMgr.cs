@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using GameFramework;
 using LitJson;
-using Scripts.UI;
 using XLua;
 using UnityEngine.Profiling;
 

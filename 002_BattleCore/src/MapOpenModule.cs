@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GameFramework.EventSystem;
-using NewResourceSolution;
 using UnityEngine;
 using XLua;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using serv2c;
 
 /// <summary>
 /// 坐标转换工具类 scale=1

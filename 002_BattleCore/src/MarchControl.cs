@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Assets.Script.Common;
 using Client2server;
 using DG.Tweening;
 

@@ -1,4 +1,3 @@
-using Advanced;
 using UnityEngine;
 
 public static class MatirxTool

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text;
-using GameFramework.Event;
 using GameFramework.SpriteAnim;
 using UnityEngine;
 using UnityEngine.Profiling;

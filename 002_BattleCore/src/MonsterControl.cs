@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Script;
-using Assets.Script.Common;
 
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using FairyGUI;
 using GameFramework.EventSystem;
-using NewResourceSolution;
 using UnityEngine;
 using UnityEngine.Video;
 public class NewbieAutoModule : BaseModule

@@ -1,7 +1,5 @@
 using UnityEngine;
 using FairyGUI;
-using Scripts.UI;
-using Scripts.UI.ModalBox;
 using ElsaNo;
 
 public class PreloadMgr : Singleton<PreloadMgr>

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 
 using Assets.Script.Load;
-using CSVDataManager;
 using Newtonsoft.Json;
 using UnityEngine;
 using LitJson;
-using DataCenter;
 using XLua;
 using System.Collections;
 

@@ -1,4 +1,3 @@
-using Advanced;
 using FairyGUI;
 using UnityEngine;
 

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using GameFramework;
-using GameFramework.Action;
 using GameFramework.Network;
-using GameFramework.Util;
 using ProtoBuf;
 using UnityEngine;
 

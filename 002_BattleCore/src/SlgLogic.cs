@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SlgProto;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.Profiling;

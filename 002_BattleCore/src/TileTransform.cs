@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using SGF3140;
 public class TileTransformPool : Singleton<TileTransformPool>
 {
     /// <summary>

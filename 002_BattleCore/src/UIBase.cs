@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using FairyGUI;
 using UnityEngine;
-using serv2c;
 
 
 /// <summary>

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using FileAttr = System.IO.FileAttributes;
-using LuaFramework;
 using System;
 
 public class VersionMgr:MonoBehaviourSingleton<VersionMgr>

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using XLua;
-using BestHTTP.JSON;
-using MikuLuaProfiler;
 using LitJson;
 using  Client2server;
 using FairyGUI;

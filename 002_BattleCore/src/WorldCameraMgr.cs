@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using Client2server;
 using FairyGUI;
-using Google.Protobuf;
 using UnityEngine;
 using XLua;
 using BitBenderGames;
-using MikuLuaProfiler;
 
 public class WorldCameraMgr : Singleton<WorldCameraMgr>
 {

@@ -1,9 +1,6 @@
 using Client2server;
 using DG.Tweening;
 using UnityEngine;
-using Foundation;
-using I2.Loc;
-using DG.Tweening.Plugins.Core.PathCore;
 
 //行军
 

@@ -9,7 +9,6 @@ using GameFramework;
 using System.Collections.Generic;
 using GameFramework.Network;
 using GameFramework.EventSystem;
-using GameFramework.Util;
 using UnityEngine;
 using UnityEngine.Profiling;
 

@@ -2,7 +2,6 @@ namespace GameFramework.Data
 {
     using System;
     using System.Collections.Generic;
-    using Framework;
     using UnityEngine;
 
     /// <summary>

@@ -1,6 +1,5 @@
 using GameFramework.EventSystem;
 using GameFramework.Security;
-using GameFramework.Util;
 using System;
 using System.IO;
 using System.Net;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Renvoro;
 using Client2server;
-using game.map;
 
 namespace game.main
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Client2server;
-using Client2server.Pve;
-using Client2server.WorldBoss;
 using UnityEngine;
 using UnityEngine.Networking;
 

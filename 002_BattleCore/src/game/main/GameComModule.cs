@@ -1,6 +1,5 @@
 using System;
 using GameFramework.EventSystem;
-using LuaFramework;
 using UnityEngine;
 
 namespace game.main

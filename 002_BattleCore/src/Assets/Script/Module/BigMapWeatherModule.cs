@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ZyGames.Framework.Game.Lang;
-using DG.Tweening.Plugins.Options;
 using DG.Tweening;
 
 namespace Assets.Script.Module
