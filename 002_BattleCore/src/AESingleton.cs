@@ -42,7 +42,7 @@ public abstract class MonoBehaviourSingleton<T> : MonoBehaviour, IMonoBehaviourS
     }
 
     //创建全局对象 并设置父容器
-    public static T CreateInstance(bool dontDestroyOnLoad, Transform root=null, string goName=null)
+    public static T CreateInstance(bool dontDestroyOnLoad = false, Transform root=null, string goName=null)
     {
         // An existing object of type T in the scene is reused, so goName and root apply only to a
         // newly created one.
