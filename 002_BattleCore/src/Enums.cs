@@ -158,3 +158,12 @@ public enum TimeModel
     InHome,
     UI,
 }
+
+/// <summary>
+/// The languages of the built-in texts; the value is the index into each text's array.
+/// </summary>
+public enum LanguageType
+{
+    Chinese = 0,
+    English = 1
+}

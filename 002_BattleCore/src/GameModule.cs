@@ -1,3 +1,4 @@
+using game.main;
 using Client2server;
 using GameFramework;
 using UnityEngine;

@@ -206,9 +206,9 @@ public class GameResMgr : MonoBehaviourSingleton<GameResMgr>, UpdateCallBackInte
                         BundleUpdate.serverResVer = Convert.ToString(verJson["resVer"]);
                         BundleUpdate.serverAppVer = Convert.ToString(verJson["appVer"]);
 
-                        GameFramework.Util.Debugger.Log("服务器App版本:" + BundleUpdate.serverAppVer);
-                        GameFramework.Util.Debugger.Log("服务器资源版本:" + BundleUpdate.serverResVer);
-                        GameFramework.Util.Debugger.Log("资源更新地址:" + Convert.ToString(verJson["patch"]));
+                        Debugger.Log("服务器App版本:" + BundleUpdate.serverAppVer);
+                        Debugger.Log("服务器资源版本:" + BundleUpdate.serverResVer);
+                        Debugger.Log("资源更新地址:" + Convert.ToString(verJson["patch"]));
 
                         yield break;
                     }

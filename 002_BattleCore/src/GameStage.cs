@@ -6,7 +6,6 @@ using Assets.Script.Load;
 using System.Timers;
 using UnityEngine.SceneManagement;
 using Assets;
-using GameStructure =  Assets.Script.GameStructure;
 using UnityEngine.Profiling;
 
 #region Base

@@ -987,8 +987,8 @@ public static partial class LuaConfigParser
     /// Reflection handles that rewrite a delegate's bound target. ParseLine uses this to reuse one
     /// setter delegate for every row.
     /// </summary>
-    private static FieldInfo _setTarget = typeof(Delegate).GetField("m_target", BindingFlags.Instance | BindingFlags.NonPublic);
-    private static Action<Delegate, object> _setTargetAction = Delegate.CreateDelegate(typeof(Action<Delegate, object>), _setTarget, _setTarget.GetType().GetMethod("SetValueInternal", BindingFlags.Static | BindingFlags.NonPublic)) as Action<Delegate, object>;
+    private static FieldInfo _setTarget = typeof(Delegate).GetField("_target", BindingFlags.Instance | BindingFlags.NonPublic);
+    private static Action<Delegate, object> _setTargetAction = _setTarget.SetValue;
 
     private static readonly Type _actionuintType = typeof(Action<uint>);
     private static readonly Type _actionintType = typeof(Action<Int32>);

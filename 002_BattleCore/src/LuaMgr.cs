@@ -105,6 +105,11 @@ public class LuaMgr : Singleton<LuaMgr>
         }
     }
 
+    public string GetLan(string lanId)
+    {
+        return GetLan(lanId, null);
+    }
+
     public void ShowReqMap(bool bShow)
     {
         if (_callGetReqMap == null)
@@ -194,6 +199,12 @@ public class LuaMgr : Singleton<LuaMgr>
         return retObj;
     }
 
+    public object ObjectCallFunc(string funcName, int val1)
+    {
+        var tmp = _luaEnv.Global.Get<System.Func<int, object>>(funcName);
+        return tmp(val1);
+    }
+
     public object ObjectCallFunc(string funcName, string val1, string val2)
     {
         var tmp = _luaEnv.Global.Get<LuaDelegateType.DlgtObject_Str_Str>(funcName);
@@ -205,6 +216,18 @@ public class LuaMgr : Singleton<LuaMgr>
     {
         LuaDelegateType.DlgtVoid_Obj_Obj tmp = _luaEnv.Global.Get<LuaDelegateType.DlgtVoid_Obj_Obj>(funcName);
         tmp(obj1, obj2);
+    }
+
+    public void VoidCallFunc<T1, T2>(string funcName, T1 val1, T2 val2)
+    {
+        var tmp = _luaEnv.Global.Get<System.Action<T1, T2>>(funcName);
+        tmp(val1, val2);
+    }
+
+    public void VoidCallFunc<T1, T2, T3>(string funcName, T1 val1, T2 val2, T3 val3)
+    {
+        var tmp = _luaEnv.Global.Get<System.Action<T1, T2, T3>>(funcName);
+        tmp(val1, val2, val3);
     }
 
     public void VoidCallFunc(string funcName, object obj1, object obj2, object obj3)

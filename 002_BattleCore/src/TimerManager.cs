@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using FairyGUI;
 using UnityEngine;
 
 /// <summary>
@@ -59,4 +61,39 @@ internal class TimeVo
     public int m_totalDelay = 0;
     /** 计时器类型 **/
     public AETimeType m_type = AETimeType.NORMAL;
+}
+
+/// <summary>
+/// One-shot timers in milliseconds for callers outside a MonoBehaviour, run by the game's
+/// general timer (FairyGUI Timers), which the frame loop drives. A timer is known by its
+/// callback, so the same method on the same target is one timer. Both time types run on it.
+/// </summary>
+public static class TimerManager
+{
+    private static readonly Dictionary<Action, TimerCallback> _timers = new Dictionary<Action, TimerCallback>();
+
+    /// <summary>
+    /// Calls act once after delay ms; a timer already set for act is replaced.
+    /// </summary>
+    public static void OnceTimer(int delay, Action act, AETimeType type)
+    {
+        RemoveTimer(act);
+        TimerCallback callback = param =>
+        {
+            _timers.Remove(act);
+            act();
+        };
+        _timers[act] = callback;
+        Timers.inst.Add(delay / 1000f, 1, callback);
+    }
+
+    public static void RemoveTimer(Action act)
+    {
+        TimerCallback callback;
+        if (act != null && _timers.TryGetValue(act, out callback))
+        {
+            _timers.Remove(act);
+            Timers.inst.Remove(callback);
+        }
+    }
 }

@@ -30,7 +30,7 @@ public class UIMgr : Singleton<UIMgr>
 
     private static FairyGUI.UIPackage.LoadResource _loadResourceFunc;
 
-    public void ShowUI(UIName uiName, object[] uiData = null)
+    public void ShowUI(UIName uiName, params object[] uiData)
     {
         if (!_dicUIType.TryGetValue(uiName, out var ui))
             return;

@@ -22,6 +22,11 @@ namespace ElsaNo
             /// this order.
             /// </summary>
             LOADING = 0,        // 正在加载中
+            /// <summary>
+            /// The lower bound of the loaded states (ResMgr reads an item directly when its state
+            /// is above INIT and below WILL_UNLOAD); an item still loading is not above it.
+            /// </summary>
+            INIT = LOADING,
             LOADED = 1,         // 加载完成，正在使用
             /// <summary>
             /// Check moves an idle item from LOADED to UNUSED and on a later idle check to

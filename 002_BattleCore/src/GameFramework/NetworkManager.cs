@@ -191,11 +191,11 @@ namespace GameFramework
                             Singleton<GameEventMgr>.Instance.TriggerEvent((GameEventType)arg.Value);
                             break;
                         case NetworkEventType.Message:
-                            Debugger.LogError(arg.Value);
+                            Debugger.LogError(Convert.ToString(arg.Value));
                             break;
                         case NetworkEventType.Exception: // 包逻辑等异常不走此处
                         case NetworkEventType.Disconnect:
-                            Debugger.LogWarning(arg.Value);
+                            Debugger.LogWarning(Convert.ToString(arg.Value));
                             // A disconnect with carrier or LAN reachability retries at once and
                             // skips the dialog. An exception, or a disconnect with no network,
                             // shows the disconnect dialog and stops the periodic check.

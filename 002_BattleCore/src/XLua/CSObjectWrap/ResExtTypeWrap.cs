@@ -25,24 +25,24 @@ namespace XLua.CSObjectWrap
 		    // 16 class fields: the 15 enum values below plus __CastFrom. Update this count when
 		    // members are added or removed.
 		    Utils.BeginClassRegister(typeof(ResExtType), L, null, 16, 0, 0);
-			Utils.RegisterObject(L, translator, LuaIndexes.LUA_REGISTRYINDEX, "Prefab", ResExtType.Prefab);
-            Utils.RegisterObject(L, translator, LuaIndexes.LUA_REGISTRYINDEX, "Texture", ResExtType.Texture);
-            Utils.RegisterObject(L, translator, LuaIndexes.LUA_REGISTRYINDEX, "Matrial", ResExtType.Matrial);
-            Utils.RegisterObject(L, translator, LuaIndexes.LUA_REGISTRYINDEX, "Scriptable", ResExtType.Scriptable);
-            Utils.RegisterObject(L, translator, LuaIndexes.LUA_REGISTRYINDEX, "Shader", ResExtType.Shader);
-            Utils.RegisterObject(L, translator, LuaIndexes.LUA_REGISTRYINDEX, "LightMap", ResExtType.LightMap);
-            Utils.RegisterObject(L, translator, LuaIndexes.LUA_REGISTRYINDEX, "Text", ResExtType.Text);
-            Utils.RegisterObject(L, translator, LuaIndexes.LUA_REGISTRYINDEX, "Xml", ResExtType.Xml);
-            Utils.RegisterObject(L, translator, LuaIndexes.LUA_REGISTRYINDEX, "Bytes", ResExtType.Bytes);
-            Utils.RegisterObject(L, translator, LuaIndexes.LUA_REGISTRYINDEX, "AnimationClip", ResExtType.AnimationClip);
-            Utils.RegisterObject(L, translator, LuaIndexes.LUA_REGISTRYINDEX, "Font", ResExtType.Font);
-            Utils.RegisterObject(L, translator, LuaIndexes.LUA_REGISTRYINDEX, "VideoClip", ResExtType.VideoClip);
-            Utils.RegisterObject(L, translator, LuaIndexes.LUA_REGISTRYINDEX, "AudioClip", ResExtType.AudioClip);
-            Utils.RegisterObject(L, translator, LuaIndexes.LUA_REGISTRYINDEX, "AudioClipOgg", ResExtType.AudioClipOgg);
-            Utils.RegisterObject(L, translator, LuaIndexes.LUA_REGISTRYINDEX, "AudioClipWav", ResExtType.AudioClipWav);
+			Utils.RegisterObject(L, translator, Utils.CLS_IDX, "Prefab", ResExtType.Prefab);
+            Utils.RegisterObject(L, translator, Utils.CLS_IDX, "Texture", ResExtType.Texture);
+            Utils.RegisterObject(L, translator, Utils.CLS_IDX, "Matrial", ResExtType.Matrial);
+            Utils.RegisterObject(L, translator, Utils.CLS_IDX, "Scriptable", ResExtType.Scriptable);
+            Utils.RegisterObject(L, translator, Utils.CLS_IDX, "Shader", ResExtType.Shader);
+            Utils.RegisterObject(L, translator, Utils.CLS_IDX, "LightMap", ResExtType.LightMap);
+            Utils.RegisterObject(L, translator, Utils.CLS_IDX, "Text", ResExtType.Text);
+            Utils.RegisterObject(L, translator, Utils.CLS_IDX, "Xml", ResExtType.Xml);
+            Utils.RegisterObject(L, translator, Utils.CLS_IDX, "Bytes", ResExtType.Bytes);
+            Utils.RegisterObject(L, translator, Utils.CLS_IDX, "AnimationClip", ResExtType.AnimationClip);
+            Utils.RegisterObject(L, translator, Utils.CLS_IDX, "Font", ResExtType.Font);
+            Utils.RegisterObject(L, translator, Utils.CLS_IDX, "VideoClip", ResExtType.VideoClip);
+            Utils.RegisterObject(L, translator, Utils.CLS_IDX, "AudioClip", ResExtType.AudioClip);
+            Utils.RegisterObject(L, translator, Utils.CLS_IDX, "AudioClipOgg", ResExtType.AudioClipOgg);
+            Utils.RegisterObject(L, translator, Utils.CLS_IDX, "AudioClipWav", ResExtType.AudioClipWav);
 			
 			
-			Utils.RegisterFunc(L, LuaIndexes.LUA_REGISTRYINDEX, "__CastFrom", __CastFrom);
+			Utils.RegisterFunc(L, Utils.CLS_IDX, "__CastFrom", __CastFrom);
 			
 			Utils.EndClassRegister(typeof(ResExtType), L, translator);
         }

@@ -91,10 +91,10 @@ namespace XLua.CSObjectWrap
                 System.String _assetBundleName = LuaAPI.lua_tostring(L, 3);
                 // A nil or missing fourth argument yields a null delegate. What happens then is
                 // left to ResFunc.
-                ElsaNo.ResFunc.LoadPrefabDoneHandler _callBack = translator.GetDelegate<ElsaNo.ResFunc.LoadPrefabDoneHandler>(L, 4);
+                ResFunc.LoadPrefabDoneHandler _callBack = translator.GetDelegate<ResFunc.LoadPrefabDoneHandler>(L, 4);
                 // The integer result goes back to Lua unchanged. Its meaning is defined by
                 // ResFunc, not by this wrapper.
-                System.Int32 gen_ret = ElsaNo.ResFunc.ReadPrefabForLua(_operator, _path, _assetBundleName, _callBack);
+                System.Int32 gen_ret = ResFunc.ReadPrefabForLua(_operator, _path, _assetBundleName, _callBack);
                 LuaAPI.xlua_pushinteger(L, gen_ret);
                 return 1;
             } catch(System.Exception gen_e) {
@@ -114,7 +114,7 @@ namespace XLua.CSObjectWrap
                 // asynchronous one takes ResFunc's own LoadPrefabDoneHandler delegate. Lua
                 // closures must fit whichever type is used here.
                 System.Action<UnityEngine.GameObject, System.Int32> _callBack = translator.GetDelegate<System.Action<UnityEngine.GameObject, System.Int32>>(L, 4);
-                System.Int32 gen_ret = ElsaNo.ResFunc.ReadPrefabSyncForLua(_operator, _path, _assetBundleName, _callBack);
+                System.Int32 gen_ret = ResFunc.ReadPrefabSyncForLua(_operator, _path, _assetBundleName, _callBack);
                 LuaAPI.xlua_pushinteger(L, gen_ret);
                 return 1;
             } catch(System.Exception gen_e) {
@@ -131,7 +131,7 @@ namespace XLua.CSObjectWrap
                 System.String _path = LuaAPI.lua_tostring(L, 2);
                 System.String _assetBundleName = LuaAPI.lua_tostring(L, 3);
                 System.Action<UnityEngine.Texture2D, System.Int32> _callBack = translator.GetDelegate<System.Action<UnityEngine.Texture2D, System.Int32>>(L, 4);
-                System.Int32 gen_ret = ElsaNo.ResFunc.ReadTextureForLua(_operator, _path, _assetBundleName, _callBack);
+                System.Int32 gen_ret = ResFunc.ReadTextureForLua(_operator, _path, _assetBundleName, _callBack);
                 LuaAPI.xlua_pushinteger(L, gen_ret);
                 return 1;
             } catch(System.Exception gen_e) {
@@ -148,7 +148,7 @@ namespace XLua.CSObjectWrap
                 System.String _path = LuaAPI.lua_tostring(L, 2);
                 System.String _assetBundleName = LuaAPI.lua_tostring(L, 3);
                 System.Action<UnityEngine.Material, System.Int32> _callBack = translator.GetDelegate<System.Action<UnityEngine.Material, System.Int32>>(L, 4);
-                System.Int32 gen_ret = ElsaNo.ResFunc.ReadMatrialForLua(_operator, _path, _assetBundleName, _callBack);
+                System.Int32 gen_ret = ResFunc.ReadMatrialForLua(_operator, _path, _assetBundleName, _callBack);
                 LuaAPI.xlua_pushinteger(L, gen_ret);
                 return 1;
             } catch(System.Exception gen_e) {
@@ -165,7 +165,7 @@ namespace XLua.CSObjectWrap
                 System.String _path = LuaAPI.lua_tostring(L, 2);
                 System.String _assetBundleName = LuaAPI.lua_tostring(L, 3);
                 System.Action<UnityEngine.Shader, System.Int32> _callBack = translator.GetDelegate<System.Action<UnityEngine.Shader, System.Int32>>(L, 4);
-                System.Int32 gen_ret = ElsaNo.ResFunc.ReadShaderForLua(_operator, _path, _assetBundleName, _callBack);
+                System.Int32 gen_ret = ResFunc.ReadShaderForLua(_operator, _path, _assetBundleName, _callBack);
                 LuaAPI.xlua_pushinteger(L, gen_ret);
                 return 1;
             } catch(System.Exception gen_e) {
@@ -181,11 +181,11 @@ namespace XLua.CSObjectWrap
                 System.Object _operator = (System.Object)translator.GetObject(L, 1, typeof(System.Object));
                 // Text-asset reads take an extra ResExtType at position 2, so the path, bundle and
                 // callback each sit one slot later than in the other Read wrappers.
-                ElsaNo.ResExtType _extType;translator.Get(L, 2, out _extType);
+                ResExtType _extType;translator.Get(L, 2, out _extType);
                 System.String _path = LuaAPI.lua_tostring(L, 3);
                 System.String _assetBundleName = LuaAPI.lua_tostring(L, 4);
                 System.Action<UnityEngine.TextAsset, System.Int32> _callBack = translator.GetDelegate<System.Action<UnityEngine.TextAsset, System.Int32>>(L, 5);
-                System.Int32 gen_ret = ElsaNo.ResFunc.ReadTextAssetForLua(_operator, _extType, _path, _assetBundleName, _callBack);
+                System.Int32 gen_ret = ResFunc.ReadTextAssetForLua(_operator, _extType, _path, _assetBundleName, _callBack);
                 LuaAPI.xlua_pushinteger(L, gen_ret);
                 return 1;
             } catch(System.Exception gen_e) {
@@ -199,13 +199,13 @@ namespace XLua.CSObjectWrap
             try {
                 ObjectTranslator translator = ObjectTranslatorPool.Instance.Find(L);
                 System.Object _operator = (System.Object)translator.GetObject(L, 1, typeof(System.Object));
-                ElsaNo.ResExtType _extType;translator.Get(L, 2, out _extType);
+                ResExtType _extType;translator.Get(L, 2, out _extType);
                 System.String _path = LuaAPI.lua_tostring(L, 3);
                 System.String _assetBundleName = LuaAPI.lua_tostring(L, 4);
                 // The synchronous text read uses LoadTextAssetDoneHandler, not Action<TextAsset,
                 // int>. Keep this type in step with the ResFunc signature.
-                ElsaNo.ResFunc.LoadTextAssetDoneHandler _callBack = translator.GetDelegate<ElsaNo.ResFunc.LoadTextAssetDoneHandler>(L, 5);
-                System.Int32 gen_ret = ElsaNo.ResFunc.ReadTextAssetSyncForLua(_operator, _extType, _path, _assetBundleName, _callBack);
+                ResFunc.LoadTextAssetDoneHandler _callBack = translator.GetDelegate<ResFunc.LoadTextAssetDoneHandler>(L, 5);
+                System.Int32 gen_ret = ResFunc.ReadTextAssetSyncForLua(_operator, _extType, _path, _assetBundleName, _callBack);
                 LuaAPI.xlua_pushinteger(L, gen_ret);
                 return 1;
             } catch(System.Exception gen_e) {
@@ -221,7 +221,7 @@ namespace XLua.CSObjectWrap
 			    System.Object _operator = (System.Object)translator.GetObject(L, 1, typeof(System.Object));
 			    System.String _assetBundleName = LuaAPI.lua_tostring(L, 2);
 			    // Returns no values to Lua. Any failure surfaces only as an exception.
-			    ElsaNo.ResFunc.AddLifeRef( _operator, _assetBundleName );
+			    ResFunc.AddLifeRef( _operator, _assetBundleName );
 			    return 0;
 			}
 			catch(System.Exception gen_e) {
@@ -236,7 +236,7 @@ namespace XLua.CSObjectWrap
                 // No translator is needed here because the only argument and the result are plain
                 // strings.
                 System.String _assetBundleFileName = LuaAPI.lua_tostring(L, 1);
-                System.String gen_ret = ElsaNo.ResFunc.AssetBundleName2FilePath( _assetBundleFileName );
+                System.String gen_ret = ResFunc.AssetBundleName2FilePath( _assetBundleFileName );
                 // A null result is pushed as nil.
                 LuaAPI.lua_pushstring(L, gen_ret);
                 return 1;
@@ -258,14 +258,14 @@ namespace XLua.CSObjectWrap
                 {
                     System.String _bundleName = LuaAPI.lua_tostring(L, 1);
                     System.Boolean _isAdditive = LuaAPI.lua_toboolean(L, 2);
-                    ElsaNo.ResFunc.UnloadBundleOnly(_bundleName, _isAdditive);
+                    ResFunc.UnloadBundleOnly(_bundleName, _isAdditive);
                     return 0;
                 }
                 // With one argument, isAdditive defaults to false.
                 if (gen_param_count == 1 && (LuaAPI.lua_isnil(L, 1) || LuaAPI.lua_type(L, 1) == LuaTypes.LUA_TSTRING))
                 {
                     System.String _bundleName = LuaAPI.lua_tostring(L, 1);
-                    ElsaNo.ResFunc.UnloadBundleOnly(_bundleName, false);
+                    ResFunc.UnloadBundleOnly(_bundleName, false);
                     return 0;
                 }
             }
@@ -294,7 +294,7 @@ namespace XLua.CSObjectWrap
                     System.String _path = LuaAPI.lua_tostring(L, 2);
                     System.Action<UnityEngine.Sprite[]> _callback = translator.GetDelegate<System.Action<UnityEngine.Sprite[]>>(L, 3);
                     System.Boolean _isPacker = LuaAPI.lua_toboolean(L, 4);
-                    ElsaNo.ResFunc.ReadSprites(_operator, _path, _callback, _isPacker);
+                    ResFunc.ReadSprites(_operator, _path, _callback, _isPacker);
                     return 0;
                 }
                 // Without the fourth argument, isPacker defaults to false.
@@ -303,7 +303,7 @@ namespace XLua.CSObjectWrap
                     System.Object _operator = (System.Object)translator.GetObject(L, 1, typeof(System.Object));
                     System.String _path = LuaAPI.lua_tostring(L, 2);
                     System.Action<UnityEngine.Sprite[]> _callback = translator.GetDelegate<System.Action<UnityEngine.Sprite[]>>(L, 3);
-                    ElsaNo.ResFunc.ReadSprites(_operator, _path, _callback, false);
+                    ResFunc.ReadSprites(_operator, _path, _callback, false);
                     return 0;
                 }
             }
@@ -323,7 +323,7 @@ namespace XLua.CSObjectWrap
                 // cannot be converted fails here and is reported as a C# exception.
                 ElsaNo.UICfg[] _data = (ElsaNo.UICfg[])translator.GetObject(L, 1, typeof(ElsaNo.UICfg[]));
                 System.Action _callback = translator.GetDelegate<System.Action>(L, 2);
-                ElsaNo.ResFunc.ReadUIList( _data, _callback );
+                ResFunc.ReadUIList( _data, _callback );
                 return 0;
             } catch(System.Exception gen_e) {
                 return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
@@ -345,7 +345,7 @@ namespace XLua.CSObjectWrap
                     System.String _path = LuaAPI.lua_tostring(L, 2);
                     System.Action _callback = translator.GetDelegate<System.Action>(L, 3);
                     System.Boolean _isFromAssetBundle = LuaAPI.lua_toboolean(L, 4);
-                    ElsaNo.ResFunc.ReadUI(_uiName, _path, _callback, _isFromAssetBundle);
+                    ResFunc.ReadUI(_uiName, _path, _callback, _isFromAssetBundle);
                     return 0;
                 }
                 if (gen_param_count == 3 && (LuaAPI.lua_isnil(L, 1) || LuaAPI.lua_type(L, 1) == LuaTypes.LUA_TSTRING) && (LuaAPI.lua_isnil(L, 2) || LuaAPI.lua_type(L, 2) == LuaTypes.LUA_TSTRING) && translator.Assignable<Action>(L, 3))
@@ -354,7 +354,7 @@ namespace XLua.CSObjectWrap
                     System.String _path = LuaAPI.lua_tostring(L, 2);
                     System.Action _callback = translator.GetDelegate<System.Action>(L, 3);
                     // With three arguments, isFromAssetBundle defaults to false.
-                    ElsaNo.ResFunc.ReadUI(_uiName, _path, _callback, false);
+                    ResFunc.ReadUI(_uiName, _path, _callback, false);
                     return 0;
                 }
                 if (gen_param_count == 2 && (LuaAPI.lua_isnil(L, 1) || LuaAPI.lua_type(L, 1) == LuaTypes.LUA_TSTRING) && (LuaAPI.lua_isnil(L, 2) || LuaAPI.lua_type(L, 2) == LuaTypes.LUA_TSTRING))
@@ -363,7 +363,7 @@ namespace XLua.CSObjectWrap
                     System.String _path = LuaAPI.lua_tostring(L, 2);
                     // In the two-argument form no completion callback is passed, so the caller
                     // gets no notice when the load finishes.
-                    ElsaNo.ResFunc.ReadUI(_uiName, _path, null, false);
+                    ResFunc.ReadUI(_uiName, _path, null, false);
                     return 0;
                 }
             }
@@ -382,7 +382,7 @@ namespace XLua.CSObjectWrap
                 // string form before being passed to UnloadUI.
                 System.String _uiName = LuaAPI.lua_tostring(L, 1);
                 System.String _path = LuaAPI.lua_tostring(L, 2);
-                ElsaNo.ResFunc.UnloadUI( _uiName, _path );
+                ResFunc.UnloadUI( _uiName, _path );
                 return 0;
             } catch(System.Exception gen_e) {
                 return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
@@ -451,7 +451,7 @@ namespace XLua.CSObjectWrap
                 // A nil argument becomes a null asset. What UnloadAsset does with null is left to
                 // ResFunc.
                 UnityEngine.Object _asset = (UnityEngine.Object)translator.GetObject(L, 1, typeof(UnityEngine.Object));
-                ElsaNo.ResFunc.UnloadAsset( _asset );
+                ResFunc.UnloadAsset( _asset );
                 return 0;
             } catch(System.Exception gen_e) {
                 return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
