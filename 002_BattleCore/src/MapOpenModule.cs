@@ -1,3 +1,4 @@
+using game.main;
 using System;
 using System.Collections.Generic;
 using GameFramework.EventSystem;
@@ -109,7 +110,9 @@ public class MapOpenModule : BaseModule
         cellTrans.position = worldPoint + pos;
 
         // The Trigger layer, the FogState tag and the BoxCollider are what make the cell
-        // clickable; pooled cells keep their collider, so one is only added when missing.
+        // clickable; pooled cells keep their collider, so one is only added when missing. The name
+        // carries the fog id that OnClickFogStateIcon reads.
+        cellTrans.name = "FogState" + FindMapOpenVoByPos(traData.MapPos).unitId;
         cellTrans.gameObject.layer = LayerMask.NameToLayer("Trigger");
         cellTrans.gameObject.tag = "FogState";
         if (cellTrans.gameObject.GetComponent<BoxCollider>() == null)

@@ -133,7 +133,7 @@ public class MarchControl : MonoBehaviour
             {
                 return;
             }
-            tpUvComp.Init(obje.gameObject);
+            tpUvComp.Init(obje.gameObject, null, TimeModel.Others);
             if (rd.sharedMaterial != null && isSharedMaterial)
             {
                 tpUvComp.AddMaterial(actionFrameSt.tpMaterialPath, rd.sharedMaterial);

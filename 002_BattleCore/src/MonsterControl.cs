@@ -87,7 +87,7 @@ public class MonsterControl : MonoBehaviour
                 tpUvComp = obje.gameObject.AddComponent<TpSheetUvComp>();
                 // Initialisation, material and sort order run only when the component is newly
                 // added.
-                tpUvComp.Init(obje.gameObject);
+                tpUvComp.Init(obje.gameObject, null, TimeModel.Others);
                 Renderer rd = obje.gameObject.GetComponent<Renderer>();
                 if (rd != null && rd.sharedMaterial != null)
                 {
@@ -106,6 +106,6 @@ public class MonsterControl : MonoBehaviour
 
     public void SetFlip(bool bFilp)
     {
-        tpUvComp.SetFlip(false);
+        tpUvComp.SetFlip(bFilp);
     }
 }

@@ -35,6 +35,9 @@ public class NewbieMapLoader : LoadTaskBase
             UnityEngine.Debug.Log("加载文件失败");
             return;
         }
+        // The tutorial map's size bounds the tile lookups and the newbie camera.
+        LoaderHelper.Instance.m_MapMaxX = _mapNewHashData.m_mapWidth;
+        LoaderHelper.Instance.m_MapMaxY = _mapNewHashData.m_mapHeight;
 
         if (_mapNewHashData.m_objResList != null)
         {

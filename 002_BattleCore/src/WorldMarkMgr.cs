@@ -84,12 +84,11 @@ public class WorldMarkMgr : Singleton<WorldMarkMgr>
 
         int tileId = MapUtil.GetTileId(x, y);
         TileTransformData traData = Singleton<WorldMgr>.Instance.GetTileTransformData(tileId);
-        // ShowTra is recycled here, while ShowTileMark sets MarkTra.
-        if (traData != null && traData.ShowTra != null)
+        if (traData != null && traData.MarkTra != null)
         {
             //回收
-            Singleton<WorldPoolMgr>.Instance.RemoveCellToPool(traData.ShowTra);
-            traData.ShowTra = null;
+            Singleton<WorldPoolMgr>.Instance.RemoveCellToPool(traData.MarkTra);
+            traData.MarkTra = null;
         }
     }
 }

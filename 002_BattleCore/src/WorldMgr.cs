@@ -437,7 +437,7 @@ public class WorldMgr : Singleton<WorldMgr>
                     WorldCameraMgr.ClickTilePos = MapDefine.NO_SELECT_POS;
                 }
             });
-            WorldResMgr.Instance.SetSwitchPosEff(false);
+            WorldResMgr.Instance.SetSwitchPosEff(false, null);
         }
     }
     /// <summary>

@@ -149,7 +149,7 @@ public class WorldObjectMarch : WorldObjectBase, PoolItem<WalkRobot>
 
         // The animation speed is the original walk time divided by the remaining span, capped at
         // 15. For example, 60 over 20 gives 3.
-        float lenTime = _walkHelper.EndSec - _walkHelper.StartSec;
+        float lenTime = (float)(_walkHelper.EndSec - _walkHelper.StartSec);
         float speed = _walkHelper.WalkData.InitialWalkTime / lenTime;
 
         if (speed > 15)

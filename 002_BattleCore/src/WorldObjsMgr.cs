@@ -189,7 +189,7 @@ public class WorldObjsMgr : Singleton<WorldObjsMgr>
             else if (item.ResInfo != null)
             {
                 // A resource that replaced a resource-type boss ends that boss's play state first.
-                if (item.CellType == (int)CellType.WORLD_MAP_RES_BOSS)
+                if (item.CellType == (int)Client2server.CellType.WORLD_MAP_RES_BOSS)
                     Singleton<WorldBossActionMgr>.Instance.PlayDie(tileId);
 
                 item.ResInfo.TileId = tileId;
@@ -336,7 +336,7 @@ public class WorldObjsMgr : Singleton<WorldObjsMgr>
         MapMonsters.TryGetValue(monsterServerData.TileId, out worldObjectCity);
         if (worldObjectCity != null)
         {
-            if (Singleton<WorldBossActionMgr>.Instance.GetBossPlayState(monsterServerData.TileId) != WorldBossPlayState.DoNo)
+            if (Singleton<WorldBossActionMgr>.Instance.GetBossPlayState(monsterServerData.TileId) != BossPlayState.Idle)
             {
                 worldObjectCity.MonsterServerData = monsterServerData;
             }
@@ -668,7 +668,7 @@ public class WorldObjsMgr : Singleton<WorldObjsMgr>
     {
         Debug.Log("ResetMap");
         Singleton<WorldMgr>.Instance.ClearAllTile();
-        GameLuaCaller.SwitchPos(x, y, false, true);
+        GameLuaCaller.SwitchPos(x, y, false, true, null, null);
         DoReqShowNearMap(new Vector2((float)x, (float)y), true);
     }
 
