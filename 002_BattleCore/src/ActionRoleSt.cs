@@ -159,7 +159,7 @@ public class ActionRoleSt
 			{
 				if (Singleton<ConfigManager>.Instance.DicActionSpine.ContainsKey(num))
 				{
-					actionBulletOffset.Add(key, Singleton<ConfigManager>.Instance.DicActionSpine[num].bulletStartOffSet);
+					actionBulletOffset.Add(key, (Vector3)Singleton<ConfigManager>.Instance.DicActionSpine[num].bulletStartOffSet);
 				}
 				else
 				{
@@ -223,7 +223,7 @@ public class ActionRoleSt
 	{
 		if (bulletOffSet.Count > index)
 		{
-			return bulletOffSet[index];
+			return (Vector3)bulletOffSet[index];
 		}
 		return Vector3.zero;
 	}
@@ -232,7 +232,7 @@ public class ActionRoleSt
 	{
 		if (bulletAngle.Count > index)
 		{
-			return bulletAngle[index];
+			return (Vector3)bulletAngle[index];
 		}
 		return Vector3.zero;
 	}

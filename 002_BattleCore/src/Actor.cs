@@ -124,7 +124,7 @@ public class Actor
     {
         // UV and TPSHEETMODE reuse a component already on the Paper node, while ANIMATION and
         // SPINE add a new one. Any other type leaves no animation component.
-        if (m_pActionRoleConf.actionType == ActionTypeEnum.UV)
+        if (m_pActionRoleConf.actionType == BattleDef.Model_Frame)
         {
             var paperNode = m_pModelRoot.transform.Find(cPaperNodeName);
             if (paperNode != null)
@@ -142,7 +142,7 @@ public class Actor
             else
                 Debugger.LogFormat("{0}  节点下没有 Paper ", m_pModelRoot.name);
         }
-        else if (m_pActionRoleConf.actionType == ActionTypeEnum.ANIMATION)
+        else if (m_pActionRoleConf.actionType == BattleDef.Model_Type_3D)
         {
             // Takes the first Animation found, the root included.
             Animation anim = m_pModelRoot.GetComponentInChildren<Animation>();
@@ -156,7 +156,7 @@ public class Actor
             else
                 Debugger.LogFormat("{0} 下没有Animation组件!!!", m_pModelRoot.name);
         }
-        else if (m_pActionRoleConf.actionType == ActionTypeEnum.SPINE)
+        else if (m_pActionRoleConf.actionType == BattleDef.Model_Type_Spine)
         {
             var tempSpineNode = m_pModelRoot.transform.Find(cSpineNodeName);
             if (tempSpineNode != null)
@@ -169,7 +169,7 @@ public class Actor
             else
                 Debugger.LogFormat("{0}  下没有Spine节点", m_pModelRoot.name);
         }
-        else if (m_pActionRoleConf.actionType == ActionTypeEnum.TPSHEETMODE)
+        else if (m_pActionRoleConf.actionType == BattleDef.Model_TpSheet)
         {
 
             var tempSpineNode = m_pModelRoot.transform.Find(cPaperNodeName);

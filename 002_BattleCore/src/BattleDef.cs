@@ -591,7 +591,7 @@ public class BattleDef
     {
         // Static objects always get order 0 and are separated only by their background layer, so
         // their position is ignored.
-        if (type == SpOrderConf.OrderType.Static)
+        if (type == SpOrderConf.OrderType.BackGround)
         {
             order = 0;
         }
@@ -604,7 +604,7 @@ public class BattleDef
 
     public static string GetOrderLayer(SpOrderConf.OrderType type, bool inSuper)
     {
-        if (type == SpOrderConf.OrderType.Static)
+        if (type == SpOrderConf.OrderType.BackGround)
         {
             // inSuper moves the object onto the top layers, "5" or "6", so it draws above the
             // normal layers "2" and "3".
@@ -659,7 +659,7 @@ public class BattleDef
         {
             AddDic(idDic, role.atkEff[i], 1);
         }
-        if (role.actionType == (int)ActionType.Spine)
+        if (role.actionType == Model_Type_Spine)
         {
             //spineAction上特效numEntity,music,startEff等  
             List<int> ids = role.GetActionIds();

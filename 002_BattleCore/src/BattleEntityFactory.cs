@@ -149,14 +149,14 @@ public class BattleEntityFactory : Singleton<BattleEntityFactory>
         EntityActor entityActor = Singleton<BattleEntityFactory>.Instance.CreateBtEntity<EntityActor>(TimeModel.InHome);
         UnitBaseSt UnitBase = Singleton<ConfigManager>.Instance.DicUnitBase[unitBaseId];
 
-        entityActor.EntityAttr.AddAttr("actionRoleConfig", (int)SelfDataOperator.AttrValueType.reference, Singleton<ConfigManager>.Instance.DicActionRole[UnitBase.homeRole]);
-        entityActor.EntityAttr.AddAttr("0", (int)SelfDataOperator.AttrValueType.int64, 0);
-        entityActor.EntityAttr.AddAttr("24", (int)SelfDataOperator.AttrValueType.int64, 0);
+        entityActor.EntityAttr.AddAttr("actionRoleConfig", VarType.Object, Singleton<ConfigManager>.Instance.DicActionRole[UnitBase.homeRole]);
+        entityActor.EntityAttr.AddAttr("0", VarType.Int64, 0);
+        entityActor.EntityAttr.AddAttr("24", VarType.Int64, 0);
 
         entityActor.OnCreate(null, Vector3.zero);
         entityActor.SetOrder((int)SpOrderConf.OrderType.UpFx, "4");
-        entityActor.ChangeState((int)ActorState.CTypeHomeWait);
-        entityActor.PlayClip((int)ActionClip.ClipHomeWait, "1007004", true);
+        entityActor.ChangeState(ActorState.InHouse);
+        entityActor.PlayClip(RoleActionEnum.H_Idle, true);
 
         return entityActor;
     }
@@ -166,10 +166,10 @@ public class BattleEntityFactory : Singleton<BattleEntityFactory>
         if (Singleton<ConfigManager>.Instance.DicActionRole.ContainsKey(actionRoleId))
         {
             EntityActor role = this.CreateBtEntity<EntityActor>(tModel);
-            role.EntityAttr.AddAttr("actionRoleConfig", (int)SelfDataOperator.AttrValueType.reference, Singleton<ConfigManager>.Instance.DicActionRole[actionRoleId]);
-            role.EntityAttr.AddAttr("0", (int)SelfDataOperator.AttrValueType.int64, objId);
-            role.EntityAttr.AddAttr("24", (int)SelfDataOperator.AttrValueType.int32, faceDir);
-            role.EntityAttr.AddAttr("9", (int)SelfDataOperator.AttrValueType.float32, moveSpeed);
+            role.EntityAttr.AddAttr("actionRoleConfig", VarType.Object, Singleton<ConfigManager>.Instance.DicActionRole[actionRoleId]);
+            role.EntityAttr.AddAttr("0", VarType.Int64, objId);
+            role.EntityAttr.AddAttr("24", VarType.Int, faceDir);
+            role.EntityAttr.AddAttr("9", VarType.Float, moveSpeed);
             role.OnCreate(loadDoneDo, Vector3.zero);
             return role;
         }

@@ -2,6 +2,7 @@ using UnityEngine;
 using XLua;
 using System.Collections.Generic;
 using System;
+using game.main;
 
 public class BattleLua
 {

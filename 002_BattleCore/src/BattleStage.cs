@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using GameFramework.EventSystem;
 using ElsaNo;
+using game.main;
 
 /// <summary>
 /// Shows a loading screen until the scene counts for 0.8 of the progress, the UI and pool steps add

@@ -411,11 +411,11 @@ public class EntityActor : BattleEntity
                     {
                         // The config offset is applied only in hero, home and ghost modes, and to
                         // the shadow as well so both stay together.
-                        skeletonTransform.localPosition = (ETimeModel == TimeModel.Hero || ETimeModel == TimeModel.InHome || ETimeModel == TimeModel.HeroGhost) ? _m_PARoleCVo.deviation : Vector2.zero;
+                        skeletonTransform.localPosition = (ETimeModel == TimeModel.Hero || ETimeModel == TimeModel.InHome || ETimeModel == TimeModel.HeroGhost) ? (Vector2)_m_PARoleCVo.deviation : Vector2.zero;
                     }
                     if(GoShadow != null)
                     {
-                        GoShadow.transform.localPosition = (ETimeModel == TimeModel.Hero || ETimeModel == TimeModel.InHome || ETimeModel== TimeModel.HeroGhost) ? _m_PARoleCVo.deviation : Vector2.zero;
+                        GoShadow.transform.localPosition = (ETimeModel == TimeModel.Hero || ETimeModel == TimeModel.InHome || ETimeModel== TimeModel.HeroGhost) ? (Vector2)_m_PARoleCVo.deviation : Vector2.zero;
                     }
                     RenderHelp renderHelp = _mPRender.gameObject.AddComponent<RenderHelp>();
                     renderHelp.Init(_mPRender.transform.rotation);
@@ -444,7 +444,7 @@ public class EntityActor : BattleEntity
     private void UpdateDir()
     {
         //移动方向刷新Local方向
-        if (_mPMoveComp != null && _mPMoveComp.m_eType != MoveType.None && _mPMoveComp.m_v3Vdir.x != 0)
+        if (_mPMoveComp != null && _mPMoveComp.m_eType != MoveComp.moveType.Stop && _mPMoveComp.m_v3Vdir.x != 0)
         {
             DirLeft = _mPMoveComp.m_v3Vdir.x < 0;
             this.SetDir(DirLeft);
@@ -471,7 +471,7 @@ public class EntityActor : BattleEntity
     /// <summary>
     /// 切换状态，是否可以切自己
     /// </summary>
-    public void ChangeState(int state, bool returnSame, params object[] args)
+    public void ChangeState(int state, bool returnSame = false, params object[] args)
     {
         _mPStateMachine.ChangeState(state, returnSame, args);
     }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Battle hero entity: owns a root object, loads its model asynchronously, steers through a Vehicle
-/// and drives behaviour through a state machine keyed by EmHeroState.
+/// and drives behaviour through a state machine keyed by HeroState.
 /// </summary>
 public class EntityHero : EntityUnit
 {
@@ -106,6 +106,11 @@ public class EntityHero : EntityUnit
         return GoRoot.transform.position;
     }
 
+    public override Vector3 GetVelocity()
+    {
+        return Veh.V3Velocity;
+    }
+
     /// <summary>
     /// 重置状态
     /// 1、程序准备回合
@@ -115,7 +120,7 @@ public class EntityHero : EntityUnit
     {
         // Idle is entered before the position is reset, so the state's enter logic runs while the
         // hero still stands where it was.
-        ChangeState((int)EmHeroState.Idle, false);
+        ChangeState((int)HeroState.Idle, false);
         GoRoot.transform.position = (Vector3)this["bornpos"].ObjectVal;
         Veh.MaxSpeed = Veh.InitMaxSpeed;
     }
@@ -164,9 +169,9 @@ public class EntityHero : EntityUnit
         Veh = GoRoot.AddComponent<Vehicle>();
         // Vehicle scans the same soldier layer, so separation and radar see soldiers as
         // neighbours.
-        Veh.Init(0.5f, ActionRoleConf.slgMoveSpeed, 1.0f, BattleDef.LY_SOLD, false);
-        _stateMachine = new NStateMachine<EntityHero>(this, DicHeroState, (int)EmHeroState.Global);
-        ChangeState((int)EmHeroState.Idle, false);
+        Veh.Init(0.5f, ActionRoleConf.slgMoveSpeed, 1.0f, SlgDef.SoldierLayer, false);
+        _stateMachine = new NStateMachine<EntityHero>(this, DicHeroState, (int)HeroState.Global);
+        ChangeState((int)HeroState.Idle, false);
         // SetDir runs again when the model arrives, because Frame and Spine flipping needs the
         // animation component, which is null until then.
         RestDir();
@@ -413,7 +418,7 @@ public class EntityHero : EntityUnit
 
     #endregion
 
-    public void ChangeState(int state, bool returnSame, params object[] args)
+    public void ChangeState(int state, bool returnSame = false, params object[] args)
     {
         _stateMachine.ChangeState(state, returnSame, args);
     }
@@ -456,12 +461,12 @@ public class EntityHero : EntityUnit
     /// </summary>
     static readonly Dictionary<int, NState<EntityHero>> DicHeroState = new Dictionary<int, NState<EntityHero>>
     {
-        {(int) EmHeroState.Idle, HeroState.s_pStateIdle},
-        {(int) EmHeroState.Run, HeroState.s_pStateRun},
-        {(int) EmHeroState.Skill, HeroState.s_pStateSkill},
-        {(int) EmHeroState.Win, HeroState.s_pStateWin},
-        {(int) EmHeroState.AtkWall, HeroState.s_pStateAtkWall},
-        {(int) EmHeroState.TalkWall, HeroState.s_pStateTalkWall},
-        {(int) EmHeroState.Global, HeroState.s_pStateGlobal},
+        {(int) HeroState.Idle, HeroState.s_pStateIdle},
+        {(int) HeroState.Run, HeroState.s_pStateRun},
+        {(int) HeroState.Skill, HeroState.s_pStateSkill},
+        {(int) HeroState.Win, HeroState.s_pStateWin},
+        {(int) HeroState.AtkWall, HeroState.s_pStateAtkWall},
+        {(int) HeroState.TalkWall, HeroState.s_pStateTalkWall},
+        {(int) HeroState.Global, HeroState.s_pStateGlobal},
     };
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using game.main;
 /// <summary>
 /// 滚石
 /// </summary>
@@ -48,7 +49,7 @@ public class EntityRockStone : BattleEntity
             //绑定相关数据
             _mPRender = _mPAni.gameObject;
             _mPRadar = _mPRender.AddComponent<GroupRadar>();
-            _mPRadar.layerChecked = LayerMask.GetMask(BattleDef.LY_SOLD);
+            _mPRadar.layerChecked = LayerMask.GetMask(SlgDef.SoldierLayer);
             // Soldiers within a radius of 2 on the soldier layer are hit.
             _mPRadar.m_fRadius = 2;
 
@@ -98,7 +99,7 @@ public class EntityRockStone : BattleEntity
                         if (MonoBehaviourSingleton<SlgLogic>.Instance.TryDead(soldier.Troop.Left, soldier.ArmyType))
                         {
                             //对于这里的功能，使用死亡状态，为发送死亡协议。
-                            soldier.ChangeState((int)EmSoldierState.Die, false, _mPRender.transform.position);
+                            soldier.ChangeState(SoldierState.Die, false, _mPRender.transform.position);
                             break;
                         }
                     }

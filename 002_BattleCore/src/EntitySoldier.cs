@@ -43,24 +43,24 @@ public class EntitySoldier : EntityUnit
     private static readonly Dictionary<int, NState<EntitySoldier>> DicSoldierState;
 
     /// <summary>
-    /// Every soldier shares one state table, keyed by the int value of StateEnum. NStateMachine
+    /// Every soldier shares one state table, keyed by the SoldierState ids. NStateMachine
     /// takes it with Global as the global state, so a state missing here cannot be entered.
     /// </summary>
     static EntitySoldier()
     {
         DicSoldierState = new Dictionary<int, NState<EntitySoldier>>();
-        DicSoldierState.Add((int)StateEnum.Idle, SoldierState.s_pStateIdle);
-        DicSoldierState.Add((int)StateEnum.MoveToPoint, SoldierState.s_pStateMoveToPoint);
-        DicSoldierState.Add((int)StateEnum.Repel, SoldierState.s_pStateRepel);
-        DicSoldierState.Add((int)StateEnum.Die, SoldierState.s_pStateDie);
-        DicSoldierState.Add((int)StateEnum.Shoot, SoldierState.s_pStateShoot);
-        DicSoldierState.Add((int)StateEnum.Win, SoldierState.s_pStateWin);
-        DicSoldierState.Add((int)StateEnum.Def, SoldierState.s_pStateDef);
-        DicSoldierState.Add((int)StateEnum.PursuitAtk, SoldierState.s_pStatePursuitAtk);
-        DicSoldierState.Add((int)StateEnum.TalkWall, SoldierState.s_pStateTalkWall);
-        DicSoldierState.Add((int)StateEnum.Push, SoldierState.s_pStatePush);
-        DicSoldierState.Add((int)StateEnum.Atk, SoldierState.s_pStateAtk);
-        DicSoldierState.Add((int)StateEnum.Global, SoldierState.s_pStateGlobal);
+        DicSoldierState.Add(SoldierState.Idle, SoldierState.s_pStateIdle);
+        DicSoldierState.Add(SoldierState.MovePoint, SoldierState.s_pStateMoveToPoint);
+        DicSoldierState.Add(SoldierState.Repel, SoldierState.s_pStateRepel);
+        DicSoldierState.Add(SoldierState.Die, SoldierState.s_pStateDie);
+        DicSoldierState.Add(SoldierState.Shoot, SoldierState.s_pStateShoot);
+        DicSoldierState.Add(SoldierState.Win, SoldierState.s_pStateWin);
+        DicSoldierState.Add(SoldierState.Defense, SoldierState.s_pStateDef);
+        DicSoldierState.Add(SoldierState.PursuitAtk, SoldierState.s_pStatePursuitAtk);
+        DicSoldierState.Add(SoldierState.TalkWall, SoldierState.s_pStateTalkWall);
+        DicSoldierState.Add(SoldierState.Push, SoldierState.s_pStatePush);
+        DicSoldierState.Add(SoldierState.Atk, SoldierState.s_pStateAtk);
+        DicSoldierState.Add(SoldierState.Global, SoldierState.s_pStateGlobal);
     }
     #endregion
 
@@ -139,9 +139,9 @@ public class EntitySoldier : EntityUnit
 
 
         // 初始化状态机
-        _mPStateMachine = new NStateMachine<EntitySoldier>(this, DicSoldierState, (int)StateEnum.Global);
+        _mPStateMachine = new NStateMachine<EntitySoldier>(this, DicSoldierState, SoldierState.Global);
         // The false flag is passed through to the state machine as returnSame for entering Idle.
-        ChangeState((int)StateEnum.Idle, false);
+        ChangeState(SoldierState.Idle, false);
 
         //执行朝向
         RestDir();
@@ -264,7 +264,7 @@ public class EntitySoldier : EntityUnit
     {
         Alive = true;
         //重置状态机
-        ChangeState((int)StateEnum.Idle, false);
+        ChangeState(SoldierState.Idle, false);
 
         // The child entities are destroyed through the factory first, then the child list is
         // cleared.
@@ -431,7 +431,7 @@ public class EntitySoldier : EntityUnit
                     }
                 }
                 break;
-            case SlgDef.ModelType.TPSheet:
+            case (SlgDef.ModelType)BattleDef.Model_TpSheet:
                 {
                     Transform aniRoot = _mPRender.transform.Find("ani");
                     if (aniRoot != null)
@@ -529,7 +529,7 @@ public class EntitySoldier : EntityUnit
     /// </summary>
     private void AutoDirBySpeed()
     {
-        if (CurState == (int)StateEnum.MoveToPoint)
+        if (CurState == SoldierState.MovePoint)
         {
             if (Veh.V3Velocity.x != 0)
             {
@@ -568,7 +568,7 @@ public class EntitySoldier : EntityUnit
         }
     }
 
-    public void ChangeState(int state, bool returnSame, params System.Object[] args)
+    public void ChangeState(int state, bool returnSame = false, params System.Object[] args)
     {
         _mPStateMachine.ChangeState(state, returnSame, args);
     }

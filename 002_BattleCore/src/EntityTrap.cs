@@ -28,9 +28,9 @@ public class EntityTrap : EntityUnit
 
     private static readonly Dictionary<int, NState<EntityTrap>> DicTrapState = new Dictionary<int, NState<EntityTrap>>()
     {
-        { TrapState.KEmGlobal, TrapState.s_pStateGlobal },
-        { TrapState.KEmAtk, TrapState.s_pStateAtk },
-        { TrapState.KEmIdle, TrapState.s_pStateIdle }
+        { TrapState.Global, TrapState.s_pStateGlobal },
+        { TrapState.Atk, TrapState.s_pStateAtk },
+        { TrapState.Idle, TrapState.s_pStateIdle }
     };
     
     #region 属性
@@ -111,16 +111,16 @@ public class EntityTrap : EntityUnit
         }
         BulletConfig = new BulletConfigVo()
         {
-            modelEffectId = ActionRoleCVo.GetAtkFlyEff(),
-            arrivalEffectId = ActionRoleCVo.GetAtkBombEff(),
-            pos = ActionRoleCVo.GetAtkFlyEffPos(),
-            angle = ActionRoleCVo.GetAtkFlyEffAngle(),
+            modelEffectId = ActionRoleCVo.GetAtkFlyEff(0),
+            arrivalEffectId = ActionRoleCVo.GetAtkBombEff(0),
+            pos = ActionRoleCVo.GetAtkFlyEffPos(0),
+            angle = ActionRoleCVo.GetAtkFlyEffAngle(0),
             speed = 30
         };
         // The state machine must exist before ChangeState. Entering Idle will usually call
         // PlayClip before the model has loaded, so that first clip is queued in _loadDonePlay.
-        m_pStateMachine = new NStateMachine<EntityTrap>(this, DicTrapState, TrapState.KEmGlobal);
-        ChangeState(TrapState.KEmIdle, false);
+        m_pStateMachine = new NStateMachine<EntityTrap>(this, DicTrapState, TrapState.Global);
+        ChangeState(TrapState.Idle, false);
     }
    
     /// <summary>
@@ -210,7 +210,7 @@ public class EntityTrap : EntityUnit
         Vector3 renderAngle = SlgDef.GetRenderAngle((SlgDef.ModelType)ActionRoleCVo.actionType);
         switch (ActionRoleCVo.actionType)
         {
-            case (int)SlgDef.ModelType.Normal:
+            case BattleDef.Model_Type_3D:
             {
                 Animator component = _mPRender.GetComponentInChildren<Animator>();
                 if (component != null)
@@ -230,7 +230,7 @@ public class EntityTrap : EntityUnit
                 }
                 break;
             }
-            case (int)SlgDef.ModelType.UvAniActiton:
+            case BattleDef.Model_Frame:
             {
                 Transform childDomain = _mPRender.transform.Find("ani");
                 if (childDomain != null)
@@ -250,7 +250,7 @@ public class EntityTrap : EntityUnit
 
                 break;
             }
-            case (int)SlgDef.ModelType.SpineAtction:
+            case BattleDef.Model_Type_Spine:
             {
                 SkeletonAnimation skAni = _mPRender.GetComponentInChildren<SkeletonAnimation>();
                 if (skAni != null)
@@ -269,7 +269,7 @@ public class EntityTrap : EntityUnit
                 }
                 break;
             }
-            case (int)SlgDef.ModelType.TpSheetAni:
+            case BattleDef.Model_TpSheet:
             {
                 Transform childDomain = _mPRender.transform.Find("ani");
                 if (childDomain != null)
@@ -319,18 +319,18 @@ public class EntityTrap : EntityUnit
     {
         // Normal models face by turning the root's forward vector. Spine and UV models flip the
         // sprite instead. TpSheet models are not turned at all here.
-        if (ActionRoleCVo.actionType == (int)SlgDef.ModelType.Normal)
+        if (ActionRoleCVo.actionType == BattleDef.Model_Type_3D)
         {
             GoRoot.transform.forward = SlgDef.GetDirByBLeft(_mBDirLeft);
         }
-        else if (ActionRoleCVo.actionType == (int)SlgDef.ModelType.SpineAtction)
+        else if (ActionRoleCVo.actionType == BattleDef.Model_Type_Spine)
         {
             if (this._mPAniComp != null)
             {
                 this._mPAniComp.SetFlip(_mBDirLeft);
             }
         }
-        else if (ActionRoleCVo.actionType == (int)SlgDef.ModelType.UvAniActiton)
+        else if (ActionRoleCVo.actionType == BattleDef.Model_Frame)
         {
             if (this._mPAniComp != null)
             {
@@ -339,7 +339,7 @@ public class EntityTrap : EntityUnit
         }
     }
     
-    public void ChangeState(int state, bool returnSame, params object[] args)
+    public void ChangeState(int state, bool returnSame = false, params object[] args)
     {
         m_pStateMachine.ChangeState(state, returnSame, args);
     }
@@ -419,7 +419,7 @@ public class EntityTrap : EntityUnit
     {
         FirstDmg = false;
         SetRenderEnable(true);
-        ChangeState(TrapState.KEmIdle, false);
+        ChangeState(TrapState.Idle, false);
         
         // 重置子子孙孙
         for (var i = 0; i < m_lisChild.Count; i++)
@@ -431,7 +431,7 @@ public class EntityTrap : EntityUnit
 
     public void StopRock()
     {
-        if (ArmyType == (int)ArmyConst.ArmyArrayType.TYPE_ROCK)
+        if (ArmyType == SlgDef.ArmyType_RockStoneMan)
         {
             // 已经开始运动的 停止
             for (int i = 0; i < GetChildCount(); i++)

@@ -32,14 +32,14 @@ public class EntityTroop : EntityUnit
     
     private static readonly Dictionary<int, NState<EntityTroop>> DicTroopState = new Dictionary<int, NState<EntityTroop>>
     {
-        {TroopState.KEmIdle, TroopState.s_pStateIdle},
-        {TroopState.KEmBreakRun, TroopState.s_pStateBreakRun},
-        {TroopState.KEmShoot, TroopState.s_pStateShoot},
-        {TroopState.KEmRush, TroopState.s_pStateRush},
-        {TroopState.KEmDef, TroopState.s_pStateDef},
-        {TroopState.KEmConfrontation, TroopState.s_pStateConfrontation},
-        {TroopState.KEmSearchAtk, TroopState.s_pStateSearchAtk},
-        {TroopState.KEmGlobal, TroopState.s_pStateGlobal}
+        {TroopState.Idle, TroopState.s_pStateIdle},
+        {TroopState.BreakRun, TroopState.s_pStateBreakRun},
+        {TroopState.Shoot, TroopState.s_pStateShoot},
+        {TroopState.Rush, TroopState.s_pStateRush},
+        {TroopState.Defense, TroopState.s_pStateDef},
+        {TroopState.Confrontation, TroopState.s_pStateConfrontation},
+        {TroopState.SearchAtk, TroopState.s_pStateSearchAtk},
+        {TroopState.Global, TroopState.s_pStateGlobal}
     };
 
     #region 属性
@@ -125,7 +125,7 @@ public class EntityTroop : EntityUnit
 
     public override void Rest()
     {
-        ChangeState(TroopState.KEmIdle, false);
+        ChangeState(TroopState.Idle, false);
         for (var i=0; i < m_lisChild.Count; i++)
         {
             if (m_lisChild[i].GetType() == typeof(EntitySoldier))
@@ -176,8 +176,8 @@ public class EntityTroop : EntityUnit
         //  创建兵
         CreateSoldier();
         
-        m_pStateMachine = new NStateMachine<EntityTroop>(this, DicTroopState, TroopState.KEmGlobal);
-        ChangeState(TroopState.KEmIdle, false);
+        m_pStateMachine = new NStateMachine<EntityTroop>(this, DicTroopState, TroopState.Global);
+        ChangeState(TroopState.Idle, false);
         // Created after the state machine. CenterObj is null during the first ChangeState and is
         // moved to the centroid on every update.
         CenterObj = new GameObject();
@@ -225,7 +225,7 @@ public class EntityTroop : EntityUnit
         }
     }
     
-    public void ChangeState(int state, bool returnSame, params object[] args)
+    public void ChangeState(int state, bool returnSame = false, params object[] args)
     {
         m_pStateMachine.ChangeState(state, returnSame, args);
     }
@@ -338,15 +338,15 @@ public class EntityTroop : EntityUnit
             soldier.SetParent(this);
             
             //  做一些初始化
-            soldier.EntityAttr.AddAttr("index", EAttrType.IntValue, i);
-            soldier.EntityAttr.AddAttr("indexx", EAttrType.IntValue, i);
-            soldier.EntityAttr.AddAttr("indexy", EAttrType.IntValue, i);
-            soldier.EntityAttr.AddAttr("soldierConfig", EAttrType.ObjectValue, soldierCVo);
-            soldier.EntityAttr.AddAttr("actionRoleConfig", EAttrType.ObjectValue, roleActionCVo);
-            soldier.EntityAttr.AddAttr("bornpos", EAttrType.ObjectValue, pos);
+            soldier.EntityAttr.AddAttr("index", VarType.Int, i);
+            soldier.EntityAttr.AddAttr("indexx", VarType.Int, i);
+            soldier.EntityAttr.AddAttr("indexy", VarType.Int, i);
+            soldier.EntityAttr.AddAttr("soldierConfig", VarType.Object, soldierCVo);
+            soldier.EntityAttr.AddAttr("actionRoleConfig", VarType.Object, roleActionCVo);
+            soldier.EntityAttr.AddAttr("bornpos", VarType.Object, pos);
             // Written with the same encoding the troop reads, 0 for left and 1 for right, so
             // soldiers share the troop's side.
-            soldier.EntityAttr.AddAttr("24", EAttrType.IntValue, Left ? 0 : 1);
+            soldier.EntityAttr.AddAttr("24", VarType.Int, Left ? 0 : 1);
             soldier.OnCreate();
         }
     }
@@ -377,7 +377,7 @@ public class EntityTroop : EntityUnit
                 EntitySoldier dSoldier = freeSoldiers[index];
                 if (MonoBehaviourSingleton<SlgLogic>.Instance.TryDead(dSoldier.Troop.Left, dSoldier.ArmyType))
                 {
-                    dSoldier.ChangeState(SoldierState.KEmDead, false, atkPoint);
+                    dSoldier.ChangeState(SoldierState.Die, false, atkPoint);
                     freeSoldiers[index] = freeSoldiers[i];
                     freeSoldiers[i] = dSoldier;
                 }
@@ -395,14 +395,14 @@ public class EntityTroop : EntityUnit
             {
                 if (IsChild(soldier.Id) && !soldier.InPerformDead)
                 {
-                    soldier.ChangeState(SoldierState.KEmDead, false, atkPos);
+                    soldier.ChangeState(SoldierState.Die, false, atkPos);
                 }
             }
             else
             {
                 if (IsChild(soldier.Id))
                 {
-                    soldier.ChangeState(SoldierState.KEmDead, false, atkPos);
+                    soldier.ChangeState(SoldierState.Die, false, atkPos);
                 }
             }
         }

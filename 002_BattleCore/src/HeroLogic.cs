@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Client2server;
+using game.main;
 using DG.Tweening;
 using UnityEngine.Video;
 using GameFramework.EventSystem;
@@ -172,17 +173,17 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
 
         switch (m_pBattleVo.battleType)
         {
-            case GameDefine.BattleType_Arena:
-            case GameDefine.BattleType_Team:
+            case GameDefine.BattleTypeArena:
+            case GameDefine.BattleTypeArenaReport:
                 Singleton<ModuleMgr>.Instance.BatReport.SetPlaySpeed(GameDefine.BattleSpeedArenaKey, m_fSetScale);
                 break;
-            case GameDefine.BattleType_Monster:
+            case GameDefine.BattleTypeMonster:
                 Singleton<ModuleMgr>.Instance.BatReport.SetPlaySpeed(GameDefine.BattleSpeedMonsterKey, m_fSetScale);
                 break;
-            case GameDefine.BattleType_Push:
+            case GameDefine.BattleTypePushFigure:
                 Singleton<ModuleMgr>.Instance.BatReport.SetPlaySpeed(GameDefine.BattleSpeedPushFigureKey, m_fSetScale);
                 break;
-            case GameDefine.BattleType_TestFight:
+            case GameDefine.BattleTypeTestFight:
                 Singleton<ModuleMgr>.Instance.BatReport.SetPlaySpeed(GameDefine.BattleSpeedTestFightKey, m_fSetScale);
                 break;
         }
@@ -238,7 +239,7 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
         MonoBehaviourSingleton<TimeScaleMgr>.Instance.ChangeScale(TimeModel.Hero, SetTimeScale);
         MonoBehaviourSingleton<TimeScaleMgr>.Instance.ChangeScale(TimeModel.HeroGhost, SetTimeScale);
 
-        Singleton<ServerMsgMgr>.Instance.RegisterHandle<InstanceFightRt>((int)CMD.INSTANCE_FIGHT_RESULT, this, OnInstanceFightRt);
+        Singleton<ServerMsgMgr>.Instance.RegisterHandle<InstanceFightRt>(MsgId.S2CInstanceFightRt, this, OnInstanceFightRt);
     }
 
     /// <summary>
@@ -368,7 +369,7 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
             {
                 // Matches the hp property id after converting it to a uint through its decimal
                 // string.
-                if ((long)(System.Convert.ToUInt32(((long)PropertyNum.hp).ToString())) == Entitys[i].IntPropertys[j].PropertyType)
+                if ((long)(System.Convert.ToUInt32(Attr.Hp)) == Entitys[i].IntPropertys[j].PropertyType)
                 {
                     dead = (Entitys[i].IntPropertys[j].PropertyValue <= 0);
                 }
@@ -427,22 +428,22 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
     /// </summary>
     static void InitAttrByFightEntity(GameAttrList attrList, FightEntity entityData)
     {
-        attrList.AddAttr("0", VarType.LONG, entityData.Id);
-        attrList.AddAttr("atkindex", VarType.INT, 0);
-        attrList.AddAttr("defaultcolor", VarType.OBJECT, Color.white);
+        attrList.AddAttr("0", VarType.Int64, entityData.Id);
+        attrList.AddAttr("atkindex", VarType.Int, 0);
+        attrList.AddAttr("defaultcolor", VarType.Object, Color.white);
         for (int i = 0; i < entityData.IntPropertys.Count; i++)
         {
-            attrList.AddAttr(entityData.IntPropertys[i].PropertyType.ToString(), VarType.LONG, entityData.IntPropertys[i].PropertyValue);
+            attrList.AddAttr(entityData.IntPropertys[i].PropertyType.ToString(), VarType.Int64, entityData.IntPropertys[i].PropertyValue);
         }
 
         ActionRoleSt roleConfig = null;
         int id = 0;
-        if (attrList["22"].Int64Val == (long)FightElementType.Role)
+        if (attrList["22"].Int64Val == (long)BattleDef.UNIT_HERO)
         {
             id = (int)attrList["20"].Int64Val;
             if (Singleton<ConfigManager>.Instance.DicUnitBase.ContainsKey(id))
             {
-                attrList.AddAttr("unitBaseConfig", VarType.OBJECT, Singleton<ConfigManager>.Instance.DicUnitBase[id]);
+                attrList.AddAttr("unitBaseConfig", VarType.Object, Singleton<ConfigManager>.Instance.DicUnitBase[id]);
                 int roleId = ((UnitBaseSt)attrList["unitBaseConfig"].ObjectVal).actionRole;
                 roleConfig = Singleton<ConfigManager>.Instance.DicActionRole[roleId];
             }
@@ -451,15 +452,15 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
                 Debug.LogFormat("添加的英雄对象模板ID没找到{0}", id);
             }
         }
-        if (attrList["22"].Int64Val == (long)FightElementType.Soldier)
+        if (attrList["22"].Int64Val == (long)BattleDef.UNIT_SOLDIER)
         {
             id = (int)attrList["20"].Int64Val;
             if (Singleton<ConfigManager>.Instance.DicSoldier.ContainsKey(id))
             {
-                attrList.AddAttr("soldierConfig", VarType.OBJECT, Singleton<ConfigManager>.Instance.DicSoldier[id]);
+                attrList.AddAttr("soldierConfig", VarType.Object, Singleton<ConfigManager>.Instance.DicSoldier[id]);
                 int roleId = ((SoldierSt)attrList["soldierConfig"].ObjectVal).redActionRole;
                 // Soldiers use the red action role unless they are on the blue camp.
-                if (attrList["24"].Int64Val == (long)CampType.Blue)
+                if (attrList["24"].Int64Val == (long)BattleDef.FIGHT_SIDE_BLUE)
                 {
                     roleId = ((SoldierSt)attrList["soldierConfig"].ObjectVal).blueActionRole;
                 }
@@ -473,7 +474,7 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
 
         }
 
-        attrList.AddAttr("actionRoleConfig", VarType.OBJECT, roleConfig);
+        attrList.AddAttr("actionRoleConfig", VarType.Object, roleConfig);
     }
 
     /// <summary>
@@ -560,7 +561,7 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
 
         Singleton<GameEventMgr>.Instance.RemoveEvent<HeroCameraAgent.ShakeEnum>(GameFramework.EventSystem.GameEventType.SHAKE_CAMERA, OnRecEventShakeCamera);
 
-        Singleton<ServerMsgMgr>.Instance.UnRegisterHandle<InstanceFightRt>((int)CMD.INSTANCE_FIGHT_RESULT, OnInstanceFightRt);
+        Singleton<ServerMsgMgr>.Instance.UnRegisterHandle<InstanceFightRt>(MsgId.S2CInstanceFightRt, OnInstanceFightRt);
 
         MonoBehaviourSingleton<PrefabPoolHelp>.Instance.ClearPool();
         MonoBehaviourSingleton<PrefabPoolHelp>.Instance.DestroyInstance();
@@ -675,7 +676,7 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
             EntityActor actor = item.Value;
             // Non-role units use a default server speed of 1000 before conversion.
             float speed = 1000;
-            if ((long)FightElementType.Role == actor["22"].Int64Val)
+            if ((long)BattleDef.UNIT_HERO == actor["22"].Int64Val)
             {
                 speed = ((UnitBaseSt)actor["unitBaseConfig"].ObjectVal).fastSpeed;
             }
@@ -683,7 +684,7 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
 
             Vector3 spos = BattleDef.ConvertSpos2Cpos(BattleDef.GetAttrPos(actor));
             actor.SetPos(new Vector3(spos.x + (0 == actor["24"].Int64Val ? -backDistance : backDistance), spos.y, spos.z));
-            actor.ChangeState((int)ActionState.SHOW, false, readyEnter, spos, speed);
+            actor.ChangeState((int)ActorState.EnterScene, false, readyEnter, spos, speed);
         }
     }
 
@@ -694,7 +695,7 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
     void OnStandBy()
     {
         //需要主动改变状态 避免逻辑出现问题
-        if (CheckAllAliveHeroInState((int)ActionState.STAND))
+        if (CheckAllAliveHeroInState((int)ActorState.Idle))
         {
             if (MonoBehaviourSingleton<ServerLogic>.Instance.Round == 1)
             {
@@ -716,10 +717,10 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
     /// </summary>
     public void OnExitScene(FightRecord record)
     {
-        if (_dicTempInt.ContainsKey(((long)PropertyNum.fightResult).ToString()))
+        if (_dicTempInt.ContainsKey(((long)BattleDef.BehArgFightResult).ToString()))
         {
             DoActioning = false;
-            int result = (int)_dicTempInt[((long)PropertyNum.fightResult).ToString()];
+            int result = (int)_dicTempInt[((long)BattleDef.BehArgFightResult).ToString()];
             MonoBehaviourSingleton<ServerLogic>.Instance.NextRound(result);
             bool leftWin = result == FightResultRedWin;
             bool isReady = MonoBehaviourSingleton<ServerLogic>.Instance.IsOver;
@@ -740,22 +741,22 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
                 foreach (var item in m_dicAllHeros.Values)
                 {
                     EntityActor hero = item;
-                    if ((int)ActionState.DIE != hero.CurState)
+                    if ((int)ActorState.Die != hero.CurState)
                     {
-                        hero.ChangeState((int)ActionState.STAND);
-                        if (hero["24"].IntVal == (int)CampType.Red)
+                        hero.ChangeState((int)ActorState.Idle);
+                        if (hero["24"].IntVal == (int)BattleDef.FIGHT_SIDE_RED)
                         {
                             if (leftWin)
                             {
                                 MonoBehaviourSingleton<ModelTimerMgr>.Instance.AddTimer(TimeModel.Hero, () =>
                                 {
                                     float speed = 1000;
-                                    if (hero["22"].Int64Val == (long)FightElementType.Role)
+                                    if (hero["22"].Int64Val == (long)BattleDef.UNIT_HERO)
                                     {
                                         speed = ((UnitBaseSt)hero["unitBaseConfig"].ObjectVal).fastSpeed;
                                     }
                                     speed = BattleDef.ConvertSspeed2Cspeed_RoleMove(speed);
-                                    hero.ChangeState((int)ActionState.MOVE, false, speed);
+                                    hero.ChangeState((int)ActorState.GoNext, false, speed);
                                 }, 1.0f);
                             }
                         }
@@ -800,17 +801,17 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
             Singleton<BattleEntityFactory>.Instance.DestroyEntity(item.Id);
         }
 
-        if (m_pBattleVo.battleType == GameDefine.BattleType_Team)
+        if (m_pBattleVo.battleType == GameDefine.BattleTypeArenaReport)
         {
             BattleLua.CloseAllHeroPanel();
             GameLuaCaller.ExitHeroFight();
         }
-        else if (m_pBattleVo.battleType == GameDefine.BattleType_Monster)
+        else if (m_pBattleVo.battleType == GameDefine.BattleTypeMonster)
         {
             BattleLua.ShowResult(m_pBattleVo.ResultUIData);
             EndStand(leftWin, m_pBattleVo.battleType);
         }
-        else if (m_pBattleVo.battleType == GameDefine.BattleType_Push)
+        else if (m_pBattleVo.battleType == GameDefine.BattleTypePushFigure)
         {
             if (clkExit)
             {
@@ -839,7 +840,7 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
     /// <param name="leftWin"></param>
     void EndStand(bool leftWin, int battleType)
     {
-        if (battleType == GameDefine.BattleType_Monster)
+        if (battleType == GameDefine.BattleTypeMonster)
         {
             leftWin = true;
         }
@@ -850,10 +851,10 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
         foreach (var actor in m_dicAllHeros.Values)
         {
             // Despite its name, inBlue is true for red-camp units.
-            bool inBlue = actor["24"].IntVal == (int)CampType.Red;
+            bool inBlue = actor["24"].IntVal == (int)BattleDef.FIGHT_SIDE_RED;
             if ((leftWin && inBlue) || (!leftWin && !inBlue))
             {
-                if ((int)ActionState.DIE == actor.CurState)
+                if ((int)ActorState.Die == actor.CurState)
                 {
                     lossList.Add(actor["20"].IntVal);
                 }
@@ -900,7 +901,7 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
 
     int GetRoundTime()
     {
-        if (m_pBattleVo.battleType == GameDefine.BattleType_Monster)
+        if (m_pBattleVo.battleType == GameDefine.BattleTypeMonster)
         {
             return int.Parse(Singleton<ConfigManager>.Instance.BasicLoader.GetValue("monsterBattleTime"));
         }
@@ -1116,12 +1117,12 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
     {
         // Bullet time applies only to SingSkill records whose skill level config marks
         // BulletTimeInfo as valid.
-        if (record.Request.BehaviorType == (int)BehaviorType.SingSkill)
+        if (record.Request.BehaviorType == (int)BattleDef.BehSingSkill)
         {
             int skillTypeId = 0;
-            if (_dicTempInt.ContainsKey(((int)BehaviorProperty.角色能力类型id).ToString()))
+            if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgSkillId).ToString()))
             {
-                skillTypeId = (int)_dicTempInt[((int)BehaviorProperty.角色能力类型id).ToString()];
+                skillTypeId = (int)_dicTempInt[((int)BattleDef.BehArgSkillId).ToString()];
 
                 HeroSkillLevelSt skillLvConf = Singleton<ConfigManager>.Instance.GetHeroSkill(skillTypeId);
                 if (skillLvConf != null && skillLvConf.BulletTimeInfo.valid)
@@ -1140,12 +1141,12 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
     /// <returns></returns>
     bool IsBigSkillStar(FightRecord record)
     {
-        if (record.Request.BehaviorType == (int)BehaviorType.SingSkill)
+        if (record.Request.BehaviorType == (int)BattleDef.BehSingSkill)
         {
             int skillTypeId = 0;
-            if (_dicTempInt.ContainsKey(((int)BehaviorProperty.角色能力类型id).ToString()))
+            if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgSkillId).ToString()))
             {
-                skillTypeId = (int)_dicTempInt[((int)BehaviorProperty.角色能力类型id).ToString()];
+                skillTypeId = (int)_dicTempInt[((int)BattleDef.BehArgSkillId).ToString()];
 
                 HeroSkillMainSt main = Singleton<ConfigManager>.Instance.GetHeroSkillMain(skillTypeId);
                 if (main != null && main.type == 1)
@@ -1171,12 +1172,12 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
                 return true;
             }
             else if (
-                record.Request.BehaviorType != (int)BehaviorType.SingSkill
-                && record.Request.BehaviorType != (int)BehaviorType.DoSkill
-                && record.Request.BehaviorType != (int)BehaviorType.GetSkillEffect
-                && record.Request.BehaviorType != (int)BehaviorType.DoSkillEffect
-                && record.Request.BehaviorType != (int)BehaviorType.AttachBuff
-                && record.Request.BehaviorType != (int)BehaviorType.DetachBuff)
+                record.Request.BehaviorType != (int)BattleDef.BehSingSkill
+                && record.Request.BehaviorType != (int)BattleDef.BehLaunchSkill
+                && record.Request.BehaviorType != (int)BattleDef.BehLaunchSkillEffect
+                && record.Request.BehaviorType != (int)BattleDef.BehSkillEffect
+                && record.Request.BehaviorType != (int)BattleDef.BehAttachBuff
+                && record.Request.BehaviorType != (int)BattleDef.BehDetachBuff)
             {
                 return true;
             }
@@ -1201,7 +1202,7 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
         {
             GameAttrList attList = new GameAttrList();
             InitAttrByFightEntity(attList, _waitAddEntity[i]);
-            if (attList["22"].IntVal == (int)FightElementType.Role)
+            if (attList["22"].IntVal == (int)BattleDef.UNIT_HERO)
             {
                 EntityActor heroEntity = BattleEntityFactory.Instance.CreateBtEntity<EntityActor>(TimeModel.Hero);
                 InitAttrByFightEntity(heroEntity.EntityAttr, _waitAddEntity[i]);
@@ -1209,7 +1210,7 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
                 heroEntity.OnCreate(null, createPos);
                 m_dicAllHeros.Add(_waitAddEntity[i].Id, heroEntity);
             }
-            else if (attList["22"].IntVal == (int)FightElementType.Summon)
+            else if (attList["22"].IntVal == (int)BattleDef.UNIT_SKILL)
             {
                 EntitySkill skillEntity = BattleEntityFactory.Instance.CreateBtEntity<EntitySkill>(TimeModel.Hero);
                 InitAttrByFightEntity(skillEntity.EntityAttr, _waitAddEntity[i]);
@@ -1233,49 +1234,49 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
 
         switch (record.Request.BehaviorType)
         {
-            case (int)BehaviorType.ChangeProperty:
+            case (int)BattleDef.BehProperty:
                 OnRecChangeProperty(record);
                 break;
-            case (int)BehaviorType.Move:
+            case (int)BattleDef.BehMove:
                 OnRecBehMove(record);
                 break;
-            case (int)BehaviorType.MoveEnd:
+            case (int)BattleDef.BehMoveEnd:
                 OnRecBehMoveEnd(record);
                 break;
-            case (int)BehaviorType.StarAtk:
+            case (int)BattleDef.BehStartAttack:
                 OnRecBehSAtk(record);
                 break;
-            case (int)BehaviorType.ShootAtk:
+            case (int)BattleDef.BehShootAttack:
                 OnRecBehShootAtk(record);
                 break;
-            case (int)BehaviorType.Atk:
+            case (int)BattleDef.BehAttack:
                 OnRecBehAtk(record);
                 break;
-            case (int)BehaviorType.Die:
+            case (int)BattleDef.BehDie:
                 OnRecBehDie(record);
                 break;
-            case (int)BehaviorType.SingSkill:
+            case (int)BattleDef.BehSingSkill:
                 OnRecBehSingSkill(record);
                 break;
-            case (int)BehaviorType.DoSkill:
+            case (int)BattleDef.BehLaunchSkill:
                 OnRecBehDoSkill(record);
                 break;
-            case (int)BehaviorType.GetSkillEffect:
+            case (int)BattleDef.BehLaunchSkillEffect:
                 OnRecBehGetSkillEffect(record);
                 break;
-            case (int)BehaviorType.DoSkillEffect:
+            case (int)BattleDef.BehSkillEffect:
                 OnRecBehDoSkillEffect(record);
                 break;
-            case (int)BehaviorType.AttachBuff:
+            case (int)BattleDef.BehAttachBuff:
                 OnRecBehAttachBuff(record);
                 break;
-            case (int)BehaviorType.DetachBuff:
+            case (int)BattleDef.BehDetachBuff:
                 OnRecBehDetachBuff(record);
                 break;
-            case (int)BehaviorType.Exit:
+            case (int)BattleDef.BehFightFinish:
                 OnExitScene(record);
                 break;
-            case (int)BehaviorType.SingUltimateFail:
+            case (int)BattleDef.BehDoBigSkillFail:
                 Debug.Log("释放大招失败");
                 break;
         }
@@ -1391,28 +1392,28 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
                 heroEntity[record.Request.IntPropertys[i].PropertyType.ToString()].Int64Val = record.Request.IntPropertys[i].PropertyValue;
             }
 
-            if (_dicTempInt.ContainsKey(((long)PropertyNum.hp).ToString()))
+            if (_dicTempInt.ContainsKey(Attr.Hp))
             {
-                BattleLua.HeroHpMpChange(record.SenderId, true, _dicTempInt[((long)PropertyNum.hp).ToString()]);
+                BattleLua.HeroHpMpChange(record.SenderId, true, _dicTempInt[Attr.Hp]);
             }
-            if (_dicTempInt.ContainsKey(((long)PropertyNum.hpMax).ToString()))
+            if (_dicTempInt.ContainsKey(Attr.HpMax))
             {
-                BattleLua.MaxHpChanged(record.SenderId, _dicTempInt[((long)PropertyNum.hpMax).ToString()]);
+                BattleLua.MaxHpChanged(record.SenderId, _dicTempInt[Attr.HpMax]);
             }
-            if (_dicTempInt.ContainsKey(((long)PropertyNum.mp).ToString()))
+            if (_dicTempInt.ContainsKey(Attr.Morale))
             {
-                BattleLua.HeroHpMpChange(record.SenderId, false, _dicTempInt[((long)PropertyNum.mp).ToString()]);
+                BattleLua.HeroHpMpChange(record.SenderId, false, _dicTempInt[Attr.Morale]);
             }
 
-            if (_dicTempInt.ContainsKey(((long)PropertyNum.targetPositionX).ToString())
-               || _dicTempInt.ContainsKey(((long)PropertyNum.targetPositionY).ToString()))
+            if (_dicTempInt.ContainsKey(Attr.TargetX)
+               || _dicTempInt.ContainsKey(Attr.TargetY))
             {
                 Vector3 newDir = BattleDef.ConvertSdir2Cdir(BattleDef.GetAttrTargetPos(heroEntity));
                 heroEntity.MoveDir(newDir, 0);
             }
 
-            if (_dicTempInt.ContainsKey(((long)PropertyNum.positionX).ToString())
-               || _dicTempInt.ContainsKey(((long)PropertyNum.positionY).ToString()))
+            if (_dicTempInt.ContainsKey(Attr.PosX)
+               || _dicTempInt.ContainsKey(Attr.PosY))
             {
                 heroEntity.MovePos(BattleDef.ConvertSpos2Cpos(BattleDef.GetAttrPos(heroEntity)), 0);
             }
@@ -1442,24 +1443,24 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
             EntityActor heroEntity = m_dicAllHeros[record.SenderId];
             // Target coordinates take precedence over plain position coordinates when both are
             // present.
-            if (_dicTempInt.ContainsKey(((long)PropertyNum.targetPositionX).ToString())
-               && _dicTempInt.ContainsKey(((long)PropertyNum.targetPositionY).ToString()))
+            if (_dicTempInt.ContainsKey(Attr.TargetX)
+               && _dicTempInt.ContainsKey(Attr.TargetY))
             {
-                heroEntity[((long)PropertyNum.targetPositionX).ToString()].DoubleVal = _dicTempInt[((long)PropertyNum.targetPositionX).ToString()];
-                heroEntity[((long)PropertyNum.targetPositionY).ToString()].DoubleVal = _dicTempInt[((long)PropertyNum.targetPositionY).ToString()];
+                heroEntity[Attr.TargetX].DoubleVal = _dicTempInt[Attr.TargetX];
+                heroEntity[Attr.TargetY].DoubleVal = _dicTempInt[Attr.TargetY];
 
                 Vector3 newDir = BattleDef.ConvertSdir2Cdir(BattleDef.GetAttrTargetPos(heroEntity));
-                heroEntity.ChangeState((int)ActionState.RUN, false, true, newDir);
+                heroEntity.ChangeState((int)ActorState.Run, false, true, newDir);
 
             }
-            else if (_dicTempInt.ContainsKey(((long)PropertyNum.positionX).ToString())
-                && _dicTempInt.ContainsKey(((long)PropertyNum.positionY).ToString()))
+            else if (_dicTempInt.ContainsKey(Attr.PosX)
+                && _dicTempInt.ContainsKey(Attr.PosY))
             {
-                heroEntity[((long)PropertyNum.positionX).ToString()].DoubleVal = _dicTempInt[((long)PropertyNum.positionX).ToString()];
-                heroEntity[((long)PropertyNum.positionY).ToString()].DoubleVal = _dicTempInt[((long)PropertyNum.positionY).ToString()];
+                heroEntity[Attr.PosX].DoubleVal = _dicTempInt[Attr.PosX];
+                heroEntity[Attr.PosY].DoubleVal = _dicTempInt[Attr.PosY];
 
                 Vector3 newDir = BattleDef.ConvertSpos2Cpos(BattleDef.GetAttrPos(heroEntity));
-                heroEntity.ChangeState((int)ActionState.RUN, false, false, newDir);
+                heroEntity.ChangeState((int)ActorState.Run, false, false, newDir);
             }
         }
 
@@ -1485,9 +1486,9 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
 
             // Only actors still in RUN return to STAND, so attack or skill states are not cut off.
             heroEntity.StopMove();
-            if ((int)ActionState.RUN == heroEntity.CurState)
+            if ((int)ActorState.Run == heroEntity.CurState)
             {
-                heroEntity.ChangeState((int)ActionState.STAND);
+                heroEntity.ChangeState((int)ActorState.Idle);
             }
         }
 
@@ -1510,9 +1511,9 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
         if (m_dicAllHeros.ContainsKey(record.SenderId) && m_dicAllHeros.ContainsKey(record.ReceiverId))
         {
             int atkIndex = 0;
-            if (_dicTempInt.ContainsKey(((int)BehaviorProperty.动作序号id).ToString()))
+            if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgAtkIndex).ToString()))
             {
-                atkIndex = (int)_dicTempInt[((int)BehaviorProperty.动作序号id).ToString()];
+                atkIndex = (int)_dicTempInt[((int)BattleDef.BehArgAtkIndex).ToString()];
             }
 
 
@@ -1520,7 +1521,7 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
             EntityActor defEntity = m_dicAllHeros[record.ReceiverId];
 
             heroEntity["atkindex"].IntVal = atkIndex;
-            heroEntity.ChangeState((int)ActionState.ATK, false, defEntity, atkIndex);
+            heroEntity.ChangeState((int)ActorState.Atk, false, defEntity, atkIndex);
 
         }
     }
@@ -1562,8 +1563,8 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
             // The flight time is the distance divided by the converted bullet speed.
             float destroyTime = Vector3.Distance(fromPos, toPos) / BattleDef.ConvertSspeed2Cspeed(unitBase.bulletSpeed);
 
-            bulletEntity.EntityAttr.AddAttr("flyItemEffectId", VarType.INT, actionRoleConfig.GetAtkFlyEff(index));
-            bulletEntity.EntityAttr.AddAttr("flyItemBoomEffectId", VarType.INT, actionRoleConfig.GetAtkBombEff(index));
+            bulletEntity.EntityAttr.AddAttr("flyItemEffectId", VarType.Int, actionRoleConfig.GetAtkFlyEff(index));
+            bulletEntity.EntityAttr.AddAttr("flyItemBoomEffectId", VarType.Int, actionRoleConfig.GetAtkBombEff(index));
 
             bulletEntity.OnCreate(fromPos, toPos, destroyTime);
             Debugger.LogFormat("子弹开始移动 起始点:{0} 终点:{1} 移动速度:{2} 所需时间:{3}  当前时间:{4}", fromPos, toPos, unitBase.bulletSpeed, destroyTime, Time.time);
@@ -1590,11 +1591,11 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
         DoDmg(record, true);
 
         //特效播放
-        if (_dicTempInt.ContainsKey(((int)BehaviorProperty.动作序号id).ToString()))
+        if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgAtkIndex).ToString()))
         {
             EntityActor atkEntity = GetHeroEntity(record.SenderId);
             EntityActor defEntity = GetHeroEntity(record.ReceiverId);
-            int index = (int)_dicTempInt[((int)BehaviorProperty.动作序号id).ToString()];
+            int index = (int)_dicTempInt[((int)BattleDef.BehArgAtkIndex).ToString()];
 
             if (atkEntity != null && defEntity != null)
             {
@@ -1629,9 +1630,9 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
         }
 
         int skillTypeId = 0;
-        if (_dicTempInt.ContainsKey(((int)BehaviorProperty.角色能力类型id).ToString()))
+        if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgSkillId).ToString()))
         {
-            skillTypeId = (int)_dicTempInt[((int)BehaviorProperty.角色能力类型id).ToString()];
+            skillTypeId = (int)_dicTempInt[((int)BattleDef.BehArgSkillId).ToString()];
         }
 
         HeroSkillMainSt main = Singleton<ConfigManager>.Instance.GetHeroSkillMain(skillTypeId);
@@ -1640,7 +1641,7 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
             if (m_dicAllHeros.ContainsKey(record.SenderId))
             {
                 EntityActor heroEntity = GetHeroByRunningModel(record.SenderId);
-                heroEntity.ChangeState((int)ActionState.SING_SKILL, false, skillTypeId);
+                heroEntity.ChangeState((int)ActorState.Skill, false, skillTypeId);
             }
         }
     }
@@ -1674,23 +1675,23 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
             Debugger.LogFormat("<color=#72FF00FF>108 GetSkillEffect ---- {0}</color>", record.ToString());
         }
 
-        if (_dicTempInt.ContainsKey(((int)BehaviorProperty.能力效果id).ToString()))
+        if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgSkillEffId).ToString()))
         {
-            if (_dicTempInt.ContainsKey(((long)PropertyNum.sillType).ToString()))
+            if (_dicTempInt.ContainsKey(((long)BattleDef.BehArgSkillId).ToString()))
             {
                 float fromX = 0;
                 float fromY = 0;
-                if (_dicTempInt.ContainsKey(((long)PropertyNum.cntPosX).ToString()))
+                if (_dicTempInt.ContainsKey(((long)BattleDef.BehArgMoveFromX).ToString()))
                 {
-                    fromX = _dicTempInt[((long)PropertyNum.cntPosX).ToString()];
+                    fromX = _dicTempInt[((long)BattleDef.BehArgMoveFromX).ToString()];
                 }
-                if (_dicTempInt.ContainsKey(((long)PropertyNum.cntPosY).ToString()))
+                if (_dicTempInt.ContainsKey(((long)BattleDef.BehArgMoveFromY).ToString()))
                 {
-                    fromY = _dicTempInt[((long)PropertyNum.cntPosY).ToString()];
+                    fromY = _dicTempInt[((long)BattleDef.BehArgMoveFromY).ToString()];
                 }
 
-                int skillEffId = (int)_dicTempInt[((int)BehaviorProperty.能力效果id).ToString()];
-                int skillTypeId = (int)_dicTempInt[((long)PropertyNum.sillType).ToString()];
+                int skillEffId = (int)_dicTempInt[((int)BattleDef.BehArgSkillEffId).ToString()];
+                int skillTypeId = (int)_dicTempInt[((long)BattleDef.BehArgSkillId).ToString()];
                 DoRecBehGetSkillEffect(record.SenderId, skillTypeId, skillEffId, record, fromX, fromY, RunningModel == TimeModel.HeroGhost);
             }
         }
@@ -1717,9 +1718,9 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
 
                     if (skillEffectConfig.bulletEffectPos == 0)
                     {
-                        if (_dicTempData.ContainsKey(((int)BehaviorProperty.DefId).ToString()))
+                        if (_dicTempData.ContainsKey(((int)BattleDef.BehArgMainEntity).ToString()))
                         {
-                            List<PropertyVO> VOs = _dicTempData[((int)BehaviorProperty.DefId).ToString()];
+                            List<PropertyVO> VOs = _dicTempData[((int)BattleDef.BehArgMainEntity).ToString()];
                             for (int i = 0; i < VOs.Count; i++)
                             {
                                 // Only the first main-target entry is used. Any extra entries are
@@ -1728,12 +1729,12 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
                                 {
                                     Debugger.LogFormat("技能主目标 不应该有多份");
                                 }
-                                else if (VOs[i]._dicTempInt.ContainsKey(((int)PropertyNum.longID).ToString())
-                                    && VOs[i]._dicTempInt.ContainsKey(((int)PropertyNum.positionX).ToString())
-                                    && VOs[i]._dicTempInt.ContainsKey(((int)PropertyNum.positionY).ToString())
+                                else if (VOs[i]._dicTempInt.ContainsKey(((int)BattleDef.BehArgEntityId).ToString())
+                                    && VOs[i]._dicTempInt.ContainsKey(Attr.PosX)
+                                    && VOs[i]._dicTempInt.ContainsKey(Attr.PosY)
                                     )
                                 {
-                                    Vector3 toPos = new Vector3((float)VOs[i]._dicTempInt[((int)PropertyNum.positionX).ToString()], (float)VOs[i]._dicTempInt[((int)PropertyNum.positionY).ToString()], 0);
+                                    Vector3 toPos = new Vector3((float)VOs[i]._dicTempInt[Attr.PosX], (float)VOs[i]._dicTempInt[Attr.PosY], 0);
                                     toPos = BattleDef.ConvertSpos2Cpos(toPos);
                                     SkillShootBullet(atkId, fromPos, toPos, skillEffectConfig, skillLvConfig);
                                 }
@@ -1742,17 +1743,17 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
                     }
                     if (skillEffectConfig.bulletEffectPos == 1)
                     {
-                        if (_dicTempData.ContainsKey(((int)BehaviorProperty.auraDefId).ToString()))
+                        if (_dicTempData.ContainsKey(((int)BattleDef.BehArgTargetEntity).ToString()))
                         {
-                            List<PropertyVO> VOs = _dicTempData[((int)BehaviorProperty.auraDefId).ToString()];
+                            List<PropertyVO> VOs = _dicTempData[((int)BattleDef.BehArgTargetEntity).ToString()];
                             for (int i = 0; i < VOs.Count; i++)
                             {
-                                if (VOs[i]._dicTempInt.ContainsKey(((int)PropertyNum.longID).ToString())
-                                    && VOs[i]._dicTempInt.ContainsKey(((int)PropertyNum.positionX).ToString())
-                                    && VOs[i]._dicTempInt.ContainsKey(((int)PropertyNum.positionY).ToString())
+                                if (VOs[i]._dicTempInt.ContainsKey(((int)BattleDef.BehArgEntityId).ToString())
+                                    && VOs[i]._dicTempInt.ContainsKey(Attr.PosX)
+                                    && VOs[i]._dicTempInt.ContainsKey(Attr.PosY)
                                     )
                                 {
-                                    Vector3 toPos = new Vector3((float)VOs[i]._dicTempInt[((int)PropertyNum.positionX).ToString()], (float)VOs[i]._dicTempInt[((int)PropertyNum.positionY).ToString()], 0);
+                                    Vector3 toPos = new Vector3((float)VOs[i]._dicTempInt[Attr.PosX], (float)VOs[i]._dicTempInt[Attr.PosY], 0);
                                     toPos = BattleDef.ConvertSpos2Cpos(toPos);
                                     SkillShootBullet(atkId, fromPos, toPos, skillEffectConfig, skillLvConfig);
                                 }
@@ -1765,24 +1766,24 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
                 {
                     Dictionary<string, List<PropertyVO>> lists = ParserData(null, record);
 
-                    Debugger.LogFormat("-----------{0} {1} {2} {3} {4}", skillEffectConfig.bulletEffectPos, lists.ContainsKey(((int)BehaviorProperty.DefId).ToString()), skillEffectConfig.FromCreatToHitTime, skillEffectConfig.bulletTime, lists.ContainsKey(((int)BehaviorProperty.auraDefId).ToString()));
+                    Debugger.LogFormat("-----------{0} {1} {2} {3} {4}", skillEffectConfig.bulletEffectPos, lists.ContainsKey(((int)BattleDef.BehArgMainEntity).ToString()), skillEffectConfig.FromCreatToHitTime, skillEffectConfig.bulletTime, lists.ContainsKey(((int)BattleDef.BehArgTargetEntity).ToString()));
                     if (skillEffectConfig.bulletEffectPos == 0)
                     {
-                        if (lists.ContainsKey(((int)BehaviorProperty.DefId).ToString()))
+                        if (lists.ContainsKey(((int)BattleDef.BehArgMainEntity).ToString()))
                         {
-                            List<PropertyVO> VOs = lists[((int)BehaviorProperty.DefId).ToString()];
+                            List<PropertyVO> VOs = lists[((int)BattleDef.BehArgMainEntity).ToString()];
                             for (int i = 0; i < VOs.Count; i++)
                             {
                                 if (i > 0)
                                 {
                                     Debugger.LogFormat("技能主目标 不应该有多份");
                                 }
-                                else if (VOs[i]._dicTempInt.ContainsKey(((int)PropertyNum.longID).ToString())
-                                    && VOs[i]._dicTempInt.ContainsKey(((int)PropertyNum.positionX).ToString())
-                                    && VOs[i]._dicTempInt.ContainsKey(((int)PropertyNum.positionY).ToString())
+                                else if (VOs[i]._dicTempInt.ContainsKey(((int)BattleDef.BehArgEntityId).ToString())
+                                    && VOs[i]._dicTempInt.ContainsKey(Attr.PosX)
+                                    && VOs[i]._dicTempInt.ContainsKey(Attr.PosY)
                                     )
                                 {
-                                    long defId = VOs[i]._dicTempInt[((int)PropertyNum.longID).ToString()];
+                                    long defId = VOs[i]._dicTempInt[((int)BattleDef.BehArgEntityId).ToString()];
                                     CreateFxOnActor(skillEffectConfig.bulletEffect, (int)defId, inSuper);
                                 }
                             }
@@ -1790,17 +1791,17 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
                     }
                     if (skillEffectConfig.bulletEffectPos == 1)
                     {
-                        if (lists.ContainsKey(((int)BehaviorProperty.auraDefId).ToString()))
+                        if (lists.ContainsKey(((int)BattleDef.BehArgTargetEntity).ToString()))
                         {
-                            List<PropertyVO> VOs = lists[((int)BehaviorProperty.auraDefId).ToString()];
+                            List<PropertyVO> VOs = lists[((int)BattleDef.BehArgTargetEntity).ToString()];
                             for (int i = 0; i < VOs.Count; i++)
                             {
-                                if (VOs[i]._dicTempInt.ContainsKey(((int)PropertyNum.longID).ToString())
-                                    && VOs[i]._dicTempInt.ContainsKey(((int)PropertyNum.positionX).ToString())
-                                    && VOs[i]._dicTempInt.ContainsKey(((int)PropertyNum.positionY).ToString())
+                                if (VOs[i]._dicTempInt.ContainsKey(((int)BattleDef.BehArgEntityId).ToString())
+                                    && VOs[i]._dicTempInt.ContainsKey(Attr.PosX)
+                                    && VOs[i]._dicTempInt.ContainsKey(Attr.PosY)
                                     )
                                 {
-                                    long defId = VOs[i]._dicTempInt[((int)PropertyNum.longID).ToString()];
+                                    long defId = VOs[i]._dicTempInt[((int)BattleDef.BehArgEntityId).ToString()];
                                     CreateFxOnActor(skillEffectConfig.bulletEffect, (int)defId, inSuper);
                                 }
                             }
@@ -1830,7 +1831,7 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
 
         float destroyTime = Vector3.Distance(from, to) / BattleDef.ConvertSspeed2Cspeed(skillEffConf.bulletSpeed);
 
-        bulletEntity.EntityAttr.AddAttr("flyItemEffectId", VarType.INT, skillEffConf.bulletEffect);
+        bulletEntity.EntityAttr.AddAttr("flyItemEffectId", VarType.Int, skillEffConf.bulletEffect);
         bulletEntity.OnCreate(from, to, destroyTime);
     }
 
@@ -1853,10 +1854,10 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
 
         if (m_dicAllHeros.ContainsKey(record.ReceiverId))
         {
-            if (_dicTempInt.ContainsKey(((int)BehaviorProperty.能力效果id).ToString()))
+            if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgSkillEffId).ToString()))
             {
-                int skillEffectId = (int)_dicTempInt[((int)BehaviorProperty.能力效果id).ToString()];
-                int skillId = (int)_dicTempInt[((int)BehaviorProperty.角色能力类型id).ToString()];
+                int skillEffectId = (int)_dicTempInt[((int)BattleDef.BehArgSkillEffId).ToString()];
+                int skillId = (int)_dicTempInt[((int)BattleDef.BehArgSkillId).ToString()];
                 EntityActor defActor = GetHeroByRunningModel(record.ReceiverId);
                 if (Singleton<ConfigManager>.Instance.DicHeroSkillEffect.ContainsKey(skillEffectId))
                 {
@@ -1881,19 +1882,19 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
                         }
                     }
 
-                    if (_dicTempInt.ContainsKey(((int)BehaviorProperty.originX).ToString()))
+                    if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgMoveToX).ToString()))
                     {
-                        if (_dicTempInt.ContainsKey(((int)BehaviorProperty.originY).ToString()))
+                        if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgMoveToY).ToString()))
                         {
                             // Knockback skills move the target to origin X/Y at dartSpeed without
                             // turning it toward the movement.
-                            if (skill.skillType == (int)SkillType.backOff || skill.skillType == (int)SkillType.backOffAtk15)
+                            if (skill.skillType == EnumSkEff.Repel || skill.skillType == EnumSkEff.Hook)
                             {
                                 //扫描开始击退逻辑 方向不跟速度移动方向 击退动画播放 角色pos调整 击退完成动画播放
 
                                 defActor.AutoDirBySpeed = false;
 
-                                Vector3 spos = new Vector3((float)_dicTempInt[((int)BehaviorProperty.originX).ToString()], _dicTempInt[((int)BehaviorProperty.originY).ToString()], 0);
+                                Vector3 spos = new Vector3((float)_dicTempInt[((int)BattleDef.BehArgMoveToX).ToString()], _dicTempInt[((int)BattleDef.BehArgMoveToY).ToString()], 0);
                                 Debugger.LogFormat("开始击退时候的格子坐标:{1} 击退的坐标:{0}", spos, BattleDef.ConvertCpos2Spos(defActor.GoRoot.transform.position));
                                 float speed = skill.dartSpeed;
                                 defActor.MovePos(BattleDef.ConvertSpos2Cpos(spos), BattleDef.ConvertSspeed2Cspeed(speed));
@@ -1937,15 +1938,15 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
         if (m_dicAllHeros.ContainsKey(record.ReceiverId))
         {
 
-            if (_dicTempInt.ContainsKey(((int)BehaviorProperty.能力效果id).ToString()))
+            if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgSkillEffId).ToString()))
             {
-                if (_dicTempInt.ContainsKey(((int)BehaviorProperty.代码端缓存的buff表Id字段).ToString()))
+                if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgBuffId).ToString()))
                 {
-                    if (_dicTempInt.ContainsKey(((int)BehaviorProperty.角色能力类型id).ToString()))
+                    if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgSkillId).ToString()))
                     {
-                        int buffId = (int)_dicTempInt[((int)BehaviorProperty.代码端缓存的buff表Id字段).ToString()];
-                        int skillEffId = (int)_dicTempInt[((int)BehaviorProperty.能力效果id).ToString()];
-                        int skillId = (int)_dicTempInt[((int)BehaviorProperty.角色能力类型id).ToString()];
+                        int buffId = (int)_dicTempInt[((int)BattleDef.BehArgBuffId).ToString()];
+                        int skillEffId = (int)_dicTempInt[((int)BattleDef.BehArgSkillEffId).ToString()];
+                        int skillId = (int)_dicTempInt[((int)BattleDef.BehArgSkillId).ToString()];
 
                         long receiverId = record.ReceiverId;
 
@@ -1983,12 +1984,12 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
 
         if (m_dicAllHeros.ContainsKey(record.ReceiverId))
         {
-            if (_dicTempInt.ContainsKey(((int)BehaviorProperty.能力效果id).ToString()))
+            if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgSkillEffId).ToString()))
             {
-                if (_dicTempInt.ContainsKey(((int)BehaviorProperty.代码端缓存的buff表Id字段).ToString()))
+                if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgBuffId).ToString()))
                 {
-                    int skillEffId = (int)_dicTempInt[((int)BehaviorProperty.能力效果id).ToString()];
-                    int bufId = (int)_dicTempInt[((int)BehaviorProperty.代码端缓存的buff表Id字段).ToString()];
+                    int skillEffId = (int)_dicTempInt[((int)BattleDef.BehArgSkillEffId).ToString()];
+                    int bufId = (int)_dicTempInt[((int)BattleDef.BehArgBuffId).ToString()];
 
                     long receiverId = record.ReceiverId;
 
@@ -2025,7 +2026,7 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
         if (m_dicAllHeros.ContainsKey(record.SenderId))
         {
             EntityActor heroEntity = m_dicAllHeros[record.SenderId];
-            heroEntity.ChangeState((int)ActionState.DIE);
+            heroEntity.ChangeState((int)ActorState.Die);
         }
     }
 
@@ -2061,17 +2062,17 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
 
             int skillId = 0;
             int skillEffId = 0;
-            if (_dicTempInt.ContainsKey(((int)BehaviorProperty.角色能力类型id).ToString()))
+            if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgSkillId).ToString()))
             {
-                skillId = (int)_dicTempInt[((int)BehaviorProperty.角色能力类型id).ToString()];
+                skillId = (int)_dicTempInt[((int)BattleDef.BehArgSkillId).ToString()];
             }
-            if (_dicTempInt.ContainsKey(((int)BehaviorProperty.能力效果id).ToString()))
+            if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgSkillEffId).ToString()))
             {
-                skillEffId = (int)_dicTempInt[((int)BehaviorProperty.能力效果id).ToString()];
+                skillEffId = (int)_dicTempInt[((int)BattleDef.BehArgSkillEffId).ToString()];
             }
 
 
-            int unitBaseId = (int)((long)FightElementType.Role) == sendEntity["22"].IntVal ? sendEntity["20"].IntVal : 0;
+            int unitBaseId = (int)((long)BattleDef.UNIT_HERO) == sendEntity["22"].IntVal ? sendEntity["20"].IntVal : 0;
 
 
             if (Singleton<ConfigManager>.Instance.DicHeroSkillEffect.ContainsKey(skillEffId))
@@ -2122,13 +2123,13 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
         {
             if (skillId == 0)//平砍的
             {
-                txtStyle = BattleDef.GetHudFontStyle(isCrit ? BattleDef.HudTxtType.CRUnit : BattleDef.HudTxtType.Unit, unitBaseId, 0);
+                txtStyle = BattleDef.GetHudFontStyle(isCrit ? BattleDef.HudTxtType.CritSub : BattleDef.HudTxtType.SubHp, unitBaseId, 0);
 
                 BattleLua.HeroHudTxt(recId, txtStyle, subHp);
             }
             else      //大招
             {
-                txtStyle = BattleDef.GetHudFontStyle(isCrit ? BattleDef.HudTxtType.CRSkill : BattleDef.HudTxtType.Skill, unitBaseId, skillEffId);
+                txtStyle = BattleDef.GetHudFontStyle(isCrit ? BattleDef.HudTxtType.CritSkill : BattleDef.HudTxtType.Skill, unitBaseId, skillEffId);
 
                 BattleLua.HeroHudTxt(recId, txtStyle, subHp);
             }
@@ -2163,25 +2164,25 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
     void ParseDmgVal(FightRecord record, ref bool bDoge, ref bool bCrit, ref long subHp, ref long addHp, ref long addMp)
     {
         ParserProperty(record);
-        if (_dicTempInt.ContainsKey(((int)BehaviorProperty.lose).ToString()))
+        if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgIsDodge).ToString()))
         {
-            bDoge = _dicTempInt[((int)BehaviorProperty.lose).ToString()] == 1;
+            bDoge = _dicTempInt[((int)BattleDef.BehArgIsDodge).ToString()] == 1;
         }
-        if (_dicTempInt.ContainsKey(((int)BehaviorProperty.crit).ToString()))
+        if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgIsCirt).ToString()))
         {
-            bCrit = _dicTempInt[((int)BehaviorProperty.crit).ToString()] == 1;
+            bCrit = _dicTempInt[((int)BattleDef.BehArgIsCirt).ToString()] == 1;
         }
-        if (_dicTempInt.ContainsKey(((int)BehaviorProperty.sub).ToString()))
+        if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgCostHp).ToString()))
         {
-            subHp = _dicTempInt[((int)BehaviorProperty.sub).ToString()];
+            subHp = _dicTempInt[((int)BattleDef.BehArgCostHp).ToString()];
         }
-        if (_dicTempInt.ContainsKey(((int)BehaviorProperty.add).ToString()))
+        if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgAddHp).ToString()))
         {
-            addHp = _dicTempInt[((int)BehaviorProperty.add).ToString()];
+            addHp = _dicTempInt[((int)BattleDef.BehArgAddHp).ToString()];
         }
-        if (_dicTempInt.ContainsKey(((int)BehaviorProperty.mp).ToString()))
+        if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgAddMorale).ToString()))
         {
-            addMp = _dicTempInt[((int)BehaviorProperty.mp).ToString()];
+            addMp = _dicTempInt[((int)BattleDef.BehArgAddMorale).ToString()];
         }
     }
 
@@ -2274,7 +2275,7 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
         EntityActor atkEntity = GetHeroEntity(skillVo.atkId);
         UnitBaseSt atkBase = (UnitBaseSt)atkEntity["unitBaseConfig"].ObjectVal;
         // Only red-camp casters play a skill video.
-        bool hasVideo = atkEntity["24"].IntVal == (int)CampType.Red;
+        bool hasVideo = atkEntity["24"].IntVal == (int)BattleDef.FIGHT_SIDE_RED;
 
         // m_bVideoLoad gates the ultimate timeline in TickAction. It goes false while the video
         // loads and plays, and back to true when the video stops or fails to load.
@@ -2429,10 +2430,10 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
     EntityActor CloneGhost(EntityActor origin, int objId)
     {
         UnitBaseSt unitBase = (UnitBaseSt)origin["unitBaseConfig"].ObjectVal;
-        EntityActor actor = BattleEntityFactory.Instance.CreateRole(unitBase.actionRole, objId, origin["24"].IntVal, origin["9"].FloatVal, TimeModel.HeroGhost);
+        EntityActor actor = BattleEntityFactory.Instance.CreateRole(unitBase.actionRole, objId, origin["24"].IntVal, origin["9"].FloatVal, TimeModel.HeroGhost, null);
 
         Color def = (Color)origin["defaultcolor"].ObjectVal;
-        actor.EntityAttr.AddAttr("defaultcolor", VarType.OBJECT, def);
+        actor.EntityAttr.AddAttr("defaultcolor", VarType.Object, def);
         actor.SetMatDefColor();
 
         actor.SetPos(origin.GoRoot.transform.position);
@@ -2457,15 +2458,15 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
         {
             frame = info[i];
             ParserProperty(frame);
-            if (frame.Request.BehaviorType == (int)BehaviorType.SingSkill)
+            if (frame.Request.BehaviorType == (int)BattleDef.BehSingSkill)
             {
                 vo.atkId = frame.SenderId;
-                if (_dicTempInt.ContainsKey(((int)BehaviorProperty.角色能力类型id).ToString()))
+                if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgSkillId).ToString()))
                 {
-                    vo.skillId = (int)_dicTempInt[((int)BehaviorProperty.角色能力类型id).ToString()];
+                    vo.skillId = (int)_dicTempInt[((int)BattleDef.BehArgSkillId).ToString()];
                 }
             }
-            if (frame.Request.BehaviorType == (int)BehaviorType.DoSkillEffect || frame.Request.BehaviorType == (int)BehaviorType.AttachBuff)
+            if (frame.Request.BehaviorType == (int)BattleDef.BehSkillEffect || frame.Request.BehaviorType == (int)BattleDef.BehAttachBuff)
             {
                 if (!vo.defObjIds.ContainsKey(frame.ReceiverId))
                 {
@@ -2495,13 +2496,13 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
         {
             record = records[i];
             ParserProperty(record);
-            if (record.Request.BehaviorType == (int)BehaviorType.SingSkill)
+            if (record.Request.BehaviorType == (int)BattleDef.BehSingSkill)
             {
                 singTime = record.Frame * FrameDeltaTime;
 
-                if (_dicTempInt.ContainsKey(((int)BehaviorProperty.角色能力类型id).ToString()))
+                if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgSkillId).ToString()))
                 {
-                    skillLvId = (int)_dicTempInt[((int)BehaviorProperty.角色能力类型id).ToString()];
+                    skillLvId = (int)_dicTempInt[((int)BattleDef.BehArgSkillId).ToString()];
                     HeroSkillLevelSt conf = Singleton<ConfigManager>.Instance.GetHeroSkill(skillLvId);
                     if (conf != null)
                     {
@@ -2512,15 +2513,15 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
                     }
                 }
             }
-            if (record.Request.BehaviorType == (int)BehaviorType.GetSkillEffect)
+            if (record.Request.BehaviorType == (int)BattleDef.BehLaunchSkillEffect)
             {
                 float frame = toTime / FrameDeltaTime;
                 record.Frame = (int)frame;
 
 
-                if (_dicTempInt.ContainsKey(((int)BehaviorProperty.能力效果id).ToString()))
+                if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgSkillEffId).ToString()))
                 {
-                    int skillEffId = (int)_dicTempInt[((int)BehaviorProperty.能力效果id).ToString()];
+                    int skillEffId = (int)_dicTempInt[((int)BattleDef.BehArgSkillEffId).ToString()];
 
                     for (int j = 0; j < records.Count; j++)
                     {
@@ -2528,12 +2529,12 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
                         // ParserProperty overwrites the shared temp dictionaries. After this inner
                         // loop, _dicTempInt holds the last record scanned, not the outer one.
                         ParserProperty(topParent);
-                        if (topParent.Request.BehaviorType == (int)BehaviorType.DoSkillEffect
-                            || topParent.Request.BehaviorType == (int)BehaviorType.AttachBuff)
+                        if (topParent.Request.BehaviorType == (int)BattleDef.BehSkillEffect
+                            || topParent.Request.BehaviorType == (int)BattleDef.BehAttachBuff)
                         {
-                            if (_dicTempInt.ContainsKey(((int)BehaviorProperty.能力效果id).ToString()))
+                            if (_dicTempInt.ContainsKey(((int)BattleDef.BehArgSkillEffId).ToString()))
                             {
-                                if (skillEffId == (int)_dicTempInt[((int)BehaviorProperty.能力效果id).ToString()])
+                                if (skillEffId == (int)_dicTempInt[((int)BattleDef.BehArgSkillEffId).ToString()])
                                 {
                                     if (Singleton<ConfigManager>.Instance.DicHeroSkillEffect.ContainsKey(skillEffId))
                                     {
@@ -2656,7 +2657,7 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
         {
             HeroSkillEffectSt skill = Singleton<ConfigManager>.Instance.DicHeroSkillEffect[skillEffectId];
             ActionRoleSt roleConfig = (ActionRoleSt)actor["actionRoleConfig"].ObjectVal;
-            int fxId = skill.isConduce == (int)BufType.good ? BattleDef.BuffFxId : BattleDef.DeBuffFxId;
+            int fxId = skill.isConduce == (int)BattleDef.BufType.Buff ? BattleDef.BuffFxId : BattleDef.DeBuffFxId;
             SpEffectObject o = Singleton<SpEffectMgr>.Instance.CreateEffectObj(fxId, BattleDef.GetPoolNameByModel(actor.ETimeModel), actor.ETimeModel, actor.Id, actor.GoFoot.transform, roleConfig);
             if (o != null)
             {
@@ -2742,7 +2743,7 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
     {
         foreach (var item in m_dicAllHeros.Values)
         {
-            if ((int)ActionState.DIE != item.CurState)
+            if ((int)ActorState.Die != item.CurState)
             {
                 if (state != item.CurState)
                 {
@@ -2797,7 +2798,7 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
             vo.bufFx = obj;
         }
 
-        if (SKMianConfig.type != (int)SkillType.ultimate)
+        if (SKMianConfig.type != EnumSkillType.SuperSkill)
         {
             //非大招效果的buff
             BattleLua.HeroBuf(true, (int)heroId, bufObjId, skillEffId, vo.getTime, vo.duraTime);

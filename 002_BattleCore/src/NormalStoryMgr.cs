@@ -5,6 +5,7 @@ using Spine.Unity;
 using UnityEngine;
 using FairyGUI;
 using Assets.Script.Load;
+using game.main;
 
 using Object = UnityEngine.Object;
 

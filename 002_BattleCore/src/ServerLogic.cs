@@ -10,6 +10,7 @@ using GameFramework;
 using GameFramework.EventSystem;
 using Client2server;
 using XLua;
+using game.main;
 
 	/// <summary>
 	/// 战斗服逻辑的控制
@@ -620,7 +621,7 @@ using XLua;
 				}
 				opreateRecords=new List<Client2server.OperateRecord>();
 				for (int i = 0; i < entityMgr.OperateRecordList.Count; i++) {
-					opreateRecords.Add (new OperateRecord {
+					opreateRecords.Add (new Client2server.OperateRecord {
 						Frame=entityMgr.OperateRecordList[i].Frame,
 						EntityId=entityMgr.OperateRecordList[i].EntityId,
 						LaunchUniqueSkill=entityMgr.OperateRecordList[i].OperateType,

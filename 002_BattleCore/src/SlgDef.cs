@@ -98,11 +98,11 @@ public class SlgDef
         // heroRight[index]. An index out of range there throws.
         if (isLeft && formation.heroLeft.Count > index)
         {
-            v3 = formation.heroLeft[index];
+            v3 = (Vector3)formation.heroLeft[index];
         }
         else
         {
-            v3 = formation.heroRight[index];
+            v3 = (Vector3)formation.heroRight[index];
         }
         return v3;
     }
@@ -113,7 +113,7 @@ public class SlgDef
         // positions.
         if (!isLeft && formation.heroInWallRight.Count > index)
         {
-            v3 = formation.heroInWallRight[index]; 
+            v3 = (Vector3)formation.heroInWallRight[index]; 
         }
         return v3;
     }
@@ -158,7 +158,7 @@ public class SlgDef
         {
             if (vl.Count > sameArmyTypeIndex)
             {
-                v3 = vl[sameArmyTypeIndex];
+                v3 = (Vector3)vl[sameArmyTypeIndex];
             }
         }
 

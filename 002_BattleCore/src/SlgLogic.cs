@@ -3,6 +3,7 @@ using UnityEngine;
 using DG.Tweening;
 using UnityEngine.Profiling;
 using System;
+using game.main;
 
 public class SlgLogic : MonoBehaviourSingleton<SlgLogic>, ITimeScale
 {
@@ -435,21 +436,21 @@ public class SlgLogic : MonoBehaviourSingleton<SlgLogic>, ITimeScale
             EntityHero slgHero = Singleton<BattleEntityFactory>.Instance.CreateBtEntity<EntityHero>(TimeModel.SlgBattle);
             _mAllEntity.Add(slgHero);
             //isleft index objid unitbase actionrole
-            slgHero.EntityAttr.AddAttr("index", (int)EntityAttr.AttrValueType.ValueInt, heros[i].index);
-            slgHero.EntityAttr.AddAttr("24", (int)EntityAttr.AttrValueType.ValueInt, heros[i].isLeft ? 0 : 1);
-            slgHero.EntityAttr.AddAttr("0", (int)EntityAttr.AttrValueType.ValueInt, heros[i].objId);
-            slgHero.EntityAttr.AddAttr("unitBaseConfig", (int)EntityAttr.AttrValueType.ValueObject, heros[i].unitBaseCVo);
-            slgHero.EntityAttr.AddAttr("actionRoleConfig", (int)EntityAttr.AttrValueType.ValueObject, heros[i].roleActionCVo);
-            slgHero.EntityAttr.AddAttr("isking", (int)EntityAttr.AttrValueType.ValueInt, heros[i].isKing ? 1 : 0);
-            slgHero.EntityAttr.AddAttr("starlv", (int)EntityAttr.AttrValueType.ValueInt, heros[i].starLv);
-            slgHero.EntityAttr.AddAttr("awakelv", (int)EntityAttr.AttrValueType.ValueInt, heros[i].awakeLv);
+            slgHero.EntityAttr.AddAttr("index", VarType.Int, heros[i].index);
+            slgHero.EntityAttr.AddAttr("24", VarType.Int, heros[i].isLeft ? 0 : 1);
+            slgHero.EntityAttr.AddAttr("0", VarType.Int, heros[i].objId);
+            slgHero.EntityAttr.AddAttr("unitBaseConfig", VarType.Object, heros[i].unitBaseCVo);
+            slgHero.EntityAttr.AddAttr("actionRoleConfig", VarType.Object, heros[i].roleActionCVo);
+            slgHero.EntityAttr.AddAttr("isking", VarType.Int, heros[i].isKing ? 1 : 0);
+            slgHero.EntityAttr.AddAttr("starlv", VarType.Int, heros[i].starLv);
+            slgHero.EntityAttr.AddAttr("awakelv", VarType.Int, heros[i].awakeLv);
 
             //几个位置
             Vector3 heroPos = SlgDef.GetHeroPos(heros[i].isLeft, heros[i].index, FormationConf);
             // Only the first defending hero is moved to the wall position when a wall exists.
             if (HaveWall && (!heros[i].isLeft) && i == 0)
                 heroPos = SlgDef.GetHeroWallPos(heros[i].isLeft, heros[i].index, FormationConf);
-            slgHero.EntityAttr.AddAttr("bornpos", (int)EntityAttr.AttrValueType.ValueObject, heroPos);
+            slgHero.EntityAttr.AddAttr("bornpos", VarType.Object, heroPos);
             slgHero.OnCreate(heros[i]);
             heros[i].entityHero = slgHero;
         }
@@ -621,16 +622,16 @@ public class SlgLogic : MonoBehaviourSingleton<SlgLogic>, ITimeScale
             EntityTroop slgTroop = Singleton<BattleEntityFactory>.Instance.CreateBtEntity<EntityTroop>(TimeModel.SlgBattle);
             _mAllEntity.Add(slgTroop);
             //isleft objid soldierconfig actionrole index soldiernum
-            slgTroop.EntityAttr.AddAttr("24", (int)EntityAttr.AttrValueType.ValueInt, troops[i].isLeft ? 0 : 1);
-            slgTroop.EntityAttr.AddAttr("0", (int)EntityAttr.AttrValueType.ValueInt, troops[i].objId);
-            slgTroop.EntityAttr.AddAttr("soldierConfig", (int)EntityAttr.AttrValueType.ValueObject, troops[i].soldierCVo);
-            slgTroop.EntityAttr.AddAttr("actionRoleConfig", (int)EntityAttr.AttrValueType.ValueObject, troops[i].roleActionCVo);
-            slgTroop.EntityAttr.AddAttr("index", (int)EntityAttr.AttrValueType.ValueInt, troops[i].index);
-            slgTroop.EntityAttr.AddAttr("samearmytypeindex", (int)EntityAttr.AttrValueType.ValueInt, troops[i].sameArmyIndex);
-            slgTroop.EntityAttr.AddAttr("soldiernum", (int)EntityAttr.AttrValueType.ValueInt, troops[i].soldierNum);
+            slgTroop.EntityAttr.AddAttr("24", VarType.Int, troops[i].isLeft ? 0 : 1);
+            slgTroop.EntityAttr.AddAttr("0", VarType.Int, troops[i].objId);
+            slgTroop.EntityAttr.AddAttr("soldierConfig", VarType.Object, troops[i].soldierCVo);
+            slgTroop.EntityAttr.AddAttr("actionRoleConfig", VarType.Object, troops[i].roleActionCVo);
+            slgTroop.EntityAttr.AddAttr("index", VarType.Int, troops[i].index);
+            slgTroop.EntityAttr.AddAttr("samearmytypeindex", VarType.Int, troops[i].sameArmyIndex);
+            slgTroop.EntityAttr.AddAttr("soldiernum", VarType.Int, troops[i].soldierNum);
 
             Vector3 troopPos = SlgDef.GetTroopPos(troops[i].isLeft, troops[i].soldierCVo.armyType, troops[i].sameArmyIndex, FormationConf);
-            slgTroop.EntityAttr.AddAttr("bornpos", (int)EntityAttr.AttrValueType.ValueObject, troopPos);
+            slgTroop.EntityAttr.AddAttr("bornpos", VarType.Object, troopPos);
             slgTroop.OnCreate(troops[i]);
             troops[i].entityTroop = slgTroop;
         }
@@ -702,14 +703,14 @@ public class SlgLogic : MonoBehaviourSingleton<SlgLogic>, ITimeScale
             for (int j = 0; j < num; j++)
             {
                 EntityTrap slgTroop = Singleton<BattleEntityFactory>.Instance.CreateBtEntity<EntityTrap>(TimeModel.SlgBattle);
-                slgTroop.EntityAttr.AddAttr("0", (int)EntityAttr.AttrValueType.ValueInt, vo.objId);
-                slgTroop.EntityAttr.AddAttr("actionRoleConfig", (int)EntityAttr.AttrValueType.ValueInt, vo.roleActionCVo);
-                slgTroop.EntityAttr.AddAttr("24", (int)EntityAttr.AttrValueType.ValueInt, vo.isLeft ? 0 : 1);
-                slgTroop.EntityAttr.AddAttr("index", (int)EntityAttr.AttrValueType.ValueInt, j);
+                slgTroop.EntityAttr.AddAttr("0", VarType.Int, vo.objId);
+                slgTroop.EntityAttr.AddAttr("actionRoleConfig", VarType.Int, vo.roleActionCVo);
+                slgTroop.EntityAttr.AddAttr("24", VarType.Int, vo.isLeft ? 0 : 1);
+                slgTroop.EntityAttr.AddAttr("index", VarType.Int, j);
 
                 Vector3 troopPos = SlgDef.GetTroopPos(vo.isLeft, vo.armyType, j, FormationConf);
-                slgTroop.EntityAttr.AddAttr("bornpos", (int)EntityAttr.AttrValueType.ValueObject, troopPos);
-                slgTroop.EntityAttr.AddAttr("21", (int)EntityAttr.AttrValueType.ValueInt, vo.armyType);
+                slgTroop.EntityAttr.AddAttr("bornpos", VarType.Object, troopPos);
+                slgTroop.EntityAttr.AddAttr("21", VarType.Int, vo.armyType);
                 slgTroop.OnCreate();
                 _mAllEntity.Add(slgTroop);
             }
@@ -1185,13 +1186,13 @@ public class SlgLogic : MonoBehaviourSingleton<SlgLogic>, ITimeScale
                 {
                     Vector3 pos = soldierSitPos + new Vector3(0, 0, soldierSpace * i);
                     EntitySoldier soldier = Singleton<BattleEntityFactory>.Instance.CreateBtEntity<EntitySoldier>(TimeModel.SlgBattle);
-                    soldier.EntityAttr.AddAttr("indexx", (int)EntityAttr.AttrValueType.ValueInt, 0);
-                    soldier.EntityAttr.AddAttr("indexy", (int)EntityAttr.AttrValueType.ValueInt, 0);
-                    soldier.EntityAttr.AddAttr("index", (int)EntityAttr.AttrValueType.ValueInt, 0);
-                    soldier.EntityAttr.AddAttr("soldierConfig", (int)EntityAttr.AttrValueType.ValueObject, Singleton<ConfigManager>.Instance.DicSoldier[soldId]);
-                    soldier.EntityAttr.AddAttr("actionRoleConfig", (int)EntityAttr.AttrValueType.ValueObject, Singleton<ConfigManager>.Instance.DicActionRole[soldActionRole]);
-                    soldier.EntityAttr.AddAttr("bornpos", (int)EntityAttr.AttrValueType.ValueObject, pos);
-                    soldier.EntityAttr.AddAttr("24", (int)EntityAttr.AttrValueType.ValueInt, 0);
+                    soldier.EntityAttr.AddAttr("indexx", VarType.Int, 0);
+                    soldier.EntityAttr.AddAttr("indexy", VarType.Int, 0);
+                    soldier.EntityAttr.AddAttr("index", VarType.Int, 0);
+                    soldier.EntityAttr.AddAttr("soldierConfig", VarType.Object, Singleton<ConfigManager>.Instance.DicSoldier[soldId]);
+                    soldier.EntityAttr.AddAttr("actionRoleConfig", VarType.Object, Singleton<ConfigManager>.Instance.DicActionRole[soldActionRole]);
+                    soldier.EntityAttr.AddAttr("bornpos", VarType.Object, pos);
+                    soldier.EntityAttr.AddAttr("24", VarType.Int, 0);
                     soldier.OnCreate();
 
                     pos.x = soldierStandPos.x;

@@ -21,11 +21,11 @@ public class SoldierStateDie : NState<EntitySoldier>
         // Army type 4 plays "die" and every other type "hit_fly".
         if(entity.ArmyType == 4)
         {
-            entity.PlayClip("die");
+            entity.PlayClip("die", false);
         }
         else
         {
-            entity.PlayClip("hit_fly");
+            entity.PlayClip("hit_fly", false);
         }
         // Cleared after the clip starts, so the Alive guard above blocks a second entry.
         entity.Alive = false;
@@ -97,7 +97,7 @@ public class SoldierStateDie : NState<EntitySoldier>
                 {
                     ActionFrameSt sConfig = Singleton<ConfigManager>.Instance.DicActionFrame[entity.ActionRoleCVo["hit_fly"]];
                     fDelayTime = sConfig.time;
-                    entity.PlayClip("hit_up");
+                    entity.PlayClip("hit_up", false);
                 }
             }
             int iTimer = MonoBehaviourSingleton<ModelTimerMgr>.Instance.AddTimer(entity.ETimeModel,

@@ -53,7 +53,7 @@ public class SoldierStatePush : NState<EntitySoldier>
                 {
                     MonoBehaviourSingleton<SlgLogic>.Instance.InPush = true;
                     //打击结束,摄像机直接跟随
-                    MonoBehaviourSingleton<SlgLogic>.Instance.FlowCamera();
+                    MonoBehaviourSingleton<SlgLogic>.Instance.FlowCamera(false);
                     MonoBehaviourSingleton<SlgLogic>.Instance.PushCamera(() =>
                         {
                             //收到全部完毕事件

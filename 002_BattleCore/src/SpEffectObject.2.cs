@@ -86,7 +86,7 @@ public class SpEffectObject : ITimeScale
     // 计时器相关
     private List<int>           m_lisTimers             = null;
     // 专属模式
-    private TimeModel           m_eTimeModel            = TimeModel.Combat;
+    private TimeModel           m_eTimeModel            = TimeModel.Others;
     public TimeModel                ETimeModel          { get { return this.m_eTimeModel; } } 
     private float               m_fTimeScale            = 1f;
     public float                    TScale              { get { return this.m_fTimeScale; } } 
@@ -175,7 +175,7 @@ public class SpEffectObject : ITimeScale
                 // are then local.
                 m_pGameObj.transform.SetParent(m_pRoot);
                 m_pGameObj.transform.localScale = Vector3.one;
-                m_pGameObj.transform.localEulerAngles = m_pConfig.angle;
+                m_pGameObj.transform.localEulerAngles = (Vector3)m_pConfig.angle;
                  Profiler.EndSample();
 
                 if (bind)
@@ -187,7 +187,7 @@ public class SpEffectObject : ITimeScale
                 else
                 {
                     Profiler.BeginSample("[Debug]SpEffectObject.OnCreate 1.2 - 绑定父节点 4");
-                    m_pGameObj.transform.localPosition = m_pConfig.pos;
+                    m_pGameObj.transform.localPosition = (Vector3)m_pConfig.pos;
                     Profiler.EndSample();
                 }
             }
@@ -204,12 +204,12 @@ public class SpEffectObject : ITimeScale
                 else
                 {
                     Profiler.BeginSample("[Debug]SpEffectObject.OnCreate 1.2 - 绑定父节点 6");
-                    m_pGameObj.transform.position = m_pRoot.position + m_pRoot.rotation * m_pConfig.pos;
+                    m_pGameObj.transform.position = m_pRoot.position + m_pRoot.rotation * (Vector3)m_pConfig.pos;
                     Profiler.EndSample();
                 }
                 Profiler.BeginSample("[Debug]SpEffectObject.OnCreate 1.2 - 绑定父节点 7");
                 // Euler angles are added component-wise, root angles plus configured angle.
-                m_pGameObj.transform.eulerAngles = m_pRoot.eulerAngles + m_pConfig.angle;
+                m_pGameObj.transform.eulerAngles = m_pRoot.eulerAngles + (Vector3)m_pConfig.angle;
                 Profiler.EndSample();
             }
         }

@@ -33,7 +33,7 @@ public class TrapStateAtk : NState<EntityTrap>
         // run roughly every 0.3 seconds of scaled time.
         if (entity.LastCheckT > 0.3f)
         {
-            if (entity.ArmyType == (int)ArmyType.ZWeiJi)
+            if (entity.ArmyType == SlgDef.ArmyType_NuChe)
                 CheckTarget2(entity);
             else
             CheckTarget(entity);
@@ -57,7 +57,7 @@ public class TrapStateAtk : NState<EntityTrap>
                 entity.ShootTime = MonoBehaviourSingleton<TimeScaleMgr>.Instance.GetTime(entity.ETimeModel) + ts;
                 int timerIndex = MonoBehaviourSingleton<ModelTimerMgr>.Instance.AddTimer(entity.ETimeModel, () =>
                 {
-                    if (entity.ArmyType == (int)ArmyType.LiShi)
+                    if (entity.ArmyType == SlgDef.ArmyType_RockStoneMan)
                         RockStoneShoot(entity);
                     else
                         BulletTrapShoot(entity);
@@ -80,7 +80,7 @@ public class TrapStateAtk : NState<EntityTrap>
         // The trap plays "idle2" whenever its "atk" message arrives.
         if (message.msgId == "atk")
         {
-            entity.PlayClip("idle2");
+            entity.PlayClip("idle2", true);
         }
         
         if (message.msgId == "bullet_arrival")
@@ -185,7 +185,7 @@ public class TrapStateAtk : NState<EntityTrap>
             return compareResult;
         });
         
-        if (entity.ArmyType == (int)ArmyType.ZWeiJi)
+        if (entity.ArmyType == SlgDef.ArmyType_NuChe)
         {
             if (inRangeUnit.Count > 0)
             {
@@ -200,7 +200,7 @@ public class TrapStateAtk : NState<EntityTrap>
                 }
             }
         }
-        else if (entity.ArmyType == (int)ArmyType.LiShi)
+        else if (entity.ArmyType == SlgDef.ArmyType_RockStoneMan)
         {
             if (inRangeUnit.Count > 0)
             {
@@ -273,10 +273,10 @@ public class TrapStateAtk : NState<EntityTrap>
     /// </summary>
     int GetArmyTypeSearchWeight(int armyType)
     {
-        if (armyType == (int)ArmyType.JiaoZhan) return 1;
-        if (armyType == (int)ArmyType.XingJia) return 2;
-        if (armyType == (int)ArmyType.Shoushi) return 3;
-        if (armyType == (int)ArmyType.GongNv) return 4;
+        if (armyType == SlgDef.ArmyType_Bat) return 1;
+        if (armyType == SlgDef.ArmyType_Kn) return 2;
+        if (armyType == SlgDef.ArmyType_Tank) return 3;
+        if (armyType == SlgDef.ArmyType_Sh) return 4;
         return 5;
     }
     

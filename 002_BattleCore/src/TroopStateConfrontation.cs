@@ -25,15 +25,15 @@ public class TroopStateConfrontation : NState<EntityTroop>
             int num = Mathf.Min(mysoldiers.Count, enemysoldiers.Count);
             for (int i = 0; i < num; i++)
             {
-                mysoldiers[i].ChangeState(SoldierState.Per, false, enemysoldiers[i], true);
-                enemysoldiers[i].ChangeState(SoldierState.Per, false, mysoldiers[i], false);
+                mysoldiers[i].ChangeState(SoldierState.PursuitAtk, false, enemysoldiers[i], true);
+                enemysoldiers[i].ChangeState(SoldierState.PursuitAtk, false, mysoldiers[i], false);
             }
             // Extra free soldiers of this troop duel random alive enemies, so several may share
             // one opponent; extra enemy soldiers are left unpaired.
             if (mysoldiers.Count > enemysoldiers.Count)
             {
                 for (int i = num; i < mysoldiers.Count; i++)
-                    mysoldiers[i].ChangeState(SoldierState.Per, false, oppoSoldier[SlgDef.RandomInt(0, oppoSoldier.Count - 1)], true);
+                    mysoldiers[i].ChangeState(SoldierState.PursuitAtk, false, oppoSoldier[SlgDef.RandomInt(0, oppoSoldier.Count - 1)], true);
             }
         }
     }

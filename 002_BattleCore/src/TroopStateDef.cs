@@ -18,9 +18,9 @@ public class TroopStateDef : NState<EntityTroop>
             Vector3 pos = SlgDef.GetDirByBLeft(!entity.Left) * 20f + soldier.Pos;
             Action cb = () =>
                         {
-                            soldier.ChangeState(SoldierState.Stop);
+                            soldier.ChangeState(SoldierState.Defense);
                         };
-            soldier.ChangeState(SoldierState.Move, false, pos, cb);
+            soldier.ChangeState(SoldierState.MovePoint, false, pos, cb);
         }
     }
 

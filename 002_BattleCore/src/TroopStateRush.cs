@@ -46,7 +46,7 @@ public class TroopStateRush : NState<EntityTroop>
                     soldier.ChangeState(SoldierState.Atk);
                 }
             };
-            soldier.ChangeState(SoldierState.Move, false, pos, cb);
+            soldier.ChangeState(SoldierState.MovePoint, false, pos, cb);
         }
 
         // May be null when no alive enemy troop is found; the rush checks in Execute then do
@@ -207,7 +207,7 @@ public class TroopStateRush : NState<EntityTroop>
                                                                                                                           // behaviours do not pull the soldier off its
                                                                                                                           // straight path to the end position.
                                                                                                                           entity.Veh.CloseAllSteer();
-                                                                                                                          entity.ChangeState(SoldierState.Move, false, entity.WinPos, cb);
+                                                                                                                          entity.ChangeState(SoldierState.MovePoint, false, entity.WinPos, cb);
                                                                                                                       }
                                                                                                                   });
     }
@@ -281,8 +281,8 @@ public class TroopStateRush : NState<EntityTroop>
         {
             // The last argument marks which side starts the duel; each pair gets exactly one true
             // and one false.
-            mysoldiers[i].ChangeState(SoldierState.Per, false, enemysoldiers[i], true);
-            enemysoldiers[i].ChangeState(SoldierState.Per, false, mysoldiers[i], false);
+            mysoldiers[i].ChangeState(SoldierState.PursuitAtk, false, enemysoldiers[i], true);
+            enemysoldiers[i].ChangeState(SoldierState.PursuitAtk, false, mysoldiers[i], false);
         }
     }
 

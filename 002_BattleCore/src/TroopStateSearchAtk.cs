@@ -53,12 +53,12 @@ public class TroopStateSearchAtk : NState<EntityTroop>
                                    float dis = Vector3.Distance(pos, soldier.Pos);
                                    if (dis < atkRange)
                                    {
-                                       soldier.ChangeState(SoldierState.TryAtk);
+                                       soldier.ChangeState(SoldierState.Atk);
                                    }
                                    else
                                    {
                                        //已经在跑了
-                                       if (soldier.CurState == SoldierState.Move)
+                                       if (soldier.CurState == SoldierState.MovePoint)
                                        {
                                            // A soldier already moving only has its steering point
                                            // updated, which avoids restarting the move and
@@ -74,7 +74,7 @@ public class TroopStateSearchAtk : NState<EntityTroop>
                                                        {
                                                            soldier.Veh.MaxSpeed = soldier.Veh.InitMaxSpeed;
                                                        };
-                                           soldier.ChangeState(SoldierState.Move, false, pos, cb, false, SlgLogic.BreakFirstMoveWeight, false);
+                                           soldier.ChangeState(SoldierState.MovePoint, false, pos, cb, false, SlgLogic.BreakFirstMoveWeight, false);
                                        }
                                    }
                                });

@@ -124,7 +124,7 @@ public class TroopStateShoot : NState<EntityTroop>
         tempTroops = null;
         searchTroops.Clear();
         // Only these three army types, plus walls and traps, can be shot at.
-        MonoBehaviourSingleton<SlgLogic>.Instance.TraversalAliveTroopsByArmyType(!entity.Left, new List<int>() {(int) ArmyType.GongNv, (int)ArmyType.XingJia,(int)ArmyType.JiaoZhan},
+        MonoBehaviourSingleton<SlgLogic>.Instance.TraversalAliveTroopsByArmyType(!entity.Left, new List<int>() {SlgDef.ArmyType_Sh, SlgDef.ArmyType_Kn,SlgDef.ArmyType_Bat},
             troop =>
             {
                 searchTroops.Add(troop);

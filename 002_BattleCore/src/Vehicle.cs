@@ -209,6 +209,10 @@ public class Vehicle : MonoBehaviour
     /// </summary>
     public void FreshRadar()
     {
+        if (_radar != null)
+        {
+            _radar.FreshNeighbors();
+        }
     }
 
     public void SetSteerState(string cName,bool state)

@@ -36,7 +36,7 @@ namespace GameFramework.SpriteAnim{
             string path = "FrameAnimation/" + altas;
             // The frame tables stay null until the load callback runs, so Spawn or PlayAnimation
             // called before then fails on a null dictionary.
-            if(MonoBehaviourSingleton<ResMgr>.Instance != null) ResFunc.ReadSprites(this, path, sprites => { OnSpritesLoadFinished(sprites); }, enLife: true);
+            if(MonoBehaviourSingleton<ResMgr>.Instance != null) ResFunc.ReadSprites(this, path, sprites => { OnSpritesLoadFinished(sprites); });
         }
 
         private void OnSpritesLoadFinished(Sprite[] sp)

@@ -453,12 +453,12 @@ namespace GameFramework.SpriteAnim
         private void LoadAltas( string altas)
         {
             string path = CONTENT_ROOT_STR + altas;
-            if(MonoBehaviourSingleton<ResMgr>.Instance != null) ResFunc.ReadSprites(this, path, sprites => { OnSpritesLoadFinished(sprites, altas); }, enLife: true);
+            if(MonoBehaviourSingleton<ResMgr>.Instance != null) ResFunc.ReadSprites(this, path, sprites => { OnSpritesLoadFinished(sprites, altas); });
         }
         private void LoadAltasSync(string altas)
         {
             string path = CONTENT_ROOT_STR + altas;
-            if (MonoBehaviourSingleton<ResMgr>.Instance != null) ResFunc.ReadSprites(this, path, sprites => { OnSpritesLoadFinished(sprites, altas); }, enLife: true);
+            if (MonoBehaviourSingleton<ResMgr>.Instance != null) ResFunc.ReadSprites(this, path, sprites => { OnSpritesLoadFinished(sprites, altas); });
         }
 
         public void SetSpritesUseTag( string altas ,uint count )
