@@ -21,8 +21,7 @@ public class PrefabPoolHelp : MonoBehaviourSingleton<PrefabPoolHelp>
     }
 
     /// <summary>
-    /// A new path starts at num and then has num added again, so its first call preloads 2*num;
-    /// later calls for the same path add num each.
+    /// A new path starts at 0; each call for the path adds num to its preload count.
     /// </summary>
     public void AddLoadRes(string path, int num)
     {
@@ -33,7 +32,7 @@ public class PrefabPoolHelp : MonoBehaviourSingleton<PrefabPoolHelp>
             m_dicPoolObj[path].m_strPath = path;
             m_dicPoolObj[path].m_strPoolName = m_strPoolName;
             m_dicPoolObj[path].m_strPrefabName = SlgDef.GetPrefabNameByPath(path);
-            m_dicPoolObj[path].m_iPreLoadNum = num;
+            m_dicPoolObj[path].m_iPreLoadNum = 0;
             m_dicPoolObj[path].m_pCopyObj = null;
         }
 

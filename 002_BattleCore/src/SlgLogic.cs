@@ -475,7 +475,7 @@ public class SlgLogic : MonoBehaviourSingleton<SlgLogic>, ITimeScale
             for (int j = 0; j < row; j++)
             {
                 //角色ID 兵种 士兵模型数
-                SlgTroopVo troopVo = new SlgTroopVo(bLeft ? 100 : 200 + (i * col + j + 1), idList[i], i * col + j, bLeft, 100, 50, 0);
+                SlgTroopVo troopVo = new SlgTroopVo((bLeft ? 100 : 200) + (i * col + j + 1), idList[i], i * col + j, bLeft, 100, 50, 0);
                 troopVos.Add(troopVo);
             }
         }
@@ -2665,6 +2665,11 @@ public class SlgLogic : MonoBehaviourSingleton<SlgLogic>, ITimeScale
         else
         {
             percent = (float)_rightDeadNum / (float)(bLeft == LeftWin ? GetSoldierModelNum(bLeft) : _rightTDeadNum);
+        }
+        // With no deaths planned (0 / 0) the bar stays full.
+        if (float.IsNaN(percent))
+        {
+            percent = 0;
         }
         return 1 - percent;
     }
