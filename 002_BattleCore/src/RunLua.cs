@@ -29,6 +29,6 @@ public class RunLua : MonoBehaviour
             action();
         }
         watch.Stop();
-        Debug.Log(watch.ElapsedMilliseconds);
+        UnityEngine.Debug.Log(watch.ElapsedMilliseconds);
     }
 }
