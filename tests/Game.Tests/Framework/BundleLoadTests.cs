@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Text;
 using ElsaNo;
 using UnityEngine;
@@ -28,15 +27,6 @@ namespace Game.Tests.Framework
             base.Dispose();
         }
 
-        static byte[] Zip(params string[] entryAndText)
-        {
-            var ms = new MemoryStream();
-            using (var zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
-                for (int i = 0; i < entryAndText.Length; i += 2)
-                    using (Stream s = zip.CreateEntry(entryAndText[i]).Open())
-                        s.Write(Encoding.UTF8.GetBytes(entryAndText[i + 1]));
-            return ms.ToArray();
-        }
 
         [Fact]
         public void Scripts_and_config_tables_come_from_the_bundles_of_their_folders_and_updates_are_saved_under_their_md5()
@@ -63,7 +53,7 @@ namespace Game.Tests.Framework
                 string error = "not run";
                 var download = BundleUpdate.DownloadFile(b.Key, md5, (name, size, e) => error = e, "Resources/", FileMode.Create, b.Value.Length, default(DateTime), 0);
                 res.StartCoroutine(download);
-                for (int i = 0; i < 200 && error == "not run"; i++) { PlayerLoop.RunFrame(0.02f); System.Threading.Thread.Sleep(2); }
+                FramesUntil(() => error != "not run");
                 Assert.Null(error);
                 Assert.Equal(md5, BundleUtility.GetMD5HashFromFile(Path.Combine(patches, md5)));
             }

@@ -1,5 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.IO.Compression;
+using System.Text;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -29,6 +33,29 @@ namespace Game.Tests.Framework
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllText(path, text);
             return path;
+        }
+
+        // A bundle: a zip of its assets by path.
+        protected static byte[] Zip(params string[] entryAndText)
+        {
+            var ms = new MemoryStream();
+            using (var zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
+                for (int i = 0; i < entryAndText.Length; i += 2)
+                    using (Stream s = zip.CreateEntry(entryAndText[i]).Open())
+                        s.Write(Encoding.UTF8.GetBytes(entryAndText[i + 1]));
+            return ms.ToArray();
+        }
+
+        // Runs frames until the condition holds; fails after ten seconds of real time.
+        protected static void FramesUntil(Func<bool> done)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(clock.Elapsed < TimeSpan.FromSeconds(10), "timed out");
+                PlayerLoop.RunFrame(0.02f);
+                Thread.Sleep(2);
+            }
         }
 
         public virtual void Dispose()

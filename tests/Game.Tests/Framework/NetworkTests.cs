@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -45,17 +44,6 @@ function Received() return table.concat(got, ',') end
             return all.ToArray();
         }
 
-        // Runs frames until the condition holds (or fails after five seconds of real time).
-        static void FramesUntil(Func<bool> done)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!done())
-            {
-                Assert.True(clock.Elapsed < TimeSpan.FromSeconds(5), "timed out");
-                PlayerLoop.RunFrame(0.02f);
-                Thread.Sleep(5);
-            }
-        }
 
         void OnNormal(UpdateLandBelong msg) { handled.Add("normal"); messages.Add(msg); }
         void OnHigh(UpdateLandBelong msg) { handled.Add("high"); messages.Add(msg); }

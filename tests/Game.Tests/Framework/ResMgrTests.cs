@@ -1,6 +1,4 @@
 using System.IO;
-using System.IO.Compression;
-using System.Text;
 using ElsaNo;
 using UnityEngine;
 using Xunit;
@@ -26,12 +24,9 @@ namespace Game.Tests.Framework
             base.Dispose();
         }
 
-        // A bundle file (a zip of its assets by path) stored under its hash.
         void Bundle(string hash, string entry, string content)
         {
-            using (ZipArchive zip = ZipFile.Open(Path.Combine(patches, hash), ZipArchiveMode.Create))
-            using (Stream s = zip.CreateEntry(entry).Open())
-                s.Write(Encoding.UTF8.GetBytes(content));
+            File.WriteAllBytes(Path.Combine(patches, hash), Zip(entry, content));
         }
 
         static TextAsset Read(ResMgr res, object holder, string bundle, string asset)
