@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -15,13 +16,14 @@ namespace Game.Tests.Framework
     {
     }
 
-    // A fresh engine with the data and persistent folders in a temporary directory, removed afterwards.
+    // A fresh engine and fresh game singletons, with the data and persistent folders in a temporary directory, removed afterwards.
     public abstract class EngineTest : IDisposable
     {
         protected readonly string Root = Path.Combine(Path.GetTempPath(), "fwtest-" + Guid.NewGuid().ToString("N"));
 
         protected EngineTest()
         {
+            ForgetSingletons();
             PlayerLoop.Reset();
             Directory.CreateDirectory(Path.Combine(Root, "persistent"));
             PlayerLoop.SetFolders(Path.Combine(Root, "data"), Path.Combine(Root, "persistent"));
@@ -58,8 +60,22 @@ namespace Game.Tests.Framework
             }
         }
 
+        // Drops the instances of the game's Singleton<T> and AESingleton<T> classes, so that the next use makes new ones.
+        static void ForgetSingletons()
+        {
+            foreach (Type t in typeof(GameMgr).Assembly.GetTypes())
+                for (Type b = t.BaseType; b != null; b = b.BaseType)
+                    if (b.IsGenericType && !b.ContainsGenericParameters
+                        && (b.GetGenericTypeDefinition() == typeof(Singleton<>) || b.GetGenericTypeDefinition() == typeof(AESingleton<>)))
+                        foreach (FieldInfo f in b.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+                            if (f.FieldType == b.GetGenericArguments()[0])
+                                f.SetValue(null, null);
+            LuaMgr.Inited = false;
+        }
+
         public virtual void Dispose()
         {
+            ForgetSingletons();
             PlayerLoop.Reset();
             PlayerLoop.SetFolders(null, null);
             Directory.Delete(Root, true);
