@@ -20,11 +20,12 @@ namespace Game.Tests.Battle
         // Basic values: two squads a type; casualty multiplier 1 up to 1000 men a side, 1.5 up to 5000, 2 above; 40 % of the deaths at the wall.
         const string GameStart = @"
 basic = { SameTroopNum='2', numSoldier1='1000', numSoldier2='5000', deadSoldierTimes1='1', deadSoldierTimes2='1.5',
-  deadSoldierTimes3='2', attackRatio1='0.4', mapLength='100', heroSpeedPara='1', BufFxId='0', DeBuffFxId='0' }
+  deadSoldierTimes3='2', attackRatio1='0.4', mapLength='100', heroSpeedPara='1', BufFxId='0', DeBuffFxId='0', mapGridx='20', mapGridy='6', battleTime='90' }
 function GetBasicConfig(key) return basic[key] end
 function ResetEvents() events = {} end
 function DispatchEvent(id, text) events[#events + 1] = text end
 function OnShowUI(name) end
+function PlayTransitionCallBack(kind, callback) callback() end
 function OnRemoveUI(name) end
 ";
 
@@ -48,8 +49,8 @@ fields={""id"",""path"",""actionType"",""slgMoveSpeed"",""slgShootRange"",""slgM
 index={[1]=1,[2]=2,},
 }",
             ["unitBase"] = @"return {
-fields={""id"",""actionRole"",""name"",},
-{1001,1,hero,},
+fields={""id"",""actionRole"",""name"",""fastSpeed"",},
+{1001,1,hero,0.01,},
 index={[1001]=1,},
 }",
             // Formation 1 (with a wall) and 2 (without): the first squad of a type in front, the second behind it; cavalry on a second row.
@@ -58,6 +59,36 @@ fields={""id"",""infantryLeft"",""cavalryLeft"",""archerLeft"",""slingLeft"",""i
 {1,{{-10,0,0},{-14,0,0}},{{-10,0,5},{-14,0,5}},{{-20,0,0},{-24,0,0}},{{-20,0,5},{-24,0,5}},{{10,0,0},{14,0,0}},{{10,0,5},{14,0,5}},{{20,0,0},{24,0,0}},{{20,0,5},{24,0,5}},{},{},{{-30,0,0}},{{30,0,0}},{{40,0,0}},},
 {2,{{-10,0,0},{-14,0,0}},{{-10,0,5},{-14,0,5}},{{-20,0,0},{-24,0,0}},{{-20,0,5},{-24,0,5}},{{10,0,0},{14,0,0}},{{10,0,5},{14,0,5}},{{20,0,0},{24,0,0}},{{20,0,5},{24,0,5}},{},{},{{-30,0,0}},{{30,0,0}},{{40,0,0}},},
 index={[1]=1,[2]=2,},
+}",
+            // Skill 1 (an ultimate), level row 101: the hit lands 800 ms after the cast.
+            ["heroSkill"] = @"return {
+fields={""skillId"",""name"",""type"",},
+{1,ult,1,},
+index={[1]=1,},
+childFields={""level"",""id"",""HurtNeedTime"",},
+child={
+{1,101,800,},
+},
+childIndex={
+{1,},
+},
+}",
+            // Effect 7 hits at once, 200 ms after the hit time; effect 8 is a buff.
+            ["heroSkillEff"] = @"return {
+fields={""id"",""bulletSpeedClient"",""FromCreatToHitTime"",""isConduce"",},
+{7,0,200,1,},
+{8,0,0,2,},
+index={[7]=1,[8]=2,},
+}",
+            // The hero battle scene: map origin at (0, 0, 0) for the only round.
+            ["scene"] = @"return {
+fields={""id"",""scene"",""heroSceneCameraPos"",""heroMapOrigin"",},
+{2001,HeroBattle,{{0,0,0}},{0,0,0},},
+index={[2001]=1,},
+}",
+            ["music"] = @"return {
+fields={""id"",""address"",},
+index={},
 }",
             ["heroEff"] = @"return {
 fields={""id"",""path"",},

@@ -104,6 +104,51 @@ namespace Game.Tests.Battle
             Assert.Equal("4_1_200", Last("4_1_"));
         }
 
+        /// <summary>Frames of the entity loop as GameMgr runs it: the engine frame, then the battle entities.</summary>
+        static void Run(float seconds)
+        {
+            for (float t = 0; t < seconds; t += 0.1f)
+            {
+                PlayerLoop.RunFrame(0.1f);
+                Singleton<BattleEntityFactory>.Instance.OnUpdate(0.1f);
+            }
+        }
+
+        [Fact]
+        public void A_defending_troop_walks_its_soldiers_20_units_and_they_stand_on_arrival()
+        {
+            SlgLogic slg = Start(2, Force(0, 11, 600, 300), Force(1, 31, 600, 300));
+            EntityTroop troop = slg.GetTroopByIndex(true, 0);
+            List<EntitySoldier> soldiers = troop.GetAliveChild();
+            float[] startX = soldiers.Select(s => s.Pos.x).ToArray();
+
+            troop.ChangeState(TroopState.Defense);
+            Assert.Equal(TroopState.Defense, troop.CurState);
+            Assert.All(soldiers, s => Assert.Equal(SoldierState.MovePoint, s.CurState));
+
+            // Steered toward the point at 2 to 4 units a second, they arrive within the arrival radius and switch state.
+            Run(20f);
+            for (int i = 0; i < soldiers.Count; i++)
+            {
+                Assert.Equal(SoldierState.Defense, soldiers[i].CurState);
+                Assert.InRange(Mathf.Abs(soldiers[i].Pos.x - startX[i]), 19f, 21f);
+            }
+        }
+
+        [Fact]
+        public void Separation_pushes_a_hero_off_a_soldier_it_overlaps()
+        {
+            SlgLogic slg = Start(2, Force(0, 11, 600, 300), Force(1, 31, 600, 300));
+            EntityHero hero = slg.GetUnit<EntityHero>(true, EntityUnit.EmUnitType.Hero)[0];
+            // Just behind the first infantry soldier at (-10, 0, 0).
+            hero.GoRoot.transform.position = new Vector3(-10.3f, 0, 0);
+            hero.Veh.SetSteerState(SteerName.NameSteerSeparation, true);
+
+            hero.OnUpdate(0.1f);
+            Assert.True(hero.GetPos().x < -10.3f);
+            Assert.Equal(0f, hero.GetPos().z, 3);
+        }
+
         [Fact]
         public void Troops_are_built_by_army_type_placed_by_the_formation_and_target_their_lane()
         {
