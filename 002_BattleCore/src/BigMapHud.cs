@@ -164,7 +164,7 @@ public class FogHud : BaseHud
         MapOpenSt ms;
         if (mapid > 0 && Singleton<ConfigManager>.Instance.DicMapOpen.TryGetValue(mapid, out ms))
         {
-            _txtAllName.text = Singleton<LuaMgr>.Instance.GetLan(ms.unitName, null);
+            _txtAllName.text = Singleton<LuaMgr>.Instance.GetLan(ms.unitName);
         }
     }
 
@@ -279,7 +279,7 @@ public class RelicsHud : BaseHud
         RelicSt rs;
         if (Singleton<ConfigManager>.Instance.DicRelic.TryGetValue(rli.RelicId, out rs))
         {
-            _txtAllName.text = Singleton<LuaMgr>.Instance.GetLan(rs.relicName, null);
+            _txtAllName.text = Singleton<LuaMgr>.Instance.GetLan(rs.relicName);
         }
     }
 
@@ -325,11 +325,11 @@ public class WonderHud : BaseHud
         if (isAlliance)
             _TxtAllName.text = "[" + wanderInfo.AllianceShortName + "]";
         else
-            _TxtAllName.text = Singleton<LuaMgr>.Instance.GetLan("wonder_none", null);
+            _TxtAllName.text = Singleton<LuaMgr>.Instance.GetLan("wonder_none");
 
         // 奇观玩家
         if (string.IsNullOrEmpty(wanderInfo.PlayerName))
-            _TxtPlayerName.text = Singleton<LuaMgr>.Instance.GetLan("wonder_none", null);
+            _TxtPlayerName.text = Singleton<LuaMgr>.Instance.GetLan("wonder_none");
         else
             _TxtPlayerName.text = wanderInfo.PlayerName;
 
