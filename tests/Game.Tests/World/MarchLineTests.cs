@@ -12,7 +12,6 @@ namespace Game.Tests.World
 
         public MarchLineTests()
         {
-            PlayerLoop.Reset();
             _follow = new GameObject("follow");
             var go = new GameObject("MarchLine");
             go.AddComponent<MeshRenderer>();
@@ -22,7 +21,12 @@ namespace Game.Tests.World
             _mgr.SetFollowTarget(_follow.transform, new Vector2(10, 10), Vector2.zero);
         }
 
-        public void Dispose() => PlayerLoop.Reset();
+        public void Dispose()
+        {
+            UnityEngine.Object.Destroy(_follow);
+            UnityEngine.Object.Destroy(_mgr.gameObject);
+            Frame();
+        }
 
         MarchLineMgr.LineInfo Line(float x1, float y1, float x2, float y2, bool isPart = false)
         {
