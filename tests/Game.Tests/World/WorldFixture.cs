@@ -129,6 +129,10 @@ end
 for _, name in ipairs({'AddGameEventListener', 'RemoveGameEventListener', 'DispatchEvent', 'OnShowReqMap', 'OnUpdateLocation', 'OnShowUI', 'OnRemoveUI'}) do
     _G[name] = record(name)
 end
+-- The player's own troops stand at (77,77).
+function GetPosHasMyGroup(x, y)
+    return x == 77 and y == 77
+end
 function TakeCalls()
     local s = table.concat(calls, '\n')
     calls = {}
