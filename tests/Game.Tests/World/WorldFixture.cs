@@ -54,6 +54,8 @@ namespace Game.Tests.World
                     // A monster zone: snow 300..309, forbidden 303..306, base 304..305.
                     ["datatable/monsteractivitylocation.lua"] = Table(new[] { "id", "snowCoordinate", "snowSize", "forbiddenCoordinate", "forbiddenSize", "baseCoordinate", "baseSize" },
                         "{1,{300,300},{10,10},{303,303},{4,4},{304,304},{2,2},}"),
+                    // Relic 5's model (map type 3).
+                    ["datatable/mapmodel.lua"] = Table(new[] { "id", "mapType", "subId", "model" }, "{300005,3,2,relic_5,}"),
                     // Fogs: 3 wide from (10,20), 4 wide from (40,40).
                     ["datatable/mapopen.lua"] = Table(new[] { "unitId", "unitPos", "unitRange", "unitModel" }, "{7,{10,20},3,fog_a,}", "{8,{40,40},4,fog_b,}"),
                 },
