@@ -27,5 +27,16 @@ namespace Game.Tests.World
             Assert.Empty(cache.GetOutTimeLine());
             Singleton<TimeUtil>.Instance.SyncTime(Singleton<TimeUtil>.Instance.GetLocalTime());
         }
+    
+        [Fact]
+        public void The_march_push_adds_and_removes_a_line()
+        {
+            CacheMgr.Instance.WorldTroop = new WorldTroopCache();
+            var walk = Walk(3, 30, 9000);
+            WorldObjsMgr.Instance.HandlerUpdateWalkRobot(new WalkRobotShow { ShowTye = (int)SGF3140.ARMY_STATUS.ADD, WalkRobots = walk });
+            Assert.Same(walk, CacheMgr.Instance.WorldTroop.GetWalkData(3));
+            WorldObjsMgr.Instance.HandlerUpdateWalkRobot(new WalkRobotShow { ShowTye = (int)SGF3140.ARMY_STATUS.DEL, WalkRobots = walk });
+            Assert.Null(CacheMgr.Instance.WorldTroop.GetWalkData(3));
+        }
     }
 }
