@@ -339,7 +339,43 @@ public class NewbieMapModule : BaseModule
     /// </summary>
     public void DrawBigMap(bool isInit = false)
     {
-
+        // The view is a diamond of tiles around the centre, ViewWidth and ViewHeight tiles each way,
+        // two rows a step as on the world map. Tiles still in view keep their cells, tiles that left
+        // go back to the pool, new ones are created.
+        _tileIds.Clear();
+        foreach (int key in _tiles.Keys)
+        {
+            _tileIds.Add(key, true);
+        }
+        int startX = (int)MapCenterPos.x - ViewWidth - ViewHeight;
+        int startY = (int)MapCenterPos.y + ViewWidth - ViewHeight;
+        for (int disX = 0; disX <= ViewWidth * 2; disX++)
+        {
+            for (int disZ = 0; disZ <= ViewHeight * 2; disZ++)
+            {
+                for (int u = 0; u <= 1; u++)
+                {
+                    Vector2 mapPos = new Vector2(startX + disX + disZ, startY - disX + disZ + u);
+                    int id = MapUtil.GetTileId(mapPos);
+                    if (_tiles.ContainsKey(id))
+                    {
+                        _tileIds[id] = false;
+                    }
+                    else
+                    {
+                        CreateTile(mapPos, id);
+                    }
+                }
+            }
+        }
+        foreach (KeyValuePair<int, bool> item in _tileIds)
+        {
+            if (item.Value)
+            {
+                Singleton<TileTransformPool>.Instance.RemoveToPool(_tiles[item.Key]);
+                _tiles.Remove(item.Key);
+            }
+        }
     }
 
     #region "资源"
