@@ -1,12 +1,34 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using game.main;
 using UnityEngine;
 using XLua;
+using Xunit;
 
 namespace Game.Tests.Battle
 {
+    // The battle scenes use the engine stand-in, the Lua state and the config manager, which are process-wide: they run
+    // one at a time, on their own data.
+    [CollectionDefinition("BattleScene", DisableParallelization = true)]
+    public class BattleSceneCollection : ICollectionFixture<BattleSceneFixture>
+    {
+    }
+
+    public sealed class BattleSceneFixture : IDisposable
+    {
+        public BattleSceneFixture() => BattleData.Start();
+
+        public void Dispose()
+        {
+            BattleData.ForgetConfigs();
+            PlayerLoop.Reset();
+            ElsaNo.ResMgr.IS_AB_MODE = true;
+            try { Directory.Delete(BattleData.Root, true); } catch (IOException) { }
+        }
+    }
+
     /// <summary>
     /// The game's data for the battle presentation tests, written once to a folder: config tables
     /// (DataTable/*.lua in the parser's form), basic values and the Lua UI entry points, which
@@ -14,7 +36,6 @@ namespace Game.Tests.Battle
     /// </summary>
     internal static class BattleData
     {
-        static bool s_Written;
         public static readonly string Root = Path.Combine(Path.GetTempPath(), "game-battle-tests-" + Environment.ProcessId);
 
         // Basic values: two squads a type; casualty multiplier 1 up to 1000 men a side, 1.5 up to 5000, 2 above; 40 % of the deaths at the wall.
@@ -96,27 +117,34 @@ index={},
 }",
         };
 
+        /// <summary>A fresh engine on this data, as each scene starts; the Lua side forgets what it was sent.</summary>
         public static void Prepare()
         {
-            if (!s_Written)
-            {
-                string lua = Path.Combine(Root, "_LuaScripts");
-                Directory.CreateDirectory(Path.Combine(lua, "DataTable"));
-                File.WriteAllText(Path.Combine(lua, "GameStart.lua"), GameStart);
-                foreach (var table in Tables)
-                {
-                    File.WriteAllText(Path.Combine(lua, "DataTable", table.Key + ".lua"), table.Value.Replace("\r", ""));
-                }
-                s_Written = true;
-            }
             PlayerLoop.Reset();
             PlayerLoop.SetFolders(Root, Path.Combine(Root, "persistent"));
-            if (!LuaMgr.Inited)
-            {
-                Singleton<LuaMgr>.Instance.Init();
-            }
             Singleton<LuaMgr>.Instance.CallFunc("ResetEvents");
         }
+
+        /// <summary>Writes the data, then starts the Lua side and a config manager that reads it, in place of those other tests left.</summary>
+        internal static void Start()
+        {
+            string lua = Path.Combine(Root, "_LuaScripts");
+            Directory.CreateDirectory(Path.Combine(lua, "DataTable"));
+            File.WriteAllText(Path.Combine(lua, "GameStart.lua"), GameStart);
+            foreach (var table in Tables)
+            {
+                File.WriteAllText(Path.Combine(lua, "DataTable", table.Key + ".lua"), table.Value.Replace("\r", ""));
+            }
+            ForgetConfigs();
+            PlayerLoop.Reset();
+            PlayerLoop.SetFolders(Root, Path.Combine(Root, "persistent"));
+            ElsaNo.ResMgr.IS_AB_MODE = false;
+            Singleton<LuaMgr>.Instance.Init();
+        }
+
+        /// <summary>The config manager caches its tables and basic values process-wide: a new one reads them again.</summary>
+        internal static void ForgetConfigs() =>
+            typeof(Singleton<ConfigManager>).GetField("instance_", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
         /// <summary>The texts the battle sent to the Lua UI (DispatchEvent), in order.</summary>
         public static List<string> Events => Singleton<LuaMgr>.Instance.GetFuncByName<LuaTable>("events").Cast<List<string>>();

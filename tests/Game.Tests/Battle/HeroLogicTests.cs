@@ -8,7 +8,7 @@ using Xunit;
 namespace Game.Tests.Battle
 {
     /// <summary>The hero battle replay as BattleStage starts it: ServerLogic and HeroLogic on a report.</summary>
-    [Collection("Battle")]
+    [Collection("BattleScene")]
     public class HeroLogicTests
     {
         static HeroLogic Start(List<FightRecord> records, List<FightEntity> entities = null)
@@ -20,6 +20,7 @@ namespace Game.Tests.Battle
             MonoBehaviourSingleton<TimeScaleMgr>.CreateInstance();
             MonoBehaviourSingleton<ModelTimerMgr>.CreateInstance();
             MonoBehaviourSingleton<ElsaNo.ResMgr>.CreateInstance();
+            // Files from the data folder, as in the editor: models and effects stay unloaded.
             ElsaNo.ResMgr.IS_AB_MODE = false;
             var vo = ScriptableObject.CreateInstance<BattleVo>();
             vo.HeroReport = new List<HeroFightReport> { new HeroFightReport { Entitys = entities ?? new List<FightEntity>(), Records = records } };

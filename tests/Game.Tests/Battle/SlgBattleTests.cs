@@ -10,7 +10,7 @@ namespace Game.Tests.Battle
     /// The SLG replay as BattleStage starts it: SlgLogic.Init with a report, on a scene holding the
     /// camera parent and the wall, then the troops' own calls.
     /// </summary>
-    [Collection("Battle")]
+    [Collection("BattleScene")]
     public class SlgBattleTests
     {
         static ReportSoliderForce Force(int side, int protoId, int before, int after) =>
