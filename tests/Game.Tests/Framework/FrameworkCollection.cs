@@ -60,17 +60,19 @@ namespace Game.Tests.Framework
             }
         }
 
-        // Drops the instances of the game's Singleton<T> and AESingleton<T> classes, so that the next use makes new ones.
+        // Drops the instances of the game's singletons, so that the next use makes new ones, and the pooled load queues,
+        // which are bound to the resource manager that made them.
         static void ForgetSingletons()
         {
+            var kinds = new[] { typeof(Singleton<>), typeof(AESingleton<>), typeof(MonoBehaviourSingleton<>) };
             foreach (Type t in typeof(GameMgr).Assembly.GetTypes())
                 for (Type b = t.BaseType; b != null; b = b.BaseType)
-                    if (b.IsGenericType && !b.ContainsGenericParameters
-                        && (b.GetGenericTypeDefinition() == typeof(Singleton<>) || b.GetGenericTypeDefinition() == typeof(AESingleton<>)))
+                    if (b.IsGenericType && !b.ContainsGenericParameters && Array.IndexOf(kinds, b.GetGenericTypeDefinition()) >= 0)
                         foreach (FieldInfo f in b.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
                             if (f.FieldType == b.GetGenericArguments()[0])
                                 f.SetValue(null, null);
             LuaMgr.Inited = false;
+            ((System.Collections.IList)typeof(ElsaNo.ResLoadQueuePool).GetField("queues", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
         }
 
         public virtual void Dispose()
