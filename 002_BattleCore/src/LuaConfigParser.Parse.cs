@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -19,12 +18,13 @@ using System.Reflection;
  * - a row: "{v1,v2,...,}," with one value per column in the order of fields, every value
  *   (the last too) followed by a comma, and no spaces around values. Values: 12, -3, 1.5,
  *   true/false, "text" or text (no escapes are decoded), {1,2} for a list or a vector,
- *   {a=1,b=2} for a dictionary, nil for "not given" (the property keeps its default; an empty
- *   string or list for those types). A row with more values than fields is read as null.
- * - index: after the rows, "[key]=row," for each entry of the dictionary (row: the 1-based
- *   number of the row among the rows above; key: an int, or a string for string-keyed
- *   dictionaries), or a plain sequence "{1,2,3,}," of row numbers keyed 1, 2, 3... in order.
- *   Without an index line the table reads as null.
+ *   {a=1,b=2} for a dictionary, nil for "not given" (a number or bool keeps the class's
+ *   default; a string, list or dictionary is empty, a vector zero). A row with more values
+ *   than fields is read as null.
+ * - index: one line after the rows, "index={...},", holding "[key]=row," for each entry of the
+ *   dictionary (row: the 1-based number of the row among the rows above; key: an int, or a
+ *   string for string-keyed dictionaries), or a plain sequence "index={1,2,3,}," of row
+ *   numbers keyed 1, 2, 3... in order. Without an index line the table reads as null.
  *
  * A table with a second key (LazyLoad(..., key1, key2)) holds its child rows after the index:
  *
