@@ -1,0 +1,105 @@
+// Stand-in for the game's bundle build and patch store: AssetBundles (zips of assets by path) and their version list, made from the bundle sources in the data.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace GameServer
+{
+    // The sources: <data>/Bundles/<platform>/AssetBundleManifest is the manifest bundle's content (one line per bundle: its
+    // name, then the bundles it depends on); each bundle it lists is the folder <data>/Bundles/<bundle name>, whose files are
+    // the bundle's assets by their path inside that folder. A "<name>.bytes.txt" file is built into the asset "<name>.bytes"
+    // in the ByteBuffer form that the game reads: a big-endian ushort count of its lines, then each line's tab-separated
+    // fields, a whole number as an int and any other field as a string (ushort byte length, UTF-8).
+    public sealed class BundleSet
+    {
+        static readonly DateTimeOffset EntryTime = new DateTimeOffset(2000, 1, 1, 0, 0, 0, TimeSpan.Zero);
+        readonly Dictionary<string, byte[]> _zips = new Dictionary<string, byte[]>();
+        readonly Dictionary<string, string> _md5 = new Dictionary<string, string>();
+
+        public static BundleSet Build(string bundlesFolder)
+        {
+            BundleSet set = new BundleSet();
+            foreach (string platform in Directory.GetDirectories(bundlesFolder).OrderBy(d => d, StringComparer.Ordinal))
+            {
+                string manifest = Path.Combine(platform, "AssetBundleManifest");
+                if (!File.Exists(manifest)) continue;
+                set.Add(Path.GetFileName(platform), platform);
+                foreach (string line in File.ReadAllLines(manifest))
+                {
+                    string[] parts = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                    if (parts.Length == 0) continue;
+                    string folder = Path.Combine(bundlesFolder, parts[0]);
+                    if (Directory.Exists(folder)) set.Add(parts[0], folder);
+                    else Console.WriteLine("[server] no sources for bundle " + parts[0] + " listed in " + manifest);
+                }
+            }
+            return set;
+        }
+
+        void Add(string name, string folder)
+        {
+            MemoryStream ms = new MemoryStream();
+            using (ZipArchive zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
+                foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal))
+                {
+                    string path = Path.GetRelativePath(folder, file).Replace('\\', '/');
+                    byte[] content = File.ReadAllBytes(file);
+                    if (path.EndsWith(".bytes.txt"))
+                    {
+                        path = path.Substring(0, path.Length - 4);
+                        content = Records(File.ReadAllLines(file));
+                    }
+                    ZipArchiveEntry e = zip.CreateEntry(path, CompressionLevel.Optimal);
+                    e.LastWriteTime = EntryTime;
+                    using (Stream s = e.Open()) s.Write(content, 0, content.Length);
+                }
+            byte[] bytes = ms.ToArray();
+            _zips[name] = bytes;
+            _md5[name] = Convert.ToHexStringLower(MD5.HashData(bytes));
+        }
+
+        static byte[] Records(string[] lines)
+        {
+            List<string> rows = lines.Where(l => l.Length > 0).ToList();
+            MemoryStream ms = new MemoryStream();
+            BigEndian(ms, (uint)rows.Count, 2);
+            foreach (string row in rows)
+                foreach (string field in row.Split('\t'))
+                {
+                    uint number;
+                    if (uint.TryParse(field, out number)) { BigEndian(ms, number, 4); continue; }
+                    byte[] text = Encoding.UTF8.GetBytes(field);
+                    BigEndian(ms, (uint)text.Length, 2);
+                    ms.Write(text, 0, text.Length);
+                }
+            return ms.ToArray();
+        }
+
+        static void BigEndian(Stream s, uint value, int size)
+        {
+            for (int i = size - 1; i >= 0; i--) s.WriteByte((byte)(value >> (8 * i)));
+        }
+
+        // The version list as the game reads it: the resource version, then one line "name<TAB>md5<TAB>size" per bundle.
+        public byte[] VersionList(string resVer)
+        {
+            StringBuilder sb = new StringBuilder(resVer);
+            foreach (KeyValuePair<string, byte[]> b in _zips.OrderBy(p => p.Key, StringComparer.Ordinal))
+                sb.Append('\n').Append(b.Key).Append('\t').Append(_md5[b.Key]).Append('\t').Append(b.Value.Length);
+            return Encoding.UTF8.GetBytes(sb.ToString());
+        }
+
+        // A bundle by its md5 or by its name; null when there is none.
+        public byte[] Find(string md5OrName)
+        {
+            foreach (KeyValuePair<string, string> p in _md5)
+                if (p.Value == md5OrName) return _zips[p.Key];
+            byte[] zip;
+            return _zips.TryGetValue(md5OrName, out zip) ? zip : null;
+        }
+    }
+}
