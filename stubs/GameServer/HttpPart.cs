@@ -31,8 +31,7 @@ namespace GameServer
 
         public void Dispose()
         {
-            if (_listener.IsListening) _listener.Stop();
-            _listener.Close();
+            if (_listener.IsListening) _listener.Close();
         }
 
         async Task Serve()
