@@ -310,6 +310,7 @@ public class UpdateMgr : MonoBehaviourSingleton<UpdateMgr>
                     mIsDownloading = false;
                     mCallback.OnProgress(1.0f);
                     File.WriteAllBytes(localVersionFile, www.bytes);
+                    BundleUpdate.localResVer = version;
                 }
             }
 

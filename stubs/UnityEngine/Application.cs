@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Application: folders, the Linux player platform, a LAN and Quit.
+// Stand-in for UnityEngine.Application: folders, the Linux player platform, a LAN (unless the player cuts it) and Quit.
 using System;
 using System.IO;
 
@@ -29,7 +29,8 @@ namespace UnityEngine
         public static bool isEditor { get { return false; } }
         public static bool isMobilePlatform { get { return false; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+        internal static NetworkReachability s_Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static NetworkReachability internetReachability { get { return s_Reachability; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.ChineseSimplified; } }
         public static string identifier { get { return "com.standin.game"; } }
         public static string productName { get { return "Game"; } }

@@ -37,6 +37,9 @@ namespace UnityEngine
         // Code that builds a scene's GameObjects when SceneManager loads that scene by name.
         public static void RegisterScene(string name, Action build) { SceneManager.s_Builders[name] = build; }
 
+        // The network that Application.internetReachability reports: a LAN, unless cut.
+        public static void SetReachability(NetworkReachability reachability) { Application.s_Reachability = reachability; }
+
         // True once the game called Application.Quit: the player stops running frames.
         public static bool QuitRequested { get { return Application.s_QuitRequested; } }
 
@@ -114,6 +117,7 @@ namespace UnityEngine
             s_Destroying.Clear();
             s_FixedAccumulator = 0f;
             s_QuitSent = false;
+            Application.s_Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             s_InEndOfFrame = false;
             Application.s_QuitRequested = false;
             Time.Reset();

@@ -45,6 +45,7 @@ namespace Game.Tests.Boot
                 Assert.True(rig.RunUntil(BootRig.EnterShown, "BtnOK"));
                 string[] first = VersionLines();
                 Assert.Equal("1.0.0.1", first[0]);
+                Assert.Equal("Res:v1.0.0.1", Text("TxtResVer"));
                 foreach (string[] bundle in first.Skip(1).Select(l => l.Split('\t')))
                     Assert.Equal(bundle[1], BundleUtility.GetMD5HashFromFile(Path.Combine(BundleUtility.LocalAssetBundlePath, bundle[1])));
                 string Md5(string[] lines, string bundle) { return lines.Single(l => l.StartsWith(bundle + "\t")).Split('\t')[1]; }
@@ -65,10 +66,20 @@ namespace Game.Tests.Boot
             }
         }
 
-        // No server: the version check shows the message box with the error, whose button quits.
+        // No network: the message box offers retry and quit, and retry goes on with the boot. No server: the version
+        // check shows the error, whose only button quits.
         [Fact]
-        public void AnUnreachableServerShowsTheMessageBoxThatQuits()
+        public void NoNetworkOffersRetryAndAnUnreachableServerQuits()
         {
+            using (BootRig rig = new BootRig())
+            {
+                PlayerLoop.SetReachability(NetworkReachability.NotReachable);
+                Assert.True(rig.RunUntil(() => BootRig.OnScreen("BtnCancel") != null));
+                Assert.Equal(Singleton<InitLang>.Instance.Lang(LangStr.NetNotReachable), Text("TxtInfo"));
+                PlayerLoop.SetReachability(NetworkReachability.ReachableViaLocalAreaNetwork);
+                rig.Input("click BtnOK");
+                Assert.True(rig.RunUntil(BootRig.EnterShown, "BtnOK"));
+            }
             using (BootRig rig = new BootRig())
             {
                 rig.Server.Dispose();
