@@ -96,6 +96,8 @@ public class EffectMgr : Singleton<EffectMgr>
 
             // The offset is applied as localPosition after parenting, so it is relative to
             // goParent.
+            // Tagged with its id, so that RemoveEffect finds it under goParent.
+            goEffect.GetComponent<AEEffect>().effectId = effectId;
             goEffect.transform.parent = goParent.transform;
             goEffect.transform.localPosition = offset;
             goEffect.transform.localScale = scale * Vector3.one;

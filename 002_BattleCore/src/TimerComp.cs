@@ -54,9 +54,12 @@ public class TimerComp : MonoBehaviour
 
         if (_luaFunc != null)
         {
-            // Counted only for Lua calls, and only when count is positive.
+            // Counted only for Lua calls, and only when count is positive; the timer stops after
+            // count calls.
             if (_count > 0)
                 _runCount += 1;
+            if (_count > 0 && _runCount >= _count)
+                _run = false;
 
             _luaFunc.Call(_luaSelf, _parms);
         }

@@ -1,7 +1,9 @@
-// Stand-in for the game server's web side: serves on 127.0.0.1 the server list and other files of <data>/Server, and under each patch URL of the server list the version list and the bundles.
+// Stand-in for the game server's web side: serves on 127.0.0.1 the server list and other files of <data>/Server, and under each patch URL of the server list the version list and the bundles; a POST keeps its body under its path (answered with the body's MD5) for later GETs.
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Net;
+using System.Security.Cryptography;
 using System.Text.Json;
 using System.Threading.Tasks;
 
@@ -12,6 +14,7 @@ namespace GameServer
         readonly string _data;
         readonly HttpListener _listener = new HttpListener();
         readonly object _lock = new object();
+        readonly ConcurrentDictionary<string, byte[]> _posted = new ConcurrentDictionary<string, byte[]>();
         BundleSet _bundles;
 
         public int Port { get; private set; }
@@ -49,10 +52,20 @@ namespace GameServer
         {
             string path = Uri.UnescapeDataString(ctx.Request.Url.AbsolutePath);
             byte[] body = null;
-            try { body = Answer(path); }
+            try
+            {
+                if (ctx.Request.HttpMethod == "POST")
+                {
+                    MemoryStream posted = new MemoryStream();
+                    ctx.Request.InputStream.CopyTo(posted);
+                    _posted[path] = posted.ToArray();
+                    body = System.Text.Encoding.ASCII.GetBytes(Convert.ToHexStringLower(MD5.HashData(_posted[path])));
+                }
+                else body = _posted.TryGetValue(path, out byte[] kept) ? kept : Answer(path);
+            }
             catch (Exception e) { Console.WriteLine("[server] " + path + ": " + e.Message); }
             ctx.Response.StatusCode = body != null ? 200 : 404;
-            Console.WriteLine("[server] GET " + path + " -> " + ctx.Response.StatusCode + (body != null ? " (" + body.Length + " bytes)" : ""));
+            Console.WriteLine("[server] " + ctx.Request.HttpMethod + " " + path + " -> " + ctx.Response.StatusCode + (body != null ? " (" + body.Length + " bytes)" : ""));
             try
             {
                 if (body != null) ctx.Response.OutputStream.Write(body, 0, body.Length);

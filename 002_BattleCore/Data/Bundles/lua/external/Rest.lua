@@ -1,0 +1,43 @@
+-- Rest: the Lua globals of the tutorial, the inner city, stories, effects and the day clock, required by GameStart.
+
+function GameStageBegin(stage) print("stage begin", stage) end
+function GameStageLoadSceneDone(stage) print("stage scene loaded", stage) end
+function GameStageOnEnter(stage) print("stage enter", stage) end
+function GameStageOnLeave(stage) print("stage leave", stage) end
+function GameStageOnReLogin(stage) print("stage relogin", stage) end
+function OnShowUI(name) print("show ui", name) end
+function OnRemoveUI(name) print("remove ui", name) end
+
+-- EffectMgr.AddEffById / AddUIEffById: the effects table's row of that id (its path and times).
+function GetEffectConifg(effectId)
+    return ConfigRow("effects", tonumber(effectId))
+end
+
+-- NormalStoryMgr.QuitTalk: the story has ended.
+function QuitStoryTalk()
+    print("story quit")
+end
+
+-- NewbieAutoModule: the tutorial's skip button is shown (1) or hidden (0).
+function OnShowGuideSkip(show)
+    print("guide skip", show)
+end
+
+-- InnerCityCamera: a tap on a building or icon (the index of its build position, -1 for none), on a locked area, and drags.
+InnerCityLuaMgr = { taps = {} }
+
+function InnerCityLuaMgr_OnClick(positionIndex)
+    table.insert(InnerCityLuaMgr.taps, positionIndex)
+    print("city tap", positionIndex)
+end
+
+function InnerCityLuaMgr_OnClickArea(areaId)
+    print("city area tap", areaId)
+end
+
+function InnerCityLuaMgr.DragStart() print("city drag start") end
+function InnerCityLuaMgr.DragEnd() print("city drag end") end
+
+-- GameComModule's day clock: a new day, and each hour of the server's day as it begins.
+AddGameEventListener(501, function() print("new day") end)
+AddGameEventListener(502, function(hour) print("day time", hour) end)
