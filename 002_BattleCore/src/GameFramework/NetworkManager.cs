@@ -157,7 +157,7 @@ namespace GameFramework
             {
                 // A remote login must not be followed by an automatic reconnect, so pending
                 // reconnect requests are dropped.
-                _queueReConnect.Clear();
+                lock (m_lockObject) _queueReConnect.Clear();
             }
             Singleton<LoadingMgr>.Instance.ShowUILoading(false);
             Singleton<LuaMgr>.Instance.VoidCallFunc("ShowNetworkConfirm", NetMsgBoxKicked);
@@ -168,23 +168,19 @@ namespace GameFramework
         void Update()
         {
             Profiler.BeginSample("[Debug]DispatchMessage");
-            // Queues are drained here without taking m_lockObject, even though producers enqueue
-            // under it.
-            if (_queueSCMassage.Count > 0)
+            // Each item is taken under m_lockObject, which the socket thread enqueues under, and
+            // handled outside it.
+            RecvMsgData recvMsgData;
+            while (TryTake(_queueSCMassage, out recvMsgData))
             {
-                while (_queueSCMassage.Count > 0)
-                {
-                    RecvMsgData recvMsgData = _queueSCMassage.Dequeue();
-                    DispatchMessage(recvMsgData.MsgId, recvMsgData.MsgIndex, recvMsgData.MsgBody);
-                }
+                DispatchMessage(recvMsgData.MsgId, recvMsgData.MsgIndex, recvMsgData.MsgBody);
             }
             Profiler.EndSample();
 
-            if (_queueNetworkEvents.Count > 0)
+            KeyValuePair<NetworkEventType, object> arg;
             {
-                while (_queueNetworkEvents.Count > 0)
+                while (TryTake(_queueNetworkEvents, out arg))
                 {
-                    var arg = _queueNetworkEvents.Dequeue();
                     switch (arg.Key)
                     {
                         case NetworkEventType.EventTrigger:
@@ -221,10 +217,19 @@ namespace GameFramework
 
             // _delayConnect allows only one pending retry coroutine. Further queued exceptions
             // wait until it finishes and are handled one per 1.5 s.
+            lock (m_lockObject)
             if (!_delayConnect && _queueReConnect.Count > 0)
             {
                 _delayConnect = true;
                 StartCoroutine(DelayTryConnect());
+            }
+        }
+
+        static bool TryTake<T>(Queue<T> queue, out T item)
+        {
+            lock (m_lockObject)
+            {
+                return queue.TryDequeue(out item);
             }
         }
 
@@ -234,8 +239,9 @@ namespace GameFramework
             yield return new WaitForSecondsRealtime(1.5f);
 
             _delayConnect = false;
-            var e = _queueReConnect.Dequeue();
-            NetSocketClient.ExecuteReConnect(e);
+            // A remote login meanwhile has emptied the queue: no retry then.
+            Exception e;
+            if (TryTake(_queueReConnect, out e)) NetSocketClient.ExecuteReConnect(e);
         }
 
         private void OnBackgrondSwitch(bool inBackground)

@@ -347,9 +347,9 @@ namespace GameFramework.Network
             {
                 try
                 {
-                    lock (_client.GetStream())
+                    lock (state.NetSstream)
                     {
-                        bytesRead = _client.GetStream().EndRead(asr);
+                        bytesRead = state.NetSstream.EndRead(asr);
                     }
 
                     // EndRead returning 0 means the remote side closed the connection.
@@ -363,10 +363,10 @@ namespace GameFramework.Network
                     // shared _byteBuffer. An invalid length thrown by OnReceive lands in the catch
                     // below and triggers a reconnect.
                     OnReceive(_byteBuffer, bytesRead);
-                    lock (_client.GetStream())
+                    lock (state.NetSstream)
                     {
                         Array.Clear(_byteBuffer, 0, _byteBuffer.Length);
-                        _client.GetStream().BeginRead(_byteBuffer, 0, MaxRead, OnRead, state);
+                        state.NetSstream.BeginRead(_byteBuffer, 0, MaxRead, OnRead, state);
                     }
                 }
                 catch (Exception ex)
