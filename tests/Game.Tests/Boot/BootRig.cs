@@ -19,14 +19,15 @@ namespace Game.Tests.Boot
 
     /// <summary>
     /// One start of the game as the player makes it: a copy of the shipped data whose addresses point at a free
-    /// 127.0.0.1 port, the server stand-in's HTTP part serving that copy there, and the engine reset and
-    /// pointed at the copy with the start scene opened.
+    /// 127.0.0.1 port, the server stand-in's HTTP part serving that copy there and its socket side on another free
+    /// port, and the engine reset and pointed at the copy with the start scene opened.
     /// </summary>
     internal sealed class BootRig : IDisposable
     {
         public readonly string Root = Path.Combine(Path.GetTempPath(), "boot-test-" + Guid.NewGuid().ToString("N"));
         public readonly string Data;
         public readonly HttpPart Server;
+        public readonly TcpPart Tcp;
 
         public BootRig()
         {
@@ -42,6 +43,8 @@ namespace Game.Tests.Boot
             }
             Server = new HttpPart(Data, port);
             Server.Start();
+            Tcp = GameServer.Program.Tcp(Data, 0);
+            Tcp.Start();
             Restart();
         }
 
@@ -68,6 +71,14 @@ namespace Game.Tests.Boot
             return false;
         }
 
+        /// <summary>Boots to the start panel, points GameMain's game port (8651 in the start scene) at the socket side and clicks Enter; runs until done() holds.</summary>
+        public bool EnterGame(Func<bool> done)
+        {
+            if (!RunUntil(EnterShown, "BtnOK")) return false;
+            GameMain.Instance.ServerPort = Tcp.Port.ToString();
+            return RunUntil(done, "BtnEnterGame");
+        }
+
         public string Input(string line) { return global::Player.Commands.Run(line); }
 
         public static GObject OnScreen(string name) { return global::Player.Commands.FindOnScreen(GRoot.inst, name); }
@@ -78,6 +89,7 @@ namespace Game.Tests.Boot
         public void Dispose()
         {
             Server.Dispose();
+            Tcp.Dispose();
             Reset();
             Directory.Delete(Root, true);
         }
@@ -85,6 +97,9 @@ namespace Game.Tests.Boot
         // A new process as far as the game can tell: no objects, no singletons, no UI.
         static void Reset()
         {
+            // A socket left open would hand its messages and reconnects to the next game's network manager.
+            GameFramework.NetworkManager net = MonoBehaviourSingleton<GameFramework.NetworkManager>.Instance;
+            if (net != null) net.CloseSocket();
             PlayerLoop.Reset();
             // The game's singletons: every static field of a class (or of its generic base) that holds that class.
             foreach (Type t in typeof(GameMgr).Assembly.GetTypes())

@@ -66,3 +66,26 @@ function NetworkUnload()
     NetworkConfirm = nil
     print("network unloaded")
 end
+
+-- The stage machine's hooks (GameStage.cs), which entering the game reaches first: the stage the game is in, logged.
+function GameStageBegin(stageType)
+    CurStage = tostring(stageType)
+    print("stage begins: " .. CurStage)
+end
+
+function GameStageLoadSceneDone(stageType)
+    print("stage scene loaded: " .. tostring(stageType))
+end
+
+function GameStageOnEnter(stageType)
+    print("stage entered: " .. tostring(stageType))
+end
+
+function GameStageOnLeave(stageType)
+    print("stage left: " .. tostring(stageType))
+end
+
+-- Logged in again (after a reconnect) while in a stage.
+function GameStageOnReLogin(stageType)
+    print("logged in again in stage " .. tostring(stageType))
+end
