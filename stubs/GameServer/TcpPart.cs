@@ -111,6 +111,7 @@ namespace GameServer
                     lock (this)
                     {
                         Received.Add((session.Number, id, seq, body));
+                        Console.WriteLine("[server] session " + session.Number + " -> message " + id + " seq " + seq + " (" + body.Length + " bytes)");
                         Handler handler;
                         if (_handlers.TryGetValue(id, out handler)) handler(session, seq, body);
                         else Console.WriteLine("[server] session " + session.Number + ": no handler for message " + id);

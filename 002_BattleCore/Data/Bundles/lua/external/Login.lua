@@ -41,7 +41,7 @@ end
 -- which enters the game (the guide is on: step 0 leads into the tutorial).
 NetHandlers[MsgEnterGame] = function(index, bytes)
     local rt = rapidjson.decode(bytes)
-    print("entered game: player " .. rt.playerId .. " " .. rt.playerName .. ", guide step " .. rt.guideStep)
+    print("entered game (reply " .. index .. "): player " .. rt.playerId .. " " .. rt.playerName .. ", guide step " .. rt.guideStep)
     CS.GameLuaCaller.IsOpenGuide(true)
     CS.GameLuaCaller.OnEnterGameRt(rt)
 end
