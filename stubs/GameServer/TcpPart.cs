@@ -63,7 +63,8 @@ namespace GameServer
             if (words.Length == 0) return "";
             Func<string[], string> run;
             if (!_commands.TryGetValue(words[0], out run)) return "commands: " + string.Join(", ", _commands.Keys.OrderBy(k => k));
-            lock (this) return run(words.Skip(1).ToArray());
+            try { lock (this) return run(words.Skip(1).ToArray()); }
+            catch (Exception e) { return words[0] + ": " + e.Message; }
         }
 
         /// <summary>Sends a message unasked (sequence 0) to every connected session.</summary>
