@@ -57,6 +57,7 @@ function CsCallGame.NetworkStart()
     print("network ready")
 end
 
+require "Login"
 require "Rest"
 
 CS.ComLuaCaller.SetStringsSource("Chinese")

@@ -1,10 +1,5 @@
 -- Rest: the Lua globals of the tutorial, the inner city, stories, effects and the day clock, required by GameStart.
 
-function GameStageBegin(stage) print("stage begin", stage) end
-function GameStageLoadSceneDone(stage) print("stage scene loaded", stage) end
-function GameStageOnEnter(stage) print("stage enter", stage) end
-function GameStageOnLeave(stage) print("stage leave", stage) end
-function GameStageOnReLogin(stage) print("stage relogin", stage) end
 function OnShowUI(name) print("show ui", name) end
 function OnRemoveUI(name) print("remove ui", name) end
 
