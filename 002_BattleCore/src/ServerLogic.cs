@@ -43,6 +43,8 @@ using game.main;
 		private int clientResult=1;
 		//战斗随机数种子
 		private int randomKey=0;
+		//当前回合的逻辑已分出胜负
+		private bool roundFinished = false;
 
 		#region 属性
 		//当前进行了多少回合
@@ -132,9 +134,10 @@ using game.main;
 					}
 				}
 				// Lua tables are 1-based, so both this loop and the attacker loop run from 1 to
-				// the length inclusive.
+				// the length inclusive. The teams stand in defHeros, as InitRoundInfo reads them.
+				LuaTable defHeros = heros.Get<LuaTable> ("defHeros");
 				for (int round = 1; round < heros.Get<int> ("defNum") + 1; round++) {
-					LuaTable defTeam = heros.Get<string, LuaTable> ("defTeam" + round);
+					LuaTable defTeam = defHeros.Get<string, LuaTable> ("defTeam" + round);
 					if (defTeam != null) {
 						// Only the entry whose index equals the round number is taken from each
 						// defending team.
@@ -215,6 +218,7 @@ using game.main;
 		private void InitClientControl(){
 			clientResult = 1;
 			heros =vo.luaInitData;
+			randomKey = vo.ranSeed;
 
 			// The config cache and the logic preparation have to be in place before InitRoundInfo
 			// builds the first round controller.
@@ -233,8 +237,6 @@ using game.main;
 		//初始化服务器端的战斗控制
 		private void InitServerControl(){
 			maxRound = vo.HeroReport.Count;
-			// The seed is only set in replay mode; client rounds are built with the current
-			// randomKey, which is 0 unless an earlier replay set it.
 			randomKey=vo.ranSeed;
 		}
 		#endregion
@@ -264,6 +266,7 @@ using game.main;
 			if (defTeam != null) {//当前回合有防守方
 				FightData def=CreateFightData (defTeam);
 				RoundControl ctrl = new RoundControl (round, randomKey, atkHeros,def, this.RecRecord);
+				roundFinished = false;
 
 				// The order matters: init, then before-fight, then RoundStar, which snapshots the
 				// entities as they stand at the start of the round.
@@ -318,7 +321,8 @@ using game.main;
 		/// </summary>
 		/// <param name="passTime">已经穿过去的时间.</param>
 		public void UpdateLogic(float passTime){
-			if (runningCtrl == null || runningCtrl.Logic == null) {
+			// Once the round's logic has given its result it stands still until the next round.
+			if (runningCtrl == null || runningCtrl.Logic == null || roundFinished) {
 				return;
 			}
 			// Ticks are counted from the time still to be run; the leftover fraction stays in the
@@ -327,8 +331,8 @@ using game.main;
 			int ticks=(int)(times / frameTime);//应该走多少次
 			lastPassTime += ticks * frameTime;//重新设置上次的走的时间
 			if (runningCtrl.Logic!=null) {//存在逻辑管理器的时候
-				for (int i = 0; i < ticks; i++) {
-					runningCtrl.Logic.Update ();
+				for (int i = 0; i < ticks && !roundFinished; i++) {
+					roundFinished = runningCtrl.Logic.Update () != FightResultEnum.FIGHT_RESULT_ING;
 				}
 			}
 		}

@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace Player
 {
-    // {"objects":[{"name":"GameMain","components":[{"type":"GameMain, Game","fields":{"ServerAddress":"127.0.0.1"}}]}]}
+    // {"objects":[{"name":"GameMain","tag":"Untagged","components":[{"type":"GameMain, Game","fields":{"ServerAddress":"127.0.0.1"}}]}]}
     public static class Scenes
     {
         public static string Folder { get { return Path.Combine(AppContext.BaseDirectory, "Scenes"); } }
@@ -27,6 +27,7 @@ namespace Player
             foreach (JToken desc in JObject.Parse(File.ReadAllText(file))["objects"])
             {
                 GameObject go = new GameObject((string)desc["name"]);
+                if (desc["tag"] != null) go.tag = (string)desc["tag"];
                 go.SetActive(false);
                 foreach (JToken c in desc["components"] ?? new JArray())
                 {

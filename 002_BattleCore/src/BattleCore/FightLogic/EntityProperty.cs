@@ -172,6 +172,8 @@ namespace BattleCore.FightLogic
 		{
 			int id = manager.GenId();
 			var entity = new Entity(id, entityType, manager);
+			// The type goes with the properties, as the reports carry it (UnitType).
+			entity.IntPropertyMap[(int) RecordPropertyEnum.UnitType] = (int) entityType;
 			manager.PushEntity(entity);
 
 			return entity;

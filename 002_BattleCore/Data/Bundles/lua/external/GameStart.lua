@@ -57,5 +57,7 @@ function CsCallGame.NetworkStart()
     print("network ready")
 end
 
+require "Battle"
+
 CS.ComLuaCaller.SetStringsSource("Chinese")
 print("GameStart loaded")
