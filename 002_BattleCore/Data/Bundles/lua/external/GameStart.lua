@@ -59,6 +59,7 @@ end
 
 require "Login"
 require "Rest"
+require "Battle"
 
 CS.ComLuaCaller.SetStringsSource("Chinese")
 print("GameStart loaded")

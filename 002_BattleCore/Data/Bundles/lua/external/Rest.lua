@@ -1,7 +1,5 @@
 -- Rest: the Lua globals of the tutorial, the inner city, stories, effects and the day clock, required by GameStart.
 
-function OnShowUI(name) print("show ui", name) end
-function OnRemoveUI(name) print("remove ui", name) end
 
 -- EffectMgr.AddEffById / AddUIEffById: the effects table's row of that id (its path and times).
 function GetEffectConifg(effectId)
