@@ -1,6 +1,5 @@
 -- Rest: the Lua globals of the tutorial, the inner city, stories, effects and the day clock, required by GameStart.
 
-
 -- EffectMgr.AddEffById / AddUIEffById: the effects table's row of that id (its path and times).
 function GetEffectConifg(effectId)
     return ConfigRow("effects", tonumber(effectId))
