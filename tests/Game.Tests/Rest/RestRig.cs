@@ -28,10 +28,13 @@ namespace Game.Tests.Rest
             Assert.True(rig.RunUntil(() => rig.Lua("(" + condition + ") and true or false") == "True"), condition);
         }
 
-        /// <summary>The enter-game reply that the login's Lua hands to GameLuaCaller.OnEnterGameRt, at this server time.</summary>
-        public static void EnterGame(this BootRig rig, long serverTime, int guideStep)
+        /// <summary>
+        /// The server's enter-game reply (the world's player, out of the guide unless guideStep is 0) at this server time in
+        /// milliseconds, handed to Login.lua's handler as the socket would.
+        /// </summary>
+        public static void Reply(this BootRig rig, long serverTime, int guideStep)
         {
-            rig.Lua("CS.GameLuaCaller.OnEnterGameRt({time=" + serverTime + ", serverInfo={serverId='1', serverName='Local'}, playerId=1, playerName='p', kingLv=1, cityInfo={}, allianceMarks={}, guideStep=" + guideStep + "})");
+            rig.Lua("NetHandlers[101](0, '{\"time\":" + serverTime + ",\"serverInfo\":{\"serverId\":\"1\",\"serverName\":\"Local\"},\"playerId\":1,\"playerName\":\"p\",\"kingLv\":1,\"cityInfo\":[],\"allianceMarks\":[],\"fogs\":[],\"guideStep\":" + guideStep + "}')");
         }
     }
 }

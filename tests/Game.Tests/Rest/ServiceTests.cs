@@ -106,5 +106,25 @@ namespace Game.Tests.Rest
                 Assert.Equal("HTTP/1.1 404 Not Found|", rig.Lua("got.none"));
             }
         }
+
+        // GameComModule, after EnterGameRt: Lua hears TimeChangeNewDay and DayTime "0" once the server's day changes, and
+        // DayTime with the hour as the server's clock reaches each hour; a relogin takes a new starting point.
+        [Fact]
+        public void TheDayClockTellsLuaOfTheNewDayAndEachHour()
+        {
+            using (BootRig rig = RestRig.Boot())
+            {
+                long now = Singleton<TimeUtil>.Instance.GetLocalTime();
+                double toMidnight = (DateTime.Today.AddDays(1) - DateTime.Now).TotalMilliseconds;
+                rig.Reply(now + (long)toMidnight - 1000, 1);
+                rig.UntilLua("DayEvents[1]");
+                Assert.Equal("new day,day time 0", rig.Lua("table.concat(DayEvents, ',')"));
+
+                rig.Lua("DayEvents = {}");
+                rig.Reply(now + (long)toMidnight + 6 * 3600000 - 1000, 1);
+                rig.UntilLua("DayEvents[1]");
+                Assert.Equal("day time 6", rig.Lua("table.concat(DayEvents, ',')"));
+            }
+        }
     }
 }

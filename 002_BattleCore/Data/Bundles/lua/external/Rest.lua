@@ -30,6 +30,13 @@ end
 function InnerCityLuaMgr.DragStart() print("city drag start") end
 function InnerCityLuaMgr.DragEnd() print("city drag end") end
 
--- GameComModule's day clock: a new day, and each hour of the server's day as it begins.
-AddGameEventListener(501, function() print("new day") end)
-AddGameEventListener(502, function(hour) print("day time", hour) end)
+-- GameComModule's day clock: a new day, and each hour of the server's day as it begins (kept in DayEvents, logged).
+DayEvents = {}
+
+local function DayEvent(text)
+    table.insert(DayEvents, text)
+    print(text)
+end
+
+AddGameEventListener(501, function() DayEvent("new day") end)
+AddGameEventListener(502, function(hour) DayEvent("day time " .. hour) end)
