@@ -120,7 +120,7 @@ namespace UnityEngine
         static Object Blank(Type type, string name, Func<byte[]> bytes)
         {
             if (type == typeof(TextAsset)) return new TextAsset(bytes(), name);
-            if (type == typeof(GameObject)) return new GameObject(name, true);
+            if (type == typeof(GameObject)) return PlayerLoop.Prefab(new GameObject(name, true));
             if (type == typeof(Texture2D)) return new Texture2D(2, 2);
             if (type == typeof(Material)) return new Material((Shader)null);
             try { return (Object)Activator.CreateInstance(type, true); }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using Game.Tests.Boot;
+using GameFramework;
 using UnityEngine;
 using Xunit;
 
@@ -124,6 +125,28 @@ namespace Game.Tests.Rest
                 rig.Reply(now + (long)toMidnight + 6 * 3600000 - 1000, 1);
                 rig.UntilLua("DayEvents[1]");
                 Assert.Equal("day time 6", rig.Lua("table.concat(DayEvents, ',')"));
+            }
+        }
+
+        // DeviceOperatMgr: the game going to the background in game closes the connection (and does not reconnect); on its
+        // return the network manager connects and logs in again, staying in its stage.
+        [Fact]
+        public void TheBackgroundClosesTheConnectionAndTheReturnReconnects()
+        {
+            using (BootRig rig = new BootRig())
+            {
+                Assert.True(rig.EnterGame(() => NetworkManager.LoginState == 3));
+                PlayerLoop.SetPaused(true);
+                Assert.True(rig.RunUntil(() => rig.Tcp.Sessions.Count == 0));
+                float paused = Time.unscaledTime;
+                rig.RunUntil(() => Time.unscaledTime - paused > 2);
+                Assert.Equal(0, NetworkManager.LoginState);
+                Assert.Single(rig.Tcp.Received);
+
+                PlayerLoop.SetPaused(false);
+                Assert.True(rig.RunUntil(() => NetworkManager.LoginState == 3));
+                Assert.Equal(2, rig.Tcp.Received.Count);
+                Assert.Equal(GameStageType.City, Singleton<GameStageMachine>.Instance.GetCurStageType);
             }
         }
     }

@@ -5,9 +5,12 @@ function GetEffectConifg(effectId)
     return ConfigRow("effects", tonumber(effectId))
 end
 
--- NormalStoryMgr.QuitTalk: the story has ended.
+-- NormalStoryMgr.QuitTalk: the story has ended (counted in StoriesEnded).
+StoriesEnded = 0
+
 function QuitStoryTalk()
-    print("story quit")
+    StoriesEnded = StoriesEnded + 1
+    print("story ended")
 end
 
 -- NewbieAutoModule: the tutorial's skip button is shown (1) or hidden (0).
