@@ -27,6 +27,7 @@ function InnerCityLuaMgr_OnClick(positionIndex)
 end
 
 function InnerCityLuaMgr_OnClickArea(areaId)
+    InnerCityLuaMgr.area = areaId
     print("city area tap", areaId)
 end
 
