@@ -6,6 +6,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.Json.Nodes;
 
 namespace GameServer
 {
@@ -13,7 +14,9 @@ namespace GameServer
     // name, then the bundles it depends on); each bundle it lists is the folder <data>/Bundles/<bundle name>, whose files are
     // the bundle's assets by their path inside that folder. A "<name>.bytes.txt" file is built into the asset "<name>.bytes"
     // in the ByteBuffer form that the game reads: a big-endian ushort count of its lines, then each line's tab-separated
-    // fields, a whole number as an int and any other field as a string (ushort byte length, UTF-8).
+    // fields, a whole number as an int and any other field as a string (ushort byte length, UTF-8). A "<name>.asset.txt" file
+    // is built into the asset "<name>.asset", a ScriptableObject's JSON, where each field given as {"width":W,"height":H,
+    // "rects":[[x,y,w,h,value],...]} becomes a byte[] of W*H bytes (index x + y*W), 0 but inside its rects (later ones win).
     public sealed class BundleSet
     {
         static readonly DateTimeOffset EntryTime = new DateTimeOffset(2000, 1, 1, 0, 0, 0, TimeSpan.Zero);
@@ -53,6 +56,11 @@ namespace GameServer
                         path = path.Substring(0, path.Length - 4);
                         content = Records(File.ReadAllLines(file));
                     }
+                    else if (path.EndsWith(".asset.txt"))
+                    {
+                        path = path.Substring(0, path.Length - 4);
+                        content = Layers(content);
+                    }
                     ZipArchiveEntry e = zip.CreateEntry(path, CompressionLevel.Optimal);
                     e.LastWriteTime = EntryTime;
                     using (Stream s = e.Open()) s.Write(content, 0, content.Length);
@@ -77,6 +85,23 @@ namespace GameServer
                     ms.Write(text, 0, text.Length);
                 }
             return ms.ToArray();
+        }
+
+        static byte[] Layers(byte[] json)
+        {
+            JsonObject asset = JsonNode.Parse(json).AsObject();
+            foreach (KeyValuePair<string, JsonNode> field in asset.ToList())
+            {
+                if (!(field.Value is JsonObject layer) || layer["rects"] == null) continue;
+                int width = (int)layer["width"];
+                byte[] bytes = new byte[width * (int)layer["height"]];
+                foreach (JsonNode r in layer["rects"].AsArray())
+                    for (int y = (int)r[1]; y < (int)r[1] + (int)r[3]; y++)
+                        for (int x = (int)r[0]; x < (int)r[0] + (int)r[2]; x++)
+                            bytes[x + y * width] = (byte)(int)r[4];
+                asset[field.Key] = Convert.ToBase64String(bytes);
+            }
+            return Encoding.UTF8.GetBytes(asset.ToJsonString());
         }
 
         static void BigEndian(Stream s, uint value, int size)

@@ -46,6 +46,7 @@ namespace GameServer
         {
             TcpPart tcp = new TcpPart(data, port);
             LoginPart.Register(tcp);
+            MapPart.Register(tcp);
             return tcp;
         }
 

@@ -58,6 +58,7 @@ function CsCallGame.NetworkStart()
 end
 
 require "Login"
+require "World"
 
 CS.ComLuaCaller.SetStringsSource("Chinese")
 print("GameStart loaded")

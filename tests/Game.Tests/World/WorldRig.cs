@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BitBenderGames;
+using GameServer;
+using Game.Tests.Boot;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.World
+{
+    // The world jobs start the whole game (engine, singletons, UI root), so they run one at a time.
+    [CollectionDefinition("WorldRun", DisableParallelization = true)]
+    public class WorldRunCollection
+    {
+    }
+
+    /// <summary>
+    /// The player's start after login: the boot of BootRig, the server stand-in's socket side on a free port of
+    /// 127.0.0.1 (the start scene's game port pointed at it), the Enter button clicked and the city stage entered.
+    /// The world's scene objects that only the WorldScene prefab and the start scene hold (their files are not
+    /// written) are made here as they hold them: the scene root with the march line's mesh, and the camera rig.
+    /// </summary>
+    internal sealed class WorldRig : IDisposable
+    {
+        public readonly BootRig Boot = new BootRig();
+        public readonly TcpPart Server;
+
+        public WorldRig()
+        {
+            Server = GameServer.Program.Tcp(Boot.Data, 0);
+            Server.Start();
+            Assert.True(Boot.RunUntil(BootRig.EnterShown, "BtnOK"));
+            GameMain.Instance.ServerPort = Server.Port.ToString();
+            Assert.True(Boot.RunUntil(() => Singleton<GameStageMachine>.Instance.GetCurStageType == GameStageType.City, "BtnEnterGame"));
+
+            GameObject scene = new GameObject("WorldScene");
+            GameObject line = new GameObject("MarchLine");
+            line.transform.SetParent(scene.transform);
+            line.AddComponent<MeshRenderer>();
+            line.AddComponent<MeshFilter>();
+            Singleton<WorldMgr>.Instance.TransWorldScene = scene.transform;
+            GameObject cameraRoot = new GameObject("CameraRoot") { tag = "MainCamera" };
+            cameraRoot.AddComponent<Camera>();
+            cameraRoot.AddComponent<MobileTouchCamera>();
+            new GameObject("Cube").transform.SetParent(cameraRoot.transform);
+        }
+
+        /// <summary>A line of Lua, as the player types it.</summary>
+        public string Lua(string chunk) { return Boot.Input("lua " + chunk); }
+
+        /// <summary>Runs frames until done() holds; false after 10 s.</summary>
+        public bool RunUntil(Func<bool> done) { return Boot.RunUntil(done); }
+
+        /// <summary>The body of the last frame of a message id that came in from the client.</summary>
+        public byte[] LastAsked(int msgId) { lock (Server) return Server.Received.Last(r => r.id == msgId).body; }
+
+        /// <summary>The world stage has loaded and its last map request is answered and drawn.</summary>
+        public static bool WorldShown()
+        {
+            GameStageBase stage = Singleton<GameStageMachine>.Instance.GetCurStage();
+            return stage is WorldStage && stage.IsLoadSceneDone && !Singleton<CacheMgr>.Instance.BigMap.IsReqMapData
+                && Drawn(Singleton<WorldObjsMgr>.Instance.MapCities.Values) && Drawn(Singleton<WorldObjsMgr>.Instance.MapRes.Values)
+                && Drawn(Singleton<WorldObjsMgr>.Instance.MapMonsters.Values) && Drawn(Singleton<WorldObjsMgr>.Instance.MapRelics.Values)
+                && Drawn(Singleton<WorldObjsMgr>.Instance.MapWonders.Values) && Drawn(Singleton<WorldObjsMgr>.Instance.MapMarchs.Values);
+        }
+
+        static bool Drawn(IEnumerable<WorldObjectBase> objects) { return objects.All(o => o.ObjTrans != null); }
+
+        public void Dispose()
+        {
+            Server.Dispose();
+            Boot.Dispose();
+        }
+    }
+}
