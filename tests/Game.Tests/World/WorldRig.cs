@@ -52,6 +52,16 @@ namespace Game.Tests.World
         /// <summary>Runs frames until done() holds; false after 10 s.</summary>
         public bool RunUntil(Func<bool> done) { return Boot.RunUntil(done); }
 
+        /// <summary>Enters the world from the city as the game's Lua does, and waits until its map is shown.</summary>
+        public void EnterWorld()
+        {
+            Lua("CS.GameLuaCaller.ChangeStage(CS.GameStageType.World)");
+            Assert.True(RunUntil(() => WorldShown() && Singleton<WorldObjsMgr>.Instance.MapCities.Count > 0));
+        }
+
+        /// <summary>How many frames of a message id came in from the client.</summary>
+        public int Asked(int msgId) { lock (Server) return Server.Received.Count(r => r.id == msgId); }
+
         /// <summary>The body of the last frame of a message id that came in from the client.</summary>
         public byte[] LastAsked(int msgId) { lock (Server) return Server.Received.Last(r => r.id == msgId).body; }
 
