@@ -7,8 +7,9 @@ local WorldStage = CS.GameStageType.World
 local function stageHook(what)
     return function(stageType)
         print("stage " .. tostring(stageType) .. " " .. what)
-        if what == "enter" and stageType == WorldStage then
-            World.OnWorldEnter()
+        if stageType == WorldStage and (what == "enter" or what == "leave") then
+            World.entered = what == "enter"
+            World.SwitchPending()
         end
     end
 end
@@ -21,24 +22,27 @@ GameStageOnReLogin = stageHook("relogin")
 World = {
     -- The tile the view is centred on, as WorldActionMgr reports it.
     location = nil,
+    -- Whether the world stage is entered (loaded) now.
+    entered = false,
     -- Where the view goes once the world has loaded again (DelaySwitchWorldPos).
     pendingPos = nil,
     -- The march last shown in the force panel.
     forceLine = nil,
 }
 
-function World.OnWorldEnter()
+function World.SwitchPending()
     local pos = World.pendingPos
-    if pos then
+    if pos and World.entered then
         World.pendingPos = nil
         GameLuaCaller.SwitchPos(pos.x, pos.y, false, false, nil, nil)
     end
 end
 
--- Back to the world from another stage: the view returns to where it was once the world has loaded.
+-- Back to the world from another stage: the view goes to (x, y) once the world has loaded (at once if it has).
 function DelaySwitchWorldPos(x, y)
     World.pendingPos = { x = x, y = y }
-    print("world: back to " .. x .. "," .. y .. " once loaded")
+    print("world: back to " .. x .. "," .. y)
+    World.SwitchPending()
 end
 
 -- The view's centre tile changed (the coordinates shown on the world's HUD).
