@@ -16,23 +16,21 @@ namespace Game.Tests.World
     }
 
     /// <summary>
-    /// The player's start after login: the boot of BootRig, the server stand-in's socket side on a free port of
-    /// 127.0.0.1 (the start scene's game port pointed at it), the Enter button clicked and the city stage entered.
+    /// The player's start after login: BootRig's boot (the server stand-in on free ports of 127.0.0.1), the Enter button
+    /// clicked and the city stage entered.
     /// The world's scene objects that only the WorldScene prefab and the start scene hold (their files are not
     /// written) are made here as they hold them: the scene root with the march line's mesh, and the camera rig.
     /// </summary>
     internal sealed class WorldRig : IDisposable
     {
         public readonly BootRig Boot = new BootRig();
-        public readonly TcpPart Server;
+
+        /// <summary>The server's socket side: its typed commands, what came in.</summary>
+        public TcpPart Server { get { return Boot.Tcp; } }
 
         public WorldRig()
         {
-            Server = GameServer.Program.Tcp(Boot.Data, 0);
-            Server.Start();
-            Assert.True(Boot.RunUntil(BootRig.EnterShown, "BtnOK"));
-            GameMain.Instance.ServerPort = Server.Port.ToString();
-            Assert.True(Boot.RunUntil(() => Singleton<GameStageMachine>.Instance.GetCurStageType == GameStageType.City, "BtnEnterGame"));
+            Assert.True(Boot.EnterGame(() => Singleton<GameStageMachine>.Instance.GetCurStageType == GameStageType.City));
 
             GameObject scene = new GameObject("WorldScene");
             GameObject line = new GameObject("MarchLine");
@@ -79,7 +77,6 @@ namespace Game.Tests.World
 
         public void Dispose()
         {
-            Server.Dispose();
             Boot.Dispose();
         }
     }

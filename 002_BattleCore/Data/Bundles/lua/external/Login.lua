@@ -41,7 +41,7 @@ end
 -- which enters the game (the guide is on: step 0 leads into the tutorial).
 NetHandlers[MsgEnterGame] = function(index, bytes)
     local rt = rapidjson.decode(bytes)
-    print("entered game: player " .. rt.playerId .. " " .. rt.playerName .. ", guide step " .. rt.guideStep)
+    print("entered game (reply " .. index .. "): player " .. rt.playerId .. " " .. rt.playerName .. ", guide step " .. rt.guideStep)
     CS.GameLuaCaller.IsOpenGuide(true)
     CS.GameLuaCaller.OnEnterGameRt(rt)
 end
@@ -65,4 +65,27 @@ end
 function NetworkUnload()
     NetworkConfirm = nil
     print("network unloaded")
+end
+
+-- The stage machine's hooks (GameStage.cs), which entering the game reaches first: the stage the game is in, logged.
+function GameStageBegin(stageType)
+    CurStage = tostring(stageType)
+    print("stage begins: " .. CurStage)
+end
+
+function GameStageLoadSceneDone(stageType)
+    print("stage scene loaded: " .. tostring(stageType))
+end
+
+function GameStageOnEnter(stageType)
+    print("stage entered: " .. tostring(stageType))
+end
+
+function GameStageOnLeave(stageType)
+    print("stage left: " .. tostring(stageType))
+end
+
+-- Logged in again (after a reconnect) while in a stage.
+function GameStageOnReLogin(stageType)
+    print("logged in again in stage " .. tostring(stageType))
 end

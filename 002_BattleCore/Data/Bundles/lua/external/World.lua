@@ -3,39 +3,30 @@
 local GameLuaCaller = CS.GameLuaCaller
 local WorldStage = CS.GameStageType.World
 
--- The stage machine's hooks: each stage's begin, load, enter, leave and relogin are logged.
-local function stageHook(what)
-    return function(stageType)
-        print("stage " .. tostring(stageType) .. " " .. what)
-        if stageType == WorldStage and (what == "enter" or what == "leave") then
-            World.entered = what == "enter"
-            World.SwitchPending()
-        end
-    end
-end
-GameStageBegin = stageHook("begin")
-GameStageLoadSceneDone = stageHook("scene loaded")
-GameStageOnEnter = stageHook("enter")
-GameStageOnLeave = stageHook("leave")
-GameStageOnReLogin = stageHook("relogin")
-
 World = {
     -- The tile the view is centred on, as WorldActionMgr reports it.
     location = nil,
-    -- Whether the world stage is entered (loaded) now.
-    entered = false,
     -- Where the view goes once the world has loaded again (DelaySwitchWorldPos).
     pendingPos = nil,
     -- The march last shown in the force panel.
     forceLine = nil,
 }
 
+-- The pending switch, once the world stage has been entered (loaded).
 function World.SwitchPending()
     local pos = World.pendingPos
-    if pos and World.entered then
+    local stage = CS.GameStageMachine.Instance:GetCurStage()
+    if pos and GameLuaCaller.GetStageType() == WorldStage and stage.IsLoadSceneDone then
         World.pendingPos = nil
         GameLuaCaller.SwitchPos(pos.x, pos.y, false, false, nil, nil)
     end
+end
+
+-- Entering a stage (Login.lua logs it): entering the world makes the pending switch.
+local stageEntered = GameStageOnEnter
+function GameStageOnEnter(stageType)
+    stageEntered(stageType)
+    World.SwitchPending()
 end
 
 -- Back to the world from another stage: the view goes to (x, y) once the world has loaded (at once if it has).
