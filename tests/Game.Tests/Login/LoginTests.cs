@@ -39,7 +39,7 @@ namespace Game.Tests.Login
                 Assert.Equal(new[] { (1, 101, 0, "{}") }, Received(rig));
                 RoleCache role = Singleton<CacheMgr>.Instance.Role;
                 Assert.Equal((10001L, "Lord", "Local", 1), (role.PlayerId, role.PlayerName, role.ServerName, role.LordLevel));
-                Assert.Equal(new Vector2(600, 600), role.MainCityPos);
+                Assert.Equal(new Vector2(256, 256), role.MainCityPos);
                 Assert.False(role.IsInGuide());
                 Assert.Equal(FogState.Finish, Singleton<CacheMgr>.Instance.GameActivity.GetFogState(1));
                 Assert.InRange(Singleton<TimeUtil>.Instance.GetTime() - DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), -60000, 60000);

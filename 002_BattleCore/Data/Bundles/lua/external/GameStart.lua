@@ -60,6 +60,7 @@ end
 require "Login"
 require "Rest"
 require "Battle"
+require "World"
 
 CS.ComLuaCaller.SetStringsSource("Chinese")
 print("GameStart loaded")
