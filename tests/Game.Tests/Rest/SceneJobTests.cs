@@ -131,6 +131,64 @@ namespace Game.Tests.Rest
             }
         }
 
+        // The "newbie" scene: the tutorial map's root (the map, its screen effects and march line), the camera rig with
+        // its path, and the intro video.
+        static void NewbieScene()
+        {
+            GameObject map = new GameObject("map");
+            Child(map, "NewbieMap");
+            GameObject effects = Child(map, "ScreenEffect");
+            Child(effects, "Fire");
+            Child(effects, "ChgScreen").SetActive(false);
+            GameObject line = Child(map, "MarchLine");
+            line.AddComponent<MeshRenderer>();
+            line.AddComponent<MeshFilter>();
+            GameObject root = new GameObject("CameraRoot");
+            root.SetActive(false);
+            root.AddComponent<DG.Tweening.DOTweenPath>().autoPlay = false;
+            root.AddComponent<DG.Tweening.DOTweenVisualManager>().enabled = false;
+            GameObject camera = Child(root, "CameraMain");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>().orthographic = true;
+            Child(root, "Cube").transform.localPosition = new Vector3(0, 0, 10);
+            root.SetActive(true);
+            new GameObject("Video").AddComponent<UnityEngine.Video.VideoPlayer>();
+        }
+
+        // A login still in the guide enters NewbieStage: the tutorial map is drawn and NewbieAutoModule's steps begin: the
+        // intro video (its end brings the music back with the unlock sound), then story 3, whose end goes on to the first
+        // hero battle; Lua FinishAllNewbie ends the tutorial and goes to the city.
+        [Fact]
+        public void TheTutorialRunsItsStepsAndFinishingItGoesToTheCity()
+        {
+            using (BootRig rig = new BootRig())
+            {
+                PlayerLoop.RegisterScene("newbie", NewbieScene);
+                PlayerLoop.RegisterPrefab("StoryScene_Auto", StoryScene);
+                rig.Tcp.World["guideStep"] = 0;
+                GameStageMachine stages = Singleton<GameStageMachine>.Instance;
+                Assert.True(rig.EnterGame(() => stages.GetCurStage() is NewbieStage && !Singleton<ModuleMgr>.Instance.NewbieAuto.Finished));
+                Assert.NotEmpty(GameObject.Find("map/MapObjectsRoot").GetComponentsInChildren<SpriteRenderer>());
+                Assert.Equal("1", rig.Lua("GuideSkipShown"));
+
+                StoryWidgetTalk talk = null;
+                Assert.True(rig.RunUntil(() => (talk = Object.FindObjectOfType<UIPanel>()?.ui.GetChildAt(0) as StoryWidgetTalk) != null));
+                Assert.Null(GameObject.Find("Video"));
+                Assert.True(GameObject.Find("BGM_AudioSound").GetComponent<AudioSource>().enabled);
+                Assert.True(rig.RunUntil(() =>
+                {
+                    if (rig.Lua("StoriesEnded") == "1") return true;
+                    talk.GetChild("BtnChangeCb").onClick.Call();
+                    return false;
+                }));
+
+                rig.Lua("CS.GameLuaCaller.FinishAllNewbie()");
+                Assert.True(Singleton<ModuleMgr>.Instance.NewbieAuto.Finished);
+                Assert.Equal("0", rig.Lua("GuideSkipShown"));
+                Assert.True(rig.RunUntil(() => stages.GetCurStageType == GameStageType.City && UnityEngine.SceneManagement.SceneManager.GetSceneByName("newbie").IsValid() == false));
+            }
+        }
+
         static string[] Names(Transform t)
         {
             List<string> names = new List<string>();

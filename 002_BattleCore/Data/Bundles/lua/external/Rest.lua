@@ -15,6 +15,7 @@ end
 
 -- NewbieAutoModule: the tutorial's skip button is shown (1) or hidden (0).
 function OnShowGuideSkip(show)
+    GuideSkipShown = show
     print("guide skip", show)
 end
 
