@@ -1,4 +1,4 @@
-// Stand-in for the player's input: typed lines act on the running game. "click NAME" clicks the UI object of that name on screen; "lua CHUNK" runs a line on the game's Lua side.
+// Stand-in for the player's input: typed lines act on the running game. "click NAME" clicks the UI object of that name on screen; "lua CHUNK" runs a line on the game's Lua side; "background on|off" sends the game to the background or brings it back.
 using System;
 using System.Text;
 using FairyGUI;
@@ -20,12 +20,13 @@ namespace Player
             {
                 if (verb == "click") return Click(rest);
                 if (verb == "lua") return Lua(rest);
+                if (verb == "background") { UnityEngine.PlayerLoop.SetPaused(rest != "off"); return "[player] background " + (rest != "off" ? "on" : "off"); }
             }
             catch (Exception e)
             {
                 return "[player] " + line + ": " + (e.InnerException ?? e).Message;
             }
-            return line.Length == 0 ? "" : "[player] unknown input: " + line + " (click NAME | lua CHUNK)";
+            return line.Length == 0 ? "" : "[player] unknown input: " + line + " (click NAME | lua CHUNK | background on|off)";
         }
 
         // Fires the click of the first object of that name shown on screen, as a tap on it does.

@@ -31,6 +31,21 @@ namespace Game.Tests.Rest
             Child(scene, "Effect");
         }
 
+        // Taps the talk on until Lua has seen the given number of stories end; the lines it showed.
+        static string[] PlayStory(BootRig rig, StoryWidgetTalk talk, int ended)
+        {
+            List<string> lines = new List<string>();
+            GTextField text = talk.GetChild("WidgetTalk").asCom.GetChild("TxtTalk").asTextField;
+            Assert.True(rig.RunUntil(() =>
+            {
+                if (rig.Lua("StoriesEnded") == ended.ToString()) return true;
+                if (!string.IsNullOrEmpty(text.text) && (lines.Count == 0 || lines[lines.Count - 1] != text.text)) lines.Add(text.text);
+                talk.GetChild("BtnChangeCb").onClick.Call();
+                return false;
+            }));
+            return lines.ToArray();
+        }
+
         // GameLuaCaller.PlayTalk -> NormalStoryMgr: the Story package's talk widget shows the talk's title, then its lines
         // one by one (a tap finishes the typing, the next tap goes on), and the end calls Lua QuitStoryTalk.
         [Fact]
@@ -44,16 +59,7 @@ namespace Game.Tests.Rest
                 Assert.True(rig.RunUntil(() => (talk = Object.FindObjectOfType<UIPanel>()?.ui.GetChildAt(0) as StoryWidgetTalk) != null));
                 Assert.True(rig.RunUntil(() => talk.GetChild("TxtInTitle").text == "序章"));
 
-                List<string> lines = new List<string>();
-                GTextField text = talk.GetChild("WidgetTalk").asCom.GetChild("TxtTalk").asTextField;
-                Assert.True(rig.RunUntil(() =>
-                {
-                    if (rig.Lua("StoriesEnded") == "1") return true;
-                    if (!string.IsNullOrEmpty(text.text) && (lines.Count == 0 || lines[lines.Count - 1] != text.text)) lines.Add(text.text);
-                    talk.GetChild("BtnChangeCb").onClick.Call();
-                    return false;
-                }));
-                Assert.Equal(new[] { "敌军已经到了城下！", "……" }, lines);
+                Assert.Equal(new[] { "敌军已经到了城下！", "……" }, PlayStory(rig, talk, 1));
                 Assert.Null(GameObject.Find("[Story]"));
             }
         }
@@ -156,8 +162,8 @@ namespace Game.Tests.Rest
         }
 
         // A login still in the guide enters NewbieStage: the tutorial map is drawn and NewbieAutoModule's steps begin: the
-        // intro video (its end brings the music back with the unlock sound), then story 3, whose end goes on to the first
-        // hero battle; Lua FinishAllNewbie ends the tutorial and goes to the city.
+        // intro video (its end brings the music back with the unlock sound), story 3, whose end goes on to the first hero
+        // battle, whose end goes on to story 4; Lua FinishAllNewbie ends the tutorial and goes to the city.
         [Fact]
         public void TheTutorialRunsItsStepsAndFinishingItGoesToTheCity()
         {
@@ -175,12 +181,14 @@ namespace Game.Tests.Rest
                 Assert.True(rig.RunUntil(() => (talk = Object.FindObjectOfType<UIPanel>()?.ui.GetChildAt(0) as StoryWidgetTalk) != null));
                 Assert.Null(GameObject.Find("Video"));
                 Assert.True(GameObject.Find("BGM_AudioSound").GetComponent<AudioSource>().enabled);
-                Assert.True(rig.RunUntil(() =>
-                {
-                    if (rig.Lua("StoriesEnded") == "1") return true;
-                    talk.GetChild("BtnChangeCb").onClick.Call();
-                    return false;
-                }));
+                PlayStory(rig, talk, 1);
+
+                // The hero battle's end (HEROFIGHT_OVER, which HeroLogic raises) goes on half a second later with story 4.
+                Singleton<GameFramework.EventSystem.GameEventMgr>.Instance.TriggerEvent(GameFramework.EventSystem.GameEventType.HEROFIGHT_OVER);
+                float over = Time.time;
+                Assert.True(rig.RunUntil(() => (talk = Object.FindObjectOfType<UIPanel>()?.ui.GetChildAt(0) as StoryWidgetTalk) != null));
+                Assert.InRange(Time.time - over, 0.49f, 1f);
+                Assert.Equal(new[] { "守住城门！" }, PlayStory(rig, talk, 2));
 
                 rig.Lua("CS.GameLuaCaller.FinishAllNewbie()");
                 Assert.True(Singleton<ModuleMgr>.Instance.NewbieAuto.Finished);
