@@ -46,20 +46,37 @@ namespace Game.Tests.Rest
             return lines.ToArray();
         }
 
-        // GameLuaCaller.PlayTalk -> NormalStoryMgr: the Story package's talk widget shows the talk's title, then its lines
-        // one by one (a tap finishes the typing, the next tap goes on), and the end calls Lua QuitStoryTalk.
+        // GameLuaCaller.PlayTalk -> NormalStoryMgr: with autoplay on, the Story package's talk widget shows the talk's
+        // lines one after another by itself; the choice at the end of a part lists its options, and the one taken plays
+        // its part; the end calls Lua QuitStoryTalk.
         [Fact]
-        public void ATalkPlaysItsLinesAndEndsInLua()
+        public void ATalkPlaysOnItsOwnBranchesOnAChoiceAndEndsInLua()
         {
             using (BootRig rig = RestRig.Boot())
             {
                 PlayerLoop.RegisterPrefab("StoryScene_Auto", StoryScene);
-                rig.Lua("CS.GameLuaCaller.PlayTalk(3)");
+                rig.Lua("CS.GameLuaCaller.PlayTalk(9)");
                 StoryWidgetTalk talk = null;
                 Assert.True(rig.RunUntil(() => (talk = Object.FindObjectOfType<UIPanel>()?.ui.GetChildAt(0) as StoryWidgetTalk) != null));
-                Assert.True(rig.RunUntil(() => talk.GetChild("TxtInTitle").text == "序章"));
+                GTextField text = talk.GetChild("WidgetTalk").asCom.GetChild("TxtTalk").asTextField;
+                Assert.True(rig.RunUntil(() => !string.IsNullOrEmpty(text.text)));
+                GButton auto = talk.GetChild("GroupMenu").asCom.GetChild("BtnAutoPlay").asButton;
+                auto.onClick.Call();
+                Assert.Equal("manualplay", auto.title);
 
-                Assert.Equal(new[] { "敌军已经到了城下！", "……" }, PlayStory(rig, talk, 1));
+                List<string> lines = new List<string>();
+                GList choices = talk.GetChild("ListSelect").asList;
+                void Record() { if (lines.Count == 0 || lines[lines.Count - 1] != text.text) lines.Add(text.text); }
+                Assert.True(rig.RunUntil(() => { Record(); return choices.numChildren > 0; }));
+                Assert.Equal(new[] { "出城迎战", "坚守城池" }, new[] { choices.GetChildAt(0).asButton.title, choices.GetChildAt(1).asButton.title });
+                choices.GetChildAt(1).onClick.Call();
+                Assert.True(rig.RunUntil(() =>
+                {
+                    if (rig.Lua("StoriesEnded") == "1") return true;
+                    Record();
+                    return false;
+                }));
+                Assert.Equal(new[] { "我们该怎么办？", "守住！" }, lines);
                 Assert.Null(GameObject.Find("[Story]"));
             }
         }
@@ -181,7 +198,9 @@ namespace Game.Tests.Rest
                 Assert.True(rig.RunUntil(() => (talk = Object.FindObjectOfType<UIPanel>()?.ui.GetChildAt(0) as StoryWidgetTalk) != null));
                 Assert.Null(GameObject.Find("Video"));
                 Assert.True(GameObject.Find("BGM_AudioSound").GetComponent<AudioSource>().enabled);
-                PlayStory(rig, talk, 1);
+                // Story 3: its title, then its lines, each tapped to the end of its typing, then on.
+                Assert.True(rig.RunUntil(() => talk.GetChild("TxtInTitle").text == "序章"));
+                Assert.Equal(new[] { "敌军已经到了城下！", "……" }, PlayStory(rig, talk, 1));
 
                 // The hero battle's end (HEROFIGHT_OVER, which HeroLogic raises) goes on half a second later with story 4.
                 Singleton<GameFramework.EventSystem.GameEventMgr>.Instance.TriggerEvent(GameFramework.EventSystem.GameEventType.HEROFIGHT_OVER);

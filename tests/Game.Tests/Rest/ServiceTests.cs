@@ -129,23 +129,32 @@ namespace Game.Tests.Rest
         }
 
         // DeviceOperatMgr: the game going to the background in game closes the connection (and does not reconnect); on its
-        // return the network manager connects and logs in again, staying in its stage.
+        // return the network manager connects and logs in again, staying in its stage. Out of the game it does nothing.
         [Fact]
         public void TheBackgroundClosesTheConnectionAndTheReturnReconnects()
         {
             using (BootRig rig = new BootRig())
             {
+                // Before the game is entered the switch does nothing: no connection is opened on the return.
+                Assert.True(rig.RunUntil(BootRig.EnterShown, "BtnOK"));
+                GameMain.Instance.ServerPort = rig.Tcp.Port.ToString();
+                PlayerLoop.SetPaused(true);
+                PlayerLoop.SetPaused(false);
+                float back = Time.unscaledTime;
+                rig.RunUntil(() => Time.unscaledTime - back > 2);
+                Assert.Empty(rig.Tcp.Sessions);
+
                 Assert.True(rig.EnterGame(() => NetworkManager.LoginState == 3));
                 PlayerLoop.SetPaused(true);
                 Assert.True(rig.RunUntil(() => rig.Tcp.Sessions.Count == 0));
                 float paused = Time.unscaledTime;
                 rig.RunUntil(() => Time.unscaledTime - paused > 2);
                 Assert.Equal(0, NetworkManager.LoginState);
-                Assert.Single(rig.Tcp.Received);
+                lock (rig.Tcp) Assert.Single(rig.Tcp.Received);
 
                 PlayerLoop.SetPaused(false);
                 Assert.True(rig.RunUntil(() => NetworkManager.LoginState == 3));
-                Assert.Equal(2, rig.Tcp.Received.Count);
+                lock (rig.Tcp) Assert.Equal(2, rig.Tcp.Received.Count);
                 Assert.Equal(GameStageType.City, Singleton<GameStageMachine>.Instance.GetCurStageType);
             }
         }

@@ -13,6 +13,11 @@ function QuitStoryTalk()
     print("story ended")
 end
 
+-- UIFuncMgr.GetLangByName (the story's autoplay button): the text of a language id, as GetLan gives it.
+function GetLang(id)
+    return GetLan(id)
+end
+
 -- NewbieAutoModule: the tutorial's skip button is shown (1) or hidden (0).
 function OnShowGuideSkip(show)
     GuideSkipShown = show
