@@ -94,10 +94,10 @@ public class EffectMgr : Singleton<EffectMgr>
                 autodestroy.Init(delLuaFunc, delLuaTab, duartion);
             }
 
-            // The offset is applied as localPosition after parenting, so it is relative to
-            // goParent.
             // Tagged with its id, so that RemoveEffect finds it under goParent.
             goEffect.GetComponent<AEEffect>().effectId = effectId;
+            // The offset is applied as localPosition after parenting, so it is relative to
+            // goParent.
             goEffect.transform.parent = goParent.transform;
             goEffect.transform.localPosition = offset;
             goEffect.transform.localScale = scale * Vector3.one;
