@@ -266,7 +266,9 @@ using game.main;
 			if (defTeam != null) {//当前回合有防守方
 				FightData def=CreateFightData (defTeam);
 				RoundControl ctrl = new RoundControl (round, randomKey, atkHeros,def, this.RecRecord);
+				// The new round's logic runs on its own clock, from 0, as HeroLogic.Play restarts its time.
 				roundFinished = false;
+				lastPassTime = 0f;
 
 				// The order matters: init, then before-fight, then RoundStar, which snapshots the
 				// entities as they stand at the start of the round.

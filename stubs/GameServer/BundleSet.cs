@@ -6,6 +6,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.Json;
 
 namespace GameServer
 {
@@ -13,7 +14,9 @@ namespace GameServer
     // name, then the bundles it depends on); each bundle it lists is the folder <data>/Bundles/<bundle name>, whose files are
     // the bundle's assets by their path inside that folder. A "<name>.bytes.txt" file is built into the asset "<name>.bytes"
     // in the ByteBuffer form that the game reads: a big-endian ushort count of its lines, then each line's tab-separated
-    // fields, a whole number as an int and any other field as a string (ushort byte length, UTF-8).
+    // fields, a whole number as an int and any other field as a string (ushort byte length, UTF-8). A "<name>.proto.json" file
+    // holds {"Message": {...}}: it is built into the asset "<name>", the protobuf bytes of that Client2server message (its
+    // properties by name) as the message's own class writes them.
     public sealed class BundleSet
     {
         static readonly DateTimeOffset EntryTime = new DateTimeOffset(2000, 1, 1, 0, 0, 0, TimeSpan.Zero);
@@ -53,6 +56,11 @@ namespace GameServer
                         path = path.Substring(0, path.Length - 4);
                         content = Records(File.ReadAllLines(file));
                     }
+                    else if (path.EndsWith(".proto.json"))
+                    {
+                        path = path.Substring(0, path.Length - 11);
+                        content = Proto(File.ReadAllText(file));
+                    }
                     ZipArchiveEntry e = zip.CreateEntry(path, CompressionLevel.Optimal);
                     e.LastWriteTime = EntryTime;
                     using (Stream s = e.Open()) s.Write(content, 0, content.Length);
@@ -77,6 +85,13 @@ namespace GameServer
                     ms.Write(text, 0, text.Length);
                 }
             return ms.ToArray();
+        }
+
+        static byte[] Proto(string json)
+        {
+            JsonProperty message = JsonDocument.Parse(json).RootElement.EnumerateObject().First();
+            Type type = typeof(Client2server.FightRecord).Assembly.GetType("Client2server." + message.Name, true);
+            return (byte[])type.GetMethod("SerializeToBytes").Invoke(null, new[] { message.Value.Deserialize(type) });
         }
 
         static void BigEndian(Stream s, uint value, int size)

@@ -46,6 +46,7 @@ namespace GameServer
         {
             TcpPart tcp = new TcpPart(data, port);
             LoginPart.Register(tcp);
+            ReportPart.Register(tcp, data);
             return tcp;
         }
 

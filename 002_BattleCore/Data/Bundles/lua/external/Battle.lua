@@ -47,8 +47,13 @@ end
 AddGameEventListener(503, OnBattleUI("503"))
 AddGameEventListener(505, OnBattleUI("505"))
 
--- The stage machine's steps (GameStageBase), which a battle goes through as every stage does: logged. Another area's module may hold them already.
-local stepNames = { GameStageBegin = "begins", GameStageOnEnter = "entered", GameStageLoadSceneDone = "scene loaded", GameStageOnLeave = "left", GameStageOnReLogin = "relogin" }
-for global, step in pairs(stepNames) do
-    _G[global] = _G[global] or function(stageType) print("stage " .. tostring(stageType) .. " " .. step) end
+
+-- The report replies that reach Lua beside their C# handlers (NetworkManager.DispatchMessage): mails 450, report details
+-- 104, arena fights 720, instance fights 1471. The reply last received, by id, for the report panels; logged.
+ReportReplies = {}
+for _, id in ipairs({ 450, 104, 720, 1471 }) do
+    NetHandlers[id] = function(index, bytes)
+        ReportReplies[id] = bytes
+        print("report reply " .. id .. " (" .. #bytes .. " bytes)")
+    end
 end

@@ -1,0 +1,4 @@
+return {
+fields={"id","path",},
+index={},
+}
