@@ -179,6 +179,8 @@ using game.main;
 		public void Init(BattleVo vo){
 			this.vo = vo;
 			round = 1;
+			// A new battle builds its own attackers (Rest keeps them); the instance outlives the battle.
+			atkHeros = null;
 			lastPassTime = 0f;
 			// UpdateTime is taken to be in milliseconds; a value of 100 gives a 0.1 second tick.
 			frameTime = 0.001f * BattleGlobal.UpdateTime;

@@ -108,6 +108,8 @@ namespace Game.Tests.Boot
                         if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
             // Pooled load queues hold the resource manager they were made with.
             ((System.Collections.IList)typeof(ElsaNo.ResLoadQueuePool).GetField("queues", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+            // The battle's map unit, read once from the basic table.
+            typeof(BattleDef).GetField("s2cDicUnit", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0f);
             while (GRoot.inst.numChildren > 0) GRoot.inst.GetChildAt(0).Dispose();
             UIPackage.RemovePackage("Start");
             LuaMgr.Inited = false;

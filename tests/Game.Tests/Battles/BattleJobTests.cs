@@ -1,0 +1,297 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using Client2server;
+using Game.Tests.Boot;
+using game.main;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Battles
+{
+    /// <summary>
+    /// The battles as the game starts them, from the player's start: the start panel, the login, then a line of Lua
+    /// (GameLuaCaller) or a report the server stand-in sends, through BattleReportModule, the Battle stage and
+    /// ServerLogic, HeroLogic or SlgLogic, on the shipped tables.
+    /// </summary>
+    [Collection("Boot")]
+    public class BattleJobTests
+    {
+        // Floor 1 of the tutorial instance (battle type 2): the knight (unique skill 101) and the archer against a bandit,
+        // then against a bandit and his chief.
+        const string TwoRounds = "{battleType=2, ranSeed=7, floorId=1, defNum=2, atkHeros={{heroProtoId=1001,lv=5,advLv=1,awake=1,skill1=101," +
+            "heroEquipVos={{heroTrophiesId=1,advLv=1}}},{heroProtoId=1002,lv=5,advLv=1,awake=0}}, defHeros={defTeam1={{heroProtoId=2001,lv=3}}," +
+            " defTeam2={{heroProtoId=2001,lv=3},{heroProtoId=2002,lv=4}}}}";
+
+        static ServerLogic Server { get { return MonoBehaviourSingleton<ServerLogic>.Instance; } }
+        static HeroLogic Hero { get { return MonoBehaviourSingleton<HeroLogic>.Instance; } }
+        static BattleReportModule Reports { get { return Singleton<ModuleMgr>.Instance.BatReport; } }
+
+        static BootRig LoggedIn()
+        {
+            BootRig rig = new BootRig();
+            Assert.True(rig.EnterGame(() => GameFramework.NetworkManager.LoginState == 3 && Singleton<GameStageMachine>.Instance.GetCurStageType == GameStageType.City));
+            return rig;
+        }
+
+        /// <summary>Runs frames of 0.1 s until done() holds; false after 20 s of real time.</summary>
+        static bool Until(Func<bool> done)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (clock.ElapsedMilliseconds < 20000)
+            {
+                PlayerLoop.RunFrame(0.1f);
+                if (done()) return true;
+                System.Threading.Thread.Sleep(1);
+            }
+            return false;
+        }
+
+        static bool Fighting() { return Hero != null && Hero.DoActioning; }
+
+        static IEnumerable<FightRecord> Records(int behaviour) { return Server.Record.Where(r => r.Request.BehaviorType == behaviour); }
+
+        static long Property(FightRecord record, int type) { return record.Request.IntPropertys.Single(p => p.PropertyType == type).PropertyValue; }
+
+        // The round's result (300) once BattleCore has finished it (LogFightFinish, 114).
+        static int? Finish() { return Records(114).Select(r => (int?)Property(r, 300)).SingleOrDefault(); }
+
+        static byte[] Received(BootRig rig, int id)
+        {
+            lock (rig.Tcp) return rig.Tcp.Received.Where(r => r.id == id).Select(r => r.body).LastOrDefault();
+        }
+
+        static string Send(BootRig rig, int id, string message, string fields = "")
+        {
+            return rig.Input("lua m = CS.Client2server." + message + "() " + fields + " return CS.ComLuaCaller.SendMsg(" + id + ", CS.Client2server." + message + ".SerializeToBytes(m))");
+        }
+
+        [Fact]
+        public void A_client_fight_runs_its_rounds_in_BattleCore_and_sends_the_instance_fight_with_a_report_a_round()
+        {
+            using (BootRig rig = LoggedIn())
+            {
+                rig.Input("lua CS.GameLuaCaller.ClientFight(" + TwoRounds + ")");
+                Assert.True(Until(Fighting));
+                ServerLogic logic = Server;
+                List<int> results = new List<int>();
+                for (int round = 1; round <= 2; round++)
+                {
+                    // BattleCore plays the round on HeroLogic's clock and logs its end once. HeroLogic's own playback stops at the
+                    // first hit (the blank model prefab holds no animation component), so the round's end is handed on here
+                    // as HeroLogic.OnExitScene does.
+                    Assert.True(Until(() => Finish() != null));
+                    for (int i = 0; i < 10; i++) PlayerLoop.RunFrame(0.1f);
+                    Assert.Single(Records(114));
+                    Assert.Equal(round, logic.Round);
+                    results.Add(Finish().Value);
+                    logic.NextRound(results[round - 1]);
+                }
+                Assert.True(logic.IsOver);
+
+                Assert.True(Until(() => Received(rig, 1471) != null));
+                InstanceFight sent = InstanceFight.Deserialize(Received(rig, 1471));
+                Assert.Equal((1, results[1]), (sent.FloorId, sent.FightResult));
+                Assert.Equal(results, sent.Report.Select(r => r.FightResult));
+                // Round 2 starts with the attackers as round 1 left them.
+                long KnightHp(HeroFightReport r) => r.Entitys.First().IntPropertys.Single(p => p.PropertyType == 50).PropertyValue;
+                Assert.True(KnightHp(sent.Report[1]) < KnightHp(sent.Report[0]));
+
+                // The server's reply (InstanceFightRt) shows the result on the hero fight's UI.
+                string shown = results[1] == 2 ? "9_" : "19_";
+                Assert.True(Until(() => rig.Input("lua return BattleEvents['503_" + shown.TrimEnd('_') + "']").StartsWith("[lua] " + shown)));
+            }
+        }
+
+        [Fact]
+        public void The_unique_skill_waits_for_its_morale_and_a_reset_starts_the_fight_again()
+        {
+            using (BootRig rig = LoggedIn())
+            {
+                rig.Input("lua CS.GameLuaCaller.ClientFight({battleType=2, ranSeed=3, floorId=1, defNum=1, atkHeros={{heroProtoId=1001,lv=5,advLv=1,awake=1,skill1=101}}, defHeros={defTeam1={{heroProtoId=2002,lv=6}}}})");
+                Assert.True(Until(Fighting));
+                // The floor's base morale (50) is below the skill's cost (100): the click fails (LogLaunchUniqueSkillFailed, 117).
+                rig.Input("lua CS.GameLuaCaller.TryDoBigSkill(1)");
+                Assert.Single(Records(117));
+                // A hit adds 50: the next click casts it (LogSingSkill, 106) and is kept as the player's operation.
+                Assert.True(Until(() => Server.GetRoundEntitys(1)[0].IntPropertys.Single(p => p.PropertyType == 51).PropertyValue >= 100));
+                rig.Input("lua CS.GameLuaCaller.TryDoBigSkill(1)");
+                Assert.Equal(101, Property(Records(106).Single(r => r.SenderId == 1), 206));
+
+                rig.Input("lua CS.GameLuaCaller.RestHeroFight()");
+                Assert.Equal(1, Server.Round);
+                Assert.Empty(Records(106));
+                Assert.False(Hero.DoActioning);
+                Assert.True(Until(Fighting));
+            }
+        }
+
+        [Fact]
+        public void The_guide_hero_fight_replays_its_report_round_by_round()
+        {
+            using (BootRig rig = LoggedIn())
+            {
+                // Text/heroFightGuideJson: GetHeroFightReportRt as protobuf, built from its text source.
+                rig.Input("lua CS.GameLuaCaller.PlayGuideHeroFight(nil)");
+                Assert.True(Until(Fighting));
+                BattleVo vo = Reports.GetPlayingVO();
+                Assert.False(vo.isClient);
+                Assert.Equal((1, 1, 2), (Server.Round, Server.MaxRound, Server.RoundFightResult));
+                Assert.Same(vo.HeroReport[0].Records, Server.Record);
+                Assert.Equal(new[] { 1001 }, vo.ResultUIData.heros.Select(h => h.protoId));
+                Assert.NotNull(Hero.GetHeroEntity(1));
+                Assert.NotNull(Hero.GetHeroEntity(2));
+                Assert.Equal("[lua] 5_1_1", rig.Input("lua return BattleEvents['503_5']"));
+            }
+        }
+
+        /// <summary>
+        /// Runs the test with the siege scene's two objects that SlgLogic finds by name (the scene itself is not written):
+        /// the test's stand-in for the scene SlgBattle, blank again afterwards.
+        /// </summary>
+        static void WithSiegeScene(Action<BootRig> test)
+        {
+            PlayerLoop.RegisterScene("SlgBattle", () => { new GameObject("CameraParent"); new GameObject("Wall"); });
+            try
+            {
+                using (BootRig rig = LoggedIn()) test(rig);
+            }
+            finally { PlayerLoop.RegisterScene("SlgBattle", () => { }); }
+        }
+
+        static SlgLogic Slg { get { return MonoBehaviourSingleton<SlgLogic>.Instance; } }
+
+        /// <summary>Lets soldiers of the side and army type fall, as the troops do, while the budget allows; how many fell.</summary>
+        static int Spend(bool left, int armyType)
+        {
+            int n = 0;
+            for (; Slg.TryDead(left, armyType); n++) Slg.DoDead(left, armyType);
+            return n;
+        }
+
+        [Fact]
+        public void The_guide_siege_plans_each_sides_casualties_from_its_report()
+        {
+            WithSiegeScene(rig =>
+            {
+                // Text/slgGuideJson: the attacker (left, 1300 men: casualty multiplier 1.5) wins; no wall.
+                rig.Input("lua CS.GameLuaCaller.PlayGuideJson()");
+                Assert.True(Until(() => Slg != null && rig.Input("lua return ShownUI.SlgMain") == "[lua] True"));
+                Assert.True(Slg.LeftWin);
+                Assert.False(Slg.HaveWall);
+                // The sides as the battle UI gets them (InitSLG), the defender's last.
+                Assert.Equal("[lua] 3_0_Dusk_Raider_800_", rig.Input("lua return BattleEvents['505_3']"));
+                // Of 6 models a type: infantry lose 150 of 600 (3 models), cavalry 150 of 400 (4), archers 20 of 300 (1); the
+                // defender (800 men, multiplier 1) loses all.
+                Assert.Equal((3, 4, 1), (Spend(true, 1), Spend(true, 3), Spend(true, 2)));
+                Assert.Equal((6, 6), (Spend(false, 1), Spend(false, 4)));
+                // Each fall brings the side's counter down toward its after-fight strength (FreshSLGNum).
+                Assert.Equal("[lua] 4_0_0", rig.Input("lua return BattleEvents['505_4']"));
+            });
+        }
+
+        [Fact]
+        public void A_siege_against_no_troops_ends_at_once_with_its_result_table()
+        {
+            WithSiegeScene(rig =>
+            {
+                rig.Input("lua CS.GameLuaCaller.PlaySlg('{\"fightResult\":2,\"atkFightPlayerInfo\":{\"playerName\":\"Lord\",\"allianceName\":\"Dawn\"}," +
+                    "\"defFightPlayerInfo\":{\"playerName\":\"Raider\",\"allianceName\":\"Dusk\"},\"soliderForceInfo\":[{\"leftOrRight\":0,\"protoId\":102," +
+                    "\"bingliBeforeFight\":500,\"bingliAfterFight\":400}],\"heroForceInfo\":[{\"leftOrRight\":0,\"protoId\":1,\"king\":true}," +
+                    "{\"leftOrRight\":1,\"protoId\":4,\"king\":true}]}')");
+                Assert.True(Until(() => rig.Input("lua return ShownUI.SlgResult ~= nil") == "[lua] True"));
+                // Seen from the right (ViewSide 1); the defender's king is caged, none of his men being left; the lord
+                // shown is the attacker's king.
+                Assert.Equal("[lua] 1\t100\t0\tTrue\t1", rig.Input("lua local t = ShownUI.SlgResult return t.result, t.leftLossNum, t.rightLossNum, t.isCage, t.lordProtoId"));
+                Assert.True(Slg.Over);
+                Assert.Equal(2, Spend(true, 1));
+            });
+        }
+
+        [Fact]
+        public void Report_messages_are_kept_by_the_report_module_and_played()
+        {
+            using (BootRig rig = LoggedIn())
+            {
+                Send(rig, 450, "AllMails");
+                var mails = (System.Collections.IDictionary)typeof(BattleReportModule).GetField("dicMailInfo_450", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Reports);
+                Assert.True(Until(() => mails.Count == 2));
+
+                // Report 1: a siege the player (10001) defended, seen from the defender's side.
+                Send(rig, 104, "GetDetailFightInfo", "m.ReportId = 1");
+                Assert.True(Until(() => Reports.GetPlayingVO() != null));
+                BattleVo siege = Reports.GetPlayingVO();
+                Assert.Equal((BattleReportModule.BattleType.Slg, 1002, 2), (siege.BType, siege.SceneVo.id, siege.ViewSide));
+
+                // The arena fight against the stored defender: lost in round 2, the rank stays.
+                Send(rig, 720, "JjcFight", "m.DefPlayerId = 20002 m.DefRank = 3");
+                Assert.True(Until(() => Reports.GetPlayingVO() != siege && Fighting()));
+                BattleVo arena = Reports.GetPlayingVO();
+                Assert.Equal((2, 2, 12, 12), (arena.HeroReport.Count, arena.ResultUIData.result, arena.ResultUIData.nowRank, arena.ResultUIData.lastRank));
+                Assert.Equal(1001, arena.ResultUIData.heros.Single().protoId);
+
+                // Asked again, the siege plays from the module's store.
+                Send(rig, 104, "GetDetailFightInfo", "m.ReportId = 1");
+                Assert.True(Until(() => Reports.GetPlayingVO() == siege));
+
+                // A hero fight report (105) plays in the scene SendMsg105 named.
+                rig.Input("lua CS.GameLuaCaller.SendMsg105({sceneId=2001})");
+                Send(rig, 105, "GetHeroFightReport");
+                Assert.True(Until(() => Reports.GetPlayingVO() != siege && Fighting()));
+                Assert.Equal(arena.HeroReport.Select(r => r.Records.Count), Reports.GetPlayingVO().HeroReport.Select(r => r.Records.Count));
+                Assert.Equal(2, Server.MaxRound);
+            }
+        }
+
+        /// <summary>A client battle started on ServerLogic as BattleStage starts it, from the battle table given in Lua.</summary>
+        static ServerLogic Client(string battle)
+        {
+            XLua.LuaFunction load = Singleton<LuaMgr>.Instance.GetFuncByName<XLua.LuaFunction>("load");
+            BattleVo vo = ScriptableObject.CreateInstance<BattleVo>();
+            vo.luaInitData = (XLua.LuaTable)((XLua.LuaFunction)load.Call("return " + battle, "=battle")[0]).Call()[0];
+            vo.isClient = true;
+            vo.battleType = vo.luaInitData.Get<int>("battleType");
+            vo.ranSeed = vo.luaInitData.Get<int>("ranSeed");
+            ServerLogic logic = MonoBehaviourSingleton<ServerLogic>.CreateInstance();
+            logic.Init(vo);
+            return logic;
+        }
+
+        static string Dump(ServerLogic logic)
+        {
+            return string.Join("\n", logic.Record.Select(r => r.Frame + " " + r.SenderId + ">" + r.ReceiverId + " " + r.Request.BehaviorType + " " +
+                string.Join(",", r.Request.IntPropertys.Select(p => p.PropertyType + "=" + p.PropertyValue))));
+        }
+
+        [Fact]
+        public void Client_rounds_roll_by_the_battles_seed_and_each_runs_on_its_own_clock()
+        {
+            using (BootRig rig = new BootRig())
+            {
+                Assert.True(rig.RunUntil(BootRig.EnterShown, "BtnOK"));
+                string Round1(int seed)
+                {
+                    ServerLogic logic = Client(TwoRounds.Replace("ranSeed=7", "ranSeed=" + seed));
+                    logic.UpdateLogic(30f);
+                    return Dump(logic);
+                }
+                Assert.Equal(Round1(7), Round1(7));
+                Assert.NotEqual(Round1(7), Round1(8));
+                // A later battle fields its own attackers: two knights now.
+                IEnumerable<long> Attackers(ServerLogic l) => l.GetRoundEntitys(1).Select(e => e.IntPropertys.ToDictionary(p => p.PropertyType, p => p.PropertyValue))
+                    .Where(p => p[24] == 0).Select(p => p[20]);
+                Assert.Equal(new long[] { 1001, 1001 }, Attackers(Client(TwoRounds.Replace("heroProtoId=1002", "heroProtoId=1001"))));
+
+                ServerLogic two = Client(TwoRounds);
+                two.UpdateLogic(30f);
+                two.NextRound(Finish().Value);
+                // Half a second on the next round's clock: its first five ticks.
+                two.UpdateLogic(0.5f);
+                Assert.NotEmpty(two.Record);
+                Assert.InRange(two.Record.Max(r => r.Frame), 1, 5);
+            }
+        }
+    }
+}
