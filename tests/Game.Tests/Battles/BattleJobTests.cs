@@ -102,6 +102,13 @@ namespace Game.Tests.Battles
                 // The server's reply (InstanceFightRt) shows the result on the hero fight's UI.
                 string shown = results[1] == 2 ? "9_" : "19_";
                 Assert.True(Until(() => rig.Input("lua return BattleEvents['503_" + shown.TrimEnd('_') + "']").StartsWith("[lua] " + shown)));
+
+                // The answered floor can be fought again as it was (PlayHeroFight 2: Play1471Fight).
+                BattleVo fought = Reports.GetPlayingVO();
+                List<FightRecord> last = Server.Record;
+                rig.Input("lua CS.GameLuaCaller.PlayHeroFight(2, 1)");
+                Assert.True(Until(() => Fighting() && Server.Record != last && Server.Round == 1));
+                Assert.Same(fought, Reports.GetPlayingVO());
             }
         }
 

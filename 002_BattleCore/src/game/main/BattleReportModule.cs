@@ -386,7 +386,11 @@ namespace game.main
         
         public void OnInstanceFightRt(InstanceFightRt msg)
         {
-            
+            // The floor's fight, as the client fought it, for Play1471Fight.
+            if (msg.Rt == 1)
+            {
+                dicHFReport_1471[msg.FloorId] = m_pPlayingVo;
+            }
         }
         
 		/// <summary>
@@ -422,8 +426,8 @@ namespace game.main
 		}
         
         /// <summary>
-        /// Plays only floors already in dicHFReport_1471. Nothing in this module adds to it, and
-        /// unknown floors are ignored.
+        /// Plays only floors already in dicHFReport_1471, which OnInstanceFightRt fills with the fight
+        /// each answered floor was fought in; unknown floors are ignored.
         /// </summary>
         public void Play1471Fight(int floorId)
         {
