@@ -18,8 +18,8 @@ namespace Game.Tests.World
     /// <summary>
     /// The player's start after login: BootRig's boot (the server stand-in on free ports of 127.0.0.1), the Enter button
     /// clicked and the city stage entered.
-    /// The world's scene objects that only the WorldScene prefab and the start scene hold (their files are not
-    /// written) are made here as they hold them: the scene root with the march line's mesh, and the camera rig.
+    /// What only the WorldScene prefab holds (its file is not written) is made here as it holds it: the march line's
+    /// mesh and the world's camera rig.
     /// </summary>
     internal sealed class WorldRig : IDisposable
     {
@@ -32,16 +32,18 @@ namespace Game.Tests.World
         {
             Assert.True(Boot.EnterGame(() => Singleton<GameStageMachine>.Instance.GetCurStageType == GameStageType.City));
 
-            GameObject scene = new GameObject("WorldScene");
-            GameObject line = new GameObject("MarchLine");
-            line.transform.SetParent(scene.transform);
-            line.AddComponent<MeshRenderer>();
-            line.AddComponent<MeshFilter>();
-            Singleton<WorldMgr>.Instance.TransWorldScene = scene.transform;
-            GameObject cameraRoot = new GameObject("CameraRoot") { tag = "MainCamera" };
-            cameraRoot.AddComponent<Camera>();
-            cameraRoot.AddComponent<MobileTouchCamera>();
-            new GameObject("Cube").transform.SetParent(cameraRoot.transform);
+            PlayerLoop.RegisterPrefab("WorldScene", scene =>
+            {
+                GameObject line = new GameObject("MarchLine");
+                line.transform.SetParent(scene.transform);
+                line.AddComponent<MeshRenderer>();
+                line.AddComponent<MeshFilter>();
+                GameObject cameraRoot = new GameObject("CameraRoot") { tag = "MainCamera" };
+                cameraRoot.transform.SetParent(scene.transform);
+                cameraRoot.AddComponent<Camera>();
+                cameraRoot.AddComponent<MobileTouchCamera>();
+                new GameObject("Cube").transform.SetParent(cameraRoot.transform);
+            });
         }
 
         /// <summary>A line of Lua, as the player types it.</summary>

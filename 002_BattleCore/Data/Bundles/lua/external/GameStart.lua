@@ -58,6 +58,7 @@ function CsCallGame.NetworkStart()
 end
 
 require "Login"
+require "Rest"
 require "Battle"
 require "World"
 
