@@ -6,6 +6,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.Json.Nodes;
 using System.Text.Json;
 
 namespace GameServer
@@ -16,7 +17,9 @@ namespace GameServer
     // in the ByteBuffer form that the game reads: a big-endian ushort count of its lines, then each line's tab-separated
     // fields, a whole number as an int and any other field as a string (ushort byte length, UTF-8). A "<name>.proto.json" file
     // holds {"Message": {...}}: it is built into the asset "<name>", the protobuf bytes of that Client2server message (its
-    // properties by name) as the message's own class writes them.
+    // properties by name) as the message's own class writes them. A "<name>.asset.txt" file is built into the asset
+    // "<name>.asset", a ScriptableObject's JSON, where each field given as {"width":W,"height":H,"rects":[[x,y,w,h,value],
+    // ...]} becomes a byte[] of W*H bytes (index x + y*W), 0 but inside its rects (later ones win).
     public sealed class BundleSet
     {
         static readonly DateTimeOffset EntryTime = new DateTimeOffset(2000, 1, 1, 0, 0, 0, TimeSpan.Zero);
@@ -56,6 +59,11 @@ namespace GameServer
                         path = path.Substring(0, path.Length - 4);
                         content = Records(File.ReadAllLines(file));
                     }
+                    else if (path.EndsWith(".asset.txt"))
+                    {
+                        path = path.Substring(0, path.Length - 4);
+                        content = Layers(content);
+                    }
                     else if (path.EndsWith(".proto.json"))
                     {
                         path = path.Substring(0, path.Length - 11);
@@ -85,6 +93,23 @@ namespace GameServer
                     ms.Write(text, 0, text.Length);
                 }
             return ms.ToArray();
+        }
+
+        static byte[] Layers(byte[] json)
+        {
+            JsonObject asset = JsonNode.Parse(json).AsObject();
+            foreach (KeyValuePair<string, JsonNode> field in asset.ToList())
+            {
+                if (!(field.Value is JsonObject layer) || layer["rects"] == null) continue;
+                int width = (int)layer["width"];
+                byte[] bytes = new byte[width * (int)layer["height"]];
+                foreach (JsonNode r in layer["rects"].AsArray())
+                    for (int y = (int)r[1]; y < (int)r[1] + (int)r[3]; y++)
+                        for (int x = (int)r[0]; x < (int)r[0] + (int)r[2]; x++)
+                            bytes[x + y * width] = (byte)(int)r[4];
+                asset[field.Key] = Convert.ToBase64String(bytes);
+            }
+            return Encoding.UTF8.GetBytes(asset.ToJsonString());
         }
 
         static byte[] Proto(string json)

@@ -47,6 +47,7 @@ namespace GameServer
             TcpPart tcp = new TcpPart(data, port);
             LoginPart.Register(tcp);
             ReportPart.Register(tcp, data);
+            MapPart.Register(tcp);
             return tcp;
         }
 

@@ -58,7 +58,9 @@ function CsCallGame.NetworkStart()
 end
 
 require "Login"
+require "Rest"
 require "Battle"
+require "World"
 
 CS.ComLuaCaller.SetStringsSource("Chinese")
 print("GameStart loaded")

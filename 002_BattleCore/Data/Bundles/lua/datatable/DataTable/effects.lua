@@ -1,0 +1,15 @@
+return {
+fields={"id","name","path","times","xOffset","yOffset","sortLayerName","sound",},
+{1,"levelup","Effect/Prefabs/fx_levelup",2,0,0,"Default",{},},
+{10001,"cityMoveOut","Effect/World/tileEffect",3,0,0,"10",nil,},
+{10002,"cityMoveIn","Effect/World/tileEffect",3,0,0,"10",nil,},
+{10008,"landBelong","Effect/World/tileEffect",0,0,0,"10",nil,},
+{10009,"cityCover","Effect/World/tileEffect",0,0,0,"10",nil,},
+{10010,"finished","Effect/World/tileEffect",0,0,0,"10",nil,},
+{10011,"locked","Effect/World/tileEffect",0,0,0,"10",nil,},
+{10020,"fogAdd","Effect/World/tileEffect",0,0,0,"13",nil,},
+{10021,"fogRemove","Effect/World/tileEffect",2,0,0,"13",nil,},
+{10027,"wonderOpen","Effect/World/tileEffect",0,0,0,"10",nil,},
+{10050,"tileClick","Effect/World/tileEffect",0,0,0,"10",nil,},
+index={[1]=1,[10001]=2,[10002]=3,[10008]=4,[10009]=5,[10010]=6,[10011]=7,[10020]=8,[10021]=9,[10027]=10,[10050]=11,},
+}
