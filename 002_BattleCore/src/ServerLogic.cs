@@ -179,6 +179,8 @@ using game.main;
 		public void Init(BattleVo vo){
 			this.vo = vo;
 			round = 1;
+			// A new battle builds its own attackers (Rest keeps them); the instance outlives the battle.
+			atkHeros = null;
 			lastPassTime = 0f;
 			// UpdateTime is taken to be in milliseconds; a value of 100 gives a 0.1 second tick.
 			frameTime = 0.001f * BattleGlobal.UpdateTime;
@@ -266,7 +268,9 @@ using game.main;
 			if (defTeam != null) {//当前回合有防守方
 				FightData def=CreateFightData (defTeam);
 				RoundControl ctrl = new RoundControl (round, randomKey, atkHeros,def, this.RecRecord);
+				// The new round's logic runs on its own clock, from 0, as HeroLogic.Play restarts its time.
 				roundFinished = false;
+				lastPassTime = 0f;
 
 				// The order matters: init, then before-fight, then RoundStar, which snapshots the
 				// entities as they stand at the start of the round.

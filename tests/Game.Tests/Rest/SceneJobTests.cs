@@ -114,9 +114,9 @@ namespace Game.Tests.Rest
             PlayerLoop.SetTouches();
         }
 
-        // Entering the game out of the guide: CityStage loads the city prefab (under the start scene's VirtualScene), its colliders and atlas, and InnerCityMgr
-        // takes the scene; Lua builds through InnerCityLuaInterface (buildings, icons, locked areas, the camera), and a tap
-        // on a building, an area or nothing reaches Lua's click handlers.
+        // Entering the game out of the guide: CityStage loads the city prefab (under the start scene's VirtualScene), its
+        // colliders and atlas, and InnerCityMgr takes the scene; Lua builds through InnerCityLuaInterface (buildings,
+        // icons, locked areas, the camera), and a tap on a building, an area or nothing reaches Lua's click handlers.
         [Fact]
         public void LuaBuildsTheCityAndATapReachesIt()
         {
@@ -126,9 +126,6 @@ namespace Game.Tests.Rest
                 File.WriteAllText(Path.Combine(rig.Data, "Bundles", "prefab", "cityscene", "CityScene.prefab"), "");
                 File.AppendAllText(Path.Combine(rig.Data, "Bundles", "Linux", "AssetBundleManifest"), "prefab/cityscene\n");
                 PlayerLoop.RegisterPrefab("CityScene", CityScene);
-                Assert.True(rig.RunUntil(BootRig.EnterShown, "BtnOK"));
-                // The start scene's root of the stages' prefabs (start.json leaves it out).
-                new GameObject("VirtualScene");
                 Assert.True(rig.EnterGame(() => Singleton<GameStageMachine>.Instance.GetCurStage() is CityStage stage && stage.IsLoadSceneDone));
 
                 rig.Lua("I = CS.InnerCityLuaInterface; V = CS.UnityEngine.Vector3; I.SetModel(1, 'castle_1', false); I.SetModel(2, 'barracks_1', true)");
