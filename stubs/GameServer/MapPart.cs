@@ -15,7 +15,7 @@ namespace GameServer
     /// </summary>
     public sealed class MapPart
     {
-        public const int ShowNearMapId = 110, UpdateLandBelongId = 3014, BigMapRefId = 3171, WalkRobotUpdateId = 3139, WalkRobotShowId = 3140, MonsterDamageId = 3176;
+        const int ShowNearMapId = 110, UpdateLandBelongId = 3014, BigMapRefId = 3171, WalkRobotUpdateId = 3139, WalkRobotShowId = 3140, MonsterDamageId = 3176;
         const int ShowAdd = 1, ShowDel = 2, GatherState = 8, BelongSeconds = 3600;
 
         readonly TcpPart _tcp;
@@ -42,7 +42,7 @@ namespace GameServer
             foreach (JsonNode l in map["lands"].AsArray()) Put(Land(l));
         }
 
-        public static MapPart Register(TcpPart tcp)
+        public static void Register(TcpPart tcp)
         {
             MapPart map = new MapPart(tcp);
             tcp.On(ShowNearMapId, map.OnShowNearMap);
@@ -53,11 +53,10 @@ namespace GameServer
             tcp.Command("turn", map.Turn);
             tcp.Command("recall", map.Recall);
             tcp.Command("hit", map.Hit);
-            return map;
         }
 
-        /// <summary>The land on a tile, null for open ground.</summary>
-        public NewEveryLandInfo LandAt(int x, int y) { NewEveryLandInfo l; return _lands.TryGetValue((x, y), out l) ? l : null; }
+        // The land on a tile, null for open ground.
+        NewEveryLandInfo LandAt(int x, int y) { NewEveryLandInfo l; return _lands.TryGetValue((x, y), out l) ? l : null; }
 
         void OnShowNearMap(Session from, int seq, byte[] body)
         {
