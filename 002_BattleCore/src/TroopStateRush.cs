@@ -195,7 +195,8 @@ public class TroopStateRush : NState<EntityTroop>
                                                                                                                                           entity.Veh.MaxSpeed = entity.Veh.InitMaxSpeed;
                                                                                                                                           if (MonoBehaviourSingleton<SlgLogic>.Instance.LeftWin == entity.Troop.Left)
                                                                                                                                           {
-                                                                                                                                              entity.ChangeState(SoldierState.Idle);
+                                                                                                                                              // CheckOver waits for every winner to stand in Win, as the heroes do.
+                                                                                                                                              entity.ChangeState(SoldierState.Win);
                                                                                                                                               MonoBehaviourSingleton<SlgLogic>.Instance.CheckOver();
                                                                                                                                           }
                                                                                                                                           else

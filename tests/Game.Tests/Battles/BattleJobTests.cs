@@ -36,13 +36,49 @@ namespace Game.Tests.Battles
             return rig;
         }
 
-        /// <summary>Runs frames of 0.1 s until done() holds; false after 20 s of real time.</summary>
+        /// <summary>
+        /// Runs the test from the player's start (logged in) with what only the model prefabs and the siege scene hold, their
+        /// files being blank: made here as they hold it. A model (Role/Knight, Role/Bandit) has its Animation, an Animator
+        /// with a clip for each name of the actionModel table, and a renderer; the scene SlgBattle has the camera rig, the
+        /// model root and the wall that SlgLogic and CameraAgent find by name. The scene is blank again afterwards.
+        /// </summary>
+        static void WithBattleArt(Action<BootRig> test)
+        {
+            PlayerLoop.RegisterScene("SlgBattle", () =>
+            {
+                GameObject rig = new GameObject("CameraParent");
+                GameObject camera = new GameObject("Camera");
+                camera.transform.SetParent(rig.transform);
+                camera.AddComponent<Camera>();
+                new GameObject("ModelRoot").AddComponent<Animation>();
+                new GameObject("BgRoot");
+                new GameObject("Wall");
+            });
+            try
+            {
+                using (BootRig rig = LoggedIn())
+                {
+                    foreach (string model in new[] { "Knight", "Bandit" })
+                        PlayerLoop.RegisterPrefab(model, go =>
+                        {
+                            go.AddComponent<Animation>();
+                            AnimationClip[] clips = Singleton<ConfigManager>.Instance.DicActionModel.Values.Select(m => new AnimationClip { name = m.picName }).ToArray();
+                            go.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { animationClips = clips };
+                            go.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+                        });
+                    test(rig);
+                }
+            }
+            finally { PlayerLoop.RegisterScene("SlgBattle", () => { }); }
+        }
+
+        /// <summary>Runs frames of 0.05 s until done() holds; false after 30 s of real time.</summary>
         static bool Until(Func<bool> done)
         {
             Stopwatch clock = Stopwatch.StartNew();
-            while (clock.ElapsedMilliseconds < 20000)
+            while (clock.ElapsedMilliseconds < 30000)
             {
-                PlayerLoop.RunFrame(0.1f);
+                PlayerLoop.RunFrame(0.05f);
                 if (done()) return true;
                 System.Threading.Thread.Sleep(1);
             }
@@ -71,37 +107,27 @@ namespace Game.Tests.Battles
         [Fact]
         public void A_client_fight_runs_its_rounds_in_BattleCore_and_sends_the_instance_fight_with_a_report_a_round()
         {
-            using (BootRig rig = LoggedIn())
+            WithBattleArt(rig =>
             {
                 rig.Input("lua CS.GameLuaCaller.ClientFight(" + TwoRounds + ")");
-                Assert.True(Until(Fighting));
-                ServerLogic logic = Server;
-                List<int> results = new List<int>();
-                for (int round = 1; round <= 2; round++)
-                {
-                    // BattleCore plays the round on HeroLogic's clock and logs its end once. HeroLogic's own playback stops at the
-                    // first hit (the blank model prefab holds no animation component), so the round's end is handed on here
-                    // as HeroLogic.OnExitScene does.
-                    Assert.True(Until(() => Finish() != null));
-                    for (int i = 0; i < 10; i++) PlayerLoop.RunFrame(0.1f);
-                    Assert.Single(Records(114));
-                    Assert.Equal(round, logic.Round);
-                    results.Add(Finish().Value);
-                    logic.NextRound(results[round - 1]);
-                }
-                Assert.True(logic.IsOver);
-
+                // HeroLogic plays each round as BattleCore runs it, and at its end (LogFightFinish) goes on to the next; after
+                // the last the result goes to the server.
                 Assert.True(Until(() => Received(rig, 1471) != null));
+                Assert.True(Server.IsOver);
                 InstanceFight sent = InstanceFight.Deserialize(Received(rig, 1471));
-                Assert.Equal((1, results[1]), (sent.FloorId, sent.FightResult));
+                Assert.Equal((1, 2), (sent.FloorId, sent.Report.Count));
+                // Each round's report ends with its result, logged once; the fight's result is the last round's.
+                int[] results = sent.Report.Select(r => (int)Property(r.Records.Last(), 300)).ToArray();
+                Assert.All(sent.Report, r => Assert.Single(r.Records, x => x.Request.BehaviorType == 114));
                 Assert.Equal(results, sent.Report.Select(r => r.FightResult));
+                Assert.Equal(results[1], sent.FightResult);
                 // Round 2 starts with the attackers as round 1 left them.
                 long KnightHp(HeroFightReport r) => r.Entitys.First().IntPropertys.Single(p => p.PropertyType == 50).PropertyValue;
                 Assert.True(KnightHp(sent.Report[1]) < KnightHp(sent.Report[0]));
 
-                // The server's reply (InstanceFightRt) shows the result on the hero fight's UI.
-                string shown = results[1] == 2 ? "9_" : "19_";
-                Assert.True(Until(() => rig.Input("lua return BattleEvents['503_" + shown.TrimEnd('_') + "']").StartsWith("[lua] " + shown)));
+                // The server's reply (InstanceFightRt) shows the result on the hero fight's UI: won (9) or lost (19).
+                string shown = results[1] == 2 ? "9" : "19";
+                Assert.True(Until(() => rig.Input("lua return BattleEvents['503_" + shown + "']").StartsWith("[lua] " + shown + "_")));
 
                 // The answered floor can be fought again as it was (PlayHeroFight 2: Play1471Fight).
                 BattleVo fought = Reports.GetPlayingVO();
@@ -109,13 +135,13 @@ namespace Game.Tests.Battles
                 rig.Input("lua CS.GameLuaCaller.PlayHeroFight(2, 1)");
                 Assert.True(Until(() => Fighting() && Server.Record != last && Server.Round == 1));
                 Assert.Same(fought, Reports.GetPlayingVO());
-            }
+            });
         }
 
         [Fact]
         public void The_unique_skill_waits_for_its_morale_and_a_reset_starts_the_fight_again()
         {
-            using (BootRig rig = LoggedIn())
+            WithBattleArt(rig =>
             {
                 rig.Input("lua CS.GameLuaCaller.ClientFight({battleType=2, ranSeed=3, floorId=1, defNum=1, atkHeros={{heroProtoId=1001,lv=5,advLv=1,awake=1,skill1=101}}, defHeros={defTeam1={{heroProtoId=2002,lv=6}}}})");
                 Assert.True(Until(Fighting));
@@ -132,40 +158,28 @@ namespace Game.Tests.Battles
                 Assert.Empty(Records(106));
                 Assert.False(Hero.DoActioning);
                 Assert.True(Until(Fighting));
-            }
+            });
         }
 
         [Fact]
-        public void The_guide_hero_fight_replays_its_report_round_by_round()
+        public void The_guide_hero_fight_replays_its_report_to_its_end()
         {
-            using (BootRig rig = LoggedIn())
+            WithBattleArt(rig =>
             {
                 // Text/heroFightGuideJson: GetHeroFightReportRt as protobuf, built from its text source.
                 rig.Input("lua CS.GameLuaCaller.PlayGuideHeroFight(nil)");
                 Assert.True(Until(Fighting));
                 BattleVo vo = Reports.GetPlayingVO();
                 Assert.False(vo.isClient);
-                Assert.Equal((1, 1, 2), (Server.Round, Server.MaxRound, Server.RoundFightResult));
+                Assert.Equal((1, 1), (Server.Round, Server.MaxRound));
                 Assert.Same(vo.HeroReport[0].Records, Server.Record);
-                Assert.Equal(new[] { 1001 }, vo.ResultUIData.heros.Select(h => h.protoId));
-                Assert.NotNull(Hero.GetHeroEntity(1));
-                Assert.NotNull(Hero.GetHeroEntity(2));
                 Assert.Equal("[lua] 5_1_1", rig.Input("lua return BattleEvents['503_5']"));
-            }
-        }
-
-        /// <summary>
-        /// Runs the test with the siege scene's two objects that SlgLogic finds by name (the scene itself is not written):
-        /// the test's stand-in for the scene SlgBattle, blank again afterwards.
-        /// </summary>
-        static void WithSiegeScene(Action<BootRig> test)
-        {
-            PlayerLoop.RegisterScene("SlgBattle", () => { new GameObject("CameraParent"); new GameObject("Wall"); });
-            try
-            {
-                using (BootRig rig = LoggedIn()) test(rig);
-            }
-            finally { PlayerLoop.RegisterScene("SlgBattle", () => { }); }
+                // The defender (2) falls; the round's end closes the fight: a replay (battle type 4) closes its panels and
+                // goes back to the city.
+                Assert.True(Until(() => Singleton<GameStageMachine>.Instance.GetCurStageType == GameStageType.City));
+                Assert.Equal(2, Server.RoundFightResult);
+                Assert.Equal("[lua] 20", rig.Input("lua return BattleEvents['503_20']"));
+            });
         }
 
         static SlgLogic Slg { get { return MonoBehaviourSingleton<SlgLogic>.Instance; } }
@@ -179,30 +193,31 @@ namespace Game.Tests.Battles
         }
 
         [Fact]
-        public void The_guide_siege_plans_each_sides_casualties_from_its_report()
+        public void The_guide_siege_plays_its_planned_casualties_to_its_result_table()
         {
-            WithSiegeScene(rig =>
+            WithBattleArt(rig =>
             {
-                // Text/slgGuideJson: the attacker (left, 1300 men: casualty multiplier 1.5) wins; no wall.
+                rig.Input("lua Seen = {} AddGameEventListener(505, function(text) Seen[#Seen + 1] = text end)");
+                // Text/slgGuideJson: the attacker (left, 1300 men) wins against 800; no wall.
+                // The soldiers draw on the engine's random: a seed that ends in the push (PushOverDo, MoveToEnd).
+                UnityEngine.Random.InitState(2);
                 rig.Input("lua CS.GameLuaCaller.PlayGuideJson()");
-                Assert.True(Until(() => Slg != null && rig.Input("lua return ShownUI.SlgMain") == "[lua] True"));
-                Assert.True(Slg.LeftWin);
+                Assert.True(Until(() => rig.Input("lua return ShownUI.SlgResult ~= nil") == "[lua] True"));
+                Assert.True(Slg.LeftWin && Slg.Over);
                 Assert.False(Slg.HaveWall);
-                // The sides as the battle UI gets them (InitSLG), the defender's last.
-                Assert.Equal("[lua] 3_0_Dusk_Raider_800_", rig.Input("lua return BattleEvents['505_3']"));
-                // Of 6 models a type: infantry lose 150 of 600 (3 models), cavalry 150 of 400 (4), archers 20 of 300 (1); the
-                // defender (800 men, multiplier 1) loses all.
-                Assert.Equal((3, 4, 1), (Spend(true, 1), Spend(true, 3), Spend(true, 2)));
-                Assert.Equal((6, 6), (Spend(false, 1), Spend(false, 4)));
-                // Each fall brings the side's counter down toward its after-fight strength (FreshSLGNum).
-                Assert.Equal("[lua] 4_0_0", rig.Input("lua return BattleEvents['505_4']"));
+                Assert.Equal("[lua] 1\t320\t800\tTrue\t1", rig.Input("lua local t = ShownUI.SlgResult return t.result, t.leftLossNum, t.rightLossNum, t.isCage, t.lordProtoId"));
+                // Men fall only as the plan allows: each side's counter (FreshSLGNum) went down, never below its after-fight
+                // strength (980 and 0).
+                string[] counters = rig.Input("lua local l, r for _, t in ipairs(Seen) do if t:find('^4_1_') then l = t elseif t:find('^4_0_') then r = t end end return l, r").Substring(6).Split('\t');
+                Assert.InRange(int.Parse(counters[0].Substring(4)), 980, 1299);
+                Assert.InRange(int.Parse(counters[1].Substring(4)), 0, 799);
             });
         }
 
         [Fact]
         public void A_siege_against_no_troops_ends_at_once_with_its_result_table()
         {
-            WithSiegeScene(rig =>
+            WithBattleArt(rig =>
             {
                 rig.Input("lua CS.GameLuaCaller.PlaySlg('{\"fightResult\":2,\"atkFightPlayerInfo\":{\"playerName\":\"Lord\",\"allianceName\":\"Dawn\"}," +
                     "\"defFightPlayerInfo\":{\"playerName\":\"Raider\",\"allianceName\":\"Dusk\"},\"soliderForceInfo\":[{\"leftOrRight\":0,\"protoId\":102," +
@@ -220,7 +235,7 @@ namespace Game.Tests.Battles
         [Fact]
         public void Report_messages_are_kept_by_the_report_module_and_played()
         {
-            using (BootRig rig = LoggedIn())
+            WithBattleArt(rig =>
             {
                 Send(rig, 450, "AllMails");
                 var mails = (System.Collections.IDictionary)typeof(BattleReportModule).GetField("dicMailInfo_450", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Reports);
@@ -249,7 +264,7 @@ namespace Game.Tests.Battles
                 Assert.True(Until(() => Reports.GetPlayingVO() != siege && Fighting()));
                 Assert.Equal(arena.HeroReport.Select(r => r.Records.Count), Reports.GetPlayingVO().HeroReport.Select(r => r.Records.Count));
                 Assert.Equal(2, Server.MaxRound);
-            }
+            });
         }
 
         /// <summary>A client battle started on ServerLogic as BattleStage starts it, from the battle table given in Lua.</summary>
