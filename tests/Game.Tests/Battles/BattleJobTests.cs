@@ -148,10 +148,12 @@ namespace Game.Tests.Battles
                 // The floor's base morale (50) is below the skill's cost (100): the click fails (LogLaunchUniqueSkillFailed, 117).
                 rig.Input("lua CS.GameLuaCaller.TryDoBigSkill(1)");
                 Assert.Single(Records(117));
-                // A hit adds 50: the next click casts it (LogSingSkill, 106) and is kept as the player's operation.
+                // A hit adds 50: the next click casts it (LogSingSkill, 106).
                 Assert.True(Until(() => Server.GetRoundEntitys(1)[0].IntPropertys.Single(p => p.PropertyType == 51).PropertyValue >= 100));
                 rig.Input("lua CS.GameLuaCaller.TryDoBigSkill(1)");
                 Assert.Equal(101, Property(Records(106).Single(r => r.SenderId == 1), 206));
+                // Its effect (1: three times the attack) hits the defender at once.
+                Assert.True(Property(Records(109).Single(r => r.SenderId == 1), 200) > 300);
 
                 rig.Input("lua CS.GameLuaCaller.RestHeroFight()");
                 Assert.Equal(1, Server.Round);
