@@ -31,29 +31,52 @@ namespace Game.Tests.Rest
             Child(scene, "Effect");
         }
 
-        // GameLuaCaller.PlayTalk -> NormalStoryMgr: the Story package's talk widget shows the talk's title, then its lines
-        // one by one (a tap finishes the typing, the next tap goes on), and the end calls Lua QuitStoryTalk.
+        // Taps the talk on until Lua has seen the given number of stories end; the lines it showed.
+        static string[] PlayStory(BootRig rig, StoryWidgetTalk talk, int ended)
+        {
+            List<string> lines = new List<string>();
+            GTextField text = talk.GetChild("WidgetTalk").asCom.GetChild("TxtTalk").asTextField;
+            Assert.True(rig.RunUntil(() =>
+            {
+                if (rig.Lua("StoriesEnded") == ended.ToString()) return true;
+                if (!string.IsNullOrEmpty(text.text) && (lines.Count == 0 || lines[lines.Count - 1] != text.text)) lines.Add(text.text);
+                talk.GetChild("BtnChangeCb").onClick.Call();
+                return false;
+            }));
+            return lines.ToArray();
+        }
+
+        // GameLuaCaller.PlayTalk -> NormalStoryMgr: with autoplay on, the Story package's talk widget shows the talk's
+        // lines one after another by itself; the choice at the end of a part lists its options, and the one taken plays
+        // its part; the end calls Lua QuitStoryTalk.
         [Fact]
-        public void ATalkPlaysItsLinesAndEndsInLua()
+        public void ATalkPlaysOnItsOwnBranchesOnAChoiceAndEndsInLua()
         {
             using (BootRig rig = RestRig.Boot())
             {
                 PlayerLoop.RegisterPrefab("StoryScene_Auto", StoryScene);
-                rig.Lua("CS.GameLuaCaller.PlayTalk(3)");
+                rig.Lua("CS.GameLuaCaller.PlayTalk(9)");
                 StoryWidgetTalk talk = null;
                 Assert.True(rig.RunUntil(() => (talk = Object.FindObjectOfType<UIPanel>()?.ui.GetChildAt(0) as StoryWidgetTalk) != null));
-                Assert.True(rig.RunUntil(() => talk.GetChild("TxtInTitle").text == "序章"));
+                GTextField text = talk.GetChild("WidgetTalk").asCom.GetChild("TxtTalk").asTextField;
+                Assert.True(rig.RunUntil(() => !string.IsNullOrEmpty(text.text)));
+                GButton auto = talk.GetChild("GroupMenu").asCom.GetChild("BtnAutoPlay").asButton;
+                auto.onClick.Call();
+                Assert.Equal("manualplay", auto.title);
 
                 List<string> lines = new List<string>();
-                GTextField text = talk.GetChild("WidgetTalk").asCom.GetChild("TxtTalk").asTextField;
+                GList choices = talk.GetChild("ListSelect").asList;
+                void Record() { if (lines.Count == 0 || lines[lines.Count - 1] != text.text) lines.Add(text.text); }
+                Assert.True(rig.RunUntil(() => { Record(); return choices.numChildren > 0; }));
+                Assert.Equal(new[] { "出城迎战", "坚守城池" }, new[] { choices.GetChildAt(0).asButton.title, choices.GetChildAt(1).asButton.title });
+                choices.GetChildAt(1).onClick.Call();
                 Assert.True(rig.RunUntil(() =>
                 {
                     if (rig.Lua("StoriesEnded") == "1") return true;
-                    if (!string.IsNullOrEmpty(text.text) && (lines.Count == 0 || lines[lines.Count - 1] != text.text)) lines.Add(text.text);
-                    talk.GetChild("BtnChangeCb").onClick.Call();
+                    Record();
                     return false;
                 }));
-                Assert.Equal(new[] { "敌军已经到了城下！", "……" }, lines);
+                Assert.Equal(new[] { "我们该怎么办？", "守住！" }, lines);
                 Assert.Null(GameObject.Find("[Story]"));
             }
         }
@@ -91,9 +114,9 @@ namespace Game.Tests.Rest
             PlayerLoop.SetTouches();
         }
 
-        // Entering the game out of the guide: CityStage loads the city prefab (under the start scene's VirtualScene), its colliders and atlas, and InnerCityMgr
-        // takes the scene; Lua builds through InnerCityLuaInterface (buildings, icons, locked areas, the camera), and a tap
-        // on a building, an area or nothing reaches Lua's click handlers.
+        // Entering the game out of the guide: CityStage loads the city prefab (under the start scene's VirtualScene), its
+        // colliders and atlas, and InnerCityMgr takes the scene; Lua builds through InnerCityLuaInterface (buildings,
+        // icons, locked areas, the camera), and a tap on a building, an area or nothing reaches Lua's click handlers.
         [Fact]
         public void LuaBuildsTheCityAndATapReachesIt()
         {
@@ -103,9 +126,6 @@ namespace Game.Tests.Rest
                 File.WriteAllText(Path.Combine(rig.Data, "Bundles", "prefab", "cityscene", "CityScene.prefab"), "");
                 File.AppendAllText(Path.Combine(rig.Data, "Bundles", "Linux", "AssetBundleManifest"), "prefab/cityscene\n");
                 PlayerLoop.RegisterPrefab("CityScene", CityScene);
-                Assert.True(rig.RunUntil(BootRig.EnterShown, "BtnOK"));
-                // The start scene's root of the stages' prefabs (start.json leaves it out).
-                new GameObject("VirtualScene");
                 Assert.True(rig.EnterGame(() => Singleton<GameStageMachine>.Instance.GetCurStage() is CityStage stage && stage.IsLoadSceneDone));
 
                 rig.Lua("I = CS.InnerCityLuaInterface; V = CS.UnityEngine.Vector3; I.SetModel(1, 'castle_1', false); I.SetModel(2, 'barracks_1', true)");
@@ -128,6 +148,68 @@ namespace Game.Tests.Rest
                 rig.Lua("moved = false; I.ChangeMainCameraPosition(V(3, 2, -10), function() moved = true end)");
                 rig.UntilLua("moved");
                 Assert.Equal(new Vector3(3, 2, -10), camera.transform.localPosition);
+            }
+        }
+
+        // The "newbie" scene: the tutorial map's root (the map, its screen effects and march line), the camera rig with
+        // its path, and the intro video.
+        static void NewbieScene()
+        {
+            GameObject map = new GameObject("map");
+            Child(map, "NewbieMap");
+            GameObject effects = Child(map, "ScreenEffect");
+            Child(effects, "Fire");
+            Child(effects, "ChgScreen").SetActive(false);
+            GameObject line = Child(map, "MarchLine");
+            line.AddComponent<MeshRenderer>();
+            line.AddComponent<MeshFilter>();
+            GameObject root = new GameObject("CameraRoot");
+            root.SetActive(false);
+            root.AddComponent<DG.Tweening.DOTweenPath>().autoPlay = false;
+            root.AddComponent<DG.Tweening.DOTweenVisualManager>().enabled = false;
+            GameObject camera = Child(root, "CameraMain");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>().orthographic = true;
+            Child(root, "Cube").transform.localPosition = new Vector3(0, 0, 10);
+            root.SetActive(true);
+            new GameObject("Video").AddComponent<UnityEngine.Video.VideoPlayer>();
+        }
+
+        // A login still in the guide enters NewbieStage: the tutorial map is drawn and NewbieAutoModule's steps begin: the
+        // intro video (its end brings the music back with the unlock sound), story 3, whose end goes on to the first hero
+        // battle, whose end goes on to story 4; Lua FinishAllNewbie ends the tutorial and goes to the city.
+        [Fact]
+        public void TheTutorialRunsItsStepsAndFinishingItGoesToTheCity()
+        {
+            using (BootRig rig = new BootRig())
+            {
+                PlayerLoop.RegisterScene("newbie", NewbieScene);
+                PlayerLoop.RegisterPrefab("StoryScene_Auto", StoryScene);
+                rig.Tcp.World["guideStep"] = 0;
+                GameStageMachine stages = Singleton<GameStageMachine>.Instance;
+                Assert.True(rig.EnterGame(() => stages.GetCurStage() is NewbieStage && !Singleton<ModuleMgr>.Instance.NewbieAuto.Finished));
+                Assert.NotEmpty(GameObject.Find("map/MapObjectsRoot").GetComponentsInChildren<SpriteRenderer>());
+                Assert.Equal("1", rig.Lua("GuideSkipShown"));
+
+                StoryWidgetTalk talk = null;
+                Assert.True(rig.RunUntil(() => (talk = Object.FindObjectOfType<UIPanel>()?.ui.GetChildAt(0) as StoryWidgetTalk) != null));
+                Assert.Null(GameObject.Find("Video"));
+                Assert.True(GameObject.Find("BGM_AudioSound").GetComponent<AudioSource>().enabled);
+                // Story 3: its title, then its lines, each tapped to the end of its typing, then on.
+                Assert.True(rig.RunUntil(() => talk.GetChild("TxtInTitle").text == "序章"));
+                Assert.Equal(new[] { "敌军已经到了城下！", "……" }, PlayStory(rig, talk, 1));
+
+                // The hero battle's end (HEROFIGHT_OVER, which HeroLogic raises) goes on half a second later with story 4.
+                Singleton<GameFramework.EventSystem.GameEventMgr>.Instance.TriggerEvent(GameFramework.EventSystem.GameEventType.HEROFIGHT_OVER);
+                float over = Time.time;
+                Assert.True(rig.RunUntil(() => (talk = Object.FindObjectOfType<UIPanel>()?.ui.GetChildAt(0) as StoryWidgetTalk) != null));
+                Assert.InRange(Time.time - over, 0.49f, 1f);
+                Assert.Equal(new[] { "守住城门！" }, PlayStory(rig, talk, 2));
+
+                rig.Lua("CS.GameLuaCaller.FinishAllNewbie()");
+                Assert.True(Singleton<ModuleMgr>.Instance.NewbieAuto.Finished);
+                Assert.Equal("0", rig.Lua("GuideSkipShown"));
+                Assert.True(rig.RunUntil(() => stages.GetCurStageType == GameStageType.City && UnityEngine.SceneManagement.SceneManager.GetSceneByName("newbie").IsValid() == false));
             }
         }
 
