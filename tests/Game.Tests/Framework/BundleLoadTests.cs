@@ -12,19 +12,10 @@ namespace Game.Tests.Framework
     public class BundleLoadTests : EngineTest
     {
         readonly string patches;
-        readonly string savedPath = BundleUtility.LocalAssetBundlePath;
 
         public BundleLoadTests()
         {
-            patches = Path.Combine(Root, "persistent", "Patches");
-            BundleUtility.LocalAssetBundlePath = patches;
-            Directory.CreateDirectory(patches);
-        }
-
-        public override void Dispose()
-        {
-            BundleUtility.LocalAssetBundlePath = savedPath;
-            base.Dispose();
+            patches = UsePatches();
         }
 
 

@@ -20,6 +20,7 @@ namespace Game.Tests.Framework
     public abstract class EngineTest : IDisposable
     {
         protected readonly string Root = Path.Combine(Path.GetTempPath(), "fwtest-" + Guid.NewGuid().ToString("N"));
+        readonly string savedPatches = ElsaNo.BundleUtility.LocalAssetBundlePath;
 
         protected EngineTest()
         {
@@ -27,6 +28,15 @@ namespace Game.Tests.Framework
             PlayerLoop.Reset();
             Directory.CreateDirectory(Path.Combine(Root, "persistent"));
             PlayerLoop.SetFolders(Path.Combine(Root, "data"), Path.Combine(Root, "persistent"));
+        }
+
+        // Points the downloaded bundles' folder at this test's persistent Patches folder until Dispose.
+        protected string UsePatches()
+        {
+            string patches = Path.Combine(Root, "persistent", "Patches");
+            Directory.CreateDirectory(patches);
+            ElsaNo.BundleUtility.LocalAssetBundlePath = patches;
+            return patches;
         }
 
         protected string Write(string relativePath, string text)
@@ -77,6 +87,7 @@ namespace Game.Tests.Framework
 
         public virtual void Dispose()
         {
+            ElsaNo.BundleUtility.LocalAssetBundlePath = savedPatches;
             ForgetSingletons();
             PlayerLoop.Reset();
             PlayerLoop.SetFolders(null, null);

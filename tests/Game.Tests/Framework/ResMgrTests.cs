@@ -9,19 +9,10 @@ namespace Game.Tests.Framework
     public class ResMgrTests : EngineTest
     {
         readonly string patches;
-        readonly string savedPath = BundleUtility.LocalAssetBundlePath;
 
         public ResMgrTests()
         {
-            patches = Path.Combine(Root, "persistent", "Patches");
-            BundleUtility.LocalAssetBundlePath = patches;
-            Directory.CreateDirectory(patches);
-        }
-
-        public override void Dispose()
-        {
-            BundleUtility.LocalAssetBundlePath = savedPath;
-            base.Dispose();
+            patches = UsePatches();
         }
 
         void Bundle(string hash, string entry, string content)
