@@ -2,8 +2,8 @@
 // (e.g. "assets/res/ui/start.bytes"); an asset's type follows its extension (.prefab GameObject, .png/.jpg Texture2D
 // or Sprite, .mat Material, .shader Shader, .mp3/.ogg/.wav AudioClip, .anim AnimationClip, .mp4 VideoClip,
 // .asset ScriptableObject, anything else TextAsset). A TextAsset is the entry's bytes; a ScriptableObject is JSON of its
-// serialized fields with "m_Script" naming its class; every other asset is a blank placeholder named after the entry's
-// file name. The manifest bundle holds an entry named "AssetBundleManifest": UTF-8 text, one line per
+// serialized fields with "m_Script" naming its class; a prefab is built from its description (Descriptions); every other
+// asset is a blank placeholder named after the entry's file name. The manifest bundle holds an entry named "AssetBundleManifest": UTF-8 text, one line per
 // bundle, the bundle's name followed by the names of the bundles it depends on directly, separated by spaces or tabs.
 using System;
 using System.Collections.Generic;

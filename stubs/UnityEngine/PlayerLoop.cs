@@ -1,4 +1,4 @@
-// Engine hooks of the Unity stand-in (not a Unity API): folders, scene and prefab builders, one frame at a time, quit, pause and reset.
+// Engine hooks of the Unity stand-in (not a Unity API): folders, scene builders, one frame at a time, quit, pause and reset.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
@@ -14,7 +14,6 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
         static readonly HashSet<Object> s_Destroying = new HashSet<Object>();
         static readonly List<Func<bool>> s_Pollers = new List<Func<bool>>();
-        static readonly Dictionary<string, Action<GameObject>> s_Prefabs = new Dictionary<string, Action<GameObject>>();
         static float s_FixedAccumulator;
         static bool s_QuitSent;
 
@@ -38,8 +37,8 @@ namespace UnityEngine
         // Code that builds a scene's GameObjects when SceneManager loads that scene by name.
         public static void RegisterScene(string name, Action build) { SceneManager.s_Builders[name] = build; }
 
-        // Code that fills a blank prefab asset of that name (its children and components) when a bundle or Resources makes it.
-        public static void RegisterPrefab(string name, Action<GameObject> build) { s_Prefabs[name] = build; }
+        // Builds a scene's objects from its plain description (the form of Descriptions), as a builder given to RegisterScene.
+        public static void BuildScene(string description) { Descriptions.BuildScene(description); }
 
         // The network that Application.internetReachability reports: a LAN, unless cut.
         public static void SetReachability(NetworkReachability reachability) { Application.s_Reachability = reachability; }
@@ -117,7 +116,6 @@ namespace UnityEngine
             s_Coroutines.Clear();
             s_Invokes.Clear();
             s_Pollers.Clear();
-            s_Prefabs.Clear();
             s_Destroys.Clear();
             s_Destroying.Clear();
             s_FixedAccumulator = 0f;
@@ -152,13 +150,6 @@ namespace UnityEngine
         }
 
         internal static void Register(MonoBehaviour mb) { s_Behaviours.Add(mb); }
-
-        internal static GameObject Prefab(GameObject asset)
-        {
-            Action<GameObject> build;
-            if (s_Prefabs.TryGetValue(asset.name, out build)) build(asset);
-            return asset;
-        }
 
         // Engine work (a download finishing) checked after Update each frame until it returns true.
         internal static void Poll(Func<bool> work) { s_Pollers.Add(work); }

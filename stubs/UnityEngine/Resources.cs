@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Resources: assets are the files <dataPath>/Resources/<path>.<any extension>; text is the file's bytes, art a blank placeholder.
+// Stand-in for UnityEngine.Resources: assets are the files <dataPath>/Resources/<path>.<any extension>; text is the file's bytes, a prefab is built from its description (Descriptions), art a blank placeholder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -87,8 +87,8 @@ namespace UnityEngine
             if (requested.IsAssignableFrom(natural) && natural != typeof(ScriptableObject)) o = Blank(natural, name, bytes);
             else if (natural == typeof(GameObject) && typeof(Component).IsAssignableFrom(requested))
             {
-                GameObject go = new GameObject(name, true);
-                return requested == typeof(Transform) ? go.transform : go.CreateComponent(requested);
+                GameObject go = Descriptions.BuildPrefab(new GameObject(name, true), bytes());
+                return requested == typeof(Transform) ? go.transform : go.GetComponent(requested) ?? go.CreateComponent(requested);
             }
             else if (natural == typeof(Texture2D) && requested == typeof(Sprite))
                 return Sprite.Create(new Texture2D(2, 2) { name = name }, new Rect(0f, 0f, 2f, 2f), new Vector2(0.5f, 0.5f));
@@ -117,10 +117,10 @@ namespace UnityEngine
             return o;
         }
 
-        static Object Blank(Type type, string name, Func<byte[]> bytes)
+        internal static Object Blank(Type type, string name, Func<byte[]> bytes)
         {
             if (type == typeof(TextAsset)) return new TextAsset(bytes(), name);
-            if (type == typeof(GameObject)) return PlayerLoop.Prefab(new GameObject(name, true));
+            if (type == typeof(GameObject)) return Descriptions.BuildPrefab(new GameObject(name, true), bytes());
             if (type == typeof(Texture2D)) return new Texture2D(2, 2);
             if (type == typeof(Material)) return new Material((Shader)null);
             try { return (Object)Activator.CreateInstance(type, true); }

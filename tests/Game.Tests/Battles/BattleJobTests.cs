@@ -37,10 +37,9 @@ namespace Game.Tests.Battles
         }
 
         /// <summary>
-        /// Runs the test from the player's start (logged in) with what only the model prefabs and the siege scene hold, their
-        /// files being blank: made here as they hold it. A model (Role/Knight, Role/Bandit) has its Animation, an Animator
-        /// with a clip for each name of the actionModel table, and a renderer; the scene SlgBattle has the camera rig, the
-        /// model root and the wall that SlgLogic and CameraAgent find by name. The scene is blank again afterwards.
+        /// Runs the test from the player's start (logged in) with what only the siege scene holds, engine scenes being
+        /// unwritten: made here as it holds it. The scene SlgBattle has the camera rig, the model root and the wall that
+        /// SlgLogic and CameraAgent find by name. The scene is blank again afterwards.
         /// </summary>
         static void WithBattleArt(Action<BootRig> test)
         {
@@ -58,14 +57,6 @@ namespace Game.Tests.Battles
             {
                 using (BootRig rig = LoggedIn())
                 {
-                    foreach (string model in new[] { "Knight", "Bandit" })
-                        PlayerLoop.RegisterPrefab(model, go =>
-                        {
-                            go.AddComponent<Animation>();
-                            AnimationClip[] clips = Singleton<ConfigManager>.Instance.DicActionModel.Values.Select(m => new AnimationClip { name = m.picName }).ToArray();
-                            go.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { animationClips = clips };
-                            go.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
-                        });
                     test(rig);
                 }
             }

@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Game.Tests.Rest
 {
-    // The jobs whose objects only an engine scene or prefab holds (their files are not written): each test makes those
-    // objects as the scene or prefab holds them, and the game's code runs on them.
+    // The jobs that load a prefab (shipped as its description) or an engine scene (not written: the tutorial's "newbie",
+    // which its test makes as the scene holds it), and the game's code runs on them.
     [Collection("Boot")]
     public class SceneJobTests
     {
@@ -17,18 +17,6 @@ namespace Game.Tests.Rest
             GameObject go = new GameObject(name);
             go.transform.SetParent(parent.transform, false);
             return go;
-        }
-
-        // Story/Prefab/StoryScene_Auto: the story's UI panel, camera, background and hero slots, and its effect root.
-        static void StoryScene(GameObject prefab)
-        {
-            Child(prefab, "StoryUI").AddComponent<UIPanel>();
-            Child(prefab, "StorySceneCamera").AddComponent<Camera>();
-            GameObject scene = Child(prefab, "StoryScene");
-            Child(scene, "Background").AddComponent<SpriteRenderer>();
-            GameObject heroes = Child(scene, "Hero");
-            foreach (string slot in new[] { "HeroLeft", "HeroCenter", "HeroRight" }) Child(heroes, slot);
-            Child(scene, "Effect");
         }
 
         // Taps the talk on until Lua has seen the given number of stories end; the lines it showed.
@@ -54,7 +42,6 @@ namespace Game.Tests.Rest
         {
             using (BootRig rig = RestRig.Boot())
             {
-                PlayerLoop.RegisterPrefab("StoryScene_Auto", StoryScene);
                 rig.Lua("CS.GameLuaCaller.PlayTalk(9)");
                 StoryWidgetTalk talk = null;
                 Assert.True(rig.RunUntil(() => (talk = Object.FindObjectOfType<UIPanel>()?.ui.GetChildAt(0) as StoryWidgetTalk) != null));
@@ -81,27 +68,6 @@ namespace Game.Tests.Rest
             }
         }
 
-        // Prefab/CityScene: the city's build positions, its camera (with the touch camera's bounds), its ground, and the
-        // covers of the locked areas.
-        static void CityScene(GameObject prefab)
-        {
-            GameObject city = Child(prefab, "City");
-            GameObject positions = Child(city, "BuildPositions");
-            Child(positions, "1").transform.localPosition = new Vector3(2, 1, 0);
-            Child(positions, "2").transform.localPosition = new Vector3(-3, -1, 0);
-            GameObject camera = Child(city, "CityCamera");
-            camera.transform.localPosition = new Vector3(0, 0, -10);
-            camera.AddComponent<Camera>().orthographic = true;
-            BitBenderGames.MobileTouchCamera touch = camera.AddComponent<BitBenderGames.MobileTouchCamera>();
-            touch.BoundaryMin = new Vector2(-20, -20);
-            touch.BoundaryMax = new Vector2(20, 20);
-            BoxCollider ground = Child(city, "citybg").AddComponent<BoxCollider>();
-            ground.size = new Vector3(40, 40, 1);
-            GameObject areas = Child(city, "UnlockArea");
-            for (int i = 1; i <= 6; i++)
-                Child(Child(areas, "Area" + i), "Cover").AddComponent<BoxCollider2D>().transform.localPosition = new Vector3(-8 + 3 * i, -6, 0);
-        }
-
         // A tap at a point of the world, as the city camera sees it.
         static void Tap(BootRig rig, Camera camera, Vector3 world)
         {
@@ -122,10 +88,6 @@ namespace Game.Tests.Rest
         {
             using (BootRig rig = new BootRig())
             {
-                Directory.CreateDirectory(Path.Combine(rig.Data, "Bundles", "prefab", "cityscene"));
-                File.WriteAllText(Path.Combine(rig.Data, "Bundles", "prefab", "cityscene", "CityScene.prefab"), "");
-                File.AppendAllText(Path.Combine(rig.Data, "Bundles", "Linux", "AssetBundleManifest"), "prefab/cityscene\n");
-                PlayerLoop.RegisterPrefab("CityScene", CityScene);
                 Assert.True(rig.EnterGame(() => Singleton<GameStageMachine>.Instance.GetCurStage() is CityStage stage && stage.IsLoadSceneDone));
 
                 rig.Lua("I = CS.InnerCityLuaInterface; V = CS.UnityEngine.Vector3; I.SetModel(1, 'castle_1', false); I.SetModel(2, 'barracks_1', true)");
@@ -184,7 +146,6 @@ namespace Game.Tests.Rest
             using (BootRig rig = new BootRig())
             {
                 PlayerLoop.RegisterScene("newbie", NewbieScene);
-                PlayerLoop.RegisterPrefab("StoryScene_Auto", StoryScene);
                 rig.Tcp.World["guideStep"] = 0;
                 GameStageMachine stages = Singleton<GameStageMachine>.Instance;
                 Assert.True(rig.EnterGame(() => stages.GetCurStage() is NewbieStage && !Singleton<ModuleMgr>.Instance.NewbieAuto.Finished));

@@ -18,8 +18,6 @@ namespace Game.Tests.World
     /// <summary>
     /// The player's start after login: BootRig's boot (the server stand-in on free ports of 127.0.0.1), the Enter button
     /// clicked and the city stage entered.
-    /// What only the WorldScene prefab holds (its file is not written) is made here as it holds it: the march line's
-    /// mesh and the world's camera rig.
     /// </summary>
     internal sealed class WorldRig : IDisposable
     {
@@ -31,19 +29,6 @@ namespace Game.Tests.World
         public WorldRig()
         {
             Assert.True(Boot.EnterGame(() => Singleton<GameStageMachine>.Instance.GetCurStageType == GameStageType.City));
-
-            PlayerLoop.RegisterPrefab("WorldScene", scene =>
-            {
-                GameObject line = new GameObject("MarchLine");
-                line.transform.SetParent(scene.transform);
-                line.AddComponent<MeshRenderer>();
-                line.AddComponent<MeshFilter>();
-                GameObject cameraRoot = new GameObject("CameraRoot") { tag = "MainCamera" };
-                cameraRoot.transform.SetParent(scene.transform);
-                cameraRoot.AddComponent<Camera>();
-                cameraRoot.AddComponent<MobileTouchCamera>();
-                new GameObject("Cube").transform.SetParent(cameraRoot.transform);
-            });
         }
 
         /// <summary>A line of Lua, as the player types it.</summary>
