@@ -18,6 +18,7 @@ namespace FairyGUI
         IFilter _filter;
         EventListener _onClick;
         internal GComponent _parent;
+        internal UIPanel _panel;
         internal Controller _displayController;
         internal string[] _displayPages;
 
@@ -89,7 +90,7 @@ namespace FairyGUI
             }
         }
 
-        /// <summary>True when the object and all its ancestors up to GRoot are shown (flag, group and controller page).</summary>
+        /// <summary>True when the object and all its ancestors up to GRoot, or up to the root of an active UIPanel, are shown (flag, group and controller page).</summary>
         public bool onStage
         {
             get
@@ -99,7 +100,7 @@ namespace FairyGUI
                 {
                     if (obj.isDisposed || !obj.internalVisible)
                         return false;
-                    if (obj == GRoot._inst)
+                    if (obj == GRoot._inst || (obj._panel != null && obj._panel.isActiveAndEnabled))
                         return true;
                     obj = obj._parent;
                 }

@@ -8,7 +8,7 @@ namespace FairyGUI
         GComponent _ui;
 
         /// <summary>The panel's root component, made empty on first use (no scene gives it a package component here).</summary>
-        public GComponent ui { get { return _ui ?? (_ui = new GComponent()); } }
+        public GComponent ui { get { return _ui ?? (_ui = new GComponent { _panel = this }); } }
 
         public Container container { get { return ui.container; } }
 

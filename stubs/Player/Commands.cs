@@ -1,5 +1,6 @@
-// Stand-in for the player's input: typed lines act on the running game. "click NAME" clicks the UI object of that name on screen; "lua CHUNK" runs a line on the game's Lua side; "background on|off" sends the game to the background or brings it back.
+// Stand-in for the player's input: typed lines act on the running game. "click NAME" clicks the UI object of that name (or the button of that title) on screen; "lua CHUNK" runs a line on the game's Lua side; "background on|off" sends the game to the background or brings it back.
 using System;
+using System.Collections.Generic;
 using System.Text;
 using FairyGUI;
 using XLua;
@@ -29,13 +30,21 @@ namespace Player
             return line.Length == 0 ? "" : "[player] unknown input: " + line + " (click NAME | lua CHUNK | background on|off)";
         }
 
-        // Fires the click of the first object of that name shown on screen, as a tap on it does.
+        // Fires the click of the first object shown on screen whose name (or, for a button, title) is the text, as a tap on it does.
         static string Click(string name)
         {
-            GObject target = FindOnScreen(GRoot.inst, name);
+            GObject target = null;
+            foreach (GComponent root in Roots()) if ((target = FindOnScreen(root, name)) != null) break;
             if (target == null) return null;
             target.onClick.Call();
             return "[player] clicked " + name;
+        }
+
+        // The UI on screen: GRoot's, then each scene UIPanel's.
+        static IEnumerable<GComponent> Roots()
+        {
+            yield return GRoot.inst;
+            foreach (UIPanel panel in UnityEngine.Object.FindObjectsOfType<UIPanel>()) yield return panel.ui;
         }
 
         public static GObject FindOnScreen(GComponent parent, string name)
@@ -44,14 +53,19 @@ namespace Player
             {
                 GObject child = parent.GetChildAt(i);
                 if (!child.onStage) continue;
-                if (child.name == name) return child;
+                if (child.name == name || (child is GButton b && b.title == name)) return child;
                 if (child is GComponent com && FindOnScreen(com, name) is GObject found) return found;
             }
             return null;
         }
 
         // What is shown on screen, in tree order: the buttons, "name(title)", and the texts, name"text".
-        public static void Screen(GComponent parent, StringBuilder buttons, StringBuilder texts)
+        public static void Screen(StringBuilder buttons, StringBuilder texts)
+        {
+            foreach (GComponent root in Roots()) Screen(root, buttons, texts);
+        }
+
+        static void Screen(GComponent parent, StringBuilder buttons, StringBuilder texts)
         {
             for (int i = 0; i < parent.numChildren; i++)
             {

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Text;
 using System.Threading;
-using FairyGUI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -45,7 +44,7 @@ namespace Player
                 last = now;
                 if (PlayerLoop.QuitRequested) break;
                 StringBuilder buttons = new StringBuilder(), texts = new StringBuilder();
-                Commands.Screen(GRoot.inst, buttons, texts);
+                Commands.Screen(buttons, texts);
                 if (buttons.ToString() != shown) Console.WriteLine("[player] on screen:" + ((shown = buttons.ToString()).Length == 0 ? " no buttons" : shown) + texts);
                 if (pending == null && lines.TryDequeue(out pending)) pendingSince = now;
                 if (pending != null)

@@ -47,16 +47,16 @@ namespace Game.Tests.Rest
                 Assert.True(rig.RunUntil(() => (talk = Object.FindObjectOfType<UIPanel>()?.ui.GetChildAt(0) as StoryWidgetTalk) != null));
                 GTextField text = talk.GetChild("WidgetTalk").asCom.GetChild("TxtTalk").asTextField;
                 Assert.True(rig.RunUntil(() => !string.IsNullOrEmpty(text.text)));
-                GButton auto = talk.GetChild("GroupMenu").asCom.GetChild("BtnAutoPlay").asButton;
-                auto.onClick.Call();
-                Assert.Equal("manualplay", auto.title);
+                // The player's taps: the story's panel is on screen.
+                Assert.Equal("[player] clicked BtnAutoPlay", rig.Input("click BtnAutoPlay"));
+                Assert.Equal("manualplay", talk.GetChild("GroupMenu").asCom.GetChild("BtnAutoPlay").asButton.title);
 
                 List<string> lines = new List<string>();
                 GList choices = talk.GetChild("ListSelect").asList;
                 void Record() { if (lines.Count == 0 || lines[lines.Count - 1] != text.text) lines.Add(text.text); }
                 Assert.True(rig.RunUntil(() => { Record(); return choices.numChildren > 0; }));
                 Assert.Equal(new[] { "出城迎战", "坚守城池" }, new[] { choices.GetChildAt(0).asButton.title, choices.GetChildAt(1).asButton.title });
-                choices.GetChildAt(1).onClick.Call();
+                Assert.Equal("[player] clicked 坚守城池", rig.Input("click 坚守城池"));
                 Assert.True(rig.RunUntil(() =>
                 {
                     if (rig.Lua("StoriesEnded") == "1") return true;
