@@ -32,6 +32,8 @@ namespace Game.Tests.World
                 Assert.Equal(new[] { Tile(247, 254), Tile(254, 246), Tile(256, 256) }, Objects.MapCities.Keys.OrderBy(k => k));
                 Assert.NotNull(Objects.MapRes[Tile(244, 250)].ObjTrans);
                 Assert.NotNull(Objects.MapMonsters[Tile(250, 244)].ObjTrans);
+                // The boss (1001) plays its idle frame on the shipped mapMonster prefab's ani child.
+                Assert.Equal("idle", Objects.MapMonsters[Tile(250, 244)].ObjTrans.Find("ani").GetComponent<TpSheetUvComp>().PlayClipName);
                 Assert.NotNull(Objects.MapRelics[Tile(252, 260)].ObjTrans);
                 Assert.NotNull(Objects.MapWonders[Tile(260, 254)].ObjTrans);
 

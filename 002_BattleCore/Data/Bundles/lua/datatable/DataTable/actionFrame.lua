@@ -1,8 +1,11 @@
 return {
-fields={"id","picName","tpPrefabPath","tpMaterialPath",},
-{1000013,"march_enemy","Prefab/WorldMap/march","0",},
-{1000014,"march_neutral","Prefab/WorldMap/march","0",},
-{1000015,"march_mine","Prefab/WorldMap/march","0",},
-{1000016,"march_ally","Prefab/WorldMap/march","0",},
-index={[1000013]=1,[1000014]=2,[1000015]=3,[1000016]=4,},
+fields={"id","picName","tpPrefabPath","tpMaterialPath","tpsheetPath","tpsheetClipName","time",},
+{1000013,"march_enemy","Prefab/WorldMap/march","0",nil,nil,nil,},
+{1000014,"march_neutral","Prefab/WorldMap/march","0",nil,nil,nil,},
+{1000015,"march_mine","Prefab/WorldMap/march","0",nil,nil,nil,},
+{1000016,"march_ally","Prefab/WorldMap/march","0",nil,nil,nil,},
+{1001001,nil,nil,"0","Text/WorldMap/monster_1001","idle",1,},
+{1001002,nil,nil,"0","Text/WorldMap/monster_1001","atk",1,},
+{1001003,nil,nil,"0","Text/WorldMap/monster_1001","die",1,},
+index={[1000013]=1,[1000014]=2,[1000015]=3,[1000016]=4,[1001001]=5,[1001002]=6,[1001003]=7,},
 }
