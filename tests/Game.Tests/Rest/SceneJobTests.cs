@@ -160,12 +160,26 @@ namespace Game.Tests.Rest
                 Assert.True(rig.RunUntil(() => talk.GetChild("TxtInTitle").text == "序章"));
                 Assert.Equal(new[] { "敌军已经到了城下！", "……" }, PlayStory(rig, talk, 1));
 
-                // The hero battle's end (HEROFIGHT_OVER, which HeroLogic raises) goes on half a second later with story 4.
-                Singleton<GameFramework.EventSystem.GameEventMgr>.Instance.TriggerEvent(GameFramework.EventSystem.GameEventType.HEROFIGHT_OVER);
-                float over = Time.time;
+                // The first hero battle (Text/heroFightFirst: the knight against the bandit chief) plays its one round to its
+                // end: HeroLogic, at the round's finish record, closes the round (ServerLogic.NextRound, the only place that does)
+                // and raises HEROFIGHT_OVER; story 4 goes on half a second later.
+                float over = -1;
+                int overs = 0;
+                string atOver = null;
+                Singleton<GameFramework.EventSystem.GameEventMgr>.Instance.AddEvent(GameFramework.EventSystem.GameEventType.HEROFIGHT_OVER, () =>
+                {
+                    overs++;
+                    over = Time.time;
+                    ServerLogic server = MonoBehaviourSingleton<ServerLogic>.Instance;
+                    atOver = stages.GetCurStageType + " " + MonoBehaviourSingleton<HeroLogic>.Instance.DoActioning + " " + server.IsOver + " " + server.RoundFightResult;
+                });
+                Assert.True(rig.RunUntil(() => over >= 0));
+                Assert.Equal("Battle False True 2", atOver);
+                Assert.Equal(new long[] { 1001, 2002 }, Singleton<ModuleMgr>.Instance.BatReport.GetPlayingVO().HeroReport[0].Entitys.ConvertAll(e => e.IntPropertys.Find(p => p.PropertyType == 20).PropertyValue));
                 Assert.True(rig.RunUntil(() => (talk = Object.FindObjectOfType<UIPanel>()?.ui.GetChildAt(0) as StoryWidgetTalk) != null));
                 Assert.InRange(Time.time - over, 0.49f, 1f);
                 Assert.Equal(new[] { "守住城门！" }, PlayStory(rig, talk, 2));
+                Assert.Equal(1, overs);
 
                 rig.Lua("CS.GameLuaCaller.FinishAllNewbie()");
                 Assert.True(Singleton<ModuleMgr>.Instance.NewbieAuto.Finished);
