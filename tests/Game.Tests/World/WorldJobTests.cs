@@ -64,6 +64,8 @@ namespace Game.Tests.World
                 Assert.Equal(256, Troops.GetWalkData(1).GotoX);
                 // Arlen's march on the player's city is hostile.
                 Assert.Equal(MapDefine.LineColorEnemy, MarchControl.GetLineColor(Objects.MapMarchs[1].ServerData));
+                // Its troop plays the enemy's frame on the shipped march prefab's first child.
+                Assert.Equal("march_enemy", Objects.MapMarchs[1].ObjTrans.GetChild(0).GetComponent<TpSheetUvComp>().PlayClipName);
                 rig.Server.Run("turn 1 250 244 30");
                 Assert.True(rig.RunUntil(() => Objects.MapMarchs[1].ServerData.GotoX == 250));
                 Assert.Equal(244, Troops.GetWalkData(1).GotoY);
