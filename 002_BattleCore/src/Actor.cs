@@ -221,7 +221,7 @@ public class Actor
         if (m_pAniComp != null)
             m_pAniComp.Play(actionEnum, this.m_pActionRoleConf[actionEnum + actionIndex], isLoop, delay);
         else
-            this.loadDonePlay = ()=> { m_pAniComp.Play(actionEnum, this.m_pActionRoleConf[actionEnum + actionIndex], isLoop, delay); };
+            this.loadDonePlay = ()=> { if (m_pAniComp != null) m_pAniComp.Play(actionEnum, this.m_pActionRoleConf[actionEnum + actionIndex], isLoop, delay); };
             
     }
 
@@ -233,7 +233,7 @@ public class Actor
         if (m_pAniComp != null)
             m_pAniComp.Play(actionId, int.Parse(actionId), isLoop, finishDone);
         else
-            this.loadDonePlay = () => { m_pAniComp.Play(actionId, int.Parse(actionId), isLoop, finishDone); } ;
+            this.loadDonePlay = () => { if (m_pAniComp != null) m_pAniComp.Play(actionId, int.Parse(actionId), isLoop, finishDone); } ;
           
 
     }
@@ -246,7 +246,7 @@ public class Actor
         if (m_pAniComp != null)
             m_pAniComp.Play(actionEnum, this.m_pActionRoleConf[actionEnum + actionIndex], isLoop, finishDone);
         else
-            this.loadDonePlay = () => { m_pAniComp.Play(actionEnum, this.m_pActionRoleConf[actionEnum + actionIndex], isLoop, finishDone); };
+            this.loadDonePlay = () => { if (m_pAniComp != null) m_pAniComp.Play(actionEnum, this.m_pActionRoleConf[actionEnum + actionIndex], isLoop, finishDone); };
            
 
     }
@@ -256,7 +256,7 @@ public class Actor
     /// </summary>
     void InitShadow()
     {
-        Transform s = m_pRenderNode.transform.Find(cShadowNodeName);
+        Transform s = m_pRenderNode != null ? m_pRenderNode.transform.Find(cShadowNodeName) : null;
         if (s != null)
         {
             m_pShadowNode = s.gameObject;
