@@ -5,7 +5,7 @@ public class Attr
 	//基础属性
 	public const string ObjectId = "0";			//战斗里的objectid
 	public const string NormalAtk = "1";		//普攻攻击力
-	public const string NormalDef = "1";		//物防 普攻实际伤害=普攻攻击力-防御力
+	public const string NormalDef = "2";		//物防 普攻实际伤害=普攻攻击力-防御力
 	public const string MagicAtk = "3";			//魔攻
 	public const string MagicDef = "4";			//魔防
 	public const string AtkGap = "5";			//普通攻击间隔
