@@ -92,7 +92,7 @@ namespace BattleCore.BuffEffect
                         logProperty[0xce] = buff.SkillProto.Id;
                         logProperty[0xcf] = buff.SkillEffProto.Id;
                         logProperty[200] = deltaHurt;
-                        buff.AttachEntity.Manager.ReceiveLogRequest(buff.ComeFromEntity.Id, buff.AttachEntity.Id, RecordIdEnum.LogSkillEffect, logProperty, null, null);
+                        buff.AttachEntity.Manager.ReceiveLogRequest(buff.ComeFromEntity.Id, otherEntity.Id, RecordIdEnum.LogSkillEffect, logProperty, null, null);
                     }
                     // The holder keeps the remainder: 1000 - 200 * 3 = 400, including any rounding
                     // loss.
