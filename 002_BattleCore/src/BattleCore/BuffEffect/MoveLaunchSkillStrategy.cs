@@ -62,8 +62,8 @@ namespace BattleCore.BuffEffect
                 return;
             // A new Skill is built on every heartbeat and replaces whatever LaunchingSkill held
             // before.
-            var skill = new Skill(buff.AttachEntity, skillProto);
-            buff.AttachEntity.LaunchingSkill = skill;
+            var skill = new Skill(buff.ControlEntity, skillProto);
+            buff.ControlEntity.LaunchingSkill = skill;
             skill.TakeSkillEffect();
         }
     }
