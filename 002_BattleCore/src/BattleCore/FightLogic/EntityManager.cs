@@ -215,12 +215,14 @@ namespace BattleCore.FightLogic
                 // checked first, so if both counts reach zero the result is a loss.
                 if (AtkHeroNum <= 0)
                 {
+                    FlushCacheChangeProperty();
                     OnFinish(FightResultEnum.FIGHT_RESULT_LOSE);
                     return FightResultEnum.FIGHT_RESULT_LOSE;
                 }
 
                 if (DefHeroNum <= 0)
                 {
+                    FlushCacheChangeProperty();
                     OnFinish(FightResultEnum.FIGHT_RESULT_WIN);
                     return FightResultEnum.FIGHT_RESULT_WIN;
                 }
@@ -248,6 +250,22 @@ namespace BattleCore.FightLogic
 
                 HeroDecisionTree.Execute(entity);
             }
+            FlushCacheChangeProperty();
+
+            // BattleTime is in seconds and CurrentTime in milliseconds-like units, e.g. BattleTime
+            // 90 ends the battle at CurrentTime 90000. A timeout counts as a loss for the
+            // attacking side.
+            if (CurrentTime >= BattleTime * 1000) //超时
+            {
+                OnFinish(FightResultEnum.FIGHT_RESULT_LOSE);
+                return FightResultEnum.FIGHT_RESULT_LOSE;
+            }
+
+            return FightResultEnum.FIGHT_RESULT_ING;
+        }
+
+        private void FlushCacheChangeProperty()
+        {
             // Property changes gathered during the tick are logged once per entity with their
             // final values, in id order, instead of once per change. Ids missing from EntityMap
             // are skipped.
@@ -270,17 +288,6 @@ namespace BattleCore.FightLogic
                 }
                 CacheChangePropertyMap.Clear();
             }
-
-            // BattleTime is in seconds and CurrentTime in milliseconds-like units, e.g. BattleTime
-            // 90 ends the battle at CurrentTime 90000. A timeout counts as a loss for the
-            // attacking side.
-            if (CurrentTime >= BattleTime * 1000) //超时
-            {
-                OnFinish(FightResultEnum.FIGHT_RESULT_LOSE);
-                return FightResultEnum.FIGHT_RESULT_LOSE;
-            }
-
-            return FightResultEnum.FIGHT_RESULT_ING;
         }
 
         public void OnFinish(FightResultEnum fightResult)
