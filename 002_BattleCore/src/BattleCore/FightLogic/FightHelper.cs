@@ -268,7 +268,7 @@ namespace BattleCore.FightLogic
             else
             {
                 var cy = offsetx*(checkX - x)/-offsety + y;
-                return checkY > cy;
+                return (offsety > 0) ? checkY > cy : checkY < cy;
             }
         }
 
@@ -301,7 +301,7 @@ namespace BattleCore.FightLogic
                 return false;
             }
             var distance100 = CalSqrt100(distanceSquare);
-            return 100*(dx*targetX + dy*fromY) > distance100*Math.Round(Math.Cos(angle), 3);
+            return 100*(dx*targetX) > distance100*Math.Round(Math.Cos(angle), 3);
         }
         
         //旧版
@@ -329,27 +329,27 @@ namespace BattleCore.FightLogic
             var ny = ay + (by - ay) * rate / 100;
             if (nx < 0)
             {
-                int subrate = Math.Abs(ax / (ax - nx));
-                nx = ax + (bx - ax) * rate * subrate / 100;
-                ny = ay + (by - ay) * rate * subrate / 100;
+                int subrate = ax - nx;
+                nx = ax + (nx - ax) * ax / subrate;
+                ny = ay + (ny - ay) * ax / subrate;
             }
             else if (nx > ProtoInst.Cache.GetBasicProto().MapGridX)
             {
-                int subrate = Math.Abs((ax - ProtoInst.Cache.GetBasicProto().MapGridX) / (ax - nx));
-                nx = ax + (bx - ax) * rate * subrate / 100;
-                ny = ay + (by - ay) * rate * subrate / 100;
+                int subrate = nx - ax;
+                nx = ax + (nx - ax) * (ProtoInst.Cache.GetBasicProto().MapGridX - ax) / subrate;
+                ny = ay + (ny - ay) * (ProtoInst.Cache.GetBasicProto().MapGridX - ax) / subrate;
             }
             if (ny < 0)
             {
-                int subrate = Math.Abs(ay / (ay - ny));
-                nx = ax + (bx - ax) * rate * subrate / 100;
-                ny = ay + (by - ay) * rate * subrate / 100;
+                int subrate = ay - ny;
+                nx = ax + (nx - ax) * ay / subrate;
+                ny = ay + (ny - ay) * ay / subrate;
             }
             else if (ny > ProtoInst.Cache.GetBasicProto().MapGridY)
             {
-                int subrate = Math.Abs((ay - ProtoInst.Cache.GetBasicProto().MapGridY) / (ay - ny));
-                nx = ax + (bx - ax) * rate * subrate / 100;
-                ny = ay + (by - ay) * rate * subrate / 100;
+                int subrate = ny - ay;
+                nx = ax + (nx - ax) * (ProtoInst.Cache.GetBasicProto().MapGridY - ay) / subrate;
+                ny = ay + (ny - ay) * (ProtoInst.Cache.GetBasicProto().MapGridY - ay) / subrate;
             }
 
             return new KeyValuePair<int, int>(nx, ny);
@@ -377,27 +377,27 @@ namespace BattleCore.FightLogic
             var ny = by + (by - ay) * rate / 100;
             if (nx < 0)
             {
-                int subrate = Math.Abs(ax / (ax - nx));
-                nx = bx + (bx - ax) * rate * subrate / 100;
-                ny = by + (by - ay) * rate * subrate / 100;
+                int subrate = bx - nx;
+                nx = bx + (nx - bx) * bx / subrate;
+                ny = by + (ny - by) * bx / subrate;
             }
             else if (nx > ProtoInst.Cache.GetBasicProto().MapGridX)
             {
-                int subrate = Math.Abs((ax - ProtoInst.Cache.GetBasicProto().MapGridX) / (ax - nx));
-                nx = bx + (bx - ax) * rate * subrate / 100;
-                ny = by + (by - ay) * rate * subrate / 100;
+                int subrate = nx - bx;
+                nx = bx + (nx - bx) * (ProtoInst.Cache.GetBasicProto().MapGridX - bx) / subrate;
+                ny = by + (ny - by) * (ProtoInst.Cache.GetBasicProto().MapGridX - bx) / subrate;
             }
             if (ny < 0)
             {
-                int subrate = Math.Abs(ay / (ay - ny));
-                nx = bx + (bx - ax) * rate * subrate / 100;
-                ny = by + (by - ay) * rate * subrate / 100;
+                int subrate = by - ny;
+                nx = bx + (nx - bx) * by / subrate;
+                ny = by + (ny - by) * by / subrate;
             }
             else if (ny > ProtoInst.Cache.GetBasicProto().MapGridY)
             {
-                int subrate = Math.Abs((ay - ProtoInst.Cache.GetBasicProto().MapGridY) / (ay - ny));
-                nx = bx + (bx - ax) * rate * subrate / 100;
-                ny = by + (by - ay) * rate * subrate / 100;
+                int subrate = ny - by;
+                nx = bx + (nx - bx) * (ProtoInst.Cache.GetBasicProto().MapGridY - by) / subrate;
+                ny = by + (ny - by) * (ProtoInst.Cache.GetBasicProto().MapGridY - by) / subrate;
             }
 
             return new KeyValuePair<int, int>(nx, ny);
