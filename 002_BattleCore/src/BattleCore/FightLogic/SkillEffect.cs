@@ -87,7 +87,8 @@ namespace BattleCore.FightLogic
             {
                 Entity targetEntity = hitEntityList[i];
                 // Every key in ConditionMap must be present on the target with at least one buff.
-                // A single failing target ends the whole effect, and nothing is logged.
+                // A target that fails is skipped.
+                bool conditionMet = true;
                 foreach (var pair in SkillEffectProto.ConditionMap)
                 {
                     var key = pair.Key;
@@ -95,12 +96,18 @@ namespace BattleCore.FightLogic
                     List<Buff> list;
                     if (!targetEntity.BuffMap.TryGetValue(key, out list))
                     {
-                        return;
+                        conditionMet = false;
+                        break;
                     }
                     if (list.Count == 0)
                     {
-                        return;
+                        conditionMet = false;
+                        break;
                     }
+                }
+                if (!conditionMet)
+                {
+                    continue;
                 }
                 // With OnceEffect set, a target is hit only once per skill cast, even across
                 // repeated launches.
@@ -120,11 +127,10 @@ namespace BattleCore.FightLogic
                         }));
             }
             Manager.ReceiveLogRequest(LaunchEntity.Id, LaunchEntity.Id, RecordIdEnum.LogLaunchSkillEffect, ops, null, atkLastHit);
-            // This loop walks hitEntityList again, not tEntityList, so targets skipped by
-            // OnceEffect still receive the effect here.
-            for (int i = 0; i < hitEntityList.Count; i++)
+            // This loop walks tEntityList, so targets skipped above do not receive the effect.
+            for (int i = 0; i < tEntityList.Count; i++)
             {
-                Entity targetEntity = hitEntityList[i];
+                Entity targetEntity = tEntityList[i];
                 if (SkillEffectProto.BulletTime == 0 && SkillEffectProto.BulletSpeed == 0)
                 {
                     //压过去就是施加BUFF
