@@ -684,11 +684,18 @@ public class BattleDef
         {
             #region 2024.5.11 新需求，特效改为从HurtEff 类 motionEff拿
             // Ids that are not in DicHeroEff are dropped. If two ids map to the same path,
-            // Dictionary.Add throws on the duplicate key.
+            // their counts are added together.
             if (ConfigManager.Instance.DicHeroEff.ContainsKey(pair.Key))
             {
                 HeroEffSt unit = ConfigManager.Instance.DicHeroEff[pair.Key];
-                eff.Add(unit.path, pair.Value);
+                if (eff.ContainsKey(unit.path))
+                {
+                    eff[unit.path] += pair.Value;
+                }
+                else
+                {
+                    eff.Add(unit.path, pair.Value);
+                }
             }
             #endregion
         }
