@@ -53,7 +53,7 @@ public class BehaviourMgr : MonoBehaviour
         if (!string.IsNullOrEmpty(postData) || !string.IsNullOrEmpty(headers))
         {
             Dictionary<string, string> headerDic = new Dictionary<string, string>();
-            string[] headerArray = headers.Split(',');
+            string[] headerArray = (headers ?? "").Split(',');
             int dicLenth = (int)headerArray.Length / 2;
             for (int i = 0; i < dicLenth;i++)
             {
