@@ -41,6 +41,7 @@
              {
                  _open = !_open;
                  _inChange = false;
+                 _timer = 0;
              }
          }
          else
