@@ -87,6 +87,11 @@ public class EffectMgr : Singleton<EffectMgr>
             {
                 return;
             }
+            if (goParent == null)
+            {
+                Object.Destroy(goEffect);
+                return;
+            }
             //销毁特效处理
             if (autoDel)
             {
