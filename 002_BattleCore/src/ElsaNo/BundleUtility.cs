@@ -239,7 +239,9 @@ namespace ElsaNo
             string _tmpVersionID;
             Dictionary<string, AssetInfo> _assetBundleInfos = new Dictionary<string, AssetInfo>();
 
-            if (!BundleUtility.ResolveEncryptedVersionData(File.ReadAllBytes(versionFilePath), ref _assetBundleInfos, out _tmpVersionID, out error))
+            if (!(ResMgr.Encrypt
+                ? BundleUtility.ResolveEncryptedVersionData(File.ReadAllBytes(versionFilePath), ref _assetBundleInfos, out _tmpVersionID, out error)
+                : BundleUtility.ResolveDecryptedVersionData(File.ReadAllBytes(versionFilePath), ref _assetBundleInfos, out _tmpVersionID, out error)))
             {
                 Debugger.Log(string.Format("resolve local version file failed: {0}", error));
                 return false;
