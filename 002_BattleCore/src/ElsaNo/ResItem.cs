@@ -553,7 +553,7 @@ namespace ElsaNo
                     yield break;
                 }
 
-                if (bundleReq.asset is GameObject)
+                if (requestIns && bundleReq.asset is GameObject)
                 {
                     T ins = GameObject.Instantiate(bundleReq.asset as T) as T;
                     ins.name = bundleReq.asset.name;
