@@ -15,6 +15,7 @@ namespace ElsaNo
         private List<ResItem> jobs = new List<ResItem>();
         private bool isLoading = false;
         private int loadingIndex = 0;
+        private int runVersion = 0;
         private ResMgr resMgr = null;
         /// <summary>
         /// Callbacks stay registered until the queue finishes or is cleared. Adding one is refused
@@ -115,6 +116,7 @@ namespace ElsaNo
         public void Clear()
         {
             jobs.Clear();
+            runVersion++;
             isLoading = false;
             loadingIndex = 0;
             OnQueueFinishedEvent = null;
@@ -179,7 +181,8 @@ namespace ElsaNo
             // If this item is already LOADING for another caller, CheckNextJob waits until that
             // load finishes. If the item is already loaded, CheckNextJob runs right away, inside
             // this coroutine.
-            yield return item.Load(CheckNextJob);
+            int version = runVersion;
+            yield return item.Load(r => { if (version == runVersion) CheckNextJob(r); });
         }
 
         /// <summary>
@@ -211,7 +214,8 @@ namespace ElsaNo
             // Recursive: each finished item calls CheckNextJobSync directly, so the stack depth
             // grows with the number of jobs. If an item is LOADING elsewhere, the chain resumes
             // only when that load finishes.
-            item.LoadSync(CheckNextJobSync);
+            int version = runVersion;
+            item.LoadSync(r => { if (version == runVersion) CheckNextJobSync(r); });
         }
 
         /// <summary>
