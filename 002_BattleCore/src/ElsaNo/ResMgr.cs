@@ -47,7 +47,7 @@ namespace ElsaNo
         private int requestSeedIndex = 0;
 
         /// <summary>
-        /// Dependency lists per bundle, filled on first lookup; they are not cleared when InitMgr
+        /// Dependency lists per bundle, filled on first lookup; they are cleared when InitMgr
         /// reloads the manifest.
         /// </summary>
         private Dictionary<string, string[]> _bundlesManifestCache = new Dictionary<string, string[]>();
@@ -164,6 +164,7 @@ namespace ElsaNo
                     item.UnloadBundleOnly(false);
                 }
                 this.resItems.Clear();
+                this._bundlesManifestCache.Clear();
                 this.InitBundleManifest();
             }
         }
