@@ -93,7 +93,7 @@ namespace ElsaNo
 
         protected override string ResName2FullPath(string resName, string resHash)
         {
-            return Path.Combine(BundleUtility.LocalAssetBundlePath, resHash);
+            return Path.Combine(BundleUtility.LocalAssetBundlePath, resName);
         }
     }
 }
