@@ -325,7 +325,7 @@ public class EntityActor : BattleEntity
         _render = _mPRender.GetComponentInChildren<Renderer>();
         _mpb = new MaterialPropertyBlock();
         _render.SetPropertyBlock(_mpb);
-        _bhaveColorName = _render.material.HasProperty(CStrColorName);
+        _bhaveColorName = _render.sharedMaterial.HasProperty(CStrColorName);
         
         // Re-running the setter now that the animation component exists pushes the order layer to
         // it and sorts once.
