@@ -154,6 +154,12 @@ public class EntitySoldier : EntityUnit
     {
         _mPRender = render;
         ResFunc.AddLifeRef(_mPRender, ActionRoleCVo.path);
+        if (m_bDestroy || GoRoot == null)
+        {
+            UnityEngine.Object.Destroy(_mPRender);
+            _mPRender = null;
+            return;
+        }
         _mPRender.transform.SetParent(GoRoot.transform);
         _mPRender.transform.localScale = Vector3.one * ActionRoleCVo.GetScale(ETimeModel);
         _mPRender.transform.localEulerAngles = Vector3.zero;
@@ -175,7 +181,7 @@ public class EntitySoldier : EntityUnit
         SetShadowEnable(true);
 
         //如果有准备好的动作先执行
-        if (_mPAniComp.RoleAction == null && _loadDonePlay != null)
+        if (_mPAniComp != null && _mPAniComp.RoleAction == null && _loadDonePlay != null)
         {
             _loadDonePlay();
             _loadDonePlay = null;
