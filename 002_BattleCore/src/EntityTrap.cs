@@ -137,6 +137,12 @@ public class EntityTrap : EntityUnit
         // Ties the loaded prefab's resource lifetime to the render object, keyed by the same path
         // that was loaded.
         ResFunc.AddLifeRef(_mPRender, ActionRoleCVo.path);
+        if (m_bDestroy || GoRoot == null)
+        {
+            UnityEngine.Object.Destroy(_mPRender);
+            _mPRender = null;
+            return;
+        }
 
         _mPRender.transform.SetParent(GoRoot.transform);
         _mPRender.transform.localScale = Vector3.one * ActionRoleCVo.GetScale(ETimeModel);
@@ -150,7 +156,7 @@ public class EntityTrap : EntityUnit
         
         // The queued clip replays only if the component is not already playing an action. It is
         // cleared after one replay so it cannot fire twice.
-        if (_mPAniComp.RoleAction == null && _loadDonePlay != null)
+        if (_mPAniComp != null && _mPAniComp.RoleAction == null && _loadDonePlay != null)
         {
             _loadDonePlay();
             _loadDonePlay = null;
