@@ -223,6 +223,14 @@ public class EntityTroop : EntityUnit
         {
             Singleton<BattleEntityFactory>.Instance.DestroyEntity(m_lisChild[i].Id);
         }
+        if (CenterObj != null)
+        {
+            GameObject.Destroy(CenterObj);
+        }
+        if (m_pRoot != null)
+        {
+            GameObject.Destroy(m_pRoot);
+        }
     }
     
     public void ChangeState(int state, bool returnSame = false, params object[] args)
