@@ -18,7 +18,7 @@ public class FontFuse : MonoBehaviour {
     private int labIndex = 0;
 	// Use this for initialization
 	void Start () {
-		
+		FontRoot = GetComponent<UIPanel>().ui;
 	}
 	
 	// Update is called once per frame
