@@ -15,7 +15,7 @@ public class FontPrint : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-
+        FontRoot = GetComponent<UIPanel>().ui;
     }
 
     // Update is called once per frame
