@@ -202,12 +202,21 @@ namespace GameFramework.Network
                 bool closed = tcpClient != _client;
                 try
                 {
-                    _client.EndConnect(asr);
-
                     if (closed)
                     {
-                        _client.Close();
+                        try
+                        {
+                            tcpClient.EndConnect(asr);
+                        }
+                        catch (Exception)
+                        {
+                        }
+
+                        tcpClient.Close();
+                        return;
                     }
+
+                    _client.EndConnect(asr);
 
                     if (_client.Connected)
                     {
@@ -263,11 +272,12 @@ namespace GameFramework.Network
                 //是否进行加密处理对于敏感数据还是要进行加密传出
                 if (encrypt)
                 {
-                    // The body is prefixed by a 6-byte header whose first 2 bytes come from the
-                    // sequence number. The other 4 header bytes stay zero.
+                    // The body is prefixed by a 6-byte header: the 2-byte message type, then the
+                    // 4-byte sequence number.
                     byte[] data = new byte[message.Length + 2 + 4];
                     Array.Copy(message, 0, data, 6, message.Length);
-                    Array.Copy(BitConverter.GetBytes(Converter.GetBigEndian(index)), 0, data, 0, 2);
+                    Array.Copy(BitConverter.GetBytes(Converter.GetBigEndian((ushort) msgId)), 0, data, 0, 2);
+                    Array.Copy(BitConverter.GetBytes(Converter.GetBigEndian(index)), 0, data, 2, 4);
 
                     //加密数据体
                     var encryptData = EncryptAES.AESEncrypt(data);
