@@ -560,7 +560,7 @@ namespace GameFramework.SpriteAnim
                     // The pool shift below must run before RemoveAt so both stay aligned at pos.
                     pos = GOTSpritePool.IndexOf((SpriteVisitor)sprite[i]);
                     //锁定粒子，执行删除操作
-                    for (int j = pos; j < particlePool.Length - sprite.Count; ++j)
+                    for (int j = pos; j < particlePool.Length - 1; ++j)
                     {
                         this.particlePool[j] = particlePool[j + 1];
                     }
