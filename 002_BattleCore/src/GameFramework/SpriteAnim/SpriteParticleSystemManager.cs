@@ -470,7 +470,8 @@ namespace GameFramework.SpriteAnim
 
         public void SetSpritesNotUseTag( string altas )
         {
-            NotUseList.Add(altas);
+            if ( !NotUseList.Contains( altas ) )
+                NotUseList.Add(altas);
             // Evicts only when the cache holds more than 4 atlases, and then only one atlas per
             // call.
             if ( AltasBase.Count > INITIAL_CACHE_SIZE)
