@@ -56,7 +56,7 @@ namespace GameFramework
                 SpriteRenderer renderer = sa.Renderer;
                 SpriteAnimationPool pool = sa.Pool;
 
-                if (index >= frames)
+                if (index > frames)
                 {
                     var loop = sa.Loop;
                     var count = sa.Count;
