@@ -176,6 +176,13 @@ public class GameResMgr : MonoBehaviourSingleton<GameResMgr>, UpdateCallBackInte
         }
 
         Dictionary<string, object> jsonResult = MiniJSON.Json.Deserialize(www.downloadHandler.text) as Dictionary<string, object>;
+        if (jsonResult == null)
+        {
+            Debugger.LogWarning("server.json parse failed:" + _jsonPath);
+            _error = Singleton<InitLang>.Instance.Lang(LangStr.GetServerInfoError);
+            _hasError = true;
+            yield break;
+        }
         // A key matches when it contains the platform name ignoring case, so one key may serve
         // several platforms and the first match in dictionary order wins.
         foreach (var j in jsonResult)
