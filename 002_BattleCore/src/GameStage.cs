@@ -302,8 +302,7 @@ public class NewbieStage : GameStageBase
         string sceneName = SceneManager.GetActiveScene().name;
 
         // Nothing is loaded when "newbie" is already active, so _loadAsyncOperation stays null and
-        // Update returns early every frame: LoadSceneDone and OnSceneLoadDone never run for this
-        // entry.
+        // Update runs LoadSceneDone at once on the scene already in place.
         if (!sceneName.Equals("newbie"))
         {
             if (Debugger.EnableShowLoadInfo) _t = Singleton<TimeUtil>.Instance.GetLocalTime();
@@ -370,9 +369,9 @@ public class NewbieStage : GameStageBase
     {
         base.Update();
 
-        // Nothing runs until the async scene load exists and reports done; the first finished
+        // Nothing runs while an async scene load is still in progress; the first finished
         // frame runs LoadSceneDone exactly once, guarded by _isSceneLoadDone.
-        if (_loadAsyncOperation == null || !_loadAsyncOperation.isDone)
+        if (_loadAsyncOperation != null && !_loadAsyncOperation.isDone)
         {
             return;
         }
