@@ -280,7 +280,11 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
         {
             camGo = Camera.main.gameObject;
         }
-        // Assumes either a tagged camera or Camera.main exists.
+        if (null == camGo && videoCamera != null)
+        {
+            camGo = videoCamera.gameObject;
+        }
+        // Falls back to the video camera when no tagged camera or Camera.main exists.
         cameraAgent = camGo.AddComponent<HeroCameraAgent>();
         Singleton<GameEventMgr>.Instance.AddEvent<HeroCameraAgent.ShakeEnum>(GameFramework.EventSystem.GameEventType.SHAKE_CAMERA, OnRecEventShakeCamera);
         Debug.Log("摄像机的width   " + FairyGUI.Stage.inst.stageWidth + "  " + FairyGUI.GRoot.inst.width);
@@ -560,6 +564,7 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
         MonoBehaviourSingleton<ModelTimerMgr>.Instance.DelAllTimer(TimeModel.HeroGhost);
 
         Singleton<GameEventMgr>.Instance.RemoveEvent<HeroCameraAgent.ShakeEnum>(GameFramework.EventSystem.GameEventType.SHAKE_CAMERA, OnRecEventShakeCamera);
+        Singleton<GameEventMgr>.Instance.RemoveEvent(GameFramework.EventSystem.GameEventType.ENTER_SCENE_STANDBY, OnStandBy);
 
         Singleton<ServerMsgMgr>.Instance.UnRegisterHandle<InstanceFightRt>(MsgId.S2CInstanceFightRt, OnInstanceFightRt);
 
@@ -1096,6 +1101,13 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
                                 _bulletTimeDelay = bullet.delay * 0.001f;
                                 _bulletTimeDuration = bullet.duration * 0.001f;
                             }
+                        }
+
+                        if (i == m_iEndIndex)
+                        {
+                            m_iBigSkillFrame = -1;
+                            DoBigSkillStar(bigSkillFrames);
+                            m_iStarIndex = i + 1;
                         }
                     }
                     else
@@ -2403,7 +2415,10 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
         foreach (var item in skillVo.defObjIds.Keys)
         {
             EntityActor defEnity = GetHeroEntity(item);
-            defEnity.UpOrderLayer = true;
+            if (defEnity != null)
+            {
+                defEnity.UpOrderLayer = true;
+            }
         }
 
         m_iSkillOverBgId = MonoBehaviourSingleton<ModelTimerMgr>.Instance.AddTimer(TimeModel.Others, () =>
@@ -2417,7 +2432,10 @@ public class HeroLogic : MonoBehaviourSingleton<HeroLogic>, ITimeScale
             foreach (var item in skillVo.defObjIds.Keys)
             {
                 EntityActor defEnity = GetHeroEntity(item);
-                defEnity.UpOrderLayer = false;
+                if (defEnity != null)
+                {
+                    defEnity.UpOrderLayer = false;
+                }
             }
         }, 0.5f);
 
