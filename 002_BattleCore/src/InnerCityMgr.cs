@@ -261,6 +261,10 @@ public class InnerCityMgr : Singleton<InnerCityMgr>
     private void AddBuildingCollider(SpriteRenderer spBuilding, string buildingName)
     {
         var coliderPoint = Singleton<InnerCityResMgr>.Instance.GetColliderPointsByBuild(buildingName);
+        if (coliderPoint == null && spBuilding.sprite == null)
+        {
+            return;
+        }
         var collider = spBuilding.gameObject.AddComponent<PolygonCollider2D>();
         if (coliderPoint != null)
         {
