@@ -159,7 +159,7 @@ public abstract class LoaderBase
         return obj;
     }
     /// <summary>
-    /// Unload releases every cached asset and empties the cache; queued tasks hold the same map and
+    /// Unload releases every cached asset except GameObjects and empties the cache; queued tasks hold the same map and
     /// will reload what they need.
     /// </summary>
     public void Unload()
@@ -167,7 +167,8 @@ public abstract class LoaderBase
         foreach (var item in _map)
         {
             UnityEngine.Object obj = item.Value as UnityEngine.Object;
-            Resources.UnloadAsset(obj);
+            if (!(obj is GameObject))
+                Resources.UnloadAsset(obj);
         }
         _map.Clear();
     }
