@@ -93,14 +93,17 @@ public static partial class LuaConfigParser
             if (unit != null)
             {
                 text = unit.text;
-                // Unload(true) also unloads loaded assets, so the text is copied out first. After
-                // this point _zipFile refers to an unloaded bundle.
-                zipFile.Unload(true);
+                // Unload(true) also unloads loaded assets, so the text is copied out first. When the
+                // bundle was loaded here, _zipFile then refers to an unloaded bundle.
+                if (bundle == null)
+                    zipFile.Unload(true);
                 Resources.UnloadAsset(unit);
             }
             else
             {
                 Debug.Log("bundle loaded but file not found" + fileName);
+                if (bundle == null)
+                    zipFile.Unload(true);
             }
         }
 
