@@ -77,8 +77,8 @@ public class LuaMgr : Singleton<LuaMgr>
     }
 
     /// <summary>
-    /// Results are cached by lanId only, so the args of the first call fix the text for that id;
-    /// later calls with other args return that same cached string.
+    /// Results are cached by lanId only for calls without args; calls with args always build
+    /// fresh text.
     /// </summary>
     public string GetLan(string lanId, string[] args)
     {        
@@ -86,7 +86,8 @@ public class LuaMgr : Singleton<LuaMgr>
             _langCache = new Dictionary<string, string>();
         
         string cachedStr;        
-        if (_langCache.TryGetValue(lanId, out cachedStr))
+        bool noArgs = args == null || args.Length == 0;
+        if (noArgs && _langCache.TryGetValue(lanId, out cachedStr))
         {
             return cachedStr;
         }
@@ -99,7 +100,8 @@ public class LuaMgr : Singleton<LuaMgr>
 
             var retStr = _callGetLan(lanId, args);
             // A null result is cached too and returned for that id from then on.
-            _langCache[lanId] = retStr;
+            if (noArgs)
+                _langCache[lanId] = retStr;
 
             return retStr;
         }
