@@ -257,8 +257,8 @@ public class MapOpenModule : BaseModule
         Singleton<ConfigManager>.Instance.DicMapOpen.TryGetValue(siteId, out mapOpenSt);
         if (mapOpenSt == null) return;
 
-        // The lookup uses the lower-left corner tile, not the fog centre used elsewhere.
-        Vector2 tilePos = new Vector2(mapOpenSt.unitPos.x, mapOpenSt.unitPos.y);
+        // The lookup uses the fog centre tile, where the state icon lives.
+        Vector2 tilePos = GetFogCenterPos(mapOpenSt.unitPos.x, mapOpenSt.unitPos.y, mapOpenSt.unitRange);
         TileTransformData tileData;
         if (Singleton<WorldMgr>.Instance.TryGetTileData(tilePos, out tileData))
         {
