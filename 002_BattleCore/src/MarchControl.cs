@@ -94,7 +94,8 @@ public class MarchControl : MonoBehaviour
         {
             frameId = GetSkinFrameId(_walkRobot, _playFrameType);
         }
-        ActionFrameSt actionFrameSt = ConfigManager.Instance.DicActionFrame[frameId];
+        ActionFrameSt actionFrameSt;
+        ConfigManager.Instance.DicActionFrame.TryGetValue(frameId, out actionFrameSt);
         if (actionFrameSt == null)
         {
             return;
