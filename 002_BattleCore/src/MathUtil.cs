@@ -38,10 +38,10 @@ public class MathUtil
 
     public void Init()
     {
-        // Both angles are taken from the same constant, so xAngle and yAngle sum to 90 degrees in
-        // radians. They are used as raw component weights for the in-between hex directions.
-        var xAngle = Mathf.Asin(0.3926991f);
-        var yAngle = Mathf.Acos(0.3926991f);
+        // Both values are taken from the same constant, 22.5 degrees in radians, as its sine and
+        // cosine. They are used as component weights for the in-between hex directions.
+        var xAngle = Mathf.Sin(0.3926991f);
+        var yAngle = Mathf.Cos(0.3926991f);
         _dicDirAngle.Add(0, new Vector3(0, 1, 0));  //上
         _dicDirAngle.Add(45, new Vector3(1, 1, 0));  //右上
         _dicDirAngle.Add(90, new Vector3(1, 0, 0));  //右
@@ -505,12 +505,12 @@ public class MathUtil
         Vector2 p2_p0 = p2 - p0;
         float denominator = p1.x * p3.y - p1.y * p3.x;
         float numerator = p2_p0.x * p1.y - p2_p0.y * p1.x;
-        // The tolerance here is 0.5 in absolute units, not a small epsilon. Small or nearly
-        // parallel segments are treated as parallel and then counted as a hit when they are nearly
-        // collinear, even if they don't overlap.
-        if (IsApproximately(denominator, 0))
+        // Cross products that are tiny next to the product of the lengths (the sine of the angle
+        // under 1e-4) mean the segments are parallel; they are then counted as a hit when they are
+        // also collinear, even if they don't overlap.
+        if (IsApproximately(denominator, 0, 1e-4 * p1.magnitude * p3.magnitude))
         {
-            if (IsApproximately(numerator, 0))
+            if (IsApproximately(numerator, 0, 1e-4 * p2_p0.magnitude * p1.magnitude))
                 return true;
             else
                 return false;
