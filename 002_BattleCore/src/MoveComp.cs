@@ -216,6 +216,7 @@ public class MoveComp
         m_eType = moveType.Uniform;
         m_fSpeed = v;
         m_tfTarget = tag;
+        m_v3Target = tag.position;
         // The target Transform must not be null here. It is dereferenced at once.
         m_v3Vdir = (tag.position - m_pTransform.position).normalized * v;
         m_bCheckArrive = true;
