@@ -306,10 +306,13 @@ public class NewbieAutoModule : BaseModule
         {
             goVideoPlayer.SetActive(false);
         }
-        Transform fire = _effGo.transform.Find("Fire");
-        if (fire != null)
+        if (_effGo != null)
         {
-            fire.gameObject.SetActive(false);
+            Transform fire = _effGo.transform.Find("Fire");
+            if (fire != null)
+            {
+                fire.gameObject.SetActive(false);
+            }
         }
         PlayingMP4 = false;
         StepFinish();
