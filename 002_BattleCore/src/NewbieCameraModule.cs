@@ -1,6 +1,7 @@
 using game.main;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using DG.Tweening;
 using FairyGUI;
 using UnityEngine;
@@ -264,8 +265,8 @@ public class NewbieCameraModule : BaseModule
         string[] args = param.Split(',');
         if(args.Length<2)return;
         float midOrtho = MapCamera.orthographicSize;
-        float needSec = float.Parse(args[0]);
-        float farValue = float.Parse(args[1]);
+        float needSec = float.Parse(args[0], CultureInfo.InvariantCulture);
+        float farValue = float.Parse(args[1], CultureInfo.InvariantCulture);
         ShowLog("调整摄像机高度");
         // Update is set to true, so the zoom runs on unscaled time and still completes when
         // timeScale is 0. The step is only reported finished from OnFarFinish.
@@ -296,22 +297,22 @@ public class NewbieCameraModule : BaseModule
         if(string.IsNullOrEmpty(param))return;
         Singleton<ModuleMgr>.Instance.NewbieMap.SwitchNewbieMapActive(true);
         string[] args = param.Split(',');
-        if(args.Length<2)return;
+        if(args.Length<3)return;
         InitPos(args[0],args[1]);
         // Removing the timer first stops a repeated StartBattle from registering OnUpdateWalk
         // twice.
         Timers.inst.Remove(OnUpdateWalk);
         Timers.inst.Add(0.02f, -1, OnUpdateWalk);
         
-        // args[2] is read even though only two values were checked, so the parameter needs the
+        // Three values are checked above, so the parameter needs the
         // format "type,seconds,delay". The step finishes after the delay, and the map is hidden at
         // seconds+delay+1.
-        Timers.inst.Add(float.Parse(args[2]), 1, a =>
+        Timers.inst.Add(float.Parse(args[2], CultureInfo.InvariantCulture), 1, a =>
         {
             if (GameLuaCaller.GetStageType() != GameStageType.Newbie) return;
             Singleton<ModuleMgr>.Instance.NewbieAuto.StepFinish();
         });
-        Timers.inst.Add(float.Parse(args[1])+float.Parse(args[2])+1, 1, a =>
+        Timers.inst.Add(float.Parse(args[1], CultureInfo.InvariantCulture)+float.Parse(args[2], CultureInfo.InvariantCulture)+1, 1, a =>
         {
             Singleton<ModuleMgr>.Instance.NewbieMap.SwitchNewbieMapActive(false);
         });
