@@ -144,6 +144,7 @@ public class NormalStoryMgr : BaseModule
             if (PlayState.talkDetailIdx > 0 && PlayState.talkDetailIdx < PlayState.talkChildSt.talkDetailIds.Count - 1)
             {
                 DoPlayOneTalkDetail(PlayState.talkChildSt.talkDetailIds[PlayState.talkDetailIdx]);
+                PlayState.talkDetailIdx++;
             }
             else
             {
@@ -571,6 +572,7 @@ public class NormalStoryMgr : BaseModule
         string effStr = PlayState.talkEffects[PlayState.talkEffIdx];
         if (string.IsNullOrEmpty(effStr) || effStr == "0")
         {
+            FinishEffect();
             return;
         }
         // The key joins the step index, the phase (start or end) and the step text, so the same
@@ -592,8 +594,9 @@ public class NormalStoryMgr : BaseModule
             string[] split = oneEffect.Split(Mark);
             if (split.Length < 2)
             {
-                // An entry without the mark starts nothing and does not call EffectFinish, so it
+                // An entry without the mark starts nothing, so it calls EffectFinish itself, as it
                 // still counts toward the wait total.
+                StoryEff.EffectFinish();
                 continue;
             }
             string funcName = split[0];
