@@ -4,8 +4,8 @@ using System.Collections.Generic;
 public class PoolCenterMgr {
     #region Var
     /// <summary>
-    /// _lstPoolCenters is never added to in this class, so Update and DestroyAll reach only centers
-    /// placed there elsewhere.
+    /// _lstPoolCenters holds every center created in this class, so Update and DestroyAll reach
+    /// each of them.
     /// </summary>
     private Dictionary<string, PoolCenter> _dicPoolCenters = new Dictionary<string, PoolCenter>();
 	private List<PoolCenter> _lstPoolCenters = new List<PoolCenter>();
@@ -54,6 +54,7 @@ public class PoolCenterMgr {
             pc.Init<T>(poolName, resPath, poolSize, overNewSize, autoIncrease);
 
             _dicPoolCenters.Add(poolName, pc);
+            _lstPoolCenters.Add(pc);
         }
 	}
 	
@@ -69,7 +70,6 @@ public class PoolCenterMgr {
 	}
 	
 	public void DestroyAll() {
-		// Pools found only in the dictionary are dropped without Destroy being called.
 		_dicPoolCenters.Clear();
 		foreach(PoolCenter pc in _lstPoolCenters) {
 			pc.Destroy();
