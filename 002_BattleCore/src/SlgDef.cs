@@ -231,9 +231,9 @@ public class SlgDef
     /// <returns></returns>
     public static bool RandomBool(int PCT)
     {
-        // Range(0, 100) returns 0..99, so the check is true for PCT+1 of 100 values. PCT 0 still
-        // succeeds 1% of the time, and PCT 99 or more always succeeds.
-        return UnityEngine.Random.Range(0, ArmyType_Wall) <= PCT;
+        // Range(0, 100) returns 0..99, so the check is true for PCT of 100 values. PCT 0 never
+        // succeeds, and PCT 100 or more always succeeds.
+        return UnityEngine.Random.Range(0, ArmyType_Wall) < PCT;
     }
     /// <summary>
     /// 获取伤害随机值
