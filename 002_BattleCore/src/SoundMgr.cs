@@ -293,8 +293,8 @@ public class SoundMgr : MonoBehaviourSingleton<SoundMgr>
 			{
 				MonoBehaviourSingleton<ModelTimerMgr>.Instance.DelTimer(_mIRecoverBgmTimerId);
 			}
-			// Captured before the timer so the restore plays the track that was looping when the
-			// pause began, even if _lastLoopId changes meanwhile.
+			// The track looping when the pause began; the restore plays whatever _lastLoopId holds
+			// when the timer fires, so a track requested meanwhile is the one resumed.
 			int playingBgmId = _lastLoopId;
 			Debugger.LogFormat("暂停bgm: {0}  需要恢复的BMG :{1}",info.id,playingBgmId);
 			_mIRecoverId = info.id;
@@ -303,8 +303,8 @@ public class SoundMgr : MonoBehaviourSingleton<SoundMgr>
 				{
 					_mIRecoverBgmTimerId = 0;
 					_mIRecoverId = 0;
-					Debugger.LogFormat("恢复背景音乐:{0}",playingBgmId);
-					PlaySound(playingBgmId);
+					Debugger.LogFormat("恢复背景音乐:{0}",_lastLoopId);
+					PlaySound(_lastLoopId);
 				}
 				, clip.length, "");
 		}
