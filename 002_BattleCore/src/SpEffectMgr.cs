@@ -211,7 +211,7 @@ public class SpEffectMgr : Singleton<SpEffectMgr>
                 int id = m_lisDelBuf[i];
                 if (m_dicSpObjs.TryGetValue(id, out spObj))
                 {
-                    if (m_lisSpObjs.Contains(spObj))
+                    if (m_lisSpObjs.Contains(spObj) || m_lisAddBuf.Contains(id))
                     {
                         UnityEngine.Profiling.Profiler.BeginSample("[Debug] eff del do 1");
                         spObj.OnDel();
