@@ -323,6 +323,13 @@ public class SpEffectObject : ITimeScale
         // Ties the loaded asset's lifetime reference to this instance.
         ResFunc.AddLifeRef(m_pRender, m_pConfig.path);
 
+        if (m_pGameObj == null)
+        {
+            GameObject.Destroy(m_pRender);
+            m_pRender = null;
+            return;
+        }
+
         InitRender();
         Play();
 
