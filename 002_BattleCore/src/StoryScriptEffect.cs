@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using DG.Tweening;
 using FairyGUI;
@@ -342,8 +343,8 @@ public class StoryScriptEffect
         int around = int.Parse(arr[0]);
         int pos = int.Parse(arr[1]);
         int time = int.Parse(arr[2]);
-        float bigScale = float.Parse(arr[3]);
-        float littleScale = float.Parse(arr[4]);
+        float bigScale = float.Parse(arr[3], CultureInfo.InvariantCulture);
+        float littleScale = float.Parse(arr[4], CultureInfo.InvariantCulture);
         if (around != talkAround)
         {
             EffectFinish();
@@ -376,11 +377,11 @@ public class StoryScriptEffect
         var arr = str.Split('_');
         if (arr.Length == 2)
         {
-            return new Vector3(float.Parse(arr[0]), float.Parse(arr[1]), 0);
+            return new Vector3(float.Parse(arr[0], CultureInfo.InvariantCulture), float.Parse(arr[1], CultureInfo.InvariantCulture), 0);
         }
         else if (arr.Length == 3)
         {
-            return new Vector3(float.Parse(arr[0]), float.Parse(arr[1]), float.Parse(arr[2]));
+            return new Vector3(float.Parse(arr[0], CultureInfo.InvariantCulture), float.Parse(arr[1], CultureInfo.InvariantCulture), float.Parse(arr[2], CultureInfo.InvariantCulture));
         }
         return Vector3.zero;
     }
@@ -504,8 +505,8 @@ public class StoryScriptEffect
             return;
         }
         int around = int.Parse(arr[0]);
-        float startSize = float.Parse(arr[1]);
-        float endSize = float.Parse(arr[2]);
+        float startSize = float.Parse(arr[1], CultureInfo.InvariantCulture);
+        float endSize = float.Parse(arr[2], CultureInfo.InvariantCulture);
         int time = int.Parse(arr[3]);
         if (around != talkAround)
         {
