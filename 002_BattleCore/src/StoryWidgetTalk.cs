@@ -537,6 +537,11 @@ public class StoryWidgetTalk : GComponent
     /// </summary>
     void PrintText(System.Object param)
     {
+        if (_txtEffTalk == null)
+        {
+            Timers.inst.Remove(PrintText);
+            return;
+        }
         if (!_txtEffTalk.Print())
         {
             Timers.inst.Remove(PrintText);
