@@ -142,6 +142,8 @@ namespace SynoVex {
             // The lock makes repeat calls do nothing until playback ends or is stopped.
             if (!playAnimationLock)
             {
+                animationMoveList.Clear();
+                queueStateList.Clear();
                 PathsMove();       
                 for (int i = 0; i < queueTransformList.Count; i++)
                 {
@@ -157,9 +159,10 @@ namespace SynoVex {
 
         public void StopSpriteAnimation()
         {
-            // Clears the stages and transforms but not queueStateList or delayTimeList, which keep
-            // their old entries.
+            // Clears the stages, transforms, queue states and delays.
             animationMoveList.Clear();
+            queueStateList.Clear();
+            delayTimeList.Clear();
             loopTime_now = LoopTime;
             playAnimationLock = false;
 
@@ -328,7 +331,7 @@ namespace SynoVex {
             }
 
             // The velocity uses the stage speed, matching the speed used to build timeList.
-            Vector3 move_vector = Vector3.Normalize(move_now.now_path[path_now_index + 1] - move_now.now_path[path_now_index]) * actionList[animationIndex_now].m_speed;
+            Vector3 move_vector = Vector3.Normalize(move_now.now_path[path_now_index + 1] - move_now.now_path[path_now_index]) * actionList[move_now.animationIndex].m_speed;
 
             if (nextupdate == true)
             {
@@ -387,7 +390,7 @@ namespace SynoVex {
                     //转向,有或无时间推迟
                     if (move_now.timeList[path_now_index] == -1)
                     {
-                        time_now = Random.Range(actionList[animationIndex_now].m_delayTime_min, actionList[animationIndex_now].m_delayTime_max);
+                        time_now = Random.Range(actionList[move_now.animationIndex].m_delayTime_min, actionList[move_now.animationIndex].m_delayTime_max);
                         // Faces the first point of the next stage, which assumes that stage
                         // exists.
                         trans.LookAt(animationMoveList[animationIndex_now + 1].now_path[path_now_index]);
@@ -396,7 +399,7 @@ namespace SynoVex {
                     {
                         trans.LookAt(move_now.now_path[path_now_index + 1]);
                     }
-                    ChangeAnimation(animationIndex_now);
+                    ChangeAnimation(move_now.animationIndex);
                 }
                 else
                 {//路线走完，看动画是否走完
@@ -408,13 +411,13 @@ namespace SynoVex {
                         //调用时间延迟参数
                         if (move_now.timeList[path_now_index] == -1)
                         {
-                            time_now = Random.Range(actionList[animationIndex_now].m_delayTime_min, actionList[animationIndex_now].m_delayTime_max);
+                            time_now = Random.Range(actionList[move_now.animationIndex].m_delayTime_min, actionList[move_now.animationIndex].m_delayTime_max);
                         }
                         else
                         {
                             time_now = move_now.timeList[path_now_index];
                         }
-                        ChangeAnimation(animationIndex_now);
+                        ChangeAnimation(move_now.animationIndex);
                     }
                     else
                     {
@@ -426,9 +429,8 @@ namespace SynoVex {
                             if (loopTime_now == 0)
                             {//播放完成
                                 loopTime_now = LoopTime;
-                                // When the last loop finishes the lock is released, but
-                                // queueStateList is not cleared, so a later PlaySpriteAnimation
-                                // adds more entries.
+                                // When the last loop finishes the lock is released, and a later
+                                // PlaySpriteAnimation rebuilds the stages and queue states.
                                 playAnimationLock = false;
                             }
                         }
