@@ -86,7 +86,7 @@ namespace SynoVex
         {
 
             GameObject go = new GameObject();
-            PathAnimSequence pas = go.GetComponent<PathAnimSequence>();
+            PathAnimSequence pas = go.AddComponent<PathAnimSequence>();
             PathAnimSequence.InitPathManager(pathManager);
             return go;
         }
