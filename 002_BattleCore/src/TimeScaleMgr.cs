@@ -72,9 +72,9 @@ public class TimeScaleMgr : MonoBehaviourSingleton<TimeScaleMgr>
         // Captures the scale before the change so the timer restores the old value, e.g. 1 becomes
         // 0.2 now and returns to 1 after delay.
         float desVal = GetTS(model);
-        // The restore timer runs on the Others module, so the delay is measured in Others-scaled
-        // time, not in the changed module's time.
-        MonoBehaviourSingleton<ModelTimerMgr>.Instance.AddTimer(TimeModel.Others, () =>
+        // The restore timer runs on the Others module (UI when Others itself changes), so the delay
+        // is measured in that module's scaled time, not in the changed module's time.
+        MonoBehaviourSingleton<ModelTimerMgr>.Instance.AddTimer(model == TimeModel.Others ? TimeModel.UI : TimeModel.Others, () =>
         {
             ChangeScale(model, desVal);
         }, delay, string.Format("修改时间缩放模块:{0} {1}秒后恢复至:{2}", model, delay, desVal));
