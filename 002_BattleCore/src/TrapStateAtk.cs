@@ -302,8 +302,8 @@ public class TrapStateAtk : NState<EntityTrap>
             // Aims at one random member of the target troop; the bullet keeps that unit's id.
             EntityUnit unit = entity.AtkEntity.GetRandomUnit();
                     
-            // Rotates the sum of the config offset and the trap position by the root rotation.
-            UnityEngine.Vector3 offsetPos = entity.GoRoot.transform.rotation * (entity.BulletConfig.pos + entity.GetPos());
+            // Rotates the config offset by the root rotation and adds it to the trap position.
+            UnityEngine.Vector3 offsetPos = entity.GoRoot.transform.rotation * entity.BulletConfig.pos + entity.GetPos();
             UnityEngine.Vector3 rot = entity.GoRoot.transform.eulerAngles + entity.BulletConfig.angle;
                     
             EntityBullet bullet = Singleton<BattleEntityFactory>.Instance.CreateBtEntity<EntityBullet>(TimeModel.SlgBattle);
@@ -328,7 +328,7 @@ public class TrapStateAtk : NState<EntityTrap>
             }
             
             var atkPos = entity.AtkEntity.GetRandomPos(entity.GoRoot.transform.position);
-            UnityEngine.Vector3 offsetPos = entity.GoRoot.transform.rotation * (entity.BulletConfig.pos + entity.GetPos());
+            UnityEngine.Vector3 offsetPos = entity.GoRoot.transform.rotation * entity.BulletConfig.pos + entity.GetPos();
             UnityEngine.Vector3 rot = entity.GoRoot.transform.eulerAngles + entity.BulletConfig.angle;
             var rock = Singleton<BattleEntityFactory>.Instance.CreateBtEntity<EntityRockStone>(TimeModel.SlgBattle);
             // Spawn position and angle must be set as attributes before OnCreate reads them.
