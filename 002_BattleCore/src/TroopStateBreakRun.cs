@@ -33,8 +33,8 @@ public class TroopStateBreakRun : NState<EntityTroop>
                 DoBreak(entity, soldier, SlgLogic.BreakFirstMoveWeight * 2);
             }
             
-            // The troop in the enemy row with the same index takes the knight collision damage
-            // once.
+            // Coming close to the troop in the enemy row with the same index costs the knights
+            // their collision losses once.
             entity.AtkRushDmgTroop = MonoBehaviourSingleton<SlgLogic>.Instance.GetTroopByIndex(!entity.Left, entity.Index);
             entity.IsRushedDmgTroop = false;
         }
@@ -69,7 +69,8 @@ public class TroopStateBreakRun : NState<EntityTroop>
 
             Profiler.BeginSample("[Debug]TroopState.Execute 1.2.2");
             // A soldier back in Idle after a hit starts its next charge with the normal weight.
-            if (aliveSoldier[i].CurState == TroopState.Idle)
+            if (aliveSoldier[i].CurState == TroopState.Idle
+                && aliveSoldier[i].BreakTimes <= (MonoBehaviourSingleton<SlgLogic>.Instance.HaveWall ? MaxBreakTimesWall : MaxBreakTimes))
             {
                 aliveSoldier[i].Veh.MaxSpeed = aliveSoldier[i].Veh.InitMaxSpeed * 2;
                 DoBreak(entity, aliveSoldier[i], SlgLogic.BreakMoveWeight);
