@@ -134,7 +134,7 @@ public class TroopStateRush : NState<EntityTroop>
             }
 
             //战平区域 健康士兵死亡
-            if (dis < perDis)
+            if (dis < perDis && !troop.IsPerDmgTroop)
             {
                 troop.IsPerDmgTroop = true;
                 ComplexDead(troop, 5);
