@@ -50,6 +50,9 @@ public class UIMgr : Singleton<UIMgr>
 
         UIPackage.AddPackage(packageName, _loadResourceFunc);
         
+        if (ui.ObjUI != null)
+            CloseUI(uiName);
+
         // Creates by bare package name, while AddPackage took the path with the InitUI prefix.
         var uiObj = UIPackage.CreateObject(ui.PackageName, ui.UIResName) as GComponent;
         // ObjUI is set before OnInit so the screen can reach its component while registering and
@@ -71,8 +74,11 @@ public class UIMgr : Singleton<UIMgr>
         if (ui == null)
             return;
             
-        // Unregisters before disposing; ObjUI is cleared so the entry can be shown again, though
-        // closing twice would dereference null.
+        if (ui.ObjUI == null)
+            return;
+
+        // Unregisters before disposing; ObjUI is cleared so the entry can be shown again, and a
+        // screen that is not shown is left alone.
         ui.RemoveRegister();
         ui.OnDispose();
         ui.ObjUI.Dispose();
