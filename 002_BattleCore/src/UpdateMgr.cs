@@ -91,6 +91,7 @@ public class UpdateMgr : MonoBehaviourSingleton<UpdateMgr>
                 }
                 if (resAndroid < 0) {
                     mCallback.OnMessage(Singleton<InitLang>.Instance.Lang(LangStr.UnzipResFail) + ":"+resAndroid, true);
+                    mCallback.OnUpdateFailed();
                     yield break;
                 }
                 mCallback.OnProgress(1);
@@ -135,7 +136,7 @@ public class UpdateMgr : MonoBehaviourSingleton<UpdateMgr>
             if (File.Exists(localVersionFile))
             {
                 if (
-                    !string.Equals(BundleUpdate.localResVer, "0.0.0.0"))
+                    string.Equals(BundleUpdate.localResVer, "0.0.0.0"))
                 {
                     if (!BundleUtility.ResolveDecryptedVersionData(File.ReadAllBytes(localVersionFile), out BundleUpdate.localResVer, out mError))
                     {
@@ -159,6 +160,8 @@ public class UpdateMgr : MonoBehaviourSingleton<UpdateMgr>
                 hasError = true;
                 Debug.Log(string.Format("{0}-网址:{1},错误:{2}",
                     Singleton<InitLang>.Instance.Lang(LangStr.GetRemoteConfigFail), www.url, www.error));
+                mCallback.OnUpdateFailed();
+                yield break;
             }
 
             // 分析远程版本文件
@@ -179,6 +182,8 @@ public class UpdateMgr : MonoBehaviourSingleton<UpdateMgr>
                 mCallback.OnMessage(Singleton<InitLang>.Instance.Lang(LangStr.AnylaseRemoteConfig), true);
                 hasError = true;
                 UnityEngine.Debug.LogWarning(Singleton<InitLang>.Instance.Lang(LangStr.AnylaseRemoteConfig) + mError);
+                mCallback.OnUpdateFailed();
+                yield break;
             }
 
             DirectoryInfo assetBundleFolder = new DirectoryInfo(BundleUtility.LocalAssetBundlePath);
@@ -237,6 +242,7 @@ public class UpdateMgr : MonoBehaviourSingleton<UpdateMgr>
                             Application.Quit();
                         });
                     mCallback.OnUpdateFailed();
+                    yield break;
                 }
 
                 //提示日常网络消耗
@@ -409,7 +415,7 @@ public class UpdateMgr : MonoBehaviourSingleton<UpdateMgr>
             AssetInfo info = item.Value;
             mFileSize = info.Size;
             Debugger.LogWarning("downloading" + item.Value.AssetBundleName + " MD5" + item.Value.MD5);
-            StartCoroutine(BundleUpdate.DownloadFile(info.AssetBundleName, info.MD5,OnDownloadFileFinidhed, "Resources/", FileMode.Create,info.Size,new DateTime(),17));
+            yield return StartCoroutine(BundleUpdate.DownloadFile(info.AssetBundleName, info.MD5,OnDownloadFileFinidhed, "Resources/", FileMode.Create,info.Size,new DateTime(),17));
         }
        
         yield return null;
