@@ -377,10 +377,11 @@ public class UvAnimationComp : MonoBehaviour, IAnimationComp, ITimeScale
                 _fOffsetY = (1 - (1 / _fRowNum) * (1 + Mathf.Floor(_fNeedShowPicIndex / _fColumnNum)));
                 break;
             case ReverseType.ReverseY:
-                // For the ReverseY case, the cell is indexed in pixel units of _xPix / _imgSize,
-                // with row = floor(index / columns). The X cell is column − 1, clamped at 0.
-                _fOffsetX = (_xPix/ (float)_imgSize) * (_fNeedShowPicIndex % _fColumnNum - 1 < 0 ? 0 : _fNeedShowPicIndex % _fColumnNum - 1);
-                _fOffsetY = (_xPix / (float)_imgSize) * (Mathf.Floor(_fNeedShowPicIndex / _fColumnNum));
+                // For the ReverseY case, the cell is indexed in pixel units of _xPix / _imgSize
+                // across and _yPix / _imgSize down, with row = floor(index / columns). The X cell
+                // is index % columns.
+                _fOffsetX = (_xPix/ (float)_imgSize) * (_fNeedShowPicIndex % _fColumnNum);
+                _fOffsetY = (_yPix / (float)_imgSize) * (Mathf.Floor(_fNeedShowPicIndex / _fColumnNum));
                 break;
             case ReverseType.ReverseXY:
                 _fOffsetX = ((1 - (1 / _fColumnNum)) - ((_fNeedShowPicIndex / _fColumnNum) % 1));
