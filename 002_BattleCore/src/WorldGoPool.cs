@@ -320,6 +320,6 @@ public class WorldGoPool : MonoBehaviour
         }
 
         _buffers.Clear();
-        _buffers = null;
+        _buffers = new List<PoolBuffer>();
     }
 }
