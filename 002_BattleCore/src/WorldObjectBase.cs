@@ -28,6 +28,7 @@ public abstract class WorldObjectBase
     private bool _isInVision;
     private Vector3 _location;
     private bool _isDrawed = false;
+    private int _recoverCount = 0;
 
     public bool IsInVision
     {
@@ -75,8 +76,15 @@ public abstract class WorldObjectBase
                     // The load completes later in OnPrefabLoadFinished, and that callback checks
                     // that the object is still in vision and not recovered.
                     delay = 2;
+                    int recoverCount = _recoverCount;
                     ResFunc.ReadSimpleResSync<GameObject>(null, ResExtType.Prefab, PrefabBundlePath, null,
-                        OnPrefabLoadFinished);
+                        (origin, loadID) =>
+                        {
+                            if (recoverCount == _recoverCount)
+                            {
+                                OnPrefabLoadFinished(origin, loadID);
+                            }
+                        });
                 }
                 else
                 {
@@ -168,6 +176,7 @@ public abstract class WorldObjectBase
         // A null buffer tells a prefab load that is still pending that this object has already
         // been recovered.
         GoPoolBuffer = null;
+        _recoverCount++;
     }
 
     protected virtual void BeforeRecover()
