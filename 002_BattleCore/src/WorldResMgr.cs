@@ -52,7 +52,7 @@ public class WorldResMgr : Singleton<WorldResMgr>
             int count = 1;
             // An effect already in the cache is not added again; only its timer may be refreshed
             // below.
-            if (effectId > 0 && objBase.EffectCache.ContainsKey(effectId) == false)
+            if (effectId > 0 && (objBase.EffectCache.ContainsKey(effectId) == false || objBase.EffectCache[effectId] == null))
             {
                 Transform tra = Singleton<WorldPoolMgr>.Instance.GetEffectFromPool(effectId);
                 if (tra == null)
@@ -606,15 +606,17 @@ public class WorldResMgr : Singleton<WorldResMgr>
                 // The sorting layer set by SetSprite ("7") is overridden to "12" here.
                 landRender.sortingLayerName = "12";
 
-                // The tween is created only once; the Yoyo loop runs from the first parent's world
-                // position, so later reparenting does not restart it.
+                // The Yoyo loop runs from the current parent's world position and is restarted
+                // whenever the effect is reparented.
                 _clickLandEffect.transform.DOKill(true);
                 _clickLandEffect.transform.DOMove(_clickLandEffect.transform.position + new Vector3(0, 1.2f, -0.014f), 0.5f).SetLoops(-1, LoopType.Yoyo);
             }
             else
             {
+                _clickLandEffect.transform.DOKill(true);
                 _clickLandEffect.transform.parent = parentGo.transform;
                 _clickLandEffect.transform.localPosition = new Vector3(0, 0.5f, -0.014f);
+                _clickLandEffect.transform.DOMove(_clickLandEffect.transform.position + new Vector3(0, 1.2f, -0.014f), 0.5f).SetLoops(-1, LoopType.Yoyo);
             }
             Singleton<WorldMgr>.Instance.DrawViewMap(false);
             _clickLandEffect.transform.localScale = Vector3.one;
