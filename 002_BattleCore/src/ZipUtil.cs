@@ -112,14 +112,15 @@ public class ZipUtil
                 }
                 else
                 {
-                    // An existing file is replaced. Its parent folder must already exist, because
-                    // only entries ending in '/' create folders.
+                    // An existing file is replaced. Its parent folder is created first, because
+                    // archives need not hold a separate entry for every folder.
                     FileStream streamWriter = null;
                     if (File.Exists(name))
                     {
                         File.Delete(name);
                     }
                     {
+                        Directory.CreateDirectory(Path.GetDirectoryName(name));
                         streamWriter = File.Create(name);
                     }
 
