@@ -56,6 +56,7 @@ namespace game.main
                 Debug.LogFormat("[C#] is new day:{0}", DateTime.Now.ToString("R"));
                 Singleton<LuaEventMgr>.Instance.DispatchLuaEvent(LuaEventType.TimeChangeNewDay, "0");
                 Singleton<LuaEventMgr>.Instance.DispatchLuaEvent(LuaEventType.DayTime, "0");
+                _lastZeroTime = zeroTime;
             }
 
             int currtSec = TimeUtil.Instance.GetTimeSec();
