@@ -92,7 +92,8 @@ public class MonsterControl : MonoBehaviour
                 if (rd != null && rd.sharedMaterial != null)
                 {
                     int frameId = Singleton<WorldResMgr>.Instance.GetMonsterFrameId(_monsterProtoId, 0);
-                    ActionFrameSt actionFrameSt = ConfigManager.Instance.DicActionFrame[frameId];
+                    ActionFrameSt actionFrameSt;
+                    ConfigManager.Instance.DicActionFrame.TryGetValue(frameId, out actionFrameSt);
                     if (actionFrameSt != null)
                     {
                         tpUvComp.AddMaterial(actionFrameSt.tpMaterialPath, rd.sharedMaterial);
