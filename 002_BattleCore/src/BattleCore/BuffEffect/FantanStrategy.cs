@@ -49,7 +49,7 @@ namespace BattleCore.BuffEffect
             logProperty[0xce] = buff.SkillProto.Id;
             logProperty[0xcf] = buff.SkillEffProto.Id;
             logProperty[200] = deltaHurt;
-            buff.AttachEntity.Manager.ReceiveLogRequest(buff.ComeFromEntity.Id, buff.AttachEntity.Id, RecordIdEnum.LogSkillEffect, logProperty, null, null);
+            buff.AttachEntity.Manager.ReceiveLogRequest(buff.ComeFromEntity.Id, entity.Id, RecordIdEnum.LogSkillEffect, logProperty, null, null);
         }
     }
 }
