@@ -242,7 +242,7 @@ public class EntityHero : EntityUnit
         SetDir();
         // The deferred play only fires when no action is already playing; it is cleared so it runs
         // at most once.
-        if (_mPAniComp.RoleAction == null && _loadDonePlay != null)
+        if (_mPAniComp != null && _mPAniComp.RoleAction == null && _loadDonePlay != null)
         {
             _loadDonePlay();
             _loadDonePlay = null;
