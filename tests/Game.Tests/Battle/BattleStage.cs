@@ -86,9 +86,9 @@ index={[1]=1,[2]=2,},
 fields={""skillId"",""name"",""type"",},
 {1,ult,1,},
 index={[1]=1,},
-childFields={""level"",""id"",""HurtNeedTime"",},
+childFields={""level"",""id"",""HurtNeedTime"",""actionId"",},
 child={
-{1,101,800,},
+{1,101,800,0,},
 },
 childIndex={
 {1,},

@@ -86,6 +86,25 @@ namespace Game.Tests.Battle
         }
 
         [Fact]
+        public void An_ultimate_cast_that_is_the_last_record_due_in_its_frame_plays_and_the_replay_goes_on()
+        {
+            // Side 1 casts the ultimate at frame 30 (no skill video for that side); at frame 40 the caster drops to 700 HP.
+            var records = new List<FightRecord>
+            {
+                Record(30, BattleDef.BehSingSkill, 2, 1, (BattleDef.BehArgSkillId, 101)),
+                Record(40, BattleDef.BehProperty, 1, 1, (50, 700)),
+            };
+            var heroes = new List<FightEntity> { Hero(1, 0, 300, 1000), Hero(2, 1, 900, 1000) };
+            // Speed 1, which the ultimate's ghosts copy.
+            heroes.ForEach(h => h.IntPropertys.Add(new IntProperty { PropertyType = 9, PropertyValue = 1 }));
+            HeroLogic logic = Start(records, heroes);
+            logic.OnAllResOver();
+            Run(1.5f);
+            Run(6f);
+            Assert.Contains("6_1_700", BattleData.Events);
+        }
+
+        [Fact]
         public void An_ultimate_is_retimed_to_its_hit_and_the_records_resorted()
         {
             FightRecord sing = Record(50, BattleDef.BehSingSkill, 1, 2, (BattleDef.BehArgSkillId, 101));

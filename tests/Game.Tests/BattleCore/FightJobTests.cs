@@ -79,5 +79,30 @@ namespace Game.Tests.Battle
             Assert.Equal(((int)RecordIdEnum.LogFightFinish, 20), (finish.BehaviorType, finish.Frame));
             Assert.Equal(300, stuck.Hp);
         }
+
+        [Fact]
+        public void TheLastHpChangeIsLoggedBeforeTheFinish()
+        {
+            var arena = new Arena();
+            arena.Unit(1, 100, 1000);
+            arena.Unit(2, 10, 100);
+            arena.Unit(3, 10, 1000).IsRigid = true;
+            var manager = new EntityManager(90, 1);
+            Arena.Place(manager, 1, FightSideEnum.ATK_SIDE, 5, 2);
+            var defender = Arena.Place(manager, 2, FightSideEnum.DEF_SIDE, 6, 2);
+            // A hero that stays out of the fight, so the entity loop goes on after the defender is wiped out.
+            Arena.Place(manager, 3, FightSideEnum.ATK_SIDE, 0, 5);
+            manager.Init();
+            FightResultEnum result;
+            while ((result = manager.Update()) == FightResultEnum.FIGHT_RESULT_ING)
+            {
+            }
+
+            Assert.Equal(FightResultEnum.FIGHT_RESULT_WIN, result);
+            // The killing blow's Hp change is logged in its tick, before the finish record.
+            var hp = Arena.Records(manager, RecordIdEnum.LogProperty).Where(r => r.SenderId == defender.Id && r.IntParaMap.ContainsKey(50));
+            Assert.Equal(new[] { 0 }, hp.Select(r => r.IntParaMap[50]));
+            Assert.Equal((int)RecordIdEnum.LogFightFinish, manager.FightRecordList.Last().BehaviorType);
+        }
     }
 }

@@ -139,5 +139,28 @@ namespace Game.Tests.Battle
             Assert.Equal(new List<int> { near.Id }, HitBy(3));
             Assert.Equal(new List<int> { near.Id, far.Id }, HitBy(6));
         }
+
+        [Fact]
+        public void KnockBackStopsAtTheMapEdge()
+        {
+            var arena = new Arena();
+            arena.Unit(1, 10, 100);
+            var push = arena.Skill(20, 2, (int)SkillSmallTypeEnum.SKILL_JITUI);
+            (push.PutRange, push.Faction, push.SkillEffExtraPoint) = (2, 2, 3);
+
+            (int, int) Landing(int attackerX, int targetX)
+            {
+                var manager = new EntityManager(90, 1);
+                var attacker = Arena.Place(manager, 1, FightSideEnum.ATK_SIDE, attackerX, 2);
+                Arena.Place(manager, 1, FightSideEnum.DEF_SIDE, targetX, 2);
+                Arena.Cast(attacker, push.Id);
+                var to = Arena.Records(manager, RecordIdEnum.LogSkillEffect).Single().IntParaMap;
+                return (to[(int)RecordPropertyEnum.ToPosX], to[(int)RecordPropertyEnum.ToPosY]);
+            }
+
+            // A push of 3 away from an attacker 2 columns off would leave the 20 x 6 map: it stops on the border.
+            Assert.Equal((20, 2), Landing(16, 18));
+            Assert.Equal((0, 2), Landing(4, 2));
+        }
     }
 }
