@@ -91,6 +91,43 @@ namespace Game.Tests.Boot
             }
         }
 
+        // The version list cannot be fetched from the patch address: the boot stops at the failure and writes no version
+        // file, so the next start checks again.
+        [Fact]
+        public void AVersionListThatCannotBeFetchedIsNotWrittenAsTheLocalVersion()
+        {
+            using (BootRig rig = new BootRig())
+            {
+                string list = Path.Combine(rig.Data, "Server", "serverlist.json");
+                File.WriteAllText(list, File.ReadAllText(list).Replace("127.0.0.1:" + rig.Server.Port + "/patch/", "127.0.0.1:1/patch/"));
+                string version = Path.Combine(BundleUtility.LocalAssetBundlePath, BundleUtility.VersionFileName);
+                Assert.True(rig.RunUntil(() => File.Exists(version)
+                    || BootRig.OnScreen("TxtUncompress") is GObject progress && progress.text == Singleton<InitLang>.Instance.Lang(LangStr.GetRemoteConfigFail)));
+                for (int i = 0; i < 90; i++) PlayerLoop.RunFrame(1f / 30);
+                Assert.False(File.Exists(version));
+                Assert.False(BootRig.EnterShown());
+            }
+        }
+
+        // The server list address answers with a page that is not the list (a portal's sign-in page): the message box
+        // says the server information could not be had, and its only button quits.
+        [Fact]
+        public void AServerListThatIsNotJsonShowsTheErrorAndQuits()
+        {
+            using (BootRig rig = new BootRig())
+            {
+                File.WriteAllText(Path.Combine(rig.Data, "Server", "portal.html"), "<html><body>Sign in</body></html>");
+                string config = Path.Combine(rig.Data, "Resources", "appConfig.json");
+                File.WriteAllText(config, File.ReadAllText(config).Replace("/serverlist.json", "/portal.html"));
+                Assert.True(rig.RunUntil(() => BootRig.OnScreen("BtnOK") != null));
+                Assert.Equal(Singleton<InitLang>.Instance.Lang(LangStr.NetError), Text("TxtTiltle"));
+                Assert.Equal(Singleton<InitLang>.Instance.Lang(LangStr.GetServerInfoError), Text("TxtInfo"));
+                Assert.Null(BootRig.OnScreen("BtnCancel"));
+                Assert.Equal("[player] clicked BtnOK", rig.Input("click BtnOK"));
+                Assert.True(PlayerLoop.QuitRequested);
+            }
+        }
+
         // The config tables in their St classes through ConfigManager; C# reaching the Lua side through LuaMgr, and typed Lua
         // lines reaching C# through the generated wraps and CS.*.
         [Fact]

@@ -60,5 +60,18 @@ namespace Game.Tests.Framework
             var rows = (Dictionary<int, FormRow>)LuaConfigParser.Parse(typeof(Dictionary<int, FormRow>), "sequence", "id", null);
             Assert.Equal(5, rows[9].id);
         }
+
+        [Fact]
+        public void A_table_missing_from_its_bundle_leaves_the_bundle_free_for_the_next_table()
+        {
+            File.WriteAllText(Path.Combine(patches, "version"), "1.0.0.1\nLinux\th0\t1\nlua/datatable\th1\t1\n");
+            File.WriteAllBytes(Path.Combine(patches, "h0"), Zip("AssetBundleManifest", "lua/datatable\n"));
+            File.WriteAllBytes(Path.Combine(patches, "h1"), Zip("assets/lua/datatable/sequence.lua", "return {\nfields={\"id\",},\n{5,},\nindex={[9]=1,},\n}\n"));
+            MonoBehaviourSingleton<ResMgr>.CreateInstance().InitMgr();
+
+            Assert.Null(LuaConfigParser.Parse(typeof(Dictionary<int, FormRow>), "nosuchtable", "id", null));
+            var rows = (Dictionary<int, FormRow>)LuaConfigParser.Parse(typeof(Dictionary<int, FormRow>), "sequence", "id", null);
+            Assert.Equal(5, rows[9].id);
+        }
     }
 }

@@ -70,5 +70,25 @@ namespace Game.Tests.Framework
             Assert.True(atlas == null);
             Assert.NotNull(Read(res, null, "ui/main", "panel"));
         }
+
+        [Fact]
+        public void After_an_update_changes_the_dependencies_InitMgr_loads_the_new_ones()
+        {
+            File.WriteAllText(Path.Combine(patches, "version"), "1.0.0.1\nLinux\th0\t1\nui/main\th1\t1\ncommon/atlas\th2\t1\n");
+            Bundle("h0", "AssetBundleManifest", "ui/main\ncommon/atlas\n");
+            Bundle("h1", "assets/ui/main/panel.bytes", "panel");
+            Bundle("h2", "assets/common/atlas/atlas.bytes", "atlas");
+            ResMgr res = MonoBehaviourSingleton<ResMgr>.CreateInstance();
+            res.InitMgr();
+            Assert.Equal("panel", Read(res, null, "ui/main", "panel").text);
+
+            // The update: the panel's bundle now needs the atlas.
+            File.WriteAllText(Path.Combine(patches, "version"), "1.0.0.2\nLinux\th3\t1\nui/main\th1\t1\ncommon/atlas\th2\t1\n");
+            Bundle("h3", "AssetBundleManifest", "ui/main common/atlas\ncommon/atlas\n");
+            res.InitMgr();
+            Assert.Equal("panel", Read(res, null, "ui/main", "panel").text);
+            // The atlas is loaded with it: a second load of its file is refused.
+            Assert.Null(AssetBundle.LoadFromFile(Path.Combine(patches, "h2")));
+        }
     }
 }
