@@ -68,6 +68,21 @@ namespace Game.Tests.Rest
             }
         }
 
+        // Autoplay turned on during story 3's intro, before any line has been typed: the talk goes on by itself to its end.
+        [Fact]
+        public void AutoplayTurnedOnDuringTheIntroPlaysTheTalkToItsEnd()
+        {
+            using (BootRig rig = RestRig.Boot())
+            {
+                rig.Lua("CS.GameLuaCaller.PlayTalk(3)");
+                StoryWidgetTalk talk = null;
+                Assert.True(rig.RunUntil(() => (talk = Object.FindObjectOfType<UIPanel>()?.ui.GetChildAt(0) as StoryWidgetTalk) != null));
+                Assert.True(rig.RunUntil(() => !string.IsNullOrEmpty(talk.GetChild("TxtInTitle").text)));
+                talk.GetChild("GroupMenu").asCom.GetChild("BtnAutoPlay").onClick.Call();
+                Assert.True(rig.RunUntil(() => rig.Lua("StoriesEnded") == "1"));
+            }
+        }
+
         // A tap at a point of the world, as the city camera sees it.
         static void Tap(BootRig rig, Camera camera, Vector3 world)
         {
@@ -99,6 +114,9 @@ namespace Game.Tests.Rest
                 Transform second = GameObject.Find("VirtualScene/CityScene/City/BuildPositions/2").transform;
                 Assert.Equal(new[] { "Icon_icon_upgrade" }, Names(second));
                 Assert.Null(GameObject.Find("UnlockArea/Area3"));
+                // A model in no atlas and with no outline configured is placed without a sprite, tinted all the same.
+                Assert.Equal("ok", rig.Lua("I.SetModel(2, 'no_such_model', true)"));
+                Assert.Equal(Color.grey, GameObject.Find("VirtualScene/CityScene/City/BuildPositions/2/Build_no_such_model").GetComponent<SpriteRenderer>().color);
 
                 Camera camera = GameObject.Find("VirtualScene/CityScene/City/CityCamera").GetComponent<Camera>();
                 Tap(rig, camera, castle.transform.position);
@@ -185,6 +203,25 @@ namespace Game.Tests.Rest
                 Assert.True(Singleton<ModuleMgr>.Instance.NewbieAuto.Finished);
                 Assert.Equal("0", rig.Lua("GuideSkipShown"));
                 Assert.True(rig.RunUntil(() => stages.GetCurStageType == GameStageType.City && UnityEngine.SceneManagement.SceneManager.GetSceneByName("newbie").IsValid() == false));
+            }
+        }
+
+        // Entering the tutorial again while its unfinished scene is still the active one: no scene is loaded, and the stage
+        // is loaded on the scene in place.
+        [Fact]
+        public void EnteringTheTutorialAgainOnItsOwnSceneLoadsTheStage()
+        {
+            using (BootRig rig = new BootRig())
+            {
+                PlayerLoop.RegisterScene("newbie", NewbieScene);
+                rig.Tcp.World["guideStep"] = 0;
+                GameStageMachine stages = Singleton<GameStageMachine>.Instance;
+                Assert.True(rig.EnterGame(() => stages.GetCurStage() is NewbieStage stage && stage.IsLoadSceneDone && !Singleton<ModuleMgr>.Instance.NewbieAuto.Finished));
+
+                rig.Lua("CS.GameLuaCaller.ChangeStage(CS.GameStageType.Newbie)");
+                Assert.False(stages.GetCurStage().IsLoadSceneDone);
+                Assert.True(rig.RunUntil(() => stages.GetCurStage().IsLoadSceneDone));
+                Assert.Equal("newbie", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
             }
         }
 

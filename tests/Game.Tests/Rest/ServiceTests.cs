@@ -128,6 +128,24 @@ namespace Game.Tests.Rest
             }
         }
 
+        // The game running on past midnight: the new day is told once, not again at the clock's next checks.
+        [Fact]
+        public void TheNewDayIsToldOnlyOnce()
+        {
+            using (BootRig rig = RestRig.Boot())
+            {
+                long now = Singleton<TimeUtil>.Instance.GetLocalTime();
+                double toMidnight = (DateTime.Today.AddDays(1) - DateTime.Now).TotalMilliseconds;
+                rig.Reply(now + (long)toMidnight - 1000, 1);
+                rig.UntilLua("DayEvents[1]");
+
+                rig.Lua("DayEvents = {}");
+                float start = Time.time;
+                Assert.True(rig.RunUntil(() => Time.time - start > 6));
+                Assert.Equal("", rig.Lua("table.concat(DayEvents, ',')"));
+            }
+        }
+
         // DeviceOperatMgr: the game going to the background in game closes the connection (and does not reconnect); on its
         // return the network manager connects and logs in again, staying in its stage. Out of the game it does nothing.
         [Fact]

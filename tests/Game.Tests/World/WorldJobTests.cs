@@ -154,6 +154,24 @@ namespace Game.Tests.World
             }
         }
 
+        // Closing the prize panel of a claimed fog (fog 2, of range 8) turns its centre tile into the relic.
+        [Fact]
+        public void Closing_the_prize_panel_of_a_claimed_fog_shows_its_relic()
+        {
+            using (WorldRig rig = new WorldRig())
+            {
+                rig.EnterWorld();
+                rig.Lua("CS.GameLuaCaller.FogStageChanged(2, 2)");
+                rig.Lua("CS.GameLuaCaller.SwitchPos(300, 300, false, false, nil, nil)");
+                TileTransformData centre = Singleton<WorldMgr>.Instance.GetTileTransformData(Tile(299, 291));
+                Assert.Equal("fog_2", centre.FogTra.GetComponent<SpriteRenderer>().sprite.name);
+
+                rig.Lua("CS.GameLuaCaller.GainFogPrizeDone(2)");
+                rig.Lua("DispatchEvent(511, '2')");
+                Assert.Equal("relic", centre.FogTra.GetComponent<SpriteRenderer>().sprite.name);
+            }
+        }
+
         static WorldTroopCache Troops => Singleton<CacheMgr>.Instance.WorldTroop;
 
         // The boss's hit point label, found among the world's labels.
