@@ -135,14 +135,10 @@ public class UpdateMgr : MonoBehaviourSingleton<UpdateMgr>
             // 重新提取一遍，分两次执行流程
             if (File.Exists(localVersionFile))
             {
-                if (
-                    string.Equals(BundleUpdate.localResVer, "0.0.0.0"))
+                if (!BundleUtility.ResolveDecryptedVersionData(File.ReadAllBytes(localVersionFile), out BundleUpdate.localResVer, out mError))
                 {
-                    if (!BundleUtility.ResolveDecryptedVersionData(File.ReadAllBytes(localVersionFile), out BundleUpdate.localResVer, out mError))
-                    {
-                        Debugger.LogWarning(Singleton <InitLang>.Instance.Lang(LangStr.AnylaseConfigFail) + mError);
-                    }
-                }             
+                    Debugger.LogWarning(Singleton <InitLang>.Instance.Lang(LangStr.AnylaseConfigFail) + mError);
+                }
             }
             UnityEngine.Debug.Log(Singleton<InitLang>.Instance.Lang(LangStr.LocalResVer) + BundleUpdate.localResVer);
         }
