@@ -293,10 +293,9 @@ public class SoundMgr : MonoBehaviourSingleton<SoundMgr>
 			{
 				MonoBehaviourSingleton<ModelTimerMgr>.Instance.DelTimer(_mIRecoverBgmTimerId);
 			}
-			// The track looping when the pause began; the restore plays whatever _lastLoopId holds
-			// when the timer fires, so a track requested meanwhile is the one resumed.
-			int playingBgmId = _lastLoopId;
-			Debugger.LogFormat("暂停bgm: {0}  需要恢复的BMG :{1}",info.id,playingBgmId);
+			Debugger.LogFormat("暂停bgm: {0}  需要恢复的BMG :{1}",info.id,_lastLoopId);
+			// The restore plays whatever _lastLoopId holds when the timer fires, so a track
+			// requested meanwhile is the one resumed.
 			_mIRecoverId = info.id;
 			_mIRecoverBgmTimerId = MonoBehaviourSingleton<ModelTimerMgr>.Instance.AddTimer(TimeModel.Others,
 				delegate()
