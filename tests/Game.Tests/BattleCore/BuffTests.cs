@@ -56,8 +56,9 @@ namespace Game.Tests.Battle
             var hero = manager.EntityMap[1];
             Arena.Cast(hero, 82);
 
-            // A beneficial max-Hp change fills the Hp up to the new limit.
+            // A beneficial max-Hp change fills the Hp up to the new limit; the change is logged as the skill's effect.
             Assert.Equal((1500, 1500), (hero.GetIntProperty(10), hero.GetIntProperty(50)));
+            Assert.Equal(82, Arena.Records(manager, RecordIdEnum.LogSkillEffect).Single().IntParaMap[206]);
             for (int i = 0; i < 9; i++)
             {
                 logic.Update();

@@ -23,7 +23,7 @@ namespace BattleCore.BuffEffect
             var data = new System.Collections.Generic.Dictionary<int, int>();
             data[(int)RecordPropertyEnum.SkillId] = buff.SkillProto.Id;
             data[(int)RecordPropertyEnum.SkillEffId] = buff.SkillEffProto.Id;
-            buff.AttachEntity.Manager.ReceiveLogRequest(buff.ComeFromEntity.Id, buff.AttachEntity.Id, RecordIdEnum.LogCreateSceneEntity, data);
+            buff.AttachEntity.Manager.ReceiveLogRequest(buff.ComeFromEntity.Id, buff.AttachEntity.Id, RecordIdEnum.LogSkillEffect, data);
 
             int property = buff.SkillEffProto.SkillEffBaseType;
             // The property is recalculated before the HP refill below, so the refill reads the new
