@@ -139,21 +139,19 @@ using game.main;
 				for (int round = 1; round < heros.Get<int> ("defNum") + 1; round++) {
 					LuaTable defTeam = defHeros.Get<string, LuaTable> ("defTeam" + round);
 					if (defTeam != null) {
-						// Only the entry whose index equals the round number is taken from each
-						// defending team.
-						LuaTable heroHave = defTeam.Get<int, LuaTable> (round);
-						int heroProtoId = heroHave.Get<int> ("heroProtoId");
-						unitList.Add (heroProtoId);
+						for (int i = 1; i < defTeam.Length + 1; i++) {
+							LuaTable heroHave = defTeam.Get<int, LuaTable> (i);
+							int heroProtoId = heroHave.Get<int> ("heroProtoId");
+							unitList.Add (heroProtoId);
+						}
 					}
 				}
 			} else {
 				for (int round = 0; round < vo.HeroReport.Count; round++) {
-					bool handIsFind = false;
-					int handBaseId = 0;
-					// handIsFind is not reset between entities, so once one entity in a round has
-					// property 22, every later entity in that round is added too, with whatever
-					// handBaseId holds at that point.
+					// Each entity is added with its own id (20) when it has property 22.
 					for (int i = 0; i < vo.HeroReport [round].Entitys.Count; i++) {
+						bool handIsFind = false;
+						int handBaseId = 0;
 						for (int k = 0; k < vo.HeroReport [round].Entitys [i].IntPropertys.Count; k++) {
 							IntProperty f2 = vo.HeroReport [round].Entitys [i].IntPropertys [k];
 							if (f2.PropertyType == int.Parse ("22")) {

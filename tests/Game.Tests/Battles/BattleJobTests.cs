@@ -298,6 +298,15 @@ namespace Game.Tests.Battles
                 IEnumerable<long> Attackers(ServerLogic l) => l.GetRoundEntitys(1).Select(e => e.IntPropertys.ToDictionary(p => p.PropertyType, p => p.PropertyValue))
                     .Where(p => p[24] == 0).Select(p => p[20]);
                 Assert.Equal(new long[] { 1001, 1001 }, Attackers(Client(TwoRounds.Replace("heroProtoId=1002", "heroProtoId=1001"))));
+                // The units that appear, for HeroLogic to load: every hero of every team; in a report, each entity with a
+                // unit type (22), under its own id (20).
+                Assert.Equal(new[] { 1001, 1002, 2001, 2001, 2002 }, Client(TwoRounds).GetAllAppearUnitBaseId());
+                FightEntity Unit(params (int type, long value)[] p) => new FightEntity { IntPropertys = p.Select(x => new IntProperty { PropertyType = x.type, PropertyValue = x.value }).ToList() };
+                BattleVo report = ScriptableObject.CreateInstance<BattleVo>();
+                report.HeroReport = new List<HeroFightReport> { new HeroFightReport { Entitys = new List<FightEntity> { Unit((22, 1), (20, 1001)), Unit((20, 2001)) } } };
+                ServerLogic replay = MonoBehaviourSingleton<ServerLogic>.CreateInstance();
+                replay.Init(report);
+                Assert.Equal(new[] { 1001 }, replay.GetAllAppearUnitBaseId());
 
                 ServerLogic two = Client(TwoRounds);
                 two.UpdateLogic(30f);
