@@ -90,12 +90,9 @@ public class PoolCenter
 		{
 			T pcObj = System.Activator.CreateInstance<T>();
             pcObj.Init(this);
-            // Only objects created while _baseGo is null are tracked here. Clear and Destroy act
-            // only on these.
-            if (_baseGo == null)
-            {
-                _listTempObjs.Add(pcObj);
-            }
+            // Every object is tracked here, so Clear and Destroy reach all of them; the prefab's
+            // load callback instantiates those created before it arrived.
+            _listTempObjs.Add(pcObj);
 			
 			_lstPoolObjHolding.Enqueue(pcObj);
 		}
@@ -119,9 +116,9 @@ public class PoolCenter
 		}
 		else 
 		{	
-			// An empty pool grows by _overNewSize. If that is 0 the Dequeue below throws, and
-			// _autoIncrease is not consulted.
-			CreatePoolCap<T>(_overNewSize, false);
+			// An empty pool grows by _overNewSize, and by at least one, so the Dequeue below has
+			// an object; _autoIncrease is not consulted.
+			CreatePoolCap<T>(Mathf.Max(_overNewSize, 1), false);
 			T poolObj = _lstPoolObjHolding.Dequeue() as T;
             poolObj.PCCreate(onGetPoAction);
 		    return poolObj;
@@ -140,7 +137,7 @@ public class PoolCenter
 	}
 	
 	/// <summary>
-	/// PCDestroy re-enqueues each tracked object, so after Clear the queue holds only those.
+	/// PCDestroy re-enqueues each tracked object, so after Clear the queue holds every one of them.
 	/// </summary>
 	public void Clear()
 	{

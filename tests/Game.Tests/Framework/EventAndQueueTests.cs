@@ -40,6 +40,22 @@ namespace Game.Tests.Framework
             Assert.Equal("text x", got[got.Count - 1]);
         }
 
+        // A pool on a bare GameObject (no prefab path) that grows by 0: an empty pool still hands one out, and Destroy
+        // releases every object it made.
+        [Fact]
+        public void An_empty_pool_grows_by_one_and_destroy_releases_every_object()
+        {
+            var pool = new PoolCenter();
+            pool.Init<PCObject>("test", "", 1, 0);
+            var taken = new List<PCObject>();
+            PCObject first = pool.GetPoolObject<PCObject>(taken.Add);
+            PCObject second = pool.GetPoolObject<PCObject>(taken.Add);
+            Assert.Equal(new[] { first, second }, taken);
+            Assert.NotSame(first, second);
+            pool.Destroy();
+            Assert.True(first.m_gameObj == null && second.m_gameObj == null);
+        }
+
         [Fact]
         public void Queued_tasks_run_one_at_a_time_each_ending_two_updates_after_it_completes()
         {
