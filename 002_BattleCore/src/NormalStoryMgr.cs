@@ -673,11 +673,10 @@ public class NormalStoryMgr : BaseModule
             }
             catch (Exception)
             {
-                // Report one completion for the effect that failed, then rethrow so the parse
-                // error still surfaces to the caller.
+                // Report one completion for the effect that failed and go on with the step's other
+                // effects, so the step's wait still completes.
                 StoryEff.EffectFinish();
                 Debug.LogWarning("脚本参数可能不正确:" + funcName + ",详细:" + parms);
-                throw;
             }
         }
     }

@@ -83,6 +83,24 @@ namespace Game.Tests.Rest
             }
         }
 
+        // Talk 3's second line with a malformed number in the first of its step's effects: the step's other effect still runs
+        // and counts, and the talk goes on to its end.
+        [Fact]
+        public void AMalformedEffectLeavesTheStepsOtherEffectsToFinish()
+        {
+            using (BootRig rig = RestRig.Boot())
+            {
+                TalkDetailSt line = Singleton<ConfigManager>.Instance.DicTalkDetail[302];
+                System.Reflection.PropertyInfo effect = typeof(TalkDetailSt).GetProperty("talkEffect");
+                effect.SetValue(line, "callLater@1:x&" + line.talkEffect);
+                rig.Lua("CS.GameLuaCaller.PlayTalk(3)");
+                StoryWidgetTalk talk = null;
+                Assert.True(rig.RunUntil(() => (talk = Object.FindObjectOfType<UIPanel>()?.ui.GetChildAt(0) as StoryWidgetTalk) != null));
+                talk.GetChild("GroupMenu").asCom.GetChild("BtnAutoPlay").onClick.Call();
+                Assert.True(rig.RunUntil(() => rig.Lua("StoriesEnded") == "1"));
+            }
+        }
+
         // A tap at a point of the world, as the city camera sees it.
         static void Tap(BootRig rig, Camera camera, Vector3 world)
         {
