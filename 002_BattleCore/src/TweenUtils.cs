@@ -83,9 +83,9 @@ public static class TweenUtils
         tweener.Restart();
     }
 
-    public static void IsPlaying(DG.Tweening.Tweener tweener)
+    public static bool IsPlaying(DG.Tweening.Tweener tweener)
     {
-        tweener.IsPlaying();
+        return tweener.IsPlaying();
     }
 
     public static void Play(DG.Tweening.Tweener tweener)

@@ -30,6 +30,16 @@ namespace Game.Tests.Rest
             }
         }
 
+        // TweenUtils from Lua: a tween made there tells whether it is playing.
+        [Fact]
+        public void LuaAsksWhetherATweenIsPlaying()
+        {
+            using (BootRig rig = RestRig.Boot())
+            {
+                Assert.Equal("True", rig.Lua("t = CS.DG.Tweening.DOTween.To(function() return 0 end, function(v) end, 1, 5) return CS.TweenUtils.IsPlaying(t)"));
+            }
+        }
+
         // SpEffectMgr.CreateEffectObj from the heroEff table, as a hero battle makes them: the render comes from the
         // battle's pool, plays its sound, lives its duration on its time model's scale (which it follows on
         // TIMESCALE_CHANGE), goes back to the pool for the next one, and leaves its dead child behind.
