@@ -158,9 +158,7 @@ namespace GameFramework.SpriteAnim{
                 m_list.RemoveAt(last);
                 sr = sa.Renderer;
                 sr.enabled = true;
-                sa.Name = anim;
-                sa.Loop = loop;
-                sa.Frames = frames;
+                sa.Reset(sr, m_altas, anim, loop, this, frames);
             }
             else
             {
