@@ -458,7 +458,7 @@ namespace GameFramework.SpriteAnim
         private void LoadAltasSync(string altas)
         {
             string path = CONTENT_ROOT_STR + altas;
-            if (MonoBehaviourSingleton<ResMgr>.Instance != null) ResFunc.ReadSprites(this, path, sprites => { OnSpritesLoadFinished(sprites, altas); });
+            if (MonoBehaviourSingleton<ResMgr>.Instance != null) ResFunc.ReadSprites(this, path, sprites => { OnSpritesLoadFinished(sprites, altas); }, true);
         }
 
         public void SetSpritesUseTag( string altas ,uint count )
@@ -521,11 +521,11 @@ namespace GameFramework.SpriteAnim
         {
             if ( !AltasBase.ContainsKey( altasName ) )
             {
-                // Makes room before loading. The load below is asynchronous, so the lookup after
-                // it throws unless the callback has already run.
+                // Makes room before loading. The load below is synchronous, so the lookup after
+                // it finds the atlas.
                 if (AltasBase.Count >= INITIAL_CACHE_SIZE)
                     RemoveUnloadAltas();
-                LoadAltas( altasName );//加载异步
+                LoadAltasSync( altasName );//加载同步
                 
 
             }
