@@ -151,7 +151,9 @@ namespace SynoVex {
                     // steps onto point 0.
                     queueStateList.Add(new QueueState(animationMoveList[0]));
                 }
-                loopTime_now = LoopTime;
+                // Every queued transform's pass counts down the one counter, so it holds
+                // LoopTime passes for each of them; -1 still loops forever.
+                loopTime_now = LoopTime == -1 ? -1 : LoopTime * queueTransformList.Count;
 
                 playAnimationLock = true;
             }
